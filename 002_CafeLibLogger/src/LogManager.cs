@@ -1,0 +1,36 @@
+using Cafe.Lib.Logger.Info;
+using System.Xml.Serialization;
+using Cafe.Lib.Logger.Enums;
+
+namespace Cafe.Lib.Logger
+{
+    /// <summary>
+    /// Logger
+    /// </summary>
+    public class LogManager
+    {
+        /// <summary>
+        /// 로그 설정 파일 명
+        /// </summary>
+        internal const string SettingFileName = "LogSetting.xml";
+
+        /// <summary>
+        /// 로거 생성 메서드
+        /// </summary>
+        /// <param name="setInfo">설정정보</param>
+        /// <returns></returns>
+        public static ILogger GetLogger(LogSettingInfo setInfo)
+        {
+            // A null setting throws here; any type other than SECU gets the normal file logger.
+            switch (setInfo.LogType)
+            {
+                case LoggerType.SECU:
+                    return new SecuLogger(setInfo);
+                case LoggerType.NOMAL:
+                default:
+                    return new NomalLogger(setInfo);
+
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Dorverix.CafeMessenger.Data
+{
+    /// <summary>
+    /// 감사호출 권한 정보
+    /// </summary>
+    public enum Auth_Audit : byte
+    {
+        None,
+        Active,
+        Inactive,
+    }
+}

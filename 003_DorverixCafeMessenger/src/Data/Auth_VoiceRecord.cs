@@ -1,0 +1,12 @@
+namespace Dorverix.CafeMessenger.Data
+{
+    /// <summary>
+    /// 통화녹취 모니터링 권한 정보
+    /// </summary>
+    public enum Auth_VoiceRecord : byte
+    {
+        None,
+        SelectRec,
+        AllRec,
+    }
+}

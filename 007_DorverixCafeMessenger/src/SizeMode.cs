@@ -1,0 +1,11 @@
+namespace Dorverix.CafeMessenger
+{
+    public enum SizeMode
+    {
+        /// <summary>
+        /// Values start at 1, so default(SizeMode), which is 0, names no member.
+        /// </summary>
+        Normal                          = 1,
+        Silver                          = 2
+    }
+}

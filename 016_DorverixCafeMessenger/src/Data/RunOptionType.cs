@@ -1,0 +1,15 @@
+namespace Dorverix.CafeMessenger.Data
+{
+	/// <summary>
+	/// None is 0 and FastLogin is 5, in declaration order.
+	/// </summary>
+	internal enum RunOptionType : byte
+	{
+		None,
+		AutoLogin,
+		Shortcut,
+		DORRODOR_AutoSSO,
+		SSO,
+		FastLogin
+	}
+}

@@ -1,0 +1,8 @@
+namespace Dorverix.CafeMessenger.Data
+{
+	internal enum UserJoinType
+	{
+		GroupSelect,
+		UserJoin
+	}
+}
