@@ -21,10 +21,12 @@ namespace Cafe.Lib.Logger
         /// <returns></returns>
         public static ILogger GetLogger(LogSettingInfo setInfo)
         {
-            // A null setting throws here; any type other than SECU gets the normal file logger.
+            // A null setting throws here; SECU and NullLogger get the writer that keeps no file,
+            // any other type gets the normal file logger.
             switch (setInfo.LogType)
             {
                 case LoggerType.SECU:
+                case LoggerType.NullLogger:
                     return new SecuLogger(setInfo);
                 case LoggerType.NOMAL:
                 default:

@@ -7,6 +7,11 @@ namespace Cafe.Lib.Logger
     /// </summary>
     internal class SecuLogger : AbLogger
     {
+        public string LogCryptKey
+        {
+            get { return "CHANGEME"; }
+        }
+
         /// <summary>
         /// Pairs the shared logger front end with a writer whose Write does nothing, so entries
         /// reach listeners but no file.

@@ -8,6 +8,7 @@ namespace Dorverix.CafeMessenger.Log
         Common = 0x71000000,
         System = 0x72000000,
         File = 0x73000000,
+        Data = 0x74000000,
         Network = 0x78000000
     }
 }

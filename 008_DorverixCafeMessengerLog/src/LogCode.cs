@@ -41,6 +41,17 @@ namespace Dorverix.CafeMessenger.Log
 
         SendThreadStop = 303,
 
-        JsonParseError = 401
+        JsonParseError = 401,
+
+        // The names the network core writes, for the same codes as above.
+        None = UnKnown,
+        Info_CreateSocket = CreateSocket,
+        Event_Connected = ConnectSuccess,
+        Event_ConnectFailure = ConnectFailure,
+        Event_Disconnected = DisconnectSuccess,
+        Event_CommandSended = DataSendSuccess,
+        Event_CommandSendFailure = DataSendFailure,
+        Event_CommandReceived = DataReceiveSuccess,
+        Event_ReceiveFailure = DataReceiveFailure
     }
 }

@@ -265,6 +265,9 @@ namespace Dorverix.CafeMessenger.Log
                     while (!_sr.EndOfStream)
                     {
                         string msg = _sr.ReadLine();
+                        LogMessage logMsg = LogMessage.Parse(msg, Separator, _isWriteData, _isWriteRemarks);
+                        if (logMsg != null)
+                            OnReadLogMessage(logMsg);
                         // BaseStream.Position advances by whole buffer reads, not per line, so the
                         // saved position can lie past the last line returned.
                         _readPosition = _sr.BaseStream.Position;

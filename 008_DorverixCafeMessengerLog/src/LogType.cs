@@ -8,6 +8,7 @@ namespace Dorverix.CafeMessenger.Log
         UnKnown = 0x00,
         Info = 0x01,
         Warning = 0x02,
-        Error = 0x04
+        Error = 0x04,
+        Message = 0x08
     }
 }

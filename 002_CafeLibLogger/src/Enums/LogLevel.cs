@@ -27,5 +27,11 @@ namespace Cafe.Lib.Logger.Enums
         NOMAL = 0x00,
 
         SECU = 0x01,
+
+        File = 0x02,
+
+        DEBUG = 0x03,
+
+        NullLogger = 0x04,
     }
 }
