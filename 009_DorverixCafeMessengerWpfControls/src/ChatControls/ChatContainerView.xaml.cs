@@ -227,7 +227,7 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
 				IEnumerable<ChatModel> logs =
 					(from item in ChatItemCash.Values
 					 where item.ChatMessage.Sequence > chat.Sequence
-					 orderby item.ChatMessage.Sequence descending
+					 orderby item.ChatMessage.Sequence
 					 select item.ChatMessage);
 
 				// Finds the shown message with the lowest Sequence above this one; the new

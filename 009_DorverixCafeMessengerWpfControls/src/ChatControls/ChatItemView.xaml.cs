@@ -199,6 +199,7 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
                     else Template = (ControlTemplate)Resources["FileDownloadingTemplate"];
                     if(ChatMessage.Thumbnail != null) {
                         ThumbnailVisibility = Visibility.Visible;
+                        ImageMessageSource = ChatMessage.Thumbnail;
                     }
 
                     if (ChatMessage.IsCompletedFileTransmit)
@@ -373,6 +374,13 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
         }
         protected virtual void UnReadMouseOver(object sender, MouseEventArgs e)
         {
+            // The unread users are shown once the pointer has rested on the count for a moment.
+            if (_timerUnReadUser == null)
+            {
+                _timerUnReadUser = new System.Timers.Timer(500);
+                _timerUnReadUser.Elapsed += UnReadUserMouseOver;
+            }
+            _timerUnReadUser.Start();
         }
 
         private void UnReadUserMouseOver(object sender, ElapsedEventArgs e)
@@ -391,6 +399,8 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
 
         protected virtual void UnReadMouseLeave(object sender, MouseEventArgs e)
         {
+            if (_timerUnReadUser != null) _timerUnReadUser.Stop();
+            if (UnReadCountMouseLeave != null) UnReadCountMouseLeave(ChatMessage, EventArgs.Empty);
         }
 
 

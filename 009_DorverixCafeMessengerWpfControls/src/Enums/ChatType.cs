@@ -44,6 +44,24 @@ namespace Dorverix.CafeMessenger.WpfControls.Enums
         /// <summary>
         /// 상대가 채팅을 입력하고 있음을 전달함.
         /// </summary>
-        InputNotify = 0x09
+        InputNotify = 0x09,
+        /// <summary>
+        /// 그리기 메시지 (채팅방을 자동으로 열지 않음)
+        /// </summary>
+        Drawing = 0x0A,
+        /// <summary>
+        /// 텍스트 파일 메시지 (채팅방을 자동으로 열지 않음)
+        /// </summary>
+        TextFileFile = 0x0B,
+
+        // The names the messenger uses for the kinds above.
+        Normal = Chat,
+        WindowFlicker = Shake,
+        Notice = InputNotify,
+        Noti = InputNotify,
+        /// <summary>
+        /// A notice line only, such as the "read up to here" mark; it does not become the room's last chat.
+        /// </summary>
+        CommandOnly = Notify
     }
 }
