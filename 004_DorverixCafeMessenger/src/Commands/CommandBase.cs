@@ -8,6 +8,7 @@ using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Commands.Headers;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Log;
+using CommandType = Dorverix.CafeMessenger.Core.Commands.CommandType;
 using ErrorEventArgs = Dorverix.CafeMessenger.Core.ErrorEventArgs;
 
 

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Commands.Headers;
-using Dorverix.CafeMessenger.Core.Commands.Requests;
-using Dorverix.CafeMessenger.Core.Commands.Requests.Data;
-using Dorverix.CafeMessenger.Core.Commands.Responses;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Core;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace Dorverix.CafeMessenger.Core.Commands
+namespace Dorverix.CafeMessenger.Core.Commands.Headers
 {
     /// <summary>
     /// Text header for WM commands: a fixed 23-character string placed in front of the body.
