@@ -121,6 +121,10 @@ namespace Dorverix.CafeMessenger.Updater
 				return;
 			}
 
+			// The hidden buttons get their handles here, on the UI thread: Mono answers InvokeRequired
+			// false for a control that has none yet, and the update threads would then show them.
+			IntPtr closeHandle = btn_Close.Handle, nextHandle = btn_Next.Handle;
+
 			_updater.UpdateStart();
 			LogWriter.LogFileClear();
 		}

@@ -542,7 +542,9 @@ namespace Dorverix.MiriTia.Updater.Engine
         }
         private void web_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-			if (DetailStatus != UpdateStatus.Process_Progressing)
+			// Progress and completion reach the thread pool as separate work items, so a late
+			// progress event must not turn a completed download back into a progressing one.
+			if (DetailStatus == UpdateStatus.Process_Begin)
 			{
 				DetailStatus = UpdateStatus.Process_Progressing;
 			}
@@ -933,7 +935,7 @@ namespace Dorverix.MiriTia.Updater.Engine
 
             foreach (string fileName1 in Directory.GetFiles(srcDir))
             {
-                fileName = fileName1.Substring(fileName1.LastIndexOf("\\") + 1);
+                fileName = Path.GetFileName(fileName1);
 
                     srcFileName = destDir + @"\" + fileName;
 
@@ -1007,7 +1009,7 @@ namespace Dorverix.MiriTia.Updater.Engine
             string subSrcDir;
             foreach (string folder in Directory.GetDirectories(srcDir))
             {
-                subSrcDir = folder.Substring(folder.LastIndexOf("\\") + 1);
+                subSrcDir = Path.GetFileName(folder);
                 subTargetDi = destDir + @"\" + subSrcDir;
                 if (!Directory.Exists(subTargetDi))
                 {
