@@ -56,6 +56,26 @@ namespace Dorverix.Windows
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
+		public struct POINT
+		{
+			public int x;
+			public int y;
+		}
+
+		/// <summary>
+		/// CURSORINFO. cbSize must be set to the structure size before GetCursorInfo; flags is 1
+		/// (CURSOR_SHOWING) while the cursor is shown.
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
+		public struct CURSORINFO
+		{
+			public int cbSize;
+			public int flags;
+			public IntPtr hCursor;
+			public POINT ptScreenPos;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
 		private struct RECT
 		{
 			public int Left;
@@ -79,6 +99,12 @@ namespace Dorverix.Windows
 
 		[DllImport("user32.dll")]
 		public static extern bool SetForegroundWindow(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern bool GetCursorInfo(out CURSORINFO pci);
+
+		[DllImport("user32.dll")]
+		public static extern bool DrawIcon(IntPtr hDC, int x, int y, IntPtr hIcon);
 
 		[DllImport("user32.dll")]
 		public static extern bool ShowWindowAsync(IntPtr hWnd, int nCmdShow);
