@@ -169,7 +169,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.DisPatchDispAccess,
+                CommandCode = CommandCodes.DisplaySessionAccess,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -208,7 +208,7 @@ namespace CafeRemote.Client.Commanders
             HeaderV1 header = new HeaderV1(owner)
                 {
                     TelegrameType = TelegramTypes.RequestTelegram,
-                    CommandCode = CommandCodes.ClientSendDisplay,
+                    CommandCode = CommandCodes.DisplaySend,
                     ResponseCode = 1,
                     DataType = DataTypes.Bytes,
                     Data = buffers.ToArray()
@@ -239,9 +239,9 @@ namespace CafeRemote.Client.Commanders
         {
             HeaderV1 header = new HeaderV1(owner);
             header.TelegrameType = TelegramTypes.RequestTelegram;
-            header.CommandCode = CommandCodes.GetRemoteRoomList;
+            header.CommandCode = CommandCodes.GetWatingRoomList;
             header.ResponseCode = 1;
-            header.DataType = DataTypes.Nothing;
+            header.DataType = DataTypes.None;
             SendData(header);
         }
         private void InternalGetRemoteRoomList(Header header)
@@ -277,7 +277,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.Access,
+                CommandCode = CommandCodes.AccessRequest,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -314,7 +314,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.RemoteStart,
+                CommandCode = CommandCodes.RemoteStartReq,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -386,7 +386,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.ScreenChange,
+                CommandCode = CommandCodes.ScreenModeChange,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -458,7 +458,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.ControlMouse,
+                CommandCode = CommandCodes.MouseControl,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -485,7 +485,7 @@ namespace CafeRemote.Client.Commanders
             var header = new HeaderV1(owner)
             {
                 TelegrameType = TelegramTypes.RequestTelegram,
-                CommandCode = CommandCodes.ControlKeyboard,
+                CommandCode = CommandCodes.KeyboardControl,
                 ResponseCode = 1
             };
             header.SetData(json, DataTypes.Json);
@@ -595,15 +595,15 @@ namespace CafeRemote.Client.Commanders
             switch (e.ReceiveData.CommandCode)
             {
                     #region Response
-                case CommandCodes.Access:
+                case CommandCodes.AccessRequest:
                     InternalAccessRequestResponsed(e.ReceiveData);
                     break;
 
-                case CommandCodes.DisPatchDispAccess:
+                case CommandCodes.DisplaySessionAccess:
                     InternalDispAccessResposed(e.ReceiveData);
                     break;
 
-                case CommandCodes.RemoteStart:
+                case CommandCodes.RemoteStartReq:
                     InternalRemoteStartReqResponsed(e.ReceiveData);
                     break;
 
@@ -611,15 +611,15 @@ namespace CafeRemote.Client.Commanders
                     InternalJoinScreenShareResponsed(e.ReceiveData);
                     break;
 
-                case CommandCodes.GetRemoteRoomList:
+                case CommandCodes.GetWatingRoomList:
                     InternalGetRemoteRoomList(e.ReceiveData);
                     break;
 
-                case CommandCodes.ScreenChange:
+                case CommandCodes.ScreenModeChange:
                     InternalScreenChangeResponsed(e.ReceiveData);
                     break;
 
-                case CommandCodes.ClientSendDisplay:
+                case CommandCodes.DisplaySend:
                     InternalSendImageResposed(e.ReceiveData);
                     break;
 
@@ -628,10 +628,10 @@ namespace CafeRemote.Client.Commanders
                     break;
                     #endregion
 
-                case CommandCodes.ControlMouse: // 응답 필요없음...
+                case CommandCodes.MouseControl: // 응답 필요없음...
                     break;
 
-                case CommandCodes.ControlKeyboard: // 응답 필요없음...
+                case CommandCodes.KeyboardControl: // 응답 필요없음...
                     break;
 
                 default:
@@ -647,11 +647,11 @@ namespace CafeRemote.Client.Commanders
         {
             switch (e.ReceiveData.CommandCode)
             {
-                case CommandCodes.RemoteStart:
+                case CommandCodes.RemoteStartReq:
                     InternalRemoteStartReceived(e.ReceiveData);
                     break;
 
-                case CommandCodes.ClientSendDisplay:
+                case CommandCodes.DisplaySend:
                     InternalDisplaySendReceived(e.ReceiveData);
                     break;
 
@@ -667,15 +667,15 @@ namespace CafeRemote.Client.Commanders
         {
             switch (e.ReceiveData.CommandCode)
             {
-                case CommandCodes.ControlMouse:
+                case CommandCodes.MouseControl:
                     InternalMouseControl(e.ReceiveData);
                     break;
 
-                case CommandCodes.ControlKeyboard:
+                case CommandCodes.KeyboardControl:
                     InternalKeyboardControl(e.ReceiveData);
                     break;
 
-                case CommandCodes.ScreenChange:
+                case CommandCodes.ScreenModeChange:
                     InternalScreenChangeReceived(e.ReceiveData);
                     break;
 

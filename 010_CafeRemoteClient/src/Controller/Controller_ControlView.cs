@@ -250,21 +250,21 @@ namespace CafeRemote.Client.Controller
 
 			this.viewCtrl.MouseDown += (snd, ev) =>
 			{
-				MouseControl(snd, ControlActions.SERVER_MOUSE_DOWN, ev);
+				MouseControl(snd, ControlActions.MouseDown, ev);
 			};
 			this.viewCtrl.MouseUp += (snd, ev) =>
 			{
-				MouseControl(snd, ControlActions.SERVER_MOUSE_UP, ev);
+				MouseControl(snd, ControlActions.MouseUp, ev);
 			};
 			this.viewCtrl.MouseMove += (snd, ev) =>
 			{
 				// Move and wheel events go through the proxy, which raises them back through
 				// ProxyMouseEventRaised. Down and up events go straight to MouseControl.
-				this._mouseMouseEvProxy.AddMouseEvent(new LossMouseEventSenderProxy.MouseEventWrapperArgs(ControlActions.SERVER_MOUSE_MOVE, ev));
+				this._mouseMouseEvProxy.AddMouseEvent(new LossMouseEventSenderProxy.MouseEventWrapperArgs(ControlActions.MouseMove, ev));
 			};
 			this.viewCtrl.MouseWheel += (snd, ev) =>
 			{
-				this._mouseMouseEvProxy.AddMouseEvent(new LossMouseEventSenderProxy.MouseEventWrapperArgs(ControlActions.SERVER_MOUSE_WHEEL, ev));
+				this._mouseMouseEvProxy.AddMouseEvent(new LossMouseEventSenderProxy.MouseEventWrapperArgs(ControlActions.MouseWheel, ev));
 			};
 
 			this.viewCtrl.MouseEnter += (snd, ev) =>
@@ -293,14 +293,14 @@ namespace CafeRemote.Client.Controller
 				// Any key other than Ctrl (17) clears the flag. So the Ctrl toggle on key-up fires
 				// only when Ctrl was the last key pressed, not after a chord such as Ctrl+C.
 				this._isCtrlKeyDown = ev.KeyValue == 17; //ctrl key
-				KeyboardControl(snd, ControlActions.SERVER_KEY_DOWN, ev);
+				KeyboardControl(snd, ControlActions.KeyDown, ev);
 			};
 			this.viewCtrl.KeyUp += (snd, ev) =>
 			{
 				// Forwarding before toggling keeps the remote's Ctrl presses paired. When
 				// stopping, the key-up still goes out while control is active. When starting,
 				// neither the down nor the up was sent.
-				KeyboardControl(snd, ControlActions.SERVER_KEY_UP, ev);
+				KeyboardControl(snd, ControlActions.KeyUp, ev);
 
 				// In click-to-control mode (not mouse-over), a lone Ctrl press and release toggles
 				// control on and off.
@@ -389,19 +389,19 @@ namespace CafeRemote.Client.Controller
 		}
 		private void ScreenAll_Clicked(object sender, EventArgs e)
 		{
-			this.ScreenMode = RemoteScreenMode.ALL_DISPLAY;
+			this.ScreenMode = RemoteScreenMode.All;
 			this.tsScreenAll.Checked = true;
 			this.tsScreen1.Checked = this.tsScreen2.Checked = false;
 		}
 		private void Screen1_Clicked(object sender, EventArgs e)
 		{
-			this.ScreenMode = RemoteScreenMode.FIRST_DISPLAY;
+			this.ScreenMode = RemoteScreenMode.Screen1;
 			this.tsScreen1.Checked = true;
 			this.tsScreenAll.Checked = this.tsScreen2.Checked = false;
 		}
 		private void Screen2_Clicked(object sender, EventArgs e)
 		{
-			this.ScreenMode = RemoteScreenMode.SECOND_DISPLAY;
+			this.ScreenMode = RemoteScreenMode.Screen2;
 			this.tsScreen2.Checked = true;
 			this.tsScreen1.Checked = this.tsScreenAll.Checked = false;
 		}
@@ -426,19 +426,19 @@ namespace CafeRemote.Client.Controller
 
 		private void DispLowQuality_Click(object sender, EventArgs e)
 		{
-			this.DispQuality = DispQualityMode.LOW_QUALITY;
+			this.DispQuality = DispQualityMode.LowQuality;
 			this.tsDispLowQuality.Checked = true;
 			this.tsDispNomalQuality.Checked = this.tsDispHighQuality.Checked = false;
 		}
 		private void DispNomalQuality_Click(object sender, EventArgs e)
 		{
-			this.DispQuality = DispQualityMode.NOMAL_QUALITY;
+			this.DispQuality = DispQualityMode.NomalQuality;
 			this.tsDispNomalQuality.Checked = true;
 			this.tsDispLowQuality.Checked = this.tsDispHighQuality.Checked = false;
 		}
 		private void DispHighQuality_Click(object sender, EventArgs e)
 		{
-			this.DispQuality = DispQualityMode.HIGH_QUALITY;
+			this.DispQuality = DispQualityMode.HeightQuality;
 			this.tsDispHighQuality.Checked = true;
 			this.tsDispLowQuality.Checked = this.tsDispNomalQuality.Checked = false;
 		}

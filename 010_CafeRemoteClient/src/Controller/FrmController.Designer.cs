@@ -50,7 +50,7 @@ namespace CafeRemote.Client.Controller
             this.ctrlControlView.IsMouseOverControl = true;
             this.ctrlControlView.Location = new System.Drawing.Point(0, 0);
             this.ctrlControlView.Name = "ctrlControlView";
-            this.ctrlControlView.ScreenMode = CafeRemote.Core.CommonEnum.RemoteScreenMode.NORMAL;
+            this.ctrlControlView.ScreenMode = CafeRemote.Core.CommonEnum.RemoteScreenMode.All;
             this.ctrlControlView.ShowMyCursor = true;
             this.ctrlControlView.Size = new System.Drawing.Size(1220, 664);
             this.ctrlControlView.TabIndex = 3;

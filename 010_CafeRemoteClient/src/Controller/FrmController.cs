@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using CafeRemote.Core.Data;
-using CafeRemote.Client.Trans;
 using CafeRemote.Client.Enums;
 using CafeRemote.Core;
-using CafeRemote.Core.Helper;
 using Dorverix.Net.Json;
 
 namespace CafeRemote.Client.Controller

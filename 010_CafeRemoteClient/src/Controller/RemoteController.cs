@@ -4,7 +4,6 @@ using CafeRemote.Client.Data;
 using CafeRemote.Core;
 using CafeRemote.Core.CommonEnum;
 using CafeRemote.Core.Commanders.Events;
-using CafeRemote.Core.Command.Datas;
 using CafeRemote.Core.Data;
 using CafeRemote.Core.Log;
 using CafeRemote.Core.Net.Protocols;
@@ -136,15 +135,15 @@ namespace CafeRemote.Client.Controller
             };
 
             ConnectionCheckPeriod = RemoteConfigInfo.Config.ConnectionCheckPeriod;
-            ScreenMode = RemoteScreenMode.Fit;
+            ScreenMode = RemoteScreenMode.All;
 
             string ip = string.Empty;
             string mac = string.Empty;
             DataUtils.GetLocalNetworkInfo(out ip, out mac);
 
             // The controller identifies itself by its local IP, machine name and MAC.
-            LocalInfo = new ClientInfo(RemoteRoomType.RemoteRoom,
-                                       RemoteClientType.Controller,
+            LocalInfo = new ClientInfo(RemoteRoomType.RemoteControl,
+                                       RemoteClientType.Control,
                                        ip,
                                        Environment.MachineName,
                                        mac,
@@ -686,10 +685,10 @@ namespace CafeRemote.Client.Controller
             // The heartbeat is a bare request header with no data.
             Header header = new HeaderV1(this)
             {
-                TelegrameType = Core.Commands.TelegramTypes.Request,
-                CommandCode = Core.Commands.CommandCodes.HeartBeat,
+                TelegrameType = Core.Commands.TelegramTypes.RequestTelegram,
+                CommandCode = Core.Commands.CommandCodes.ConnectionCheck,
                 ResponseCode = (short)Core.Commands.ResponseCodes.Success,
-                DataType = Core.Commands.DataTypes.NotExist
+                DataType = Core.Commands.DataTypes.None
             };
             _mainCmd.SendData(header);
         }

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CafeRemote.Core;
+using Dorverix.Windows;
 
 namespace CafeRemote.Client.ScreenShare
 {

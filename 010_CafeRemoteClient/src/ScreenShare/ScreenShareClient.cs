@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using CafeRemote.Core;
+using Dorverix.Windows;
 using CafeRemote.Core.Log;
 using CafeRemote.Core.Data;
 using CafeRemote.Core.Commanders.Events;
@@ -13,7 +14,6 @@ using CafeRemote.Core.CommonEnum;
 
 
 
-using CafeRemote.Client.Net;
 using CafeRemote.Client.ScreenShare;
 using CafeRemote.Client.Manager;
 using CafeRemote.Client.Commanders;
@@ -134,7 +134,7 @@ namespace CafeRemote.Client.ScreenShare
 
             // Set before connecting, because ClientConnected sends ClientType in the access
             // request.
-            ClientType = RemoteClientType.ScreenShareHost;
+            ClientType = RemoteClientType.Agent;
             RelayServerConnect();
 
         }
@@ -145,7 +145,7 @@ namespace CafeRemote.Client.ScreenShare
         {
             // Kept until the access request succeeds, then sent with the join request.
             m_roomNo = rNo;
-            ClientType = RemoteClientType.ScreejShareViewer;
+            ClientType = RemoteClientType.Spectator;
             RelayServerConnect();
         }
 
@@ -413,7 +413,7 @@ namespace CafeRemote.Client.ScreenShare
                 // Only the viewer acts here. The host waits for RemoteStartReceived.
                 switch (this.ClientType)
                 {
-                    case RemoteClientType.ScreejShareViewer:
+                    case RemoteClientType.Spectator:
                         // The room number must have been given to JoinDispShare before connecting.
                         if (string.IsNullOrEmpty(m_roomNo))
                         {
@@ -466,7 +466,7 @@ namespace CafeRemote.Client.ScreenShare
             string macAddr = string.Empty;
 
             DataUtils.GetLocalNetworkInfo(out localIP, out macAddr);
-            ClientInfo cInfo = new ClientInfo(RemoteRoomType.General, this.ClientType,
+            ClientInfo cInfo = new ClientInfo(RemoteRoomType.ScreenShare, this.ClientType,
                                                 localIP, Environment.MachineName, macAddr, string.Empty, UserId, UserName);
 
             // UserId is generated on its first read if none was set.

@@ -9,7 +9,8 @@ namespace CafeRemote.Core.Commands
         Text  = 2,
         Xml   = 3,
         Json  = 4,
-        File  = 5
+        File  = 5,
+        Bytes = 6  // binary, e.g. DisplayInfo blocks back to back
     }
 
 
@@ -26,6 +27,7 @@ namespace CafeRemote.Core.Commands
         D_Request     = 0x01,
         D_Response    = 0x02,
         D_Notify      = 0x04,
+        RequestTelegram = S_Client | D_Request,
     }
 
     public enum ResponseCodes : short

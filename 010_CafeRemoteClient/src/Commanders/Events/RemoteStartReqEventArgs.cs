@@ -28,9 +28,9 @@ namespace CafeRemote.Client.Commanders.Events
                 {
                     RoomNo = jsonObjs["rNo"].GetStringValue();
                     Password = jsonObjs["pwd"].GetStringValue();
-                    // The argument passes Normal as the fallback value. The Int16 result is cast
+                    // The argument passes All as the fallback value. The Int16 result is cast
                     // to RemoteScreenMode without a range check.
-                    ScreenMode = (RemoteScreenMode)(jsonObjs["scr"].GetInt16Value((Int16)RemoteScreenMode.Normal));
+                    ScreenMode = (RemoteScreenMode)(jsonObjs["scr"].GetInt16Value((Int16)RemoteScreenMode.All));
                 }
             }
         }
