@@ -9,9 +9,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Gallatia.Forms;
-using Dorverix.Windows.Forms.Design;
-using Dorverix.Windows.Forms.Properties;
 
 #endregion Using
 

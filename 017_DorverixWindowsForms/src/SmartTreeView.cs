@@ -2034,7 +2034,7 @@ namespace Dorverix.Windows.Forms
             else
             {
                 ButtonState style = (state & TreeNodeStates.Checked) == TreeNodeStates.Checked ? ButtonState.Checked : ButtonState.Normal;
-                ControlPaint.DrawCheckBox(graphics,
+                System.Windows.Forms.ControlPaint.DrawCheckBox(graphics,
                     bound.X + 2,
                     bound.Y + ((bound.Height - CHECKBOX_WIDTH) / 2),
                     CHECKBOX_WIDTH,

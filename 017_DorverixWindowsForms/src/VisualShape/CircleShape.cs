@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Gallatia.Drawing.Shape;
 using System.Drawing.Imaging;
 
 namespace Dorverix.Windows.Forms.VisualShape

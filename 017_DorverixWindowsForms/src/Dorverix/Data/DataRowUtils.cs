@@ -7,7 +7,7 @@ namespace Dorverix.Data
     /// Static helpers that read typed values from a DataRow and fall back to a default when the
     /// column is absent or holds DBNull.
     /// </summary>
-    public class DataRowUtils
+    public static class DataRowUtils
     {
         public static bool DataRowIsActive(DataRow row)
         {
@@ -48,7 +48,7 @@ namespace Dorverix.Data
                 }
             }
         }
-        public static string GetString(DataRow row, string column, string defaultValue)
+        public static string GetString(this DataRow row, string column, string defaultValue)
         {
             if (!row.Table.Columns.Contains(column))
             {
@@ -72,7 +72,7 @@ namespace Dorverix.Data
             return value;
         }
 
-        public static string GetString(DataRow row, string column)
+        public static string GetString(this DataRow row, string column)
         {
             return GetString(row, column, string.Empty);
         }
@@ -97,7 +97,7 @@ namespace Dorverix.Data
             return GetBoolean(row, column, false);
         }
 
-        public static byte GetByte(DataRow row, string column, byte defaultValue)
+        public static byte GetByte(this DataRow row, string column, byte defaultValue)
         {
             if (!row.Table.Columns.Contains(column))
             {
@@ -110,7 +110,7 @@ namespace Dorverix.Data
             return defaultValue;
         }
 
-        public static byte GetByte(DataRow row, string column)
+        public static byte GetByte(this DataRow row, string column)
         {
             return GetByte(row, column, 0);
         }
@@ -133,7 +133,7 @@ namespace Dorverix.Data
             return GetInt16(row, column, 0);
         }
 
-        public static int GetInt32(DataRow row, string column, int defaultValue)
+        public static int GetInt32(this DataRow row, string column, int defaultValue)
         {
             // Unlike the other getters, this one tolerates a null row and returns the default for
             // a detached row instead of reading it.
@@ -156,7 +156,7 @@ namespace Dorverix.Data
             return defaultValue;
         }
 
-        public static int GetInt32(DataRow row, string column)
+        public static int GetInt32(this DataRow row, string column)
         {
             return GetInt32(row, column, 0);
         }
