@@ -1,0 +1,72 @@
+using System;
+using System.Drawing;
+using System.IO;
+using Dorverix.Windows.Forms;
+using Xunit;
+
+namespace CafeMessenger.Tests.Skin
+{
+    public class EmoticonTests
+    {
+        private static void LoadCatalogue()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "emo_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (var bmp = new Bitmap(4, 4)) bmp.Save(Path.Combine(dir, "smile.png"));
+            File.WriteAllText(Path.Combine(dir, "emoticon.xml"),
+                "<images><tab name=\"face\"><item name=\"smile\" url=\"smile.png\">7</item><item name=\"cry\" url=\"none.png\">8</item></tab></images>");
+            EmoticonUtil.FullPath = dir + Path.DirectorySeparatorChar;
+            EmoticonUtil.Load("emoticon.xml");
+        }
+
+        [Fact]
+        public void CatalogueFindsEmoticonsByTaggedNameAndById()
+        {
+            LoadCatalogue();
+            Assert.Equal(2, EmoticonUtil.Emoticons.Rows.Count);
+
+            var byName = new EmoticonEventArgs("/smile/");
+            EmoticonUtil.FromName(this, byName);
+            Assert.True(byName.HasData);
+            Assert.Equal(7u, byName.Id);
+            Assert.Equal(EmoticonUtil.FullPath + "smile.png", byName.ImageName);
+
+            var byId = new EmoticonEventArgs(8, null, null);
+            EmoticonUtil.FromId(this, byId);
+            Assert.Equal("cry", byId.Name);
+            // Its image file is missing, so there is nothing to draw.
+            Assert.False(byId.HasData);
+        }
+
+        [Fact]
+        public void MessageBoxKeepsFontsLinesAndEmoticonsThroughHtml()
+        {
+            LoadCatalogue();
+            using (var box = new EmoticonRichTextBox())
+            using (var copy = new EmoticonRichTextBox())
+            {
+                box.GetEmoticonInfo += EmoticonUtil.FromName;
+                box.Text = "Hi ";
+                box.Select(box.TextLength, 0);
+                box.InsertEmoticon(new EmoticonEventArgs(7, "smile", null));
+                box.AppendText("\nBye");
+                box.Select(0, 2);
+                box.SelectionFont = new Font(box.Font, FontStyle.Bold);
+
+                EmoticonRichTextBox.UseTinyTag = false;
+                string html = box.WriteHTML(false);
+                EmoticonRichTextBox.UseTinyTag = true;
+                Assert.Contains("emoticon=\"7\"", html);
+                Assert.Equal("Hi /smile/ Bye", EmoticonRichTextBox.ConvertHtmlToText(html, true));
+
+                copy.GetEmoticonInfo += EmoticonUtil.FromId;
+                copy.ReadHTML(html.Replace(" alt=\"/smile/\"", string.Empty));
+                Assert.Equal("Hi /smile/\nBye", copy.WriteEmoticonText());
+                copy.Select(0, 2);
+                Assert.True(copy.SelectionFont.Bold);
+                copy.Select(5, 2);
+                Assert.False(copy.SelectionFont.Bold);
+            }
+        }
+    }
+}
