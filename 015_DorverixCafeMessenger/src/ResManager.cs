@@ -1,9 +1,14 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Resources;
 
 namespace Dorverix.CafeMessenger {
-	public enum IconSize { S16 = 0, S24, S32, S48 };
+	public enum IconSize { S16 = 0, S24, S32, S48,
+		// The names the messenger uses: the normal-mode sizes take 16, the silver-mode sizes 24.
+		Size16 = S16, Normal = S16, BaseSize = S16, Small = S16, ExtraSmall = S16,
+		Size24 = S24, Silver = S24, SilverSize = S24, Middle = S24,
+		Large = S32 };
 
 	/// <summary>
 	/// Static lookups by name across four embedded resource sets. Each ResourceManager is created
@@ -62,6 +67,17 @@ namespace Dorverix.CafeMessenger {
 			return GetIconImage(name, sizestr);
 		}
 
+        public static Bitmap GetIconImage(string name) {
+            return GetIconImage(name, string.Empty);
+        }
+
+        /// <summary>
+        /// Another library's size enum (such as Gallatia.Forms.IconSize) is taken by member name.
+        /// </summary>
+        public static Bitmap GetIconImage(string name, Enum size) {
+            return GetIconImage(name, (IconSize)Enum.Parse(typeof(IconSize), size.ToString()));
+        }
+
         public static Bitmap GetIconImage(string name, string size) {
             // The name is "ico_" + name, plus "_" + size only when size is non-empty. For example
             // ("send", "24") gives "ico_send_24" and ("send", "") gives "ico_send". A missing name
@@ -104,6 +120,10 @@ namespace Dorverix.CafeMessenger {
             if( isSilver ) imgName += "_silver";
             object image = ImageManager.GetObject( imgName );
             return (Bitmap)image;
+        }
+
+        public static Bitmap GetControlImage( string name ) {
+            return GetControlImage( name, false );
         }
 
         public static Bitmap GetControlImage( string name, bool isSilver ) {

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Dorverix.Windows.Forms;
 using System.Xml.Serialization;
-using Utils;
 using Dorverix.Windows;
 
 namespace Dorverix.CafeMessenger

@@ -8,7 +8,6 @@ using System.Drawing;
 
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
-using Dorverix.CafeMessenger.Win32;
 
 namespace Dorverix.CafeMessenger
 {

@@ -11,18 +11,10 @@ using DevExpress.LookAndFeel;
 
 using Dorverix.Windows;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.Core.Manager;
-using Dorverix.CafeMessenger.Client;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Data.Json;
-using Dorverix.CafeMessenger.Client.WebBrowser;
-using Dorverix.CafeMessenger.Client.WebBrowser.XtraBrowser;
-using Dorverix.CafeMessenger.Config;
-using Dorverix.CafeMessenger.Communication;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.Security;
-using Dorverix.CafeMessenger.AppUpdate;
 
 
 namespace Dorverix.CafeMessenger

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.Win32;
 
 namespace Dorverix.CafeMessenger
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 using System.Drawing;
-using CafeMessenger.Resource;
 using System.Drawing.Drawing2D;
 
 namespace Dorverix.CafeMessenger

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Controls;
-using Dorverix.CafeMessenger.Core.Util;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.Windows.Forms;

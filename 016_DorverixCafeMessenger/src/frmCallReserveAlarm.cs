@@ -11,7 +11,6 @@ using Dorverix.Windows.Forms;
 
 using DevExpress.XtraEditors;
 
-using LogUtil = Cafe.Lib.Logger.LogUtil;
 
 namespace Dorverix.CafeMessenger
 {

@@ -12,7 +12,6 @@ using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Data.DataTables;
 
 using Gallatia.Windows.Forms;
-using LogUtil = Cafe.Lib.Logger.LogUtil;
 
 namespace Dorverix.CafeMessenger
 {

@@ -11,8 +11,6 @@ using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.FileInfo;
-using Dorverix.CafeMessenger.Data.MsgContent;
-using Dorverix.CafeMessenger.Resource;
 using Dorverix.CafeMessenger.Properties;
 
 using Gallatia.Windows.Forms;

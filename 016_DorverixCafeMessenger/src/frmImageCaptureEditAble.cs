@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 
 
 using Dorverix.Windows.Forms;
-using LogUtil = Cafe.Lib.Logger.Log;
 
 namespace Dorverix.CafeMessenger {
 	internal class frmImageCaptureEditAble : UxForm {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Commands.Databound;
 using Dorverix.CafeMessenger.Core;
 
 namespace Dorverix.CafeMessenger
@@ -19,11 +18,9 @@ namespace Dorverix.CafeMessenger
     using Data.Info;
     using Handler;
     using Manager;
-    using Parsers;
     using JsonSerializableData;
     using Core.Net;
     using Windows.Forms;
-    using Data.KnownData;
     using Dorverix.CafeMessenger.Controls;
 
     using Dorverix.CafeMessenger.AdditionalPosition;
@@ -32,7 +29,6 @@ namespace Dorverix.CafeMessenger
     using DevExpress.XtraEditors;
     using DevExpress.LookAndFeel;
     using System.Security.Authentication;
-    using DevExpress.Data.Helpers;
     using Newtonsoft.Json;
     
     internal class frmMain : UxForm

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.Extension.Manager;
 using Dorverix.Windows.WM;
 using Dorverix.CafeMessenger.Common;
 

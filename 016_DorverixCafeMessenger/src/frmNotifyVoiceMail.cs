@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.Extension.Manager;
 using Dorverix.Windows.WM;
 
 namespace Dorverix.CafeMessenger

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.Extension.Manager;
 using Dorverix.Windows.WM;
 
 namespace Dorverix.CafeMessenger

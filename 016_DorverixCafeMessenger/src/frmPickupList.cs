@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using Dorverix.Data;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Commands.Controls;
 
 namespace Dorverix.CafeMessenger
 {

@@ -14,7 +14,6 @@ using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CC;
 using Dorverix.Windows;
 
 namespace Dorverix.CafeMessenger

@@ -6,20 +6,16 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
-using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Customization;
-using DevExpress.XtraLayout.Utils;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Drawing;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.Windows.Forms;
-using Dorverix.Windows.Forms.SkinUtil;
+using static Dorverix.Windows.Forms.SkinUtil;
 using Microsoft.CSharp;
 
 namespace Dorverix.CafeMessenger {
-	internal partial class frmUserDetailInfoDragAble : Dorverix.Windows.Forms.SkinUtil.UxForm, ISupportPicture {
+	internal partial class frmUserDetailInfoDragAble : UxForm, ISupportPicture {
 		public string OriginUserId {
 			get { return _info.OriginUserId; }
 		}

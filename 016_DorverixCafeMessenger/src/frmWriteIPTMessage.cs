@@ -13,16 +13,10 @@ using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.Enums;
-using Dorverix.CafeMessenger.Extensions;
 using Dorverix.CafeMessenger.Handler;
-using Dorverix.CafeMessenger.Helpers.Common;
-using Dorverix.CafeMessenger.Helpers.UIUtility;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.Preference;
 using Dorverix.Windows.Forms;
-using Dorverix.Windows.Forms.Extension;
 
 namespace Dorverix.CafeMessenger {
 	internal class frmWriteIPTMessage : UxForm {

@@ -17,7 +17,6 @@ namespace Dorverix.CafeMessenger
     using Dorverix.CafeMessenger.Core;
     using Dorverix.CafeMessenger.Data;
     using Dorverix.CafeMessenger.Data.Info;
-    using Dorverix.CafeMessenger.Forms;
     using Dorverix.CafeMessenger.Manager;
     using Dorverix.Windows.Forms;
 

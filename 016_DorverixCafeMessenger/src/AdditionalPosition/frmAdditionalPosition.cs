@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Dorverix.CafeMessenger.Hierarchy;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using LogUtil;
 
 
 namespace Dorverix.CafeMessenger.AdditionalPosition

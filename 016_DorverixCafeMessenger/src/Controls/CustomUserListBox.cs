@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Dorverix.CafeMessenger.Controls.Resource;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.Windows.Forms;
 using Dorverix.Windows.Forms.Skin;

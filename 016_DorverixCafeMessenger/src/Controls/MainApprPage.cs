@@ -8,9 +8,7 @@ using Dorverix.CafeMessenger.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.Data.Common;
 using Dorverix.CafeMessenger.Biz;
-using Dorverix.CafeMessenger.SiteService.Approval;
 using Dorverix.CafeMessenger.SiteService.Appr;
 
 namespace Dorverix.CafeMessenger.Controls

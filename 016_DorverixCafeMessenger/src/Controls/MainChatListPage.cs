@@ -9,18 +9,16 @@ using System.Windows.Forms.Integration;
 using Dorverix.CafeMessenger.Data;
 using System.Threading;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.Manager.ChatDataManager;
+using static Dorverix.CafeMessenger.Manager.ChatDataManager;
 using Dorverix.CafeMessenger.Drawing;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 using Dorverix.CafeMessenger.WpfControls.ChatControls;
 using Dorverix.CafeMessenger.WpfControls.ChatControls.Model;
-using Dorverix.CafeMessenger.SystemData;
 
 
 namespace Dorverix.CafeMessenger.Controls
 {
-    using setting = SystemLoader.Environment;
     /// <summary>
     /// Page that lists chat rooms in a WPF ChatRoomListView hosted in an ElementHost. It follows
     /// ChatDataManager events to keep rows current. Through ISupportPicture it receives profile
@@ -29,6 +27,7 @@ namespace Dorverix.CafeMessenger.Controls
     [DesignTimeVisible(false)]
     internal class MainChatListPage : UserControl, IMainPage, ISupportPicture
     {
+        private static Data.EnvironmentInfo setting => SystemLoader.Environment;
 
         public static MainChatListPage FromMainPageInfo(MainPageInfo info)
         {

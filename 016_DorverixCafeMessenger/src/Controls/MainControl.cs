@@ -10,7 +10,6 @@ namespace Dorverix.CafeMessenger.Controls
     using System.Windows.Forms;
 
     using Dorverix.CafeMessenger.Commands.Events;
-    using Dorverix.CafeMessenger.Controls.Utils;
     using Dorverix.CafeMessenger.Data;
     using Dorverix.CafeMessenger.Data.Info;
     using Dorverix.CafeMessenger.EtcForms;

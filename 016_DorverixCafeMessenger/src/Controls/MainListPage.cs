@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using DevExpress.XtraNavBar;
 
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.SystemData;
-using Dorverix.CafeMessenger.Manager.MenuDataManager;
 
-using setting = Dorverix.CafeMessenger.SystemLoader.Environment;
 
 namespace Dorverix.CafeMessenger.Controls
 {

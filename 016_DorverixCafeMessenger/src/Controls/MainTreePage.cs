@@ -14,7 +14,6 @@ using DevExpress.XtraEditors;
 
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Controls.Properties;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
@@ -25,9 +24,7 @@ using Dorverix.CafeMessenger.Manager;
 using Dorverix.Data;
 using Dorverix.Windows;
 using Dorverix.Windows.Forms;
-using Dorverix.Windows.Forms.ContextMenus;
 using Dorverix.Windows.Forms.Skin;
-using Dorverix.Windows.Forms.Utils;
 
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
 using TreeNodeCollection = Dorverix.Windows.Forms.TreeNodeCollection;

@@ -7,14 +7,13 @@ using System.Windows.Forms;
 using Gallatia.Windows.Forms;
 using DevExpress.XtraEditors;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Controls.Extension;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Data.FileInfo;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 using Dorverix.CafeMessenger.Security;
 
 namespace Dorverix.CafeMessenger.Controls

@@ -12,7 +12,7 @@ using Dorverix.CafeMessenger.Handler;
 using Dorverix.Drawing;
 using Dorverix.Windows.Forms;
 using System.Windows.Forms;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 
 namespace Dorverix.CafeMessenger.Controls
 {

@@ -17,7 +17,7 @@ using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.Data;
 using Dorverix.CafeMessenger;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 
 namespace Dorverix.CafeMessenger.Controls
 {

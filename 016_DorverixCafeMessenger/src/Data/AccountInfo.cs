@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 
 using Dorverix.Net.Json;
 

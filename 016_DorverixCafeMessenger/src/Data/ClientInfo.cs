@@ -10,7 +10,6 @@ using Gallatia.Windows.Forms;
 
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
-using Dorverix.CafeMessenger.Data.Interfaces;
 using Dorverix.CafeMessenger.Tools;
 
 namespace Dorverix.CafeMessenger.Data

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 using Dorverix.CafeMessenger.Security;
 using Dorverix.Net.Json;
 using Dorverix.Windows.Forms;

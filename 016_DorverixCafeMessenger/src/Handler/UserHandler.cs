@@ -8,12 +8,9 @@ using Dorverix.Data;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.StateObject;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.Events;
-using LogUtil = Dorverix.Libs.Logger.LogUtil;
 
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
 

@@ -7,7 +7,6 @@ using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Biz;
 using Dorverix.CafeMessenger.WpfControls.Enums;
 
-using LogUtil;
 using Dorverix.CafeMessenger.Controls;
 
 namespace Dorverix.CafeMessenger.Manager

@@ -8,7 +8,6 @@ using System.IO;
 
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Manager.ExternalLink;
-using Dorverix.CafeMessenger.Manager.Configuration;
 
 namespace Dorverix.CafeMessenger.Manager {
 	/// <summary>

@@ -13,11 +13,9 @@ using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 
 using Dorverix.CafeMessenger.Controls;
-using Dorverix.CafeMessenger.Controls.Base;
 
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.Core.Queue;
 
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;

@@ -5,7 +5,6 @@ namespace Dorverix.CafeMessenger.Manager
     using Dorverix.CafeMessenger.Data;
     using Dorverix.CafeMessenger.Data.Info;
     using System.IO;
-    using Dorverix.CafeMessenger.ClientCore;
 
     internal class ExtBuddyListUploader
     {

@@ -17,11 +17,9 @@ using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.CafeMessenger.Manager.ExternalLink;
-using Dorverix.CafeMessenger.Package.Manager;
 using Dorverix.CafeMessenger.UnifiedBox;
 using Dorverix.Windows;
 using Dorverix.Windows.Forms;
-using Dorverix.Windows.Forms.Usc;
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
 
 namespace Dorverix.CafeMessenger.Manager

@@ -6,7 +6,6 @@ using Dorverix.CafeMessenger.Data.Info;
 using DevExpress.XtraEditors;
 using Dorverix.Windows;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Data.Extensions;
 using Dorverix.CafeMessenger.Commands.Events;
 
 namespace Dorverix.CafeMessenger.Manager

@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using DevExpress.XtraEditors;
-using Dorverix.CafeMessenger.Common.PagedData;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Control;
-using Dorverix.CafeMessenger.ClientCore;
-using Dorverix.CafeMessenger.Core.Service;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Common;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Remote;
-using Dorverix.CafeMessenger.Common.Net.Json;
-using Dorverix.CafeMessenger.Resource;
 using Dorverix.CafeMessenger.Remote.RunRemote;
 
 namespace Dorverix.CafeMessenger.Manager

@@ -3,19 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Commands.Handlers;
-using Dorverix.CafeMessenger.CoreV2;
-using Dorverix.CafeMessenger.Communication.ServiceCommands;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Data.LoginSorting;
 using Dorverix.CafeMessenger.Controls;
-using Dorverix.CafeMessenger.Compression;
-using Dorverix.CafeMessenger.ClientCore;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using System.Drawing;
-using LogUtil;
-using Dorverix.Util;
 using Cafe.Lib.Logger;
 
 namespace Dorverix.CafeMessenger.UnifiedBox

@@ -9,7 +9,6 @@ using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.Model;
 using System.Collections.Concurrent;
 
 namespace Dorverix.CafeMessenger.UnifiedBox

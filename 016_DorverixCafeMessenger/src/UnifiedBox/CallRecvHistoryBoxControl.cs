@@ -8,10 +8,8 @@ using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Cafe.Common;
 using Dorverix.CafeMessenger.Commands.Events;
 using System.Diagnostics.Contracts;
-using Dorverix.CafeMessenger.Commands.EventHandlers;
 using Dorverix.CafeMessenger.Core;
 
 namespace Dorverix.CafeMessenger.UnifiedBox

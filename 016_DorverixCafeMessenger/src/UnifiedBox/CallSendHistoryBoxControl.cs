@@ -9,7 +9,6 @@ using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.Plugin;
 
 namespace Dorverix.CafeMessenger.UnifiedBox
 {

@@ -1,4 +1,3 @@
-using Dorverix.CafeMessenger.Resource;
 
 namespace Dorverix.CafeMessenger.UnifiedBox
 {

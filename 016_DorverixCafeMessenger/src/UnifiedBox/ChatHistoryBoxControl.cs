@@ -9,28 +9,17 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
-using Dorverix.CafeMessenger.CommandProcessor;
 using Dorverix.CafeMessenger.Controls;
-using Dorverix.CafeMessenger.Controls.Util;
-using Dorverix.CafeMessenger.Core.Protocol;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Chat;
-using Dorverix.CafeMessenger.Data.Contact;
-using Dorverix.CafeMessenger.Data.History;
-using Dorverix.CafeMessenger.FormLinker.Events;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.JsonSerializableData.GroupArchives;
-using Dorverix.CafeMessenger.JsonSerializableData.Statistics;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.Resource;
 using Dorverix.CafeMessenger.WpfControls.ChatControls;
-using Dorverix.CafeMessenger.ProgressBarUtil;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using Dorverix.CafeMessenger.WpfControls.ChatControls.Model;
 using Dorverix.CafeMessenger.WpfControls.Data;
 using Dorverix.CafeMessenger.Core.Net;
-using Dorverix.CafeMessenger.FileTransmit;
 using Dorverix.CafeMessenger.Data.FileInfo;
 
 namespace Dorverix.CafeMessenger.UnifiedBox

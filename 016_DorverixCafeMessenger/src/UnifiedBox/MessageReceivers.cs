@@ -8,11 +8,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
     using Dorverix.CafeMessenger.Controls;
     using Dorverix.CafeMessenger.Data;
     using Dorverix.CafeMessenger.Data.DataTables;
-    using Dorverix.CafeMessenger.Data.Message;
     using Dorverix.CafeMessenger.JsonSerializableData;
-    using Dorverix.CafeMessenger.Schema;
-    using Dorverix.CafeMessenger.UnifiedBox.Helpers;
-    using Dorverix.CafeMessenger.Utils;
     
     /// <summary>
     /// User List Box

@@ -1,7 +1,5 @@
 namespace Dorverix.CafeMessenger.UnifiedBox
 {
-    using Gallatia.Base;
-    using Gallatia.Framework;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -20,7 +18,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
     using Dorverix.CafeMessenger.Handler;
     using Dorverix.CafeMessenger.JsonSerializableData;
     using Dorverix.CafeMessenger.Manager;
-    using Dorverix.CafeMessenger.Manager.DataManager;
+    using static Dorverix.CafeMessenger.Manager.DataManager;
     using Dorverix.Windows.Forms;
 
     /// <summary>

@@ -16,8 +16,6 @@ using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.UnifiedBox.Win8;
-using Dorverix.Util;
 using Dorverix.Windows.Forms;
 
 #endregion

@@ -12,7 +12,6 @@ using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Handler;
-using Dorverix.CafeMessenger.Interface;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Properties;
 

@@ -1,4 +1,3 @@
-using Dorverix.CafeMessenger.Skins;
 
 namespace Dorverix.CafeMessenger.UnifiedBox
 {

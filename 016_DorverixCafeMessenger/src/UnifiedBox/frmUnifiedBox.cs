@@ -6,14 +6,12 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.Extentions;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.Skins;
 
 namespace Dorverix.CafeMessenger.UnifiedBox
 {
-    internal partial class frmUnifiedBox : Gallatia.Forms.UxForm
+    internal partial class frmUnifiedBox : UxForm
     {
         /// <summary>
         /// Setting the skin color also pushes it to every page control and the side menu, so all

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 using System.ComponentModel;
 
 namespace Dorverix.CafeMessenger.Controls.Remote

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Dorverix.Net.Json;
-using LogUtil = Dorverix.CafeMessenger.Data.LogUtil;
 
 namespace Dorverix.CafeMessenger.Manager.ExternalLink
 {

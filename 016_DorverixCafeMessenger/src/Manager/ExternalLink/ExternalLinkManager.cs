@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dorverix.CafeMessenger.ClientCore;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.Net.Json;
