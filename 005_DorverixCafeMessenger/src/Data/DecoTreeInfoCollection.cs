@@ -5,7 +5,6 @@ using System.Text;
 using System.Xml;
 using System.IO;
 
-using Dorverix.CafeMessenger.Utils;
 
 namespace Dorverix.CafeMessenger.Data
 {
