@@ -55,6 +55,8 @@ namespace DevExpress.XtraBars
             View.Available = shown;
             if (Separator != null)
                 Separator.Available = shown;
+            if (View.Owner != null)
+                View.Owner.PerformLayout();
         }
     }
 

@@ -131,17 +131,11 @@ namespace DevExpress.XtraBars
 
         internal virtual void UpdateView(ToolStripItem view, BarItemLink link, bool inMenu)
         {
-            view.Name = Name;
-            view.Text = Caption;
-            view.Enabled = Enabled;
-            view.ToolTipText = Hint;
-            view.AutoToolTip = false;
-            view.Image = (!inMenu && LargeGlyph != null && UsesLargeGlyph) ? LargeGlyph : Glyph;
-            view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
+            // Font, image and display style go first: the item measures itself when its text is set.
             Font font = Appearance.Font ?? Manager?.Controller?.AppearancesBar.ItemsFont;
             if (font != null)
                 view.Font = font;
-
+            view.Image = (!inMenu && LargeGlyph != null && UsesLargeGlyph) ? LargeGlyph : Glyph;
             BarItemPaintStyle style = link.UserPaintStyle ?? PaintStyle;
             if (inMenu || style == BarItemPaintStyle.CaptionGlyph)
                 view.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
@@ -149,6 +143,12 @@ namespace DevExpress.XtraBars
                 view.DisplayStyle = ToolStripItemDisplayStyle.Text;
             else
                 view.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            view.Name = Name;
+            view.Text = Caption;
+            view.Enabled = Enabled;
+            view.ToolTipText = Hint;
+            view.AutoToolTip = false;
+            view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
 
             ToolStripMenuItem menuItem = view as ToolStripMenuItem;
             if (menuItem != null)
