@@ -10,6 +10,10 @@ namespace Dorverix.CafeMessenger
         Modify = 2,
         Delete = 3,
         Move = 4,
+        ADD = Add,
+        MODIFY = Modify,
+        DELETE = Delete,
+        MOVE = Move,
     }
 
     /// <summary>
@@ -19,5 +23,9 @@ namespace Dorverix.CafeMessenger
     {
         Group = 1,
         BookMark = 2,
+        GROUP = Group,
+        Project = Group,
+        PAGE = BookMark,
+        URL = BookMark,
     }
 }

@@ -1,22 +1,9 @@
 using Cafe.Lib.Logger;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
-using Dorverix.CafeMessenger.Constants;
 using Dorverix.CafeMessenger.Core.Commands;
-using Dorverix.CafeMessenger.Core.Commands.Builder;
-using Dorverix.CafeMessenger.Core.Commands.Chat;
-using Dorverix.CafeMessenger.Core.Commands.Enums;
-using Dorverix.CafeMessenger.Core.Commands.Remote;
-using Dorverix.CafeMessenger.Core.Interfaces;
-using Dorverix.CafeMessenger.Core.Interfaces.SDK;
-using Dorverix.CafeMessenger.Enums;
-using Dorverix.CafeMessenger.Models;
-using Dorverix.CafeMessenger.Properties;
 using System;
 using System.Web;
-using Dorverix.CafeMessenger.Commands.Events.Stat;
-using Dorverix.CafeMessenger.Commands.Events.Phone;
-using StatTransferResult = Dorverix.CafeMessenger.Commands.Models.StatTransferResult;
 
 namespace Dorverix.CafeMessenger.Commands {
     /// <summary>

@@ -1,4 +1,3 @@
-using Dorverix.CafeMessenger.Client;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
 using System;
 using System.Collections.Generic;

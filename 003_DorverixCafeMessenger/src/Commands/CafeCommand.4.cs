@@ -6,15 +6,8 @@ using System.Windows.Forms;
 using System.Management;
 using Cafe.Lib.Logger;
 using Dorverix.Net.Json;
-using Dorverix.Controls;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Notifications.Events;
-using Dorverix.CafeMessenger.DataAccess;
-using Dorverix.CafeMessenger.Utils;
-using Dorverix.CafeMessenger.Comm.HttpMessages.Commands;
-using Dorverix.CafeMessenger.Comm.HttpMessages.Commands.Results;
-using Dorverix.CafeMessenger.Comm.HttpMessages.Broadcasts;
 
 
 namespace Dorverix.CafeMessenger.Commands

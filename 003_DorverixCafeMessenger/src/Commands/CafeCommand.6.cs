@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dorverix.CafeMessenger.Commands.CommandEvents;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Data;

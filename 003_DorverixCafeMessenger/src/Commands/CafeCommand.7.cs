@@ -10,6 +10,8 @@ using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.Net.Json;
 
+using CommandType = Dorverix.CafeMessenger.Core.Commands.CommandType;
+
 namespace Dorverix.CafeMessenger.Commands
 {
     public partial class CafeCommand : CafeCommandBase

@@ -11,6 +11,8 @@ namespace Dorverix.CafeMessenger.Commands {
 	using Dorverix.CafeMessenger.Data.DataTables;
 	using Dorverix.CafeMessenger.Data.Info;
 	using Dorverix.Net.Json;
+
+	using CommandType = Dorverix.CafeMessenger.Core.Commands.CommandType;
 	
 	partial class CafeCommand {
 		private sealed partial class UnifiedBox : Base {

@@ -13,6 +13,8 @@ using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Commands.Headers;
 using Dorverix.Net.Json;
 
+using CommandType = Dorverix.CafeMessenger.Core.Commands.CommandType;
+
 namespace Dorverix.CafeMessenger.Commands
 {
     public partial class CafeCommand : CafeCommandBase

@@ -2,24 +2,11 @@ using System;
 using System.Windows.Forms;
 
 using Newtonsoft.Json;
-using Dorverix.CafeMessenger.Commands.Requests.Chat;
-using Dorverix.CafeMessenger.Commands.Requests.Queue;
-using Dorverix.CafeMessenger.Commands.Requests.CafeManager;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
 using Dorverix.CafeMessenger.Data;
-using Dorverix.CafeMessenger.Service;
-using Dorverix.CafeMessenger.Service.Lms;
-using Dorverix.CafeMessenger.Common.Utility;
 using Dorverix.CafeMessenger.Common;
-using Dorverix.CafeMessenger.Common.Json.Model;
-using Dorverix.CafeMessenger.Common.Json.Model.Enums;
-using Dorverix.CafeMessenger.Common.Compress;
 
-using Dorverix.CafeMessenger.Commands.Crypto;
-using Dorverix.CafeMessenger.Commands.Events.Sms;
-using Dorverix.CafeMessenger.Commands.Events.SmsGroup;
-using Dorverix.CafeMessenger.Commands.Events.MultiChannel;
 using Cafe.Lib.Logger;
 
 

@@ -4,7 +4,7 @@ using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Commands.Headers;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.LogUtil;
+using static Dorverix.CafeMessenger.LogUtil;
 using Dorverix.Net.Json;
 
 namespace Dorverix.CafeMessenger.Commands

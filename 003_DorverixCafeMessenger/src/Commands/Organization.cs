@@ -18,6 +18,8 @@ namespace Dorverix.CafeMessenger.Commands {
 	using Dorverix.CafeMessenger.Data.Enums;
 	using Dorverix.Net.Json;
 
+	using CommandType = Dorverix.CafeMessenger.Core.Commands.CommandType;
+
 	partial class CafeCommand {
 		private sealed partial class Organization : Base {
 			/// <summary>

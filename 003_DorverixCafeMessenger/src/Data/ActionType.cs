@@ -9,6 +9,12 @@ namespace Dorverix.CafeMessenger.Data
         Modify,
         Delete,
         Move,
-		UnKnown = 0xFF
+		UnKnown = 0xFF,
+        Insert = Add,
+        Create = Add,
+        Edit = Modify,
+        Remove = Delete,
+        ChangePosition = 4,
+        None = 254,
     }
 }

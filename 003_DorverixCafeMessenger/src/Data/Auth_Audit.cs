@@ -8,5 +8,11 @@ namespace Dorverix.CafeMessenger.Data
         None,
         Active,
         Inactive,
+        NotSet = None,
+        On = Active,
+        Use = Active,
+        Off = Inactive,
+        Block = Inactive,
+        Unauthorize = 3,
     }
 }

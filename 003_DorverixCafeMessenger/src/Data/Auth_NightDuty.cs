@@ -9,5 +9,12 @@ namespace Dorverix.CafeMessenger.Data
         None,
         Active,
         InActive,
+        NotSet = None,
+        On = Active,
+        NightDuty = Active,
+        Off = InActive,
+        Release = InActive,
+        NotUsed = 3,
+        NoPermission = 4,
     }
 }

@@ -8,5 +8,8 @@ namespace Dorverix.CafeMessenger.Data
         None,
         SelectRec,
         AllRec,
+        Manual = SelectRec,
+        Automatic = AllRec,
+        Unauthorize = 3,
     }
 }

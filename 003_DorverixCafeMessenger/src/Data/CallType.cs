@@ -8,6 +8,22 @@ namespace Dorverix.CafeMessenger.Data
         OutBound = 1,
         InBound,
         Missed,
-        All
+        All,
+        ALL = All,
+        MISSED = Missed,
+        MissedCall = Missed,
+        RECEIVED = InBound,
+        RECV = InBound,
+        RecvCall = InBound,
+        CallReceive = InBound,
+        Incoming = InBound,
+        SENT = OutBound,
+        SEND = OutBound,
+        SendCall = OutBound,
+        CallSend = OutBound,
+        Outgoing = OutBound,
+        OutGoingCall = OutBound,
+        Odering = 5,
+        RecvSend = 6,
     }
 }

@@ -13,5 +13,6 @@ namespace Dorverix.CafeMessenger.Data
 
         DESC = 0x00,
         ASC = 0x01,
+        Newest = DATE | DESC,
     }
 }

@@ -7,5 +7,8 @@ namespace Dorverix.CafeMessenger.Data
     {
         Before,
         After,
+        Up = Before,
+        Desc = Before,
+        Down = After,
     }
 }

@@ -6,6 +6,18 @@ namespace Dorverix.CafeMessenger.Data
     public enum DeleteType : byte
     {
         Selected = 1,
-        All
+        All,
+        ALL = All,
+        all = All,
+        AllDelete = All,
+        Send_All = All,
+        SelectedAll = All,
+        BySelected = Selected,
+        SELECTED = Selected,
+        Select = Selected,
+        PART = Selected,
+        Part = Selected,
+        specific = Selected,
+        Send_Selected = Selected,
     }
 }

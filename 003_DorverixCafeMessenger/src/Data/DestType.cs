@@ -7,6 +7,7 @@ namespace Dorverix.CafeMessenger.Data
     {
         UnKnown = 0,
         Server = 1,
-        Client = 2
+        Client = 2,
+        OfflineMessage = 3,
     }
 }

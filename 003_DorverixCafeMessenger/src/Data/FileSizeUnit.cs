@@ -11,6 +11,8 @@ namespace Dorverix.CafeMessenger.Data
         KiloByte,
         MegaByte,
         GigaByte,
-        TeraByte
+        TeraByte,
+        MB = MegaByte,
+        GB = GigaByte,
     }
 }

@@ -13,5 +13,6 @@ namespace Dorverix.CafeMessenger.Data
         /// Post방식
         /// </summary>
         POST = 0x01,
+        Get = GET,
     }
 }

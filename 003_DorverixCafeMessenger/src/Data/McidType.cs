@@ -11,6 +11,11 @@ namespace Dorverix.CafeMessenger.Data
         Multiple = 3,
 
         //for extension numbers
-        Personal = 9
+        Personal = 9,
+        Ad = 4,
+        Comp = 5,
+        Notify = 6,
+        Steering = 7,
+        Surf = 8,
     }
 }

@@ -27,5 +27,19 @@ namespace Dorverix.CafeMessenger.Data
         /// 딸깍불 메시지
         /// </summary>
         IPTMessage,
+        Msg = Message,
+        normal = Message,
+        Normal = Message,
+        Ntc = Notice,
+        SendNotice = Notice,
+        Sync = 5,
+        Chatting = 6,
+        Notify = 7,
+        Group = 8,
+        Phone = 9,
+        User = 10,
+        SMS = 11,
+        UNIFIED = 12,
+        BasicInfo = 13,
     }
 }

@@ -13,6 +13,9 @@ namespace Dorverix.CafeMessenger.Data
         /// <summary>
         /// 수신한 메시지를 전달
         /// </summary>
-        Forword = 0x01
+        Forword = 0x01,
+        Forward = Forword,
+        NewAttach = Send,
+        ForwardAttach = Forword,
     }
 }

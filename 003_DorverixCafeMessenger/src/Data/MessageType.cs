@@ -24,6 +24,15 @@ namespace Dorverix.CafeMessenger.Data
         /// <summary>
         /// 모두
         /// </summary>
-        All = 0x03
+        All = 0x03,
+        ALL = All,
+        all = All,
+        Full = All,
+        SEND = Send,
+        send = Send,
+        RECV = Receive,
+        recieve = Receive,
+        Reseve = 4,
+        NomalMessage = 8,
     }
 }

@@ -243,7 +243,7 @@ namespace Dorverix.CafeMessenger.Data
 		/// </summary>
 		public void Write(DataView view, string fileName)
 		{
-			FileInfo fi = new FileInfo(fileName);
+			System.IO.FileInfo fi = new System.IO.FileInfo(fileName);
 			if (fi.Exists)
 			{
 				fi.Delete();

@@ -7,6 +7,11 @@ namespace Dorverix.CafeMessenger.Data
     {
         NoneRead = 0x01,
         Read = 0x02,
-        All = NoneRead | Read //0x03
+        All = NoneRead | Read, //0x03
+        ALL = All,
+        all = All,
+        None = 0,
+        NEWEST = NoneRead,
+        Auto = 4,
     }
 }

@@ -13,5 +13,6 @@ namespace Dorverix.CafeMessenger.Data
         /// CTI번호
         /// </summary>
         Extension = 0x02,
+        UcPhone = 3,
     }
 }

@@ -22,6 +22,27 @@ namespace Dorverix.CafeMessenger.Data
         /// </summary>
         MobileOnline = 11,
 
-        Unknown = 99
+        Unknown = 99,
+        Online = OnLine,
+        Offline = OffLine,
+        Login = OnLine,
+        Available = OnLine,
+        Mobile = MobileOnline,
+        Invisible = 12,
+        NONE = 20,
+        FREE = 21,
+        RESERVE = 22,
+        CHART_IN = 23,
+        SLEEP = 24,
+        OTHER_WORK = 25,
+        OTHER_MEETING = 26,
+        OFFLINE = 27,
+        NOSAPCHAT = 28,
+        REST = 29,
+        WORK = 30,
+        MEETING = 31,
+        WHEREAVER = 32,
+        RemovedCafeUser = 97,
+        OutGroup = 98,
     }
 }

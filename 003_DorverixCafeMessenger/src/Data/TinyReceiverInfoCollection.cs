@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Dorverix.Lib;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;

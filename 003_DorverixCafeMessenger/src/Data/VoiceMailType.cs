@@ -23,6 +23,11 @@ namespace Dorverix.CafeMessenger.Data
         /// <summary>
         /// ARS
         /// </summary>
-        ARS = 12
+        ARS = 12,
+        Ars = ARS,
+        New = VMS,
+        Num = VMS_ContentNum,
+        REMOTE = 13,
+        VPService = 14,
     }
 }

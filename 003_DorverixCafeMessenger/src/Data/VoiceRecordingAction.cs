@@ -6,6 +6,10 @@ namespace Dorverix.CafeMessenger.Data
     public enum VoiceRecordingAction
     {
         Start = 1,
-        Stop = 2
+        Stop = 2,
+        VoiceRecOn = Start,
+        VoiceRecOff = Stop,
+        VoiceRecAgree = 3,
+        VoiceRecDisAgree = 4,
     }
 }

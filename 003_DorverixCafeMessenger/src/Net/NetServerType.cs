@@ -8,5 +8,6 @@ namespace Dorverix.CafeMessenger.Net
         Cafe = 0,
         File = 1,
         Chatting = 2,
+        UCA = Cafe,
     };
 }

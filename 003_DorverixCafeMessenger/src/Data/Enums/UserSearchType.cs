@@ -15,6 +15,7 @@ namespace  Dorverix.CafeMessenger.Data.Enums
 
         Dept = 8,
 
-        All = 15
+        All = 15,
+        NameOnly = Name,
     }
 }

@@ -1,6 +1,5 @@
 using System;
 
-using Dorverix.Crypto;
 using Dorverix.Net.Json;
 
 namespace Dorverix.CafeMessenger.Data.FileInfo

@@ -1,8 +1,6 @@
 using System;
 using System.Security.Cryptography;
 
-using Dorverix.Lib;
-using Dorverix.Lib.Crypto;
 using Dorverix.IO;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data.DataTables;

@@ -1,5 +1,4 @@
 namespace Dorverix.CafeMessenger.Commands.Events.Chat {
-	using Dorverix.CafeMessenger.Chat;
 	using Dorverix.CafeMessenger.Core.Commands;
 
 	/// <summary>

@@ -1,6 +1,5 @@
 namespace Dorverix.CafeMessenger.Commands.Events.Chat {
 	using System.Collections.Generic;
-	using Dorverix.CafeMessenger.Chat;
 	using Dorverix.CafeMessenger.Core.Commands;
 	using Dorverix.CafeMessenger.JsonSerializableData;
 
