@@ -33,6 +33,23 @@ namespace Dorverix.Windows.Forms
         public string SortKey { get; set; }
     }
 
+    /// <summary>
+    /// Nodes moved onto a target node (a group) of a tree; the messenger sends the move of users
+    /// and groups to the server with it.
+    /// </summary>
+    public class TreeNodeMoveEventArgs : EventArgs
+    {
+        public TreeNodeMoveEventArgs(TreeNode targetNode, TreeNode[] nodes)
+        {
+            TargetNode = targetNode;
+            Nodes = nodes;
+        }
+
+        public TreeNode TargetNode { get; }
+
+        public TreeNode[] Nodes { get; }
+    }
+
     public delegate void MeasureNodeEventHandler(object sender, MeasureNodeEventArgs e);
 
     public delegate void SmartDrawNodeEventHandler(object sender, SmartDrawNodeEventArgs e);
