@@ -469,7 +469,7 @@ namespace Dorverix.CafeMessenger.Commands
                         CafeCommandBase.SessionId = header.SessionId;
 
                     JsonObjectCollection json = Body(e, "CafeCommand.LoginResponse");
-                    Manager.Raise(Manager.LoginSuccess, new LoginEventArgs(CommandDataType.ByJson, json) { Tag = e.Tag });
+                    Manager.Raise(Manager.LoginSuccess, new LoginEventArgs(CommandDataType.ByJson, json) { Tag = e.Tag, Success = true, ResponseCode = header == null ? null : header.ResponseCode });
                     return;
                 }
 

@@ -1,0 +1,61 @@
+// Stand-in for the messenger server: its users, passwords and organisation, read from its data file.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Dorverix.CafeMessenger.MessengerServer
+{
+    /// <summary>
+    /// The organisation the server answers with: groups (gID, gNM, pID, gTY, seq), users
+    /// (loginId, password, uID, uNM, gID and the other user columns) and the authority and
+    /// configuration every login gets.
+    /// </summary>
+    public sealed class MessengerData
+    {
+        public List<JObject> groups { get; set; } = new List<JObject>();
+        public List<JObject> users { get; set; } = new List<JObject>();
+        public JObject authority { get; set; } = new JObject();
+        public JObject userConfig { get; set; } = new JObject();
+
+        public static MessengerData Load(string file)
+        {
+            return JsonConvert.DeserializeObject<MessengerData>(File.ReadAllText(file));
+        }
+
+        public JObject FindLogin(string loginId)
+        {
+            return users.FirstOrDefault(u => (string)u["loginId"] == loginId);
+        }
+
+        public JObject FindUser(string userId)
+        {
+            return users.FirstOrDefault(u => (string)u["uID"] == userId);
+        }
+
+        public JObject FindGroup(int groupId)
+        {
+            return groups.FirstOrDefault(g => (int)g["gID"] == groupId);
+        }
+
+        public IEnumerable<JObject> SubGroups(int groupId)
+        {
+            return groups.Where(g => (int)g["pID"] == groupId && (int)g["gID"] != groupId);
+        }
+
+        public IEnumerable<JObject> Members(int groupId)
+        {
+            return users.Where(u => (int)u["gID"] == groupId);
+        }
+
+        /// <summary>
+        /// How many groups and users a group holds; the tree expands a group only when it has some.
+        /// </summary>
+        public int ChildCount(int groupId)
+        {
+            return SubGroups(groupId).Count() + Members(groupId).Count();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the messenger server (the maker's "UCA" server that CafeCommand talks to).
+// Start: mono MessengerServer.exe [port] [data file]
+//   listens on 127.0.0.1 only; port 7000 and messenger-data.json (beside the exe) by default.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace Dorverix.CafeMessenger.MessengerServer
+{
+    internal static class Program
+    {
+        private static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : MessengerServer.DEFAULT_PORT;
+            string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE);
+
+            MessengerServer server = new MessengerServer(MessengerData.Load(dataFile));
+            server.Start(port);
+            Console.WriteLine("Messenger server stand-in on 127.0.0.1:{0} ({1})", server.Port, dataFile);
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
