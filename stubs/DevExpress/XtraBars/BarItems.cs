@@ -301,7 +301,7 @@ namespace DevExpress.XtraBars
                 {
                     Control editor = EditorOf(link);
                     if (editor != null)
-                        _edit.SetEditorValue(editor, value);
+                        ((RepositoryItem)editor.Parent.Tag).SetEditorValue(editor, value);
                 }
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
@@ -310,22 +310,13 @@ namespace DevExpress.XtraBars
         private static Control EditorOf(BarItemLink link)
         {
             ToolStripControlHost host = link.View as ToolStripControlHost;
-            return host == null ? null : host.Control.Controls[0];
+            return host == null || host.Control.Controls.Count < 2 ? null : host.Control.Controls[0];
         }
 
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu)
         {
-            Panel panel = new Panel { Height = 22, BackColor = Color.Transparent };
-            Control editor = (_edit ?? new RepositoryItemTextEdit()).CreateEditor();
-            editor.Dock = DockStyle.Fill;
-            Label caption = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft };
-            panel.Controls.Add(editor);
-            panel.Controls.Add(caption);
-            if (_edit != null)
-            {
-                _edit.SetEditorValue(editor, _editValue);
-                _edit.HookEditorChanged(editor, delegate { EditValue = _edit.GetEditorValue(editor); });
-            }
+            Panel panel = new Panel { Height = 22 };
+            panel.Controls.Add(new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft });
             return new ToolStripControlHost(panel) { AutoSize = false };
         }
 
@@ -333,11 +324,28 @@ namespace DevExpress.XtraBars
         {
             base.UpdateView(view, link, inMenu);
             Control panel = ((ToolStripControlHost)view).Control;
-            Label caption = (Label)panel.Controls[1];
+            // The designer links the item before it sets Edit, so the editor is made (again) here.
+            RepositoryItem edit = _edit;
+            if (edit != null && panel.Tag != edit)
+            {
+                if (panel.Controls.Count > 1)
+                    panel.Controls[0].Dispose();
+                panel.Tag = edit;
+                Control editor = edit.CreateEditor();
+                editor.Dock = DockStyle.Fill;
+                panel.Controls.Add(editor);
+                editor.BringToFront();
+                edit.SetEditorValue(editor, _editValue);
+                edit.HookEditorChanged(editor, delegate { EditValue = edit.GetEditorValue(editor); });
+            }
+            Label caption = (Label)panel.Controls[panel.Controls.Count - 1];
             BarItemPaintStyle style = link.UserPaintStyle ?? PaintStyle;
             caption.Text = Caption;
-            caption.Visible = style == BarItemPaintStyle.Caption || style == BarItemPaintStyle.CaptionGlyph || inMenu;
-            view.Size = new Size((Width > 0 ? Width : 100) + (caption.Visible ? caption.PreferredWidth : 0), panel.Height);
+            bool showCaption = style == BarItemPaintStyle.Caption || style == BarItemPaintStyle.CaptionGlyph || inMenu;
+            caption.Visible = showCaption;
+            // The host takes the panel's preferred size, which the minimum size sets.
+            panel.MinimumSize = new Size((Width > 0 ? Width : 100) + (showCaption ? caption.PreferredWidth : 0), panel.Height);
+            view.Size = panel.MinimumSize;
         }
     }
 
