@@ -15,6 +15,7 @@ using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.Windows;
+using WM = Dorverix.Windows.WM;
 
 namespace Dorverix.CafeMessenger
 {

@@ -145,11 +145,11 @@ namespace Dorverix.CafeMessenger.Data
                         break;
 
                     case ATTR_FORE_COLOR:
-                        item.ForeColor = Drawing.ColorUtil.ColorFromHexString(attr);
+                        item.ForeColor = Dorverix.Drawing.ColorUtil.ColorFromHexString(attr);
                         break;
 
                     case ATTR_BACK_COLOR:
-                        item.BackColor = Drawing.ColorUtil.ColorFromHexString(attr);
+                        item.BackColor = Dorverix.Drawing.ColorUtil.ColorFromHexString(attr);
                         break;
 
                     case ATTR_PADDING:
@@ -179,11 +179,11 @@ namespace Dorverix.CafeMessenger.Data
                         break;
 
                     case ATTR_FORE_COLOR:
-                        writer.WriteAttributeString(key, Drawing.ColorUtil.ColorToHexString(item.ForeColor));
+                        writer.WriteAttributeString(key, Dorverix.Drawing.ColorUtil.ColorToHexString(item.ForeColor));
                         break;
 
                     case ATTR_BACK_COLOR:
-                        writer.WriteAttributeString(key, Drawing.ColorUtil.ColorToHexString(item.BackColor));
+                        writer.WriteAttributeString(key, Dorverix.Drawing.ColorUtil.ColorToHexString(item.BackColor));
                         break;
 
                     case ATTR_PADDING:

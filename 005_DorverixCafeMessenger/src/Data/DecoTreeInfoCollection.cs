@@ -102,7 +102,7 @@ namespace Dorverix.CafeMessenger.Data
             if(!File.Exists(fileName)) {
                 return;
             }
-            FileInfo fileInfo = new FileInfo(fileName);            
+            System.IO.FileInfo fileInfo = new System.IO.FileInfo(fileName);            
             FileStream stream = null;
             try {
                 stream = fileInfo.OpenRead();
@@ -186,7 +186,7 @@ namespace Dorverix.CafeMessenger.Data
         /// </summary>
         public void WriteXml(string fileName)
         {
-            FileInfo fileInfo = new FileInfo(fileName);
+            System.IO.FileInfo fileInfo = new System.IO.FileInfo(fileName);
             if(fileInfo.Exists) {
                 fileInfo.Delete();
             }

@@ -57,7 +57,7 @@ namespace Dorverix.CafeMessenger.Data
             // Cleared first so a missing file or unparsable content leaves an empty ID.
             LoginId = string.Empty;
 
-            FileInfo fi = new FileInfo(FullPath);
+            System.IO.FileInfo fi = new System.IO.FileInfo(FullPath);
 			if (!fi.Exists)
             {
                 return;
@@ -118,7 +118,7 @@ namespace Dorverix.CafeMessenger.Data
         /// </summary>
         private string GetPassowrdFromFile()
         {
-            FileInfo fi = new FileInfo(FullPath);
+            System.IO.FileInfo fi = new System.IO.FileInfo(FullPath);
             
             if (!fi.Exists)
             {

@@ -14,6 +14,7 @@ using Dorverix.CafeMessenger.Tools;
 
 namespace Dorverix.CafeMessenger.Data
 {
+    using Net = Dorverix.Net;
     #region << SortInfo >>
 
     /// <summary>

@@ -123,10 +123,10 @@ namespace Dorverix.CafeMessenger.Data
         /// <summary>사용자 정보로 값 읽기</summary>
         public void Read()
         {
-            FileInfo envFileName = new FileInfo(FullPath);
+            System.IO.FileInfo envFileName = new System.IO.FileInfo(FullPath);
             // The plain copy is this same path with every trailing 'x' removed. For example,
             // "env.datx" gives "env.dat".
-            FileInfo completeFileName = new FileInfo(FullPath.TrimEnd('x'));
+            System.IO.FileInfo completeFileName = new System.IO.FileInfo(FullPath.TrimEnd('x'));
 
             #region 삭제되지 않은 x파일이 있을 시 암호화된 환경파일 생성 (업그레이드시 루틴 존재하지 않도록 추가)
 
@@ -421,7 +421,6 @@ namespace Dorverix.CafeMessenger.Data
             {
                 JsonObjectCollection obj = new JsonObjectCollection
                 {
-                    Name = Name,
                     new JsonBooleanValue("bcAS", AutoStart),
                     new JsonBooleanValue("bcIS", SavedId),
                     new JsonBooleanValue("bcAL", AutoLogin),
@@ -434,6 +433,7 @@ namespace Dorverix.CafeMessenger.Data
                     new JsonStringValue("DP", DownPath),
                     new JsonBooleanValue("bcUSM", UseSilverMode),
                 };
+                obj.Name = Name;
 
                 // Writing this section also saves the language outside the encrypted file, as a
                 // side effect.
@@ -556,10 +556,10 @@ namespace Dorverix.CafeMessenger.Data
             {
                 JsonObjectCollection obj = new JsonObjectCollection
                 {
-                    Name = Name,
                     new JsonNumericValue("CSM", (byte) ChatSave),
                     new JsonBooleanValue("CTM", ChatTopMost)
                 };
+                obj.Name = Name;
 
                 return obj;
             }
@@ -713,7 +713,6 @@ namespace Dorverix.CafeMessenger.Data
             {
                 JsonObjectCollection obj = new JsonObjectCollection
                 {
-                    Name = Name,
                     new JsonBooleanValue("atCH", AlertChat),
                     new JsonNumericValue("atCHA", (byte) AlertChatAction),
                     new JsonBooleanValue("atSM", AlertSms),
@@ -729,6 +728,7 @@ namespace Dorverix.CafeMessenger.Data
                     new JsonStringValue("snCH", SoundChat.ToString()),
                     new JsonStringValue("snSM", SoundSms.ToString())
                 };
+                obj.Name = Name;
 
                 return obj;
             }
@@ -875,12 +875,12 @@ namespace Dorverix.CafeMessenger.Data
             {
                 JsonObjectCollection obj = new JsonObjectCollection
                 {
-                    Name = Name,
                     new JsonBooleanValue("atCA", AlertCall),
                     new JsonBooleanValue("atMC", AlertMissCall),
                     new JsonNumericValue("atMCA", (byte) AlertMissCallAction),
                     new JsonBooleanValue("PC", PickupConfirm),
                 };
+                obj.Name = Name;
 
                 return obj;
             }
@@ -1063,7 +1063,6 @@ namespace Dorverix.CafeMessenger.Data
             {
                 JsonObjectCollection obj = new JsonObjectCollection
                 {
-                    Name = Name,
                     new JsonStringValue("CF", ClientUtils.FontToString(ChatFont, _chatColor)),
                     new JsonStringValue("MF", ClientUtils.FontToString(MessageFont, _msgColor)),
                     new JsonNumericValue("MsgUsrVw", (int) MessageUserViewMode),
@@ -1080,6 +1079,7 @@ namespace Dorverix.CafeMessenger.Data
                     new JsonBooleanValue("bcUNS", UseNameSort),
                     new JsonBooleanValue("DLAT", DialingFormAlwaysTop),
                 };
+                obj.Name = Name;
 
                 return obj;
             }

@@ -10,6 +10,10 @@ namespace Dorverix.CafeMessenger.Data
 		Shortcut,
 		DORRODOR_AutoSSO,
 		SSO,
-		FastLogin
+		FastLogin,
+		// The other names the callers use for the same options.
+		Normal = None,
+		Auto = AutoLogin,
+		DorrodorSso = DORRODOR_AutoSSO
 	}
 }

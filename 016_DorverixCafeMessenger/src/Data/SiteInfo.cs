@@ -135,10 +135,10 @@ namespace Dorverix.CafeMessenger.Data
 		/// </summary>
 		public void Read()
 		{
-			FileInfo fi = new FileInfo(FullPath);
+			System.IO.FileInfo fi = new System.IO.FileInfo(FullPath);
 			// The plain-text import file is the settings path with every trailing 'x' removed, so
 			// for example both "site.jsx" and "site.jsxx" map to "site.js".
-			FileInfo txtFi = new FileInfo(FullPath.TrimEnd('x'));
+			System.IO.FileInfo txtFi = new System.IO.FileInfo(FullPath.TrimEnd('x'));
 			// Only a non-empty plain file is imported. It is emptied afterwards, so later calls
 			// skip this block and the encrypted file stays the only source.
 			if(txtFi.Exists && txtFi.Length > 0)

@@ -7,6 +7,7 @@ using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Biz;
 using Dorverix.CafeMessenger.WpfControls.Enums;
 
+using static Dorverix.CafeMessenger.LogUtil;
 using Dorverix.CafeMessenger.Controls;
 
 namespace Dorverix.CafeMessenger.Manager

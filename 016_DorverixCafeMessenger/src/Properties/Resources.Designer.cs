@@ -91,6 +91,13 @@ namespace Dorverix.CafeMessenger.Properties {
             }
         }
         
+        public static global::System.Drawing.Bitmap ctrl_emoticon_tab_btn {
+            get {
+                object obj = ResourceManager.GetObject("ctrl_emoticon_tab_btn", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         public static global::System.Drawing.Bitmap ctrl_unibox_all_del {
             get {
                 object obj = ResourceManager.GetObject("ctrl_unibox_all_del", resourceCulture);

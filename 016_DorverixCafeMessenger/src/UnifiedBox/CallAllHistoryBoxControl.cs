@@ -8,6 +8,7 @@ using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using System.Drawing;
+using static Dorverix.CafeMessenger.LogUtil;
 using Cafe.Lib.Logger;
 
 namespace Dorverix.CafeMessenger.UnifiedBox
@@ -210,7 +211,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                     var item = lvi.Tag as CallData;
                     if (item == null)
                     {
-                        DLog.DLog.ERROR("[RecvMessageBoxControl.SelectedDelete] 받은 메시지 선택 삭제시 일치하는 ListViewItem 없음");
+                        DLog.ERROR("[RecvMessageBoxControl.SelectedDelete] 받은 메시지 선택 삭제시 일치하는 ListViewItem 없음");
                         continue;
                     }
                     else if (i == cnt - 1)

@@ -95,7 +95,7 @@ namespace Dorverix.CafeMessenger.Data.DataTables
         /// </summary>
         public void ReadEmoticon(string fileName)
         {
-            FileInfo fileInfo = new FileInfo(fileName);
+            System.IO.FileInfo fileInfo = new System.IO.FileInfo(fileName);
             if (!fileInfo.Exists)
                 return;
 
