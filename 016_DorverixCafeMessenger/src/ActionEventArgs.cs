@@ -37,6 +37,11 @@ namespace Dorverix.CafeMessenger
         /// Wraps a bare action string in a UxBarItem of kind "control", so Action reads the same
         /// either way. A null source gives an empty name.
         /// </summary>
+        public ActionEventArgs(Control owner, object source, String action)
+            : this(owner, source, action, null)
+        {
+        }
+
         public ActionEventArgs(Control owner, object source, String action, object tag)
             : this(owner, source, new UxBarItem("control", String.Format("{0}",source), action), tag )
         {

@@ -128,8 +128,8 @@ namespace Dorverix.CafeMessenger
 
         private void UserSearch(object sender, EventArgs e)
         {
-            using (Dorverix.CafeMessenger.Handler.frmSearch frm =
-                new Dorverix.CafeMessenger.Handler.frmSearch(Dorverix.CafeMessenger.Handler.frmSearch.OpenType.UserSelect))
+            using (Dorverix.CafeMessenger.frmSearch frm =
+                new Dorverix.CafeMessenger.frmSearch(Dorverix.CafeMessenger.frmSearch.OpenType.UserSelect))
             {
                 // FormClosed fires before ShowDialog returns, so frm and its UserList are still
                 // valid inside the using block.

@@ -10,6 +10,7 @@ namespace Dorverix.CafeMessenger.Controls
     using Dorverix.CafeMessenger;
     using Dorverix.CafeMessenger.Data;
     using Dorverix.CafeMessenger.Data.Info;
+    using DataTables = Dorverix.CafeMessenger.Data.DataTables;
     using static Dorverix.CafeMessenger.LogUtil;
     using Dorverix.CafeMessenger.Properties;
     using Dorverix.Windows.Forms;

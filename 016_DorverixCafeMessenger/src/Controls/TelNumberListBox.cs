@@ -13,6 +13,7 @@ using Dorverix.CafeMessenger.Drawing;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.Data;
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
+using DataTables = Dorverix.CafeMessenger.Data.DataTables;
 
 namespace Dorverix.CafeMessenger.Controls {
     /// <summary>

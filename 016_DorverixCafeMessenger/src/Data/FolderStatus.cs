@@ -10,6 +10,9 @@ namespace Dorverix.CafeMessenger.Data
 		MyGroup,
 		Empty,
 		CloseGreen,
-		OpenGreen
+		OpenGreen,
+		// The folders of my own groups.
+		Special = CloseGreen,
+		SpecialOpen = OpenGreen
 	}
 }

@@ -3,6 +3,7 @@ namespace Dorverix.CafeMessenger.Data
 	internal enum UserJoinType
 	{
 		GroupSelect,
-		UserJoin
+		UserJoin,
+		GroupAdd = GroupSelect
 	}
 }

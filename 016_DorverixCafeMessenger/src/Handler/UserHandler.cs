@@ -13,6 +13,7 @@ using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
 
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
+using TreeNodeType = Dorverix.Windows.Forms.TreeNodeType;
 
 namespace Dorverix.CafeMessenger.Handler
 {

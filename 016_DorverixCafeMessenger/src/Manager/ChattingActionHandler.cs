@@ -6,6 +6,7 @@ using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.Windows.Forms;
+using TreeNode = Dorverix.Windows.Forms.TreeNode;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
 using Dorverix.Data;

@@ -445,7 +445,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             }
             catch (Exception ex)
             {
-                DLog.DLog.DEBUG("[CallAllHistoryBoxControl.CallMemoModifyCompleted] -- {0}", ex.ToString());
+                DLog.DEBUG("[CallAllHistoryBoxControl.CallMemoModifyCompleted] -- {0}", ex.ToString());
             }
         }
 
@@ -553,7 +553,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // Horizontal scrolling never triggers a load.
             if (e.ScrollOrientation != ScrollOrientation.VerticalScroll) return;
 
-            DLog.DLog.DEBUG("[CallHistoryBox.ListSctollChanged] -- Type: {0}, NewVal: {1}, OldVal: {2},  MinVal: {3}, MaxVal: {4}, ViewCount:{5}, {6}",
+            DLog.DEBUG("[CallHistoryBox.ListSctollChanged] -- Type: {0}, NewVal: {1}, OldVal: {2},  MinVal: {3}, MaxVal: {4}, ViewCount:{5}, {6}",
                                                                     e.Type,
                                                                     e.NewValue,
                                                                     e.OldValue,

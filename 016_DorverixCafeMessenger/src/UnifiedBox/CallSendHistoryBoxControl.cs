@@ -33,6 +33,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             }
         }
 
+        /// <summary>Rows asked for per page: the visible rows and five more.</summary>
+        private int UpdateItemCount { get { return ShownCount + 5; } }
+
         public int ShownCount
         {
             get

@@ -866,7 +866,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // Fetches the next page from the current item count, asking for CurrentCount to
             // CurrentCount + 5. With 12 items loaded, that is 12 to 17. With no search text,
             // search type 0 and an empty string are sent.
-            CommandService.GetMessageList(this, GetMessageListCallback
+            SystemLoader.CafeCommand.GetMessageList(this, GetMessageListCallback
                 , MessageClass.SMS, MessageType.Reseve, ReadMode.All
                 , searchStartDate, searchEndDate, CurrentCount, CurrentCount + 5
                 , isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0, isSearch ? searchText : "");
@@ -1011,8 +1011,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.btn_addedFile_1 = new Dorverix.CafeMessenger.Controls.ImageButton();
             this.txt_Message = new Dorverix.Windows.Forms.EmoticonRichTextBox();
             this.pnl_TopControl = new System.Windows.Forms.Panel();
-            this.btn_Save = new Dorverix.CafeMessenger.UnifiedBox.ImageTextButton();
-            this.btn_Print = new Dorverix.CafeMessenger.UnifiedBox.ImageTextButton();
+            this.btn_Save = new Dorverix.CafeMessenger.ImageTextButton();
+            this.btn_Print = new Dorverix.CafeMessenger.ImageTextButton();
             this.pnl_detailSplitter = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();

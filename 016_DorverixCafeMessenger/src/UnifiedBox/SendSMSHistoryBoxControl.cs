@@ -690,8 +690,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.txt_Message = new Dorverix.Windows.Forms.EmoticonRichTextBox();
             this.pnl_TopControl = new System.Windows.Forms.Panel();
             this.pnl_detailSplitter = new System.Windows.Forms.Panel();
-            this.btn_Save = new Dorverix.CafeMessenger.UnifiedBox.ImageTextButton();
-            this.btn_Print = new Dorverix.CafeMessenger.UnifiedBox.ImageTextButton();
+            this.btn_Save = new Dorverix.CafeMessenger.ImageTextButton();
+            this.btn_Print = new Dorverix.CafeMessenger.ImageTextButton();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
