@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Commands;
+using Dorverix.CafeMessenger.Commands.Events;
 
 using DevExpress.XtraEditors;
 

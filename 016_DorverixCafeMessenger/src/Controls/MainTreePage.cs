@@ -28,7 +28,7 @@ using Dorverix.Windows.Forms.Skin;
 
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
 using TreeNodeCollection = Dorverix.Windows.Forms.TreeNodeCollection;
-using SortOrder = Dorverix.Windows.Forms.SortOrder;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Dorverix.CafeMessenger.Controls
 {

@@ -4,6 +4,7 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Info;
 
 namespace Dorverix.CafeMessenger.Manager {
     // 데이터 카운팅을 체크한다.
