@@ -8,15 +8,15 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
+    public enum Trimming { None, EllipsisCharacter }
 
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum FormatType { None, Numeric }
 
     public class AppearanceOptions
     {
         public bool UseFont { get; set; }
         public bool UseBackColor { get; set; }
-        public bool UseForeColor { get; set; }
+        public bool UseBorderColor { get; set; }
     }
 
     public class TextOptions
@@ -37,7 +37,7 @@ namespace DevExpress.Utils
     /// </summary>
     public class AppearanceObject
     {
-        private Color _backColor = Color.Empty, _backColor2 = Color.Empty, _foreColor = Color.Empty;
+        private Color _backColor = Color.Empty, _backColor2 = Color.Empty, _foreColor = Color.Empty, _borderColor = Color.Empty;
         private Font _font;
         private LinearGradientMode _gradientMode = LinearGradientMode.Horizontal;
         private int _lockCount;
@@ -57,6 +57,9 @@ namespace DevExpress.Utils
         public Color BackColor { get { return _backColor; } set { _backColor = value; OnChanged(); } }
         public Color BackColor2 { get { return _backColor2; } set { _backColor2 = value; OnChanged(); } }
         public Color ForeColor { get { return _foreColor; } set { _foreColor = value; OnChanged(); } }
+
+        /// <summary>Kept only: form and panel borders are drawn by the window manager and Windows Forms here.</summary>
+        public Color BorderColor { get { return _borderColor; } set { _borderColor = value; OnChanged(); } }
         public Font Font { get { return _font; } set { _font = value; OnChanged(); } }
         public LinearGradientMode GradientMode { get { return _gradientMode; } set { _gradientMode = value; OnChanged(); } }
 

@@ -17,13 +17,11 @@ namespace DevExpress.XtraTab
 
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page)
+        public TabPageChangedEventArgs(XtraTabPage page)
         {
-            PrevPage = prevPage;
             Page = page;
         }
 
-        public XtraTabPage PrevPage { get; private set; }
         public XtraTabPage Page { get; private set; }
     }
 
@@ -56,8 +54,6 @@ namespace DevExpress.XtraTab
 
     public class XtraTabControl : TabControl
     {
-        private XtraTabPage _selected;
-
         public XtraTabControl()
         {
             DrawMode = TabDrawMode.OwnerDrawFixed;
@@ -74,9 +70,7 @@ namespace DevExpress.XtraTab
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            XtraTabPage previous = _selected;
-            _selected = SelectedTabPage;
-            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, _selected));
+            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(SelectedTabPage));
             Invalidate();
         }
 
@@ -106,11 +100,9 @@ namespace DevExpress.XtraTab.ViewInfo
     {
         public ClosePageButtonEventArgs(object prevPage, IXtraTabPage page)
         {
-            PrevPage = prevPage;
             Page = page;
         }
 
-        public object PrevPage { get; private set; }
         public IXtraTabPage Page { get; private set; }
     }
 }

@@ -119,8 +119,7 @@ namespace CafeMessenger.Tests.Interface
                 PopupMenu popup = new PopupMenu { Manager = manager };
                 BaseMenuUtils.CreatePopupMenu(manager, popup.ItemLinks, "Sid.Mnu_Single", (sender, e) => { });
 
-                Assert.Equal("Only", popup.ItemLinks[0].Item.Caption);
-                Assert.Equal(1, popup.ItemLinks.Count);
+                Assert.Equal(new[] { "Only" }, popup.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
             }
         }
 
@@ -135,7 +134,7 @@ namespace CafeMessenger.Tests.Interface
                 {
                     UIUtils.SizeMode = SizeMode.Silver;
                     BaseMenuUtils.ResetMenuSizeMode(bar.ItemLinks);
-                    Assert.Equal(24, bar.ItemLinks[0].Item.Glyph.Width);
+                    Assert.Equal(24, bar.ItemLinks.Cast<BarItemLink>().First().Item.Glyph.Width);
                     Assert.Equal(24, StripOf(form).Items.OfType<ToolStripButton>().First().Image.Width);
                 }
                 finally

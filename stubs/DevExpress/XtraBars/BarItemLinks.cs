@@ -81,8 +81,6 @@ namespace DevExpress.XtraBars
 
         public int Count { get { return _links.Count; } }
 
-        public BarItemLink this[int index] { get { return _links[index]; } }
-
         public BarItemLink Add(BarItem item)
         {
             return Add(item, false);

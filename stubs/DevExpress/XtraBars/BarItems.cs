@@ -19,7 +19,7 @@ namespace DevExpress.XtraBars
 
     public enum BarButtonStyle { Default, Check, DropDown }
 
-    public enum BarStaticItemSize { None, Content, Spring }
+    public enum BarStaticItemSize { None, Content }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 

@@ -11,25 +11,21 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+    public enum BarDockStyle { Top, Bottom }
 
     [Flags]
-    public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+    public enum BarCanDockStyle { Bottom = 16 }
 
     public delegate void QueryShowPopupMenuEventHandler(object sender, QueryShowPopupMenuEventArgs e);
 
     public class QueryShowPopupMenuEventArgs : CancelEventArgs
     {
-        public QueryShowPopupMenuEventArgs(PopupMenu menu, Control control, Point position)
+        public QueryShowPopupMenuEventArgs(Control control)
         {
-            Menu = menu;
             Control = control;
-            Position = position;
         }
 
-        public PopupMenu Menu { get; private set; }
         public Control Control { get; private set; }
-        public Point Position { get; private set; }
     }
 
     public class AppearancesBar
@@ -145,10 +141,11 @@ namespace DevExpress.XtraBars
             PopupMenu menu;
             if (e.Button != MouseButtons.Right || !_contextMenus.TryGetValue(control, out menu) || menu == null)
                 return;
-            QueryShowPopupMenuEventArgs args = new QueryShowPopupMenuEventArgs(menu, control, Control.MousePosition);
+            Point position = Control.MousePosition;
+            QueryShowPopupMenuEventArgs args = new QueryShowPopupMenuEventArgs(control);
             QueryShowPopupMenu?.Invoke(this, args);
             if (!args.Cancel)
-                menu.ShowPopup(args.Position);
+                menu.ShowPopup(position);
         }
 
         private void RefreshItems()
@@ -163,7 +160,7 @@ namespace DevExpress.XtraBars
         {
             if (_form == null)
                 return;
-            foreach (Bar bar in Bars)
+            foreach (Bar bar in Bars.List)
                 bar.Place(this);
         }
 
@@ -174,14 +171,14 @@ namespace DevExpress.XtraBars
                 foreach (Control control in _contextMenus.Keys)
                     control.MouseUp -= ContextControl_MouseUp;
                 _contextMenus.Clear();
-                foreach (Bar bar in Bars)
+                foreach (Bar bar in Bars.List)
                     bar.Strip.Dispose();
             }
             base.Dispose(disposing);
         }
     }
 
-    public class Bars : IEnumerable
+    public class Bars
     {
         private readonly BarManager _manager;
         private readonly List<Bar> _bars = new List<Bar>();
@@ -201,13 +198,10 @@ namespace DevExpress.XtraBars
             _manager.LayoutBars();
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return _bars.GetEnumerator();
-        }
+        internal IEnumerable<Bar> List { get { return _bars; } }
     }
 
-    public class BarDockControls : IEnumerable
+    public class BarDockControls
     {
         private readonly BarManager _manager;
         private readonly List<BarDockControl> _controls = new List<BarDockControl>();
@@ -223,10 +217,7 @@ namespace DevExpress.XtraBars
             _manager.LayoutBars();
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return _controls.GetEnumerator();
-        }
+        internal IEnumerable<BarDockControl> List { get { return _controls; } }
     }
 
     public class BarManagerItems : IEnumerable
@@ -297,7 +288,7 @@ namespace DevExpress.XtraBars
         public LinksInfo LinksPersistInfo { get; private set; }
         public BarOptions OptionsBar { get; private set; }
         public string BarName { get; set; }
-        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public BarCanDockStyle CanDockStyle { get; set; }
         public int DockCol { get; set; }
         public int DockRow { get; set; }
 
@@ -337,7 +328,7 @@ namespace DevExpress.XtraBars
         internal void Place(BarManager manager)
         {
             BarDockControl target = null;
-            foreach (BarDockControl dock in manager.DockControls)
+            foreach (BarDockControl dock in manager.DockControls.List)
             {
                 if (dock.Dock.ToString() == _dockStyle.ToString())
                     target = dock;

@@ -36,7 +36,6 @@ namespace DevExpress.XtraBars
             ItemLinks = new BarItemLinkCollection(delegate { ItemLinks.Fill(Menu.Items, true); });
             ItemLinks.Manager = () => _manager;
             Menu.Opened += delegate { Popup?.Invoke(this, EventArgs.Empty); };
-            Menu.Closed += delegate { CloseUp?.Invoke(this, EventArgs.Empty); };
         }
 
         public PopupMenu(IContainer container) : this()
@@ -46,7 +45,6 @@ namespace DevExpress.XtraBars
 
         public event CancelEventHandler BeforePopup;
         public event EventHandler Popup;
-        public event EventHandler CloseUp;
 
         public string Name { get; set; }
         public BarItemLinkCollection ItemLinks { get; private set; }

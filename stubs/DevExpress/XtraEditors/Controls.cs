@@ -12,9 +12,9 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, MiddleLeft, MiddleCenter, MiddleRight, TopCenter, BottomCenter }
+    public enum ImageLocation { Default, MiddleLeft }
 
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum LabelAutoSizeMode { Default, None, Vertical }
 
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
@@ -64,14 +64,9 @@ namespace DevExpress.XtraEditors
             set
             {
                 _imageLocation = value;
-                switch (value)
-                {
-                    case ImageLocation.MiddleLeft: ImageAlign = ContentAlignment.MiddleLeft; TextImageRelation = TextImageRelation.ImageBeforeText; break;
-                    case ImageLocation.MiddleRight: ImageAlign = ContentAlignment.MiddleRight; TextImageRelation = TextImageRelation.TextBeforeImage; break;
-                    case ImageLocation.TopCenter: ImageAlign = ContentAlignment.TopCenter; TextImageRelation = TextImageRelation.ImageAboveText; break;
-                    case ImageLocation.BottomCenter: ImageAlign = ContentAlignment.BottomCenter; TextImageRelation = TextImageRelation.TextAboveImage; break;
-                    default: ImageAlign = ContentAlignment.MiddleCenter; TextImageRelation = TextImageRelation.Overlay; break;
-                }
+                bool left = value == ImageLocation.MiddleLeft;
+                ImageAlign = left ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
+                TextImageRelation = left ? TextImageRelation.ImageBeforeText : TextImageRelation.Overlay;
             }
         }
     }
@@ -121,14 +116,14 @@ namespace DevExpress.XtraEditors
         /// <summary>Text is shown as it is; the messenger's label texts carry no markup.</summary>
         public bool AllowHtmlString { get; set; }
 
-        /// <summary>None keeps the size, Vertical keeps the width and fits the height to the wrapped text.</summary>
+        /// <summary>None keeps the size; Vertical keeps the width and fits the height to the wrapped text.</summary>
         public new LabelAutoSizeMode AutoSizeMode
         {
             get { return _autoSizeMode; }
             set
             {
                 _autoSizeMode = value;
-                AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
+                AutoSize = value == LabelAutoSizeMode.Default;
                 FitHeight();
             }
         }

@@ -2,7 +2,6 @@
 // registry serves. A repository item holds an editor's settings and makes the Windows Forms editor
 // control that a BarEditItem hosts.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -12,9 +11,9 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, NoBorder, Flat, Office2003 }
 
-    public enum ButtonPredefines { Glyph, Combo, DropDown, Ellipsis }
+    public enum ButtonPredefines { Combo }
 
     public class EditorButton
     {
@@ -39,7 +38,7 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>The items of a combo box editor; its editors reload them after each change.</summary>
-    public class ComboBoxItemCollection : IEnumerable
+    public class ComboBoxItemCollection
     {
         private readonly List<object> _items = new List<object>();
         private readonly Action _changed;
@@ -69,11 +68,6 @@ namespace DevExpress.XtraEditors.Controls
                 _changed();
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return _items.GetEnumerator();
-        }
-
         internal object[] ToArray()
         {
             return _items.ToArray();
@@ -82,24 +76,22 @@ namespace DevExpress.XtraEditors.Controls
 
     public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 
-    public class ChangingEventArgs : CancelEventArgs
+    public class ChangingEventArgs : EventArgs
     {
-        public ChangingEventArgs(object oldValue, object newValue)
+        public ChangingEventArgs(object newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
 
-        public object OldValue { get; private set; }
-        public object NewValue { get; set; }
+        public object NewValue { get; private set; }
     }
 }
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public enum ScrollThumbStyle { Rectangle, ArrowDownRight }
+    public enum ScrollThumbStyle { ArrowDownRight }
 
-    public enum ExportMode { Default, Value, DisplayText }
+    public enum ExportMode { DisplayText }
 
     public class RepositoryItemCollection
     {
@@ -228,7 +220,7 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    /// <summary>A number editor with up and down buttons; EditValueChanging can refuse a new value.</summary>
+    /// <summary>A number editor with up and down buttons; EditValueChanging tells of each new value.</summary>
     public class RepositoryItemSpinEdit : RepositoryItem
     {
         private decimal _minValue, _maxValue = 100;
@@ -250,21 +242,10 @@ namespace DevExpress.XtraEditors.Repository
 
         internal override Control CreateEditor()
         {
-            NumericUpDown editor = new NumericUpDown { DecimalPlaces = 0 };
+            NumericUpDown editor = new NumericUpDown();
             _editors.Add(editor);
             ApplyRange();
-            decimal accepted = editor.Value;
-            editor.ValueChanged += delegate
-            {
-                if (editor.Value == accepted)
-                    return;
-                ChangingEventArgs args = new ChangingEventArgs(accepted, editor.Value);
-                EditValueChanging?.Invoke(editor, args);
-                if (args.Cancel)
-                    editor.Value = accepted;
-                else
-                    accepted = editor.Value;
-            };
+            editor.ValueChanged += delegate { EditValueChanging?.Invoke(editor, new ChangingEventArgs(editor.Value)); };
             return editor;
         }
 
