@@ -22,7 +22,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
     /// Listens on 127.0.0.1 and answers the commands of Handlers by their code (CommandCode of
     /// part 003); later jobs add their codes to Handlers.
     /// </summary>
-    public sealed class MessengerServer
+    public sealed partial class MessengerServer
     {
         public const int DEFAULT_PORT = 7000;
         public const string DATA_FILE = "messenger-data.json";
@@ -57,6 +57,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             Handlers[SetUserPCInfo] = (session, request, body) => Reply(session, request, "svok", null);
             Handlers[GetUserList] = OnGetUserList;
             Handlers[GetUserDetailInfo] = OnGetUserDetailInfo;
+            RegisterChat();
         }
 
         /// <summary>

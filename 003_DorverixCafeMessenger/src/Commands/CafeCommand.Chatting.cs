@@ -133,7 +133,8 @@ namespace Dorverix.CafeMessenger.Commands
                         Manager.Raise(Manager.ChatterInviteCompleted, Manager.Complete(e, new CommandEventArgs(e.Header)));
                         break;
                     case CommandCode.SetFavoriteChatRoom:
-                        Manager.Raise(Manager.AddFavoriteCompleted, Manager.Complete(e, new CommandEventArgs(e.Header)));
+                        // ChatManager finds the room by the Tag.
+                        Manager.Raise(Manager.AddFavoriteCompleted, Manager.Complete(e, new CommandEventArgs(e.Header) { Tag = roomId }));
                         break;
                     case CommandCode.ChatRoomHistoryList:
                         ChatRoomHistoryListEventArgs history = new ChatRoomHistoryListEventArgs(e.Header);

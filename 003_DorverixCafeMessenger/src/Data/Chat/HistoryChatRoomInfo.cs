@@ -13,7 +13,7 @@ namespace Dorverix.CafeMessenger.Data.Chat
 
         public string RoomName { get; set; }
 
-        public DateTime CreateDate { get; set; }
+        public string CreateDate { get; set; }
 
         public long LastChatSequence { get; set; }
 
