@@ -55,12 +55,10 @@ namespace Dorverix.CafeMessenger
 
             this.Icon = ResManager.GetIcon("dialing");
             this.Text = GetStr("Sid.Frm_Txt_CallScheduleAdd");
-            this.lblInfo.Text = GetStr("Sid.Frm_CallReserveAdd_Info");
             this.lblTel.Text = GetStr("Sid.Frm_Txt_FullTel");
             this.lblTime.Text = GetStr("Sid.Frm_Txt_ReserveTime");
             this.lblMemo.Text = GetStr("Sid.Frm_Txt_Memo");
             this.lblUser.Text = GetStr("Sid.Frm_Txt_Name");
-            this.btnUserSearch.Text = GetStr("Sid.Frm_CallReserveAdd_UserSearch");
             this.btnOK.Text = GetStr("Sid.Frm_Button_Save");
             this.btnCancel.Text = Localizer.GetString(StringID.Frm_Button_Cancel);
 
@@ -139,7 +137,7 @@ namespace Dorverix.CafeMessenger
 
             if (tel.Length == 0)
             {
-                XtraMessageBox.Show(this, GetStr("Sid.Frm_CallReserveAdd_TelEmpty"), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                XtraMessageBox.Show(this, "예약할 전화번호를 입력하세요.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.txtTel.Focus();
                 return;
             }
@@ -148,7 +146,7 @@ namespace Dorverix.CafeMessenger
             // passed would never ring.
             if (time <= DateTime.Now)
             {
-                XtraMessageBox.Show(this, GetStr("Sid.Frm_CallReserveAdd_TimePast"), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                XtraMessageBox.Show(this, "예약 시간은 지금보다 뒤여야 합니다.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
 

@@ -26,7 +26,6 @@ namespace Dorverix.CafeMessenger
             SuspendLayout();
 
             this.Icon = ResManager.GetIcon("font");
-            this.Text = Localizer.GetString("Sid.Frm_ColorDialog_Cap");
             this.btnOK.Text = Localizer.GetString(StringID.Frm_Button_Ok);
             this.btnCancel.Text = Localizer.GetString(StringID.Frm_Button_Cancel);
 
@@ -130,7 +129,7 @@ namespace Dorverix.CafeMessenger
             this.Name = "frmColorDialogBox";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "frmColorDialogBox";
+            this.Text = "글꼴 색";
             this.pnlBottom.ResumeLayout(false);
             this.ResumeLayout(false);
         }

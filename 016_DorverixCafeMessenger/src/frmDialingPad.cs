@@ -43,10 +43,6 @@ namespace Dorverix.CafeMessenger
 
             this.Icon = ResManager.GetIcon("dialing");
             this.Text = Localizer.GetString("Sid.Frm_Dialing_Cap");
-            this.btnCall.Text = Localizer.GetString("Sid.Frm_Dialing_Call");
-            this.btnHangUp.Text = Localizer.GetString("Sid.Frm_Dialing_HangUp");
-            this.btnTransfer.Text = Localizer.GetString("Sid.Frm_Dialing_Transfer");
-            this.chkTopMost.Text = Localizer.GetString("Sid.Frm_Dialing_TopMost");
 
             this.chkTopMost.Checked = SystemLoader.Environment.Etc.DialingFormAlwaysTop;
             this.TopMost = this.chkTopMost.Checked;
@@ -301,7 +297,6 @@ namespace Dorverix.CafeMessenger
             // 
             // frmDialingPad
             // 
-            this.AcceptButton = this.btnCall;
             this.AutoScaleMode = AutoScaleMode.None;
             this.ClientSize = new Size(222, 318);
             this.Controls.Add(this.tblKeys);

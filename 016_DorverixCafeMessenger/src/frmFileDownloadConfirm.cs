@@ -35,13 +35,7 @@ namespace Dorverix.CafeMessenger
 
             this.Icon = ResManager.GetIcon("file_down");
             this.Text = Localizer.GetString("Sid.Frm_DnPrg_FileDown");
-            this.lblInfo.Text = Localizer.GetString("Sid.Frm_DnConfirm_Info");
-            this.lblNameCaption.Text = Localizer.GetString("Sid.Frm_DnConfirm_Name");
-            this.lblSizeCaption.Text = Localizer.GetString("Sid.Frm_DnConfirm_Size");
-            this.lblPathCaption.Text = Localizer.GetString("Sid.Frm_DnConfirm_Path");
-            this.btnOpen.Text = Localizer.GetString("Sid.Frm_DnConfirm_Open");
             this.btnSave.Text = Localizer.GetString(StringID.Frm_Button_Save);
-            this.btnChangePath.Text = Localizer.GetString("Sid.Frm_DnConfirm_ChangePath");
             this.btnCancel.Text = Localizer.GetString(StringID.Frm_Button_Cancel);
 
             this.btnOpen.Click += this.OpenClick;

@@ -30,10 +30,6 @@ namespace Dorverix.CafeMessenger
             SuspendLayout();
 
             this.Icon = ResManager.GetIcon("tree_deco");
-            this.Text = Localizer.GetString("Sid.Frm_MyTheme_Cap");
-            this.lblMainTheme.Text = Localizer.GetString("Sid.Frm_MyTheme_Main");
-            this.lblColorTheme.Text = Localizer.GetString("Sid.Frm_MyTheme_Color");
-            this.btnApply.Text = Localizer.GetString("Sid.Frm_MyTheme_Apply");
             this.btnClose.Text = Localizer.GetString(StringID.Frm_Button_Cancel);
 
             foreach (MainTheme theme in Enum.GetValues(typeof(MainTheme)))
@@ -220,7 +216,7 @@ namespace Dorverix.CafeMessenger
             this.MinimizeBox = false;
             this.Name = "frmSetMyTheme";
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "frmSetMyTheme";
+            this.Text = "내 테마";
             this.pnlBottom.ResumeLayout(false);
             this.ResumeLayout(false);
         }

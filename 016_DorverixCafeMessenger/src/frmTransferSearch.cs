@@ -48,11 +48,8 @@ namespace Dorverix.CafeMessenger
             SuspendLayout();
 
             this.Icon = ResManager.GetIcon("dialing");
-            this.Text = GetStr("Sid.Frm_Transfer_Cap");
-            this.lblInfo.Text = GetStr("Sid.Frm_Transfer_Info");
             this.lblTel.Text = GetStr("Sid.Frm_Txt_FullTel");
             this.lblMemo.Text = GetStr("Sid.Frm_Txt_Memo");
-            this.btnOK.Text = GetStr("Sid.Frm_Transfer_Ok");
             this.btnCancel.Text = Localizer.GetString(StringID.Frm_Button_Cancel);
 
             this.AddColumn("uNM", GetStr("Sid.Frm_Txt_Name"), 80);
@@ -328,7 +325,7 @@ namespace Dorverix.CafeMessenger
             this.MinimizeBox = false;
             this.Name = "frmTransferSearch";
             this.ShowInTaskbar = false;
-            this.Text = "frmTransferSearch";
+            this.Text = "호전환";
             this.pnlSearch.ResumeLayout(false);
             this.pnlInput.ResumeLayout(false);
             this.pnlInput.PerformLayout();

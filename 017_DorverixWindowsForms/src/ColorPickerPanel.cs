@@ -47,7 +47,7 @@ namespace Dorverix.Windows.Forms
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
 
 			this._palette = new ColorThemePanel();
-			this._palette.BackColor = Color.Transparent;
+			this._palette.BackColor = this.BackColor;
 			this._palette.Location = new Point(18, 8);
 			this._palette.Size = new Size(162, 102);
 			this._palette.HoverColorChanged += this.PaletteHoverColorChanged;
@@ -145,6 +145,13 @@ namespace Dorverix.Windows.Forms
 
 			if (this.ColorChanged != null)
 				this.ColorChanged(this, EventArgs.Empty);
+		}
+
+		protected override void OnBackColorChanged(EventArgs e)
+		{
+			base.OnBackColorChanged(e);
+			// The palette paints its own background and cannot be transparent.
+			this._palette.BackColor = this.BackColor;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
