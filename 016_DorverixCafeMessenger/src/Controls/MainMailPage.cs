@@ -121,7 +121,7 @@ namespace Dorverix.CafeMessenger.Controls
                 if (!int.TryParse(list.total, out count))
                     count = list.message == null ? 0 : list.message.Count;
 
-                this.BeginInvoke(new MethodInvoker(() => ShowMailList(list, count)));
+                RunOnUiThread(() => ShowMailList(list, count));
 
                 if (CountChanged != null)
                     CountChanged.Invoke(count);
@@ -130,6 +130,18 @@ namespace Dorverix.CafeMessenger.Controls
             {
                 LogUtil.ERROR("[MainMailPage.MailListReqCallback] {0}", exc);
             }
+        }
+
+        /// <summary>
+        /// Replies and logouts arrive on other threads; a page whose window was never created is
+        /// updated directly.
+        /// </summary>
+        private void RunOnUiThread(MethodInvoker action)
+        {
+            if (this.InvokeRequired)
+                this.BeginInvoke(action);
+            else
+                action();
         }
 
         private void ShowMailList(MailListData list, int count)
@@ -207,11 +219,11 @@ namespace Dorverix.CafeMessenger.Controls
         /// </summary>
         public void Logout(object sender, object e)
         {
-            this.BeginInvoke(new MethodInvoker(() =>
+            RunOnUiThread(() =>
             {
                 lstMail.Items.Clear();
                 lblMail.Text = "메일";
-            }));
+            });
 
             if (CountChanged != null)
                 CountChanged.Invoke(0);
