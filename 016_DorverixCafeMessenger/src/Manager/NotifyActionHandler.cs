@@ -271,7 +271,7 @@ namespace Dorverix.CafeMessenger.Manager
         /// </summary>
         /// <param name="owner">보내는 폼</param>
         /// <param name="param">제목, 메시지</param>
-        public static void CallNotifyChatting(Control owner, string[] param)
+        public static void CallNotifyChatting(Control owner, params string[] param)
         {
             // The action name must match the "notify_chat" case in InternalProc for the popup to
             // appear.
