@@ -21,7 +21,7 @@ using static Dorverix.CafeMessenger.LogUtil;
 
 namespace Dorverix.CafeMessenger.Controls
 {
-	internal sealed class UserListBox : SmartListBox, ISupportPicture, ISupportContextMenu
+	internal class UserListBox : SmartListBox, ISupportPicture, ISupportContextMenu
 	{
 		// 리스트 화면 타입
 		private Dorverix.CafeMessenger.Handler.ContextMenuHandler _contextMenu;
