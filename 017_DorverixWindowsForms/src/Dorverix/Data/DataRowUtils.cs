@@ -9,7 +9,7 @@ namespace Dorverix.Data
     /// </summary>
     public static class DataRowUtils
     {
-        public static bool DataRowIsActive(DataRow row)
+        public static bool DataRowIsActive(this DataRow row)
         {
             if (row == null)
             {
@@ -30,7 +30,7 @@ namespace Dorverix.Data
         /// source never clears an existing destination value. An inactive source leaves destRow
         /// untouched.
         /// </summary>
-        public static void DataRowCopy(DataRow srcRow, ref DataRow destRow)
+        public static void DataRowCopy(this DataRow srcRow, ref DataRow destRow)
         {
             if (!DataRowIsActive(srcRow))
             {
