@@ -209,7 +209,8 @@ namespace Dorverix.CafeMessenger.Commands
                 }
                 else
                 {
-                    Manager.Raise(Manager.UserAddRangeFailure, Manager.Complete(e, new CommandEventArgs(e.Header)));
+                    CommandEventArgs result = Manager.Complete(e, new CommandEventArgs(e.Header));
+                    Manager.Raise(Manager.UserAddRangeFailure, new Core.ErrorEventArgs(Log.LogCategory.Data, Log.LogCode.Error, result.ErrorMessage));
                 }
             }
 

@@ -49,7 +49,7 @@ namespace Dorverix.CafeMessenger.Commands
         public event EventHandler<UserEventArgs> UserJoinCompleted;
         public event EventHandler<UserMoveEventArgs> UserMoveCompleted;
         public event EventHandler<DataTableEventArgs> UserAddRangeCompleted;
-        public event EventHandler<CommandEventArgs> UserAddRangeFailure;
+        public event EventHandler<Core.ErrorEventArgs> UserAddRangeFailure;
         public event EventHandler<DataTableEventArgs> NotifyAliasReceived;
         public event EventHandler<CommandEventArgs> UserAliasModifyCompleted;
         #endregion

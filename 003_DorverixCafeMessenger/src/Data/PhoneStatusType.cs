@@ -34,5 +34,6 @@ namespace Dorverix.CafeMessenger.Data
         UnREGISTERED = 6,
         Other = 7,
         OutHour = 8,
+        None = Idle,
     }
 }

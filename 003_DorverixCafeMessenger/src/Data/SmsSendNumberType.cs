@@ -14,5 +14,6 @@ namespace Dorverix.CafeMessenger.Data
         /// </summary>
         Extension = 0x02,
         UcPhone = 3,
+        Telephone = Extension,
     }
 }

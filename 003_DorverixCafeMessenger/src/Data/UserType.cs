@@ -33,5 +33,7 @@ namespace Dorverix.CafeMessenger.Data
         Room = 17,
         OuterMember = 18,
         Webhard = 19,
+        Internal = UcUser,
+        External = Personal,
     }
 }

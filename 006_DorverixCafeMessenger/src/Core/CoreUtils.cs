@@ -109,7 +109,7 @@ namespace Dorverix.CafeMessenger.Core
         /// <summary>
         /// Expands environment variables; a relative folder is taken under RootPath.
         /// </summary>
-        public static string ConvertFolderPath(string path)
+        public static string ConvertFolderPath(this string path)
         {
             path = Environment.ExpandEnvironmentVariables(path ?? string.Empty);
             if (!Path.IsPathRooted(path))

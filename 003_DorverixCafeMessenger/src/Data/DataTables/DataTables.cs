@@ -278,7 +278,7 @@ namespace Dorverix.CafeMessenger.Data.DataTables
 		/// <summary>
 		/// Any other action type is ignored.
 		/// </summary>
-		public void Update(UsefulSentenceInfo item)
+		public bool Update(UsefulSentenceInfo item)
 		{
 			if (item.ActionType == ActionType.Insert)
 				this.Add(item);
@@ -286,6 +286,9 @@ namespace Dorverix.CafeMessenger.Data.DataTables
 				this.Modify(item);
 			else if (item.ActionType == ActionType.Delete)
 				this.Delete(item);
+			else
+				return false;
+			return true;
 		}	
 	}
 	

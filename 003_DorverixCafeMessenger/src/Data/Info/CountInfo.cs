@@ -65,7 +65,7 @@ namespace Dorverix.CafeMessenger.Data.Info
         /// Inserts or overwrites the value and raises CountChanged every time, even when the value
         /// is unchanged. This method does not take the lock that ContainsKey and GetCount use.
         /// </summary>
-        public void AddCount(String name, Int32 count)
+        public bool AddCount(String name, Int32 count)
         {
             name = name.ToLower();
 
@@ -79,6 +79,7 @@ namespace Dorverix.CafeMessenger.Data.Info
 
             if (CountChanged != null)
                 CountChanged(this, new CountChangeEventArgs(name, count));
+            return true;
         }
 
         public void Clear()
