@@ -1069,15 +1069,15 @@ namespace Dorverix.CafeMessenger
         {
             if (node.NodeType == TreeNodeType.Group)
             {
-                int childCnt = DataRowUtils.GetInt32(node.RefDataRow, GroupInfo.FN_CHILDCOUNT);
+                int childCnt = DataRowUtils.GetInt32(node.RefDataRow, Data.DataTables.GroupTable.COL_CHILD_CNT);
                 // The group's children are fetched from the server when the node was never
                 // expanded but reports children, or when its loaded node count differs from the
                 // stored child count. Loaded children are still added below, and the late reply
                 // goes through UserAdd(DataRow), whose duplicate check stops double rows.
                 if ((!node.HasChild && childCnt > 0) || (node.HasChild && node.ChildNodeCount != childCnt))
                 {
-                    GroupType gType = (GroupType)(byte)node.RefDataRow[GroupInfo.FN_GROUPTYPE];
-                    int gId = (int)node.RefDataRow[GroupInfo.FN_GROUPID];
+                    GroupType gType = (GroupType)(byte)node.RefDataRow[Data.DataTables.GroupTable.COL_GROUP_TYPE];
+                    int gId = (int)node.RefDataRow[Data.DataTables.GroupTable.COL_GROUP_ID];
                     this.GetUserList(gType, gId);
                 }
 
@@ -1133,13 +1133,13 @@ namespace Dorverix.CafeMessenger
             string rowFilter = string.Empty;
             if (string.IsNullOrEmpty(refUserId))
             {
-                rowFilter = string.Format("{0}='{1}' AND {2}={3}", UserInfo.FN_USERID
-                    , CoreUtils.ConvertQueryStr((string)newRow[UserInfo.FN_USERID]), UserInfo.FN_USERTYPE, newRow[UserInfo.FN_USERTYPE]);
+                rowFilter = string.Format("{0}='{1}' AND {2}={3}", Data.DataTables.UserTable.COL_USER_ID
+                    , CoreUtils.ConvertQueryStr((string)newRow[Data.DataTables.UserTable.COL_USER_ID]), Data.DataTables.UserTable.COL_USER_TYPE, newRow[Data.DataTables.UserTable.COL_USER_TYPE]);
             }
             else
             {
-                rowFilter = string.Format("{0}='{1}' AND {2}={3}", UserInfo.FN_REFERENCEID
-                    , CoreUtils.ConvertQueryStr((string)newRow[UserInfo.FN_REFERENCEID]), UserInfo.FN_USERTYPE, newRow[UserInfo.FN_USERTYPE]);
+                rowFilter = string.Format("{0}='{1}' AND {2}={3}", Data.DataTables.UserTable.COL_REF_USER_ID
+                    , CoreUtils.ConvertQueryStr((string)newRow[Data.DataTables.UserTable.COL_REF_USER_ID]), Data.DataTables.UserTable.COL_USER_TYPE, newRow[Data.DataTables.UserTable.COL_USER_TYPE]);
             }
             DataRow[] foundRows = this._dtUser.Select(rowFilter);
             if (foundRows.Length == 0)
@@ -1194,8 +1194,8 @@ namespace Dorverix.CafeMessenger
                     case "Group":
                         foreach (DataRow row in table.Rows)
                         {
-                            GroupType gType = (GroupType)(byte)row[GroupInfo.FN_GROUPTYPE];
-                            int gId = (int)row[GroupInfo.FN_GROUPID];
+                            GroupType gType = (GroupType)(byte)row[Data.DataTables.GroupTable.COL_GROUP_TYPE];
+                            int gId = (int)row[Data.DataTables.GroupTable.COL_GROUP_ID];
                             this.GetUserList(gType, gId);
                         }
                         break;

@@ -625,8 +625,8 @@ namespace Dorverix.CafeMessenger
 
             // The font test decides whether Bold and Italic can be toggled and what their check
             // state becomes. FontStyleChanged then applies the result.
-            FontTest.TestAndSetting(fontName, out enableB,
-                                    out checkB, out enableI, out checkI);
+            FontTest.TestAndSetting(fontName, ref enableB,
+                                    ref checkB, ref enableI, ref checkI);
 
             this.chkBold.Checked = checkB;
             this.chkBold.Enabled = enableB;
@@ -1092,7 +1092,7 @@ namespace Dorverix.CafeMessenger
             // 
             // chkStrikeOut
             // 
-            this.chkStrikeOut.Appearance = Appearance.Button;
+            this.chkStrikeOut.Appearance = System.Windows.Forms.Appearance.Button;
             this.chkStrikeOut.BackColor = Color.White;
             this.chkStrikeOut.Dock = DockStyle.Left;
             this.chkStrikeOut.FlatAppearance.BorderColor = Color.FromArgb(226, 226, 226);
@@ -1108,7 +1108,7 @@ namespace Dorverix.CafeMessenger
             // 
             // chkUnderLine
             // 
-            this.chkUnderLine.Appearance = Appearance.Button;
+            this.chkUnderLine.Appearance = System.Windows.Forms.Appearance.Button;
             this.chkUnderLine.BackColor = Color.White;
             this.chkUnderLine.Dock = DockStyle.Left;
             this.chkUnderLine.FlatAppearance.BorderColor = Color.FromArgb(226, 226, 226);
@@ -1124,7 +1124,7 @@ namespace Dorverix.CafeMessenger
             // 
             // chkItalic
             // 
-            this.chkItalic.Appearance = Appearance.Button;
+            this.chkItalic.Appearance = System.Windows.Forms.Appearance.Button;
             this.chkItalic.BackColor = Color.White;
             this.chkItalic.Dock = DockStyle.Left;
             this.chkItalic.FlatAppearance.BorderColor = Color.FromArgb(226, 226, 226);
@@ -1140,7 +1140,7 @@ namespace Dorverix.CafeMessenger
             // 
             // chkBold
             // 
-            this.chkBold.Appearance = Appearance.Button;
+            this.chkBold.Appearance = System.Windows.Forms.Appearance.Button;
             this.chkBold.BackColor = Color.White;
             this.chkBold.Dock = DockStyle.Left;
             this.chkBold.FlatAppearance.BorderColor = Color.FromArgb(226, 226, 226);

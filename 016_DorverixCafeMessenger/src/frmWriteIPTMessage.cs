@@ -234,8 +234,8 @@ namespace Dorverix.CafeMessenger {
 						foreach (DataRow drow in _frmSearch.UserList) {
 							// Only rows of type User are taken from the search result. Other types
 							// are dropped.
-							if (drow.GetOriginUserType() == UserType.User) {
-								lstUser.AddUser(drow.GetOriginUserId(), drow.GetOriginUserType());
+							if (UserTable.GetOriginUserType(drow) == UserType.User) {
+								lstUser.AddUser(UserTable.GetOriginUserId(drow), UserTable.GetOriginUserType(drow));
 							}
 						}
 					}

@@ -461,7 +461,7 @@ namespace Dorverix.CafeMessenger.Manager {
             if (e.Success) {
                 // The room leaves the cache only when the current user is the one exiting. An open
                 // window is told about every exit.
-                if (e.ChatterId.ItisMe()) _chatDataManager.RemoveChatRoom(e.RoomId);
+                if (MyInfo.ItisMe(e.ChatterId)) _chatDataManager.RemoveChatRoom(e.RoomId);
 
                 lock (_chatRoomDic) {
                     if (_chatRoomDic.ContainsKey(e.RoomId)) {

@@ -40,7 +40,7 @@ namespace Dorverix.CafeMessenger.Tools
             _server.DataBind();
             _core.DataBind();
 
-            chkWriteDebugLog.Checked = (LogUtil.DLog.LogLevel & Cafe.Lib.Logger.Enums.LogLevel.Debug) == Cafe.Lib.Logger.Enums.LogLevel.Debug;
+            chkWriteDebugLog.Checked = (LogUtil.DLog.LogLevel & Cafe.Lib.Logger.Enums.LogLevel.DEBUG) == Cafe.Lib.Logger.Enums.LogLevel.DEBUG;
         }
         #endregion
 
@@ -55,13 +55,13 @@ namespace Dorverix.CafeMessenger.Tools
         {
             if (chkWriteDebugLog.Checked)
             {
-                Core.CoreUtils.DLogger.LogLevel |= Cafe.Lib.Logger.Enums.LogLevel.Debug;
-                LogUtil.DLog.LogLevel |= Cafe.Lib.Logger.Enums.LogLevel.Debug;
+                Core.CoreUtils.DLogger.LogLevel |= Cafe.Lib.Logger.Enums.LogLevel.DEBUG;
+                LogUtil.DLog.LogLevel |= Cafe.Lib.Logger.Enums.LogLevel.DEBUG;
             }
             else
             {
-                Core.CoreUtils.DLogger.LogLevel &= ~Cafe.Lib.Logger.Enums.LogLevel.Debug;
-                LogUtil.DLog.LogLevel &= ~Cafe.Lib.Logger.Enums.LogLevel.Debug;
+                Core.CoreUtils.DLogger.LogLevel &= ~Cafe.Lib.Logger.Enums.LogLevel.DEBUG;
+                LogUtil.DLog.LogLevel &= ~Cafe.Lib.Logger.Enums.LogLevel.DEBUG;
             }
         }
         #endregion

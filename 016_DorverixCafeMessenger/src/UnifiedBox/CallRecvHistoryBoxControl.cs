@@ -267,7 +267,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // Asks for five more rows than are visible, starting at curCount. The keyword and
             // search type are sent only when the text is not blank; otherwise the type is NONE and
             // the keyword is empty.
-            SystemLoader.CafeCommand.GetCallList(this, callback, CallHistoryType, ReadMode.NEWEST, searchStartDate, searchEndDate, startIndex: curCount, length: ShownCount + 5, searchType: delivDate ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE, keyword: delivDate ? searchText : "");
+            SystemLoader.CafeCommand.GetCallList(this, callback, CallHistoryType, ReadMode.NEWEST, searchStartDate, searchEndDate, curCount, ShownCount + 5, delivDate ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE, delivDate ? searchText : "");
         }
 
 

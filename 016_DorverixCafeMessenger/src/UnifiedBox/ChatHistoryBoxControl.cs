@@ -181,7 +181,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
             switch (ev.SaveMode)
             {
-                case FileSaveEventArgs.FileSaveMode.Save:
+                case FileSaveEventArgs.FileSaveMode.SaveAs:
                     // 경로/이름 변경
                     string newCompletePathFile = ClientUtils.ShowDownloadFolderSelect(this.FindForm(), savePath, fileName);
                     // A null path means the user cancelled the folder dialog, and nothing is
