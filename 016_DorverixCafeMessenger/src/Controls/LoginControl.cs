@@ -33,6 +33,7 @@ namespace Dorverix.CafeMessenger.Controls
         private string _realId = string.Empty;
         private string _maskedId;
         private readonly System.Windows.Forms.Timer _retryTimer = new System.Windows.Forms.Timer();
+        private readonly SynchronizationContext _uiContext;
 
         /// <summary>
         /// 잠금 해제에 성공하면 발생합니다.
@@ -42,6 +43,10 @@ namespace Dorverix.CafeMessenger.Controls
         public LoginControl()
         {
             InitializeComponent();
+
+            // The replies come on the network threads; they are handed to this thread, also before
+            // the window is first shown (automatic login starts at once).
+            _uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
 
             if (DesignMode)
                 return;
@@ -213,11 +218,6 @@ namespace Dorverix.CafeMessenger.Controls
         #region Login
         private void SystemLoadCompleted(object sender, EventArgs e)
         {
-            // The replies come on the network threads and are handed to this thread, which needs
-            // the handle before the window is first shown (automatic login starts right away).
-            if (!IsHandleCreated)
-                CreateHandle();
-
             if (!_isCommandHooked)
             {
                 _isCommandHooked = true;
@@ -326,14 +326,11 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void CommandClient_Connected(object sender, EventArgs e)
         {
-            if (!IsHandleCreated)
-                return;
-
-            BeginInvoke(new MethodInvoker(() =>
+            RunOnUi(() =>
             {
                 if (_status == LoginStatus.Connecting || _status == LoginStatus.LoginRetry)
                     SendLogin();
-            }));
+            });
         }
 
         /// <summary>
@@ -342,10 +339,7 @@ namespace Dorverix.CafeMessenger.Controls
         /// </summary>
         private void CommandClient_ConnectFailure(object sender, Dorverix.CafeMessenger.Core.ErrorEventArgs e)
         {
-            if (!IsHandleCreated)
-                return;
-
-            BeginInvoke(new MethodInvoker(() =>
+            RunOnUi(() =>
             {
                 if (_status != LoginStatus.Connecting && _status != LoginStatus.LoginRetry)
                     return;
@@ -366,7 +360,7 @@ namespace Dorverix.CafeMessenger.Controls
                 lblStatus.Text = string.Format(Localizer.GetString(StringID.Frm_LoginCtl_FmtRetry), retry.RetryInterval);
                 _retryTimer.Interval = Math.Max(retry.RetryInterval, 1) * 1000;
                 _retryTimer.Start();
-            }));
+            });
         }
 
         private void RetryTimerTick(object sender, EventArgs e)
@@ -381,17 +375,14 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void CommandClient_Disconnected(object sender, EventArgs e)
         {
-            if (!IsHandleCreated)
-                return;
-
-            BeginInvoke(new MethodInvoker(() =>
+            RunOnUi(() =>
             {
                 if (_status == LoginStatus.LoginRequest)
                 {
                     _status = LoginStatus.Disconnect;
                     SetInputEnabled(true, Localizer.GetString("Sid.Frm_LoginCtl_MsgConnFail"));
                 }
-            }));
+            });
         }
 
         private void CancelLogin()
@@ -406,17 +397,14 @@ namespace Dorverix.CafeMessenger.Controls
         /// </summary>
         private void CafeCommand_LoginSuccess(object sender, LoginEventArgs e)
         {
-            if (!IsHandleCreated)
-                return;
-
-            BeginInvoke(new MethodInvoker(() =>
+            RunOnUi(() =>
             {
                 _status = LoginStatus.LoginSuccess;
                 SystemLoader.Environment.Basic.SavedId = IsSavedId;
                 SystemLoader.Environment.Basic.AutoLogin = IsAutoLogin;
                 SystemLoader.Account.Write(IsSavedId ? LoginId.Trim() : string.Empty, IsAutoLogin ? Password : string.Empty);
                 SetInputEnabled(true, string.Empty);
-            }));
+            });
         }
 
         private void CafeCommand_LoginInvalid(object sender, CommandEventArgs e)
@@ -431,10 +419,7 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void LoginFailed(LoginStatus status, string message)
         {
-            if (!IsHandleCreated)
-                return;
-
-            BeginInvoke(new MethodInvoker(() =>
+            RunOnUi(() =>
             {
                 _status = status;
                 Password = string.Empty;
@@ -442,7 +427,7 @@ namespace Dorverix.CafeMessenger.Controls
                 if (!string.IsNullOrEmpty(message))
                     XtraMessageBox.Show(FindForm(), message, Localizer.GetString(StringID.Frm_LoginInfo_Caption), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 txtPwd.Select();
-            }));
+            });
         }
         #endregion
 
@@ -461,6 +446,15 @@ namespace Dorverix.CafeMessenger.Controls
             txtPwd.Select();
         }
         #endregion
+
+        private void RunOnUi(Action action)
+        {
+            _uiContext.Post(state =>
+            {
+                if (!IsDisposed)
+                    action();
+            }, null);
+        }
 
         private void SetInputEnabled(bool enabled, string message)
         {
