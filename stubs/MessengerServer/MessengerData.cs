@@ -11,7 +11,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
     /// <summary>
     /// The organisation the server answers with: groups (gID, gNM, pID, gTY, seq), users
     /// (loginId, password, uID, uNM, gID and the other user columns) and the authority and
-    /// configuration every login gets.
+    /// configuration every login gets, and the file server.
     /// </summary>
     public sealed class MessengerData
     {
@@ -19,6 +19,12 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public List<JObject> users { get; set; } = new List<JObject>();
         public JObject authority { get; set; } = new JObject();
         public JObject userConfig { get; set; } = new JObject();
+
+        /// <summary>
+        /// The file server the messenger server names for each file: "ip" and "port" it answers
+        /// with, and the "folder" (beside the exe) it stores the files in.
+        /// </summary>
+        public JObject fileServer { get; set; } = new JObject();
 
         public static MessengerData Load(string file)
         {

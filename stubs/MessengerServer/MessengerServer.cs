@@ -58,6 +58,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             Handlers[GetUserList] = OnGetUserList;
             Handlers[GetUserDetailInfo] = OnGetUserDetailInfo;
             RegisterChat();
+            RegisterFiles();
         }
 
         /// <summary>
@@ -78,6 +79,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             if (_keepAlive != null)
                 _keepAlive.Dispose();
             _listener.Stop();
+            Files.Stop();
             lock (_sessions)
             {
                 foreach (Session session in _sessions.ToArray())
@@ -297,7 +299,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             }
         }
 
-        private static void Send(Session session, CommandHeaderVer6 request, CommandType type, string resCode, CommandDataType dataType, string body)
+        internal static void Send(Session session, CommandHeaderVer6 request, CommandType type, string resCode, CommandDataType dataType, string body)
         {
             CommandHeaderVer6 header = new CommandHeaderVer6()
             {
@@ -335,21 +337,61 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
             public bool Read(out CommandHeaderVer6 header, out string body)
             {
-                header = null;
                 body = null;
+                long length;
+                if (!ReadHeader(out header, out length))
+                    return false;
+                byte[] bodyBytes = ReadBytes((int)length);
+                if (bodyBytes == null)
+                    return false;
+                body = Encoding.UTF8.GetString(bodyBytes);
+                return true;
+            }
+
+            /// <summary>
+            /// Reads a frame up to its body; length is the count of body bytes that follow.
+            /// </summary>
+            public bool ReadHeader(out CommandHeaderVer6 header, out long length)
+            {
+                header = null;
+                length = 0;
                 byte[] prefix = ReadBytes(9);
                 if (prefix == null)
                     return false;
-                long length = BitConverter.ToInt64(prefix, 0);
                 int headerLength = prefix[8];
                 byte[] headerBytes = ReadBytes(headerLength);
-                byte[] bodyBytes = ReadBytes((int)(length - headerLength));
-                if (headerBytes == null || bodyBytes == null)
+                if (headerBytes == null)
                     return false;
+                length = BitConverter.ToInt64(prefix, 0) - headerLength;
                 header = new CommandHeaderVer6();
                 header.SetData(headerBytes);
-                body = Encoding.UTF8.GetString(bodyBytes);
                 return true;
+            }
+
+            /// <summary>
+            /// Copies the next count bytes of the connection; false when it closes first.
+            /// </summary>
+            public bool CopyTo(Stream output, long count)
+            {
+                byte[] buffer = new byte[81920];
+                while (count > 0)
+                {
+                    int n = _stream.Read(buffer, 0, (int)Math.Min(buffer.Length, count));
+                    if (n <= 0)
+                        return false;
+                    output.Write(buffer, 0, n);
+                    count -= n;
+                }
+                return true;
+            }
+
+            /// <summary>
+            /// Sends the rest of input as bare bytes, with no frame around them.
+            /// </summary>
+            public void WriteRaw(Stream input)
+            {
+                lock (this)
+                    input.CopyTo(_stream);
             }
 
             private byte[] ReadBytes(int count)

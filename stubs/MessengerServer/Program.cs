@@ -1,4 +1,5 @@
 // Stand-in for the messenger server (the maker's "UCA" server that CafeCommand talks to).
+// It also runs the file server stand-in (FileServer.cs) on the data file's "fileServer" port.
 // Start: mono MessengerServer.exe [port] [data file]
 //   listens on 127.0.0.1 only; port 7000 and messenger-data.json (beside the exe) by default.
 using System;
@@ -14,9 +15,11 @@ namespace Dorverix.CafeMessenger.MessengerServer
             int port = args.Length > 0 ? int.Parse(args[0]) : MessengerServer.DEFAULT_PORT;
             string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE);
 
-            MessengerServer server = new MessengerServer(MessengerData.Load(dataFile));
+            MessengerData data = MessengerData.Load(dataFile);
+            MessengerServer server = new MessengerServer(data);
             server.Start(port);
-            Console.WriteLine("Messenger server stand-in on 127.0.0.1:{0} ({1})", server.Port, dataFile);
+            server.Files.Start((int)data.fileServer["port"]);
+            Console.WriteLine("Messenger server stand-in on 127.0.0.1:{0} ({1}), file server on 127.0.0.1:{2} ({3})", server.Port, dataFile, server.Files.Port, server.Files.Folder);
             Thread.Sleep(Timeout.Infinite);
         }
     }

@@ -84,11 +84,12 @@ namespace Dorverix.CafeMessenger.Commands
 
         /// <summary>
         /// Asks for the file with a FileDownload header carrying its UniqueId and writes the
-        /// bytes that follow into the file's local path.
+        /// bytes that follow into the file's local path; the server's FileDownload reply after
+        /// them raises DownloadCompleted (frmFileManager then completes the file info).
         /// </summary>
         public void Download(object owner, DownloadFileInfo fileInfo)
         {
-            Receive(this, owner, fileInfo, e => OnFileEvent(DownloadCompleted, e), e => OnFileEvent(DownloadFailure, e));
+            Receive(this, owner, fileInfo, e => OnFileEvent(DownloadFailure, e));
         }
 
         internal static Command FileTransfer(object owner, CommandCode code, CommandDataType dataType, FileTransmitBase fileInfo)
@@ -99,27 +100,42 @@ namespace Dorverix.CafeMessenger.Commands
         }
 
         /// <summary>
-        /// The download of one file; completed and failed report the file's UniqueId, length and
-        /// saved name once.
+        /// The download of one file; a failed transfer (the connection closes before all the
+        /// bytes came) reports the file's UniqueId once.
         /// </summary>
-        internal static void Receive(CommandBase manager, object owner, DownloadFileInfo fileInfo, Action<FileEventArgs> completed, Action<FileEventArgs> failed)
+        internal static void Receive(CommandBase manager, object owner, DownloadFileInfo fileInfo, Action<FileEventArgs> failed)
         {
-            EventHandler<FileTransmitCompletedEventArgs> onCompleted = null;
             EventHandler<Core.ErrorEventArgs> onFailure = null;
-            Action detach = () => { fileInfo.TransmitCompleted -= onCompleted; fileInfo.TransmitFailure -= onFailure; };
-            onCompleted = (sender, e) =>
-            {
-                detach();
-                completed(new FileEventArgs() { UniqueID = fileInfo.UniqueId, Length = fileInfo.Length, ManagedFileName = fileInfo.LocalSavedName, Tag = owner });
-            };
             onFailure = (sender, e) =>
             {
-                detach();
+                fileInfo.TransmitFailure -= onFailure;
                 failed(new FileEventArgs() { UniqueID = fileInfo.UniqueId, ErrorCode = (FileErrorCode)1, ErrorMessage = e.Message, Tag = owner });
             };
-            fileInfo.TransmitCompleted += onCompleted;
             fileInfo.TransmitFailure += onFailure;
             ((NetworkCore)manager.CommandClient).ReceiveFile(FileTransfer(owner, CommandCode.FileDownload, CommandDataType.None, fileInfo), fileInfo);
+        }
+
+        /// <summary>
+        /// The file server's FileUpload or FileDownload reply ({"res","name","len","msg"}) as the
+        /// completed or failed transfer of the file with the reply's UniqueId.
+        /// </summary>
+        internal static FileEventArgs TransferReply(ICommandHeader header, long uniqueId, string data, object tag)
+        {
+            FileUploadReply reply = null;
+            if (!string.IsNullOrEmpty(data) && (header.CommandDataType & CommandDataType.Xml) == CommandDataType.Xml)
+                reply = JsonConvert.DeserializeObject<FileUploadReply>(data);
+            FileEventArgs args = new FileEventArgs() { UniqueID = uniqueId, Tag = tag, ResponseCode = ((CommandHeaderVer6)header).ResponseCode };
+            if (header.ResponseSuccess && reply != null && reply.res == (int)FileErrorCode.Success)
+            {
+                args.ManagedFileName = reply.name;
+                args.Length = reply.len;
+            }
+            else
+            {
+                args.ErrorCode = reply == null || reply.res == 0 ? (FileErrorCode)1 : (FileErrorCode)reply.res;
+                args.ErrorMessage = reply == null ? null : reply.msg;
+            }
+            return args;
         }
         #endregion
 
@@ -139,22 +155,13 @@ namespace Dorverix.CafeMessenger.Commands
                     break;
                 case CommandCode.FileUpload:
                     e.Handled = true;
-                    FileUploadReply reply = null;
-                    if (e.HasData && (e.Header.CommandDataType & CommandDataType.Xml) == CommandDataType.Xml)
-                        reply = JsonConvert.DeserializeObject<FileUploadReply>(e.Data);
-                    FileEventArgs args = new FileEventArgs() { UniqueID = e.UniqueID, Tag = e.Tag, ResponseCode = ((CommandHeaderVer6)e.Header).ResponseCode };
-                    if (e.Header.ResponseSuccess && reply != null && reply.res == (int)FileErrorCode.Success)
-                    {
-                        args.ManagedFileName = reply.name;
-                        args.Length = reply.len;
-                        OnFileEvent(UploadCompleted, args);
-                    }
-                    else
-                    {
-                        args.ErrorCode = reply == null || reply.res == 0 ? (FileErrorCode)1 : (FileErrorCode)reply.res;
-                        args.ErrorMessage = reply == null ? null : reply.msg;
-                        OnFileEvent(UploadFailure, args);
-                    }
+                    FileEventArgs uploaded = TransferReply(e.Header, e.UniqueID, e.Data, e.Tag);
+                    OnFileEvent(uploaded.Success ? UploadCompleted : UploadFailure, uploaded);
+                    break;
+                case CommandCode.FileDownload:
+                    e.Handled = true;
+                    FileEventArgs downloaded = TransferReply(e.Header, e.UniqueID, e.Data, e.Tag);
+                    OnFileEvent(downloaded.Success ? DownloadCompleted : DownloadFailure, downloaded);
                     break;
             }
         }
@@ -220,14 +227,23 @@ namespace Dorverix.CafeMessenger.Commands
 
         public void Download(object owner, DownloadFileInfo fileInfo)
         {
-            FileCommand.Receive(this, owner, fileInfo,
-                e => { if (DownloadCompleted != null) DownloadCompleted(this, e); },
-                e => { if (DownloadFailure != null) DownloadFailure(this, e); });
+            FileCommand.Receive(this, owner, fileInfo, e => OnFileEvent(DownloadFailure, e));
+        }
+
+        private void OnFileEvent(EventHandler<FileEventArgs> handler, FileEventArgs e)
+        {
+            if (handler != null)
+                handler(this, e);
         }
 
         protected override void CommandReceived(InternalCommandEventArgs e)
         {
             e.Handled = true;
+            if ((CommandCode)e.Header.CommandCode == CommandCode.FileDownload)
+            {
+                FileEventArgs downloaded = FileCommand.TransferReply(e.Header, e.UniqueID, e.Data, e.Tag);
+                OnFileEvent(downloaded.Success ? DownloadCompleted : DownloadFailure, downloaded);
+            }
         }
     }
 }

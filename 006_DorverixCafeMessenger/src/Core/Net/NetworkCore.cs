@@ -2131,6 +2131,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 						SetTotalSize( expectedSize );
 
 						fileStream.Position = _info.Index;
+						fileStream.SetLength( _info.Index );		// an overwritten file keeps none of its old bytes after the received ones
 
 						while ( expectedSize - readTotalSize > 0 && (int)socketErrorCode == (int)SocketError.Success )
 						{
