@@ -59,6 +59,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             Handlers[GetUserDetailInfo] = OnGetUserDetailInfo;
             RegisterChat();
             RegisterFiles();
+            RegisterOrganization();
         }
 
         /// <summary>
@@ -169,6 +170,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             }
 
             Reply(session, request, "svok", LoginInfo(user));
+            SendAliases(session);
             JObject group = _data.FindGroup((int)user["gID"]);
             Broadcast(session, NotifyLogin, new JObject(new JProperty("uID", userId), new JProperty("uNM", user["uNM"]),
                 new JProperty("gNM", group == null ? "" : group["gNM"]), new JProperty("sta", StatusOnLine), new JProperty("telSta", 0)));
@@ -186,7 +188,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 new JProperty("fullGroupPath", GroupPath(group)), new JProperty("companyName", user["cNM"] ?? ""),
                 new JProperty("position", user["poz"] ?? ""), new JProperty("extensionNumber", user["tel1"] ?? ""),
                 new JProperty("mobile", user["mob1"] ?? ""), new JProperty("email1", user["eml1"] ?? ""), new JProperty("biz", user["biz"] ?? ""),
-                new JProperty("picturePath", ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0),
+                new JProperty("picturePath", ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0), new JProperty("personalNotice", user["noti"] ?? ""),
                 new JProperty("authority", user["authority"] ?? _data.authority), new JProperty("userConfig", _data.userConfig));
         }
 
@@ -223,6 +225,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
             JObject json = JObject.Parse(body);
             int groupId = (int)json["gID"];
             byte groupType = (byte)json["gTY"];
+            if (GetOwnList(session, request, json, groupType))
+                return;
 
             StringBuilder xml = new StringBuilder("<root><grps>");
             foreach (JObject group in _data.SubGroups(groupId))
@@ -235,7 +239,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             foreach (JObject user in _data.Members(groupId))
             {
                 xml.Append("<user>");
-                AppendElements(xml, user, "uID", "uNM", "gID", "cNM", "dept", "poz", "biz", "tel1", "tel2", "mob1", "eml1", "seq");
+                AppendElements(xml, user, "uID", "uNM", "gID", "cNM", "dept", "poz", "biz", "tel1", "tel2", "mob1", "eml1", "seq", "noti");
                 xml.AppendFormat("<gNM>{0}</gNM><uTY>1</uTY><sta>{1}</sta><telSta>0</telSta></user>",
                     SecurityElement.Escape((string)_data.FindGroup(groupId)?["gNM"] ?? ""), StatusOf((string)user["uID"]));
             }
@@ -245,7 +249,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         private void OnGetUserDetailInfo(Session session, CommandHeaderVer6 request, string body)
         {
-            JObject user = _data.FindUser((string)JObject.Parse(body)["uID"]);
+            JObject json = JObject.Parse(body);
+            JObject user = (byte?)json["uTY"] == PersonalUser ? OwnUser(session, (string)json["uID"]) : _data.FindUser((string)json["uID"]);
             if (user == null)
             {
                 Reply(session, request, "sve1", new JObject(new JProperty("msg", "No such user.")));
@@ -255,6 +260,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             info["gNM"] = _data.FindGroup((int)user["gID"])?["gNM"];
             info["uTY"] = 1;
             info["sta"] = StatusOf((string)user["uID"]);
+            AddOwnInfo(session, info);
             Reply(session, request, "svok", info);
         }
         #endregion

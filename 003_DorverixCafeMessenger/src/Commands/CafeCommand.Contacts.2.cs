@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Core.Commands;
@@ -39,7 +40,8 @@ namespace Dorverix.CafeMessenger.Commands
 
             /// <summary>
             /// Moves the groups and users of the nodes under the target group node; each source
-            /// is {"type":0 for a group or 1 for a user,"id":..}.
+            /// is {"type":0 for a group or 1 for a user,"id":..}. The target's row may stand
+            /// outside a table (the root node of go_root), so its id is read from the row itself.
             /// </summary>
             public void UserMoveRequest(object control, TreeNodeMoveEventArgs args)
             {
@@ -59,7 +61,7 @@ namespace Dorverix.CafeMessenger.Commands
                 Manager.Send(control, CommandCode.UserMove, new MoveData()
                 {
                     gTY = target.GetByte("gTY", (byte)GroupType.Personal),
-                    gID = target.GetInt32("gID", -1),
+                    gID = target.IsNull("gID") ? -1 : Convert.ToInt32(target["gID"]),
                     source = sources,
                 });
             }
@@ -141,7 +143,10 @@ namespace Dorverix.CafeMessenger.Commands
                         break;
                     case CommandCode.NotifyAlias:
                         e.Handled = true;
-                        UserTable aliases = new UserTable() { CaseSensitive = true };
+                        // DataManager reads the user id and the alias of each row of the table "Alias".
+                        DataTable aliases = new DataTable("Alias");
+                        aliases.Columns.Add("uID");
+                        aliases.Columns.Add("alias");
                         FillTable(this, e, aliases, "users", "user");
                         Manager.Raise(Manager.NotifyAliasReceived, new DataTableEventArgs(e.Tag, GroupType.Common, -1, aliases));
                         break;
@@ -149,8 +154,9 @@ namespace Dorverix.CafeMessenger.Commands
                         CommandEventArgs alias = new CommandEventArgs(e.Header);
                         Command command = Manager.Request(e);
                         Manager.Complete(e, alias);
-                        // The handler reads the alias back from the request: {uID, aliasNM, aTY}.
-                        alias.Tag = command == null ? null : JsonConvert.DeserializeObject<Dictionary<string, object>>(command.Data);
+                        // DataManager reads the alias back from the request as { uID, aliasNM, (byte)aTY }.
+                        JObject request = command == null ? null : JObject.Parse(command.Data);
+                        alias.Tag = request == null ? null : new object[] { (string)request["uID"], (string)request["aliasNM"], (byte)request["aTY"] };
                         Manager.Raise(Manager.UserAliasModifyCompleted, alias);
                         break;
                 }

@@ -350,11 +350,11 @@ namespace Dorverix.CafeMessenger.Commands
             /// <param name="success">성공여부</param>
             private void OnGroupInfoChanged(InternalCommandEventArgs e, GroupInfo info, ActionType actionType, bool success)
             {
-                // The event is raised only when a subscriber is attached. The
-                // InternalCommandEventArgs parameter is not used.
+                // The event is raised only when a subscriber is attached. It carries the reply's
+                // response code, whose "e1" tells of a group name that is taken.
                 if (Manager.GroupInfoChanged is not null)
                 {
-                    GroupEventArgs eventArg = new GroupEventArgs(info, actionType, success);
+                    GroupEventArgs eventArg = new GroupEventArgs(info, actionType, success) { ResponseCode = (e.Header as CommandHeaderVer6)?.ResponseCode };
 
                     Manager.GroupInfoChanged(Manager, eventArg);
                 }
@@ -528,10 +528,9 @@ namespace Dorverix.CafeMessenger.Commands
 
                         if (col is not null)
                         {
-                            // The request built by UserJoinRequest only has "uID" and "pID", so
-                            // this group ID comes from whatever JsonValue.GroupId returns when
-                            // "gID" is absent.
-                            groupId = JsonValue.GroupId(col);
+                            // The request built by UserJoinRequest has "uID" and "pID", the group
+                            // the users join.
+                            groupId = JsonUtil.GetInt32Value(col["pID"], -1);
                             // The request serialized "uID" as one comma-joined string, so it is
                             // split back the same way. Blank entries are dropped.
                             string strUIds = JsonUtil.GetStringValue(col["uID"]);

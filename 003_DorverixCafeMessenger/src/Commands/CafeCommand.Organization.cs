@@ -143,13 +143,17 @@ namespace Dorverix.CafeMessenger.Commands
             }
 
             /// <summary>
-            /// The reply repeats the request's body: {"action":..,"data":[floating users]}.
+            /// The action and users are read from the request: {"action":..,"data":[floating users]};
+            /// the reply to an add lists the users' rows, which DataManager keeps as floating users.
             /// </summary>
             private void SetFloatingResponse(InternalCommandEventArgs e)
             {
                 FloatingEventArgs args = new FloatingEventArgs() { Success = e.Header.ResponseSuccess };
                 Command command = Manager.Request(e);
-                string data = e.HasData ? e.Data : command == null ? null : command.Data;
+                UserTable users = new UserTable() { CaseSensitive = true };
+                if (FillTable(this, e, users, "users", "user"))
+                    args.UserTable = users;
+                string data = command == null ? null : command.Data;
                 if (!string.IsNullOrEmpty(data))
                 {
                     try

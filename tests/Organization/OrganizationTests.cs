@@ -1,0 +1,415 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Dorverix.CafeMessenger.Commands;
+using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Core.Data;
+using Dorverix.CafeMessenger.Core.Net;
+using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.DataTables;
+using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Data.Info;
+using Dorverix.CafeMessenger.MessengerServer;
+using Dorverix.Windows.Forms;
+using Xunit;
+
+namespace CafeMessenger.Tests.Organization
+{
+    /// <summary>
+    /// The organisation, buddy list and contacts jobs through CafeCommand over a NetworkClient, as
+    /// SystemLoader joins them, against the messenger server stand-in on a free 127.0.0.1 port.
+    /// </summary>
+    public class OrganizationTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        // The root of the buddy list (MessengerActionHandler's MyChat root, GroupType.Personal).
+        private const int Root = 3;
+        private readonly MessengerServer _server;
+        private readonly List<CafeCommand> _clients = new List<CafeCommand>();
+
+        public OrganizationTests()
+        {
+            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
+            _server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            _clients.ForEach(c => c.Close());
+            _server.Stop();
+        }
+
+        private CafeCommand LogIn(string id, Action<CafeCommand> beforeLogin = null)
+        {
+            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
+            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
+            command.SetClient(client);
+            client.Start();
+            _clients.Add(command);
+            beforeLogin?.Invoke(command);
+            Assert.True(Next<LoginEventArgs>(h => command.LoginSuccess += h, () => command.Login(this, id, id + "1234", "3.2.105", LoginType.Default)).Success);
+            return command;
+        }
+
+        /// <summary>
+        /// Sends and waits for the first event of the handler it subscribes.
+        /// </summary>
+        private static T Next<T>(Action<EventHandler<T>> subscribe, Action send)
+        {
+            BlockingCollection<T> events = new BlockingCollection<T>();
+            subscribe((s, e) => events.Add(e));
+            send();
+            T item;
+            Assert.True(events.TryTake(out item, Wait), "no event from the server");
+            return item;
+        }
+
+        /// <summary>
+        /// The groups and users of a group, as the trees ask for them.
+        /// </summary>
+        private DataTable[] List(CafeCommand command, GroupType groupType, int groupId)
+        {
+            object owner = new object();
+            BlockingCollection<DataTableEventArgs> lists = new BlockingCollection<DataTableEventArgs>();
+            command.UserListRecevied += (s, e) => { if (e.Owner == owner) lists.Add(e); };
+            command.GetUserList(owner, groupType, groupId, false);
+            DataTableEventArgs args;
+            Assert.True(lists.TryTake(out args, Wait), "no list from the server");
+            return args.Tables;
+        }
+
+        private static string[] Column(DataTable table, string name)
+        {
+            return table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r[name])).OrderBy(v => v).ToArray();
+        }
+
+        private GroupInfo AddGroup(CafeCommand command, int parentId, string name)
+        {
+            GroupEventArgs args = Next<GroupEventArgs>(h => command.GroupInfoChanged += h, () => command.GroupAdd(this, parentId, name, GroupType.Personal));
+            Assert.True(args.Success);
+            return (GroupInfo)args.Info;
+        }
+
+        /// <summary>
+        /// A tree node of a row of the table, as the trees hold them.
+        /// </summary>
+        private static TreeNode Node(DataTable table, params object[] values)
+        {
+            DataRow row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+                row[(string)values[i]] = values[i + 1];
+            table.Rows.Add(row);
+            return new TreeNode(table is GroupTable ? TreeNodeType.Group : TreeNodeType.Item, "node", row);
+        }
+
+        [Fact]
+        public void BuddyGroups_AddRenameMoveAndDelete_StayWithTheUserAcrossLogins()
+        {
+            CafeCommand lee = LogIn("lee");
+            GroupInfo friends = AddGroup(lee, Root, "Friends");
+            GroupInfo team = AddGroup(lee, Root, "Team");
+            Assert.Equal(Root, team.ParentId);
+            Assert.NotEqual(friends.GroupId, team.GroupId);
+
+            GroupEventArgs renamed = Next<GroupEventArgs>(h => lee.GroupInfoChanged += h, () => lee.GroupModify(this, team.GroupId, GroupType.Personal, "Project team"));
+            Assert.Equal(ActionType.Modify, renamed.ActionType);
+            Assert.Equal("Project team", ((GroupInfo)renamed.Info).GroupName);
+
+            TreeNodeMoveEventArgs move = new TreeNodeMoveEventArgs(Node(new GroupTable(), "gTY", (byte)GroupType.Personal, "gID", friends.GroupId),
+                new[] { Node(new GroupTable(), "gTY", (byte)GroupType.Personal, "gID", team.GroupId) });
+            UserMoveEventArgs moved = Next<UserMoveEventArgs>(h => lee.UserMoveCompleted += h, () => lee.UserMove(this, move));
+            Assert.True(moved.Success);
+            Assert.Equal(friends.GroupId, moved.DestID);
+            Assert.Equal(team.GroupId.ToString(), Assert.Single(moved.Source).id);
+            // go_root moves to a root node whose row is in no table.
+            GroupTable rootTable = new GroupTable();
+            DataRow root = rootTable.NewRow();
+            root["gTY"] = GroupType.PersonalContacts;
+            root["gID"] = Root;
+            move = new TreeNodeMoveEventArgs(new TreeNode(TreeNodeType.Group, "Root", root), new[] { Node(new GroupTable(), "gTY", (byte)GroupType.Personal, "gID", friends.GroupId) });
+            Assert.Equal(Root, Next<UserMoveEventArgs>(h => lee.UserMoveCompleted += h, () => lee.UserMove(this, move)).DestID);
+
+            lee.Close();
+            lee = LogIn("lee");
+            Assert.Equal(new[] { "Friends" }, Column(List(lee, GroupType.Personal, Root)[0], "gNM"));
+            Assert.Equal(new[] { "Project team" }, Column(List(lee, GroupType.Personal, friends.GroupId)[0], "gNM"));
+            Assert.Empty(List(LogIn("kim"), GroupType.Personal, Root)[0].Rows);
+
+            GroupEventArgs deleted = Next<GroupEventArgs>(h => lee.GroupInfoChanged += h, () => lee.GroupDelete(this, GroupType.Personal, new[] { friends.GroupId }));
+            Assert.Equal(ActionType.Delete, deleted.ActionType);
+            Assert.Equal(friends.GroupId, Assert.Single((GroupInfo[])deleted.Info).GroupId);
+            Assert.Empty(List(lee, GroupType.Personal, Root)[0].Rows);
+        }
+
+        [Fact]
+        public void GroupAdd_OfANameTheParentHoldsAlready_FailsWithE1AndTheRequestedName()
+        {
+            CafeCommand lee = LogIn("lee");
+            AddGroup(lee, Root, "Friends");
+
+            GroupEventArgs args = Next<GroupEventArgs>(h => lee.GroupInfoChanged += h, () => lee.GroupAdd(this, Root, "Friends", GroupType.Personal));
+
+            Assert.False(args.Success);
+            Assert.Equal("e1", args.ResultCode);
+            Assert.Equal("Friends", ((GroupInfo)args.Info).GroupName);
+            Assert.Single(List(lee, GroupType.Personal, Root)[0].Rows);
+        }
+
+        [Fact]
+        public void UserJoin_PutsColleaguesInTheGroupWithPresence_RefusesThemTwice_AndMovesThem()
+        {
+            LogIn("kim");
+            CafeCommand lee = LogIn("lee");
+            GroupInfo friends = AddGroup(lee, Root, "Friends");
+            GroupInfo team = AddGroup(lee, Root, "Team");
+
+            UserEventArgs joined = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "kim", "park" }, friends.GroupId));
+            Assert.True(joined.Success);
+            Assert.All((UserInfo[])joined.Info, u => Assert.Equal(friends.GroupId, u.GroupId));
+
+            DataTable users = List(lee, GroupType.Personal, friends.GroupId)[1];
+            Assert.Equal(new[] { "kim", "park" }, Column(users, "ruID"));
+            DataRow kim = users.Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "kim");
+            Assert.Equal((byte)UserType.Personal, kim["uTY"]);
+            Assert.Equal("Kim Minsu", kim["uNM"]);
+            Assert.Equal((short)StatusType.OnLine, kim["sta"]);
+
+            UserEventArgs again = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "park" }, team.GroupId));
+            Assert.False(again.Success);
+            Assert.Equal("e3", again.ResultCode);
+
+            TreeNodeMoveEventArgs move = new TreeNodeMoveEventArgs(Node(new GroupTable(), "gTY", (byte)GroupType.Personal, "gID", team.GroupId),
+                new[] { Node(new UserTable(), "uID", "park", "ruID", "park", "uTY", (byte)UserType.Personal) });
+            Assert.True(Next<UserMoveEventArgs>(h => lee.UserMoveCompleted += h, () => lee.UserMove(this, move)).Success);
+            Assert.Equal(new[] { "park" }, Column(List(lee, GroupType.Personal, team.GroupId)[1], "uID"));
+            Assert.Equal(new[] { "kim" }, Column(List(lee, GroupType.Personal, friends.GroupId)[1], "uID"));
+        }
+
+        [Fact]
+        public void GroupJoin_CopiesAnOrganisationGroupWithItsMembers_Once()
+        {
+            CafeCommand choi = LogIn("choi");
+
+            GroupJoinEventArgs joined = Next<GroupJoinEventArgs>(h => choi.GroupJoinCompleted += h, () => choi.GroupJoin(this, Root, GroupType.Personal, new[] { "23|2" }));
+            Assert.True(joined.Success);
+            Assert.Equal(Root, joined.DestGroupId);
+            Assert.Empty(joined.JoinFailedGroups);
+
+            DataRow group = Assert.Single(List(choi, GroupType.Personal, Root)[0].Rows.Cast<DataRow>());
+            Assert.Equal("Development", group["gNM"]);
+            Assert.Equal(23, group["rgID"]);
+            Assert.Equal(GroupType.Company, GroupTable.GetOriginGroupType(group));
+            Assert.Equal(new[] { "lee", "park" }, Column(List(choi, GroupType.Personal, (int)group["gID"])[1], "ruID"));
+
+            GroupJoinEventArgs again = Next<GroupJoinEventArgs>(h => choi.GroupJoinCompleted += h, () => choi.GroupJoin(this, Root, GroupType.Personal, new[] { "23|2" }));
+            Assert.Equal(23, Assert.Single(again.JoinFailedGroups).GroupId);
+        }
+
+        [Fact]
+        public void PersonalContacts_AddModifyShowAndDelete()
+        {
+            CafeCommand lee = LogIn("lee");
+            GroupInfo partners = AddGroup(lee, Root, "Partners");
+
+            UserEventArgs added = Next<UserEventArgs>(h => lee.UserInfoChanged += h, () => lee.UserAdd(this,
+                new UserInfo() { Name = "Han Sora", GroupId = partners.GroupId, CompanyName = "Supplier", MobileNo = "010-2000-0001", UserType = UserType.Personal }));
+            UserInfo contact = (UserInfo)added.Info;
+            Assert.True(added.Success);
+            Assert.Equal(ActionType.Add, added.ActionType);
+            Assert.False(string.IsNullOrEmpty(contact.ID));
+
+            contact.MobileNo = "010-2000-0002";
+            UserEventArgs modified = Next<UserEventArgs>(h => lee.UserInfoChanged += h, () => lee.UserModify(this, contact));
+            Assert.Equal(ActionType.Modify, modified.ActionType);
+
+            UserInfoEventArgs detail = Next<UserInfoEventArgs>(h => lee.GetUserDetailInfoCompleted += h, () => lee.GetUserDetailInfo(this, contact.ID, UserType.Personal));
+            Assert.Equal("010-2000-0002", detail.Info.MobileNo);
+            Assert.Equal("Partners", detail.Info.GroupName);
+            Assert.Equal(UserType.Personal, detail.Info.UserType);
+
+            UserEventArgs deleted = Next<UserEventArgs>(h => lee.UserInfoChanged += h, () => lee.UserDelete(this, new[] { contact.ID }));
+            Assert.Equal(ActionType.Delete, deleted.ActionType);
+            Assert.Equal(contact.ID, Assert.Single((UserInfo[])deleted.Info).ID);
+            Assert.Empty(List(lee, GroupType.Personal, partners.GroupId)[1].Rows);
+        }
+
+        [Fact]
+        public void AddressBookImport_AddsTheContactsOfACsvFileToTheChosenGroup()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(file, "First Name,Last Name,Company,Mobile Phone,Email Address 1\r\nSora,Han ,Supplier,010-2000-0001,sora@supplier.example\r\nJun,Oh ,Carrier,010-3000-0001,\r\n");
+            CafeCommand lee = LogIn("lee");
+            GroupInfo partners = AddGroup(lee, Root, "Partners");
+            List<UserInfo> users = new OutlookContactParser(",").Read(file);
+            File.Delete(file);
+            users.ForEach(u => u.GroupId = partners.GroupId);
+
+            DataTableEventArgs added = Next<DataTableEventArgs>(h => lee.UserAddRangeCompleted += h, () => lee.UserAddRange(this, users));
+
+            Assert.Equal(new[] { "Han Sora", "Oh Jun" }, Column(added.Tables[0], "uNM"));
+            DataTable listed = List(lee, GroupType.Personal, partners.GroupId)[1];
+            Assert.Equal(new[] { "Carrier", "Supplier" }, Column(listed, "cNM"));
+            Assert.Equal(new[] { "", "sora@supplier.example" }, Column(listed, "eml1"));
+        }
+
+        [Fact]
+        public void Alias_IsSavedAndComesBackAtTheNextLogin()
+        {
+            CafeCommand lee = LogIn("lee");
+
+            CommandEventArgs saved = Next<CommandEventArgs>(h => lee.UserAliasModifyCompleted += h, () => lee.UserAliasModify(this, "park", "Seoyeon", ActionType.Add));
+            Assert.True(saved.Success);
+            Assert.Equal(new object[] { "park", "Seoyeon", (byte)ActionType.Add }, (object[])saved.Tag);
+
+            lee.Close();
+            BlockingCollection<DataTableEventArgs> aliases = new BlockingCollection<DataTableEventArgs>();
+            LogIn("lee", c => c.NotifyAliasReceived += (s, e) => aliases.Add(e));
+            DataTableEventArgs args;
+            Assert.True(aliases.TryTake(out args, Wait));
+            DataTable table = Assert.Single(args.Tables);
+            Assert.Equal("Alias", table.TableName);
+            DataRow row = Assert.Single(table.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "park", "Seoyeon" }, new[] { row["uID"], row["alias"] });
+        }
+
+        [Fact]
+        public void UserDetailAndMemo_TheMemoIsTheUsersOwn()
+        {
+            CafeCommand lee = LogIn("lee");
+
+            UserMemoEventArgs memo = Next<UserMemoEventArgs>(h => lee.UserMemoChanged += h, () => lee.SetUserMemo(this, "park", UserType.UcUser, "Reviews the client code"));
+            Assert.True(memo.IsSuccess);
+            Assert.Equal("Reviews the client code", memo.Memo);
+
+            UserInfo park = Next<UserInfoEventArgs>(h => lee.GetUserDetailInfoCompleted += h, () => lee.GetUserDetailInfo(this, "park", UserType.UcUser)).Info;
+            Assert.Equal("Reviews the client code", park.Memo);
+            Assert.Equal("Development", park.GroupName);
+            Assert.Equal("1002", park.Telephone1);
+            CafeCommand choi = LogIn("choi");
+            Assert.Equal("", Next<UserInfoEventArgs>(h => choi.GetUserDetailInfoCompleted += h, () => choi.GetUserDetailInfo(this, "park", UserType.UcUser)).Info.Memo);
+        }
+
+        [Fact]
+        public void Search_FindsUsersByNameOrPhoneAsTheSearchBarAndTheDialogsAsk()
+        {
+            CafeCommand lee = LogIn("lee");
+
+            // The search page (GroupType.User), the search dialog (FindUser) and the add-colleague
+            // search (Administration) all send a search.
+            Func<GroupType, UserSearchType, string, string[]> search = (type, by, text) =>
+            {
+                object owner = new object();
+                return Column(Next<DataTableEventArgs>(h => lee.UserListRecevied += (s, e) => { if (e.Owner == owner) h(s, e); },
+                    () => lee.GetUserList(owner, type, 0, false, by, text)).Tables[1], "uID");
+            };
+            Assert.Equal(new[] { "park" }, search(GroupType.User, UserSearchType.Name, "seoyeon"));
+            Assert.Equal(new[] { "choi" }, search(GroupType.FindUser, UserSearchType.Tel, "1003"));
+            Assert.Empty(search(GroupType.FindUser, UserSearchType.Name, "1003"));
+            Assert.Equal(new[] { "lee", "park" }, search(GroupType.Administration, UserSearchType.All, "develop"));
+        }
+
+        [Fact]
+        public void PersonalNotice_ReachesOtherUsersAndStandsAtTheNextLogin()
+        {
+            CafeCommand kim = LogIn("kim");
+            CafeCommand lee = LogIn("lee");
+            BlockingCollection<PersonalNotiEventArgs> heard = new BlockingCollection<PersonalNotiEventArgs>();
+            kim.PersonalNotiChanged += (s, e) => heard.Add(e);
+
+            PersonalNotiEventArgs own = Next<PersonalNotiEventArgs>(h => lee.PersonalNotiChanged += h, () => lee.SetPersonalNoti(this, "lee", "Away until 3 pm"));
+            Assert.Equal("Away until 3 pm", own.Noti);
+            PersonalNotiEventArgs other;
+            Assert.True(heard.TryTake(out other, Wait));
+            Assert.Equal("lee", other.UserId);
+            Assert.Equal("Away until 3 pm", other.Noti);
+
+            lee.Close();
+            LogIn("lee");
+            DataRow row = List(kim, GroupType.Company, 23)[1].Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "lee");
+            Assert.Equal("Away until 3 pm", row["noti"]);
+        }
+
+        [Fact]
+        public void Floating_AnAddGivesTheUsersRows_ADeleteTheUsers()
+        {
+            CafeCommand lee = LogIn("lee");
+            List<TinyFloatingInfo> park = new List<TinyFloatingInfo>() { new TinyFloatingInfo("park", UserType.UcUser) };
+
+            FloatingEventArgs added = Next<FloatingEventArgs>(h => lee.SetFloatingCompleted += h, () => lee.SetFloating(this, park, ActionType.Add));
+            Assert.True(added.Success);
+            Assert.Equal(ActionType.Add, added.ActionType);
+            Assert.Equal("park", Assert.Single(added.Items).uID);
+            Assert.Equal("Park Seoyeon", Assert.Single(added.UserTable.Rows.Cast<DataRow>())["uNM"]);
+
+            FloatingEventArgs deleted = Next<FloatingEventArgs>(h => lee.SetFloatingCompleted += h, () => lee.SetFloating(this, park, ActionType.Delete));
+            Assert.Equal(ActionType.Delete, deleted.ActionType);
+            Assert.Equal("park", Assert.Single(deleted.Items).uID);
+        }
+
+        [Fact]
+        public void BuddyListBackup_AnExportedListImportsIntoAnotherUsersList()
+        {
+            CafeCommand lee = LogIn("lee");
+            GroupInfo friends = AddGroup(lee, Root, "Friends");
+            Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "park" }, friends.GroupId));
+            Next<UserEventArgs>(h => lee.UserInfoChanged += h, () => lee.UserAdd(this, new UserInfo() { Name = "Han Sora", GroupId = friends.GroupId }));
+            string exported = (string)Next<CommandEventArgs>(h => lee.GetMyChatExportDataCompleted += h, () => lee.GetMyChatExportData(this)).Tag;
+
+            CafeCommand choi = LogIn("choi");
+            Assert.True(Next<CommandEventArgs>(h => choi.UploadMyChatDataCompleted += h, () => choi.UploadMyChatData(this, exported)).Success);
+
+            DataRow group = Assert.Single(List(choi, GroupType.Personal, Root)[0].Rows.Cast<DataRow>());
+            Assert.Equal("Friends", group["gNM"]);
+            Assert.Equal(new[] { "Han Sora", "Park Seoyeon" }, Column(List(choi, GroupType.Personal, (int)group["gID"])[1], "uNM"));
+        }
+
+        /// <summary>
+        /// A colleague in a buddy group (a Personal row with the colleague's id as ruID) counts as
+        /// that colleague for the context menu, the join and delete rules; a personal contact as
+        /// itself.
+        /// </summary>
+        [Theory]
+        [InlineData("kim", "kim", UserType.Personal, UserType.UcUser, "kim")]
+        [InlineData("p1001", null, UserType.Personal, UserType.Personal, "p1001")]
+        [InlineData("kim", null, UserType.UcUser, UserType.UcUser, "kim")]
+        public void OriginUser_OfATreeRow(string userId, string refUserId, UserType userType, UserType originType, string originId)
+        {
+            UserTable table = new UserTable();
+            DataRow row = table.NewRow();
+            row["uID"] = userId;
+            row["ruID"] = (object)refUserId ?? DBNull.Value;
+            row["uTY"] = (byte)userType;
+            table.Rows.Add(row);
+
+            Assert.Equal(originType, UserTable.GetOriginUserType(row));
+            Assert.Equal(originId, UserTable.GetOriginUserId(row));
+            Assert.Equal(originId, new UserInfo(row).OriginUserId);
+            Assert.Equal(refUserId != null, new UserInfo(row).HasRefId);
+        }
+
+        /// <summary>
+        /// Presence and moves find a colleague's rows by id: their own and the buddy rows that
+        /// refer to them.
+        /// </summary>
+        [Fact]
+        public void UserTableFind_TakesTheColleagueAndTheRowsThatReferToThem()
+        {
+            UserTable table = new UserTable();
+            foreach (object[] values in new[] { new object[] { "kim", null, UserType.UcUser }, new object[] { "kim", "kim", UserType.Personal }, new object[] { "lee", null, UserType.UcUser } })
+            {
+                DataRow row = table.NewRow();
+                row["uID"] = values[0];
+                row["ruID"] = values[1] ?? DBNull.Value;
+                row["uTY"] = (byte)(UserType)values[2];
+                table.Rows.Add(row);
+            }
+
+            Assert.Equal(new[] { "", "kim" }, table.Find("kim").Select(r => Convert.ToString(r["ruID"])).OrderBy(v => v));
+            Assert.Equal(2, table.FindUcUser("kim").Length);
+            Assert.Equal("kim", Assert.Single(table.Find("kim", UserType.Personal))["ruID"]);
+        }
+    }
+}
