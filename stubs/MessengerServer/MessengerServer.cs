@@ -60,6 +60,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             RegisterChat();
             RegisterFiles();
             RegisterOrganization();
+            RegisterPhone();
         }
 
         /// <summary>

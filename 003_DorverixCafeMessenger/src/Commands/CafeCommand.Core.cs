@@ -586,6 +586,21 @@ namespace Dorverix.CafeMessenger.Commands
                                 JsonUtil.GetInt16Value(json[Field.Status]), JsonUtil.GetByteValue(json["telSta"])));
                         }
                         break;
+                    case CommandCode.NotifyCallerID:
+                        if (json != null)
+                            Manager.Raise(Manager.NotifyCallerId, new CallerIdEventArgs(JsonValue.UserId(json), JsonValue.UserName(json),
+                                JsonValue.GroupName(json), JsonValue.Position(json), JsonUtil.GetStringValue(json["tel"])));
+                        break;
+                    case CommandCode.NotifyMissedCall:
+                        // The caller's number, id, name and group; who answered in the user's place.
+                        if (json != null)
+                        {
+                            string tel = JsonUtil.GetStringValue(json["tel"]);
+                            Manager.Raise(Manager.NotifyMissedCall, new MissedCallEventArgs(tel, JsonValue.UserId(json), JsonValue.UserName(json), tel,
+                                JsonValue.GroupName(json), JsonUtil.GetStringValue(json["pickupUserId"]), JsonUtil.GetStringValue(json["pickupUserName"]),
+                                JsonUtil.GetStringValue(json["pickupPhoneNumber"]), JsonUtil.GetStringValue(json["pickupGroupName"]), JsonUtil.GetStringValue(json["date"])));
+                        }
+                        break;
                     case CommandCode.NotifyCountChanged:
                         CountEventArgs count = new CountEventArgs(e.Header);
                         count.CountData = Body<SystemCountDataRapper>(e);

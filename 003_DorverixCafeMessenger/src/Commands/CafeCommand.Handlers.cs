@@ -178,18 +178,32 @@ namespace Dorverix.CafeMessenger.Commands
                             Manager.Raise(Manager.ec, softphone);
                         break;
                     case CommandCode.ConferenceCallReq:
-                        Manager.Raise(Manager.ed, Manager.Complete(e, new ConferenceCallEventArgs(success, callId)));
+                        Conference(Manager.ed, e, callId);
                         break;
                     case CommandCode.ConferenceCallCancel:
-                        Manager.Raise(Manager.ee, Manager.Complete(e, new ConferenceCallEventArgs(success, callId)));
+                        Conference(Manager.ee, e, callId);
                         break;
                     case CommandCode.ConferenceCallStart:
-                        Manager.Raise(Manager.ef, Manager.Complete(e, new ConferenceCallEventArgs(success, callId)));
+                        Conference(Manager.ef, e, callId);
                         break;
                     case CommandCode.SoundBroadcasting:
-                        Manager.Raise(Manager.eg, Manager.Complete(e, new CommandEventArgs(e.Header)));
+                        // frmSoundBroadcasting reads the Tag as the id of the broadcast started; a stop has none.
+                        CommandEventArgs broadcast = Manager.Complete(e, new CommandEventArgs(e.Header));
+                        broadcast.Tag = json != null && json["id"] != null ? (object)JsonUtil.GetInt64Value(json["id"]) : null;
+                        Manager.Raise(Manager.eg, broadcast);
                         break;
                 }
+            }
+
+            /// <summary>
+            /// frmConfCallConfirm takes only the replies to its own requests: their sender is the
+            /// request's owner (the reply's Tag).
+            /// </summary>
+            private void Conference(EventHandler<ConferenceCallEventArgs> handler, InternalCommandEventArgs e, string callId)
+            {
+                ConferenceCallEventArgs args = Manager.Complete(e, new ConferenceCallEventArgs(e.Header.ResponseSuccess, callId));
+                if (handler != null)
+                    handler(e.Tag, args);
             }
         }
 

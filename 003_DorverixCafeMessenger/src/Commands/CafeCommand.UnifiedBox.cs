@@ -300,9 +300,9 @@ namespace Dorverix.CafeMessenger.Commands
                 CallListEventArgs args = new CallListEventArgs(e.Header.ResponseSuccess);
                 args.CallType = (CallType)JsonUtil.GetInt32Value(sent[Field.CallType]);
                 args.ReadMode = (ReadMode)JsonUtil.GetInt32Value(sent[Field.ReadMode]);
-                List<CallData> calls = Body<List<CallData>>(e);
-                if (calls != null)
-                    args.CallList.AddRange(calls);
+                CallDataListRapper calls = Body<CallDataListRapper>(e);
+                if (calls != null && calls.calls != null)
+                    args.CallList.AddRange(calls.calls);
                 Command command = Manager.Request(e);
                 Manager.Complete(e, args);
                 if (command == null || command.CallbackHandler == null)
@@ -341,11 +341,11 @@ namespace Dorverix.CafeMessenger.Commands
             private void SetReadMissedCallResponse(InternalCommandEventArgs e)
             {
                 JsonObjectCollection sent = Sent(e);
-                CallEventArgs args = new CallEventArgs(Owner(e), JsonUtil.GetInt32Value(sent["mode"]) == 2, JsonUtil.GetStringValue(sent["cId"]), e.Header.ResponseSuccess);
-                Command command = Manager.Request(e);
+                // Mode 1 marks all missed calls read. The event counts the missed calls down, so it is
+                // raised beside the unified box's callback.
+                CallEventArgs args = new CallEventArgs(Owner(e), JsonUtil.GetInt32Value(sent["mode"]) == 1, JsonUtil.GetStringValue(sent["cId"]), e.Header.ResponseSuccess);
                 Manager.Complete(e, args);
-                if (command == null || command.CallbackHandler == null)
-                    Manager.Raise(Manager.SetReadMissedCallCompleted, args);
+                Manager.Raise(Manager.SetReadMissedCallCompleted, args);
             }
 
             private void SendMessageServiceResponse(InternalCommandEventArgs e)
@@ -456,9 +456,20 @@ namespace Dorverix.CafeMessenger.Commands
                 Manager.Raise(Manager.EFaxListCompleted, Manager.Complete(e, TableArgs(e, new DataTable("EFax"), "faxes", "fax")));
             }
 
+            /// <summary>
+            /// The unified box puts the new memo into the row of the call's seq.
+            /// </summary>
             private void SetCallMemoResponse(InternalCommandEventArgs e)
             {
-                Manager.Raise(Manager.CallMemoModifyCompleted, Manager.Complete(e, new CommandEventArgs(e.Header)));
+                JsonObjectCollection json = Body(e, "CafeCommand.SetCallMemoResponse");
+                CallMemoModifyEventArgs args = new CallMemoModifyEventArgs(e.Header.ResponseSuccess);
+                if (json != null)
+                {
+                    args.CallType = (CallType)JsonUtil.GetInt32Value(json[Field.CallType]);
+                    args.CallSeq = JsonUtil.GetInt64Value(json["callSeq"]);
+                    args.Memo = JsonValue.Memo(json);
+                }
+                Manager.Raise<CommandEventArgs>(Manager.CallMemoModifyCompleted, Manager.Complete(e, args));
             }
 
             private void GetSmsReceiverNumHistoryResponse(InternalCommandEventArgs e)

@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Concurrent;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dorverix.CafeMessenger.Biz;
+using Dorverix.CafeMessenger.Commands;
+using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Core.Data;
+using Dorverix.CafeMessenger.Core.Net;
+using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Data.Info;
+using Dorverix.CafeMessenger.JsonSerializableData;
+using Dorverix.CafeMessenger.MessengerServer;
+using Xunit;
+
+namespace CafeMessenger.Tests.Phone
+{
+    /// <summary>
+    /// The phone jobs through CafeCommand, one client per user as SystemLoader joins it, against
+    /// the messenger server stand-in and its PBX on a free 127.0.0.1 port. The users' desk phones
+    /// are their extensions: kim 1000, lee 1001, park 1002 (lee and park share a group), choi 1003.
+    /// </summary>
+    public class PhoneTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly MessengerServer _server;
+
+        public PhoneTests()
+        {
+            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
+            _server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            _server.Stop();
+        }
+
+        private CafeCommand LogIn(string id)
+        {
+            LoginEventArgs login;
+            return LogIn(id, out login);
+        }
+
+        private CafeCommand LogIn(string id, out LoginEventArgs login)
+        {
+            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
+            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
+            command.SetClient(client);
+            client.Start();
+            var logins = Events<LoginEventArgs>(h => command.LoginSuccess += h);
+            command.Login(this, id, id + "1234", "3.2.105", LoginType.Default);
+            login = Next(logins);
+            Assert.True(login.Success);
+            return command;
+        }
+
+        private static BlockingCollection<T> Events<T>(Action<EventHandler<T>> subscribe)
+        {
+            var events = new BlockingCollection<T>();
+            subscribe((s, e) => events.Add(e));
+            return events;
+        }
+
+        private static T Next<T>(BlockingCollection<T> events)
+        {
+            T item;
+            Assert.True(events.TryTake(out item, Wait), "no event from the server");
+            return item;
+        }
+
+        /// <summary>
+        /// Dials the number from the caller's desk phone; the call's id.
+        /// </summary>
+        private string Dial(CafeCommand caller, string number)
+        {
+            var dialled = Events<PhoneEventArgs>(h => caller.PhoneCallCompleted += h);
+            caller.PhoneCall(this, number);
+            PhoneEventArgs call = Next(dialled);
+            Assert.True(call.Success, call.ErrorMessage);
+            return call.CallID;
+        }
+
+        private void Answer(CafeCommand called, string callId)
+        {
+            var answered = Events<PhoneEventArgs>(h => called.AnswerCallCompleted += h);
+            called.AnswerCall(this, callId);
+            Assert.True(Next(answered).Success);
+        }
+
+        private CallListEventArgs CallList(CafeCommand command, CallType type, ReadMode readMode)
+        {
+            var lists = new BlockingCollection<CallListEventArgs>();
+            command.GetCallList(this, lists.Add, type, readMode, DateTime.Today.AddDays(-7), DateTime.Today, 0, 25, 0, "");
+            return Next(lists);
+        }
+
+        [Fact]
+        public void Dial_RingsTheCalledDeskPhone_AndItsUserGetsTheCallersId()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
+            var callerIds = Events<CallerIdEventArgs>(h => lee.NotifyCallerId += h);
+            var phones = Events<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
+
+            Assert.False(string.IsNullOrEmpty(Dial(kim, "1001")));
+
+            CallerIdEventArgs callerId = Next(callerIds);
+            Assert.Equal("kim", callerId.UserId);
+            Assert.Equal("Kim Minsu", callerId.UserName);
+            Assert.Equal("Dorverix", callerId.GroupName);
+            Assert.Equal("Director", callerId.Position);
+            Assert.Equal("1000", callerId.Number);
+            PhoneStatusEventArgs[] states = { Next(phones), Next(phones) };
+            Assert.Contains(states, s => s.UserId == "lee" && s.Status == PhoneStatusType.Ring);
+            Assert.Contains(states, s => s.UserId == "kim" && s.Status == PhoneStatusType.Talk);
+        }
+
+        [Fact]
+        public void HangUp_BeforeTheAnswer_GivesTheCalledUserAMissedCall()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
+            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            var hungUp = Events<PhoneEventArgs>(h => kim.HangUpCompleted += h);
+
+            kim.HangUp(this, Dial(kim, "1001"));
+
+            Assert.True(Next(hungUp).Success);
+            MissedCallEventArgs call = Next(missed);
+            Assert.Equal("kim", call.SenderId);
+            Assert.Equal("Kim Minsu", call.SenderName);
+            Assert.Equal("1000", call.SenderTel);
+            Assert.Equal("Dorverix", call.SenderGroup);
+            Assert.Equal("", call.PickupId);
+        }
+
+        [Fact]
+        public void CallHistory_ShowsTheCallToBothUsers_WithTheMemoSet_AndReadMarksTheMissedCallsRead()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
+            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            string callId = Dial(kim, "1001");
+            kim.HangUp(this, callId);
+            Next(missed);
+
+            CallData sent = Assert.Single(CallList(kim, CallType.All, ReadMode.All).CallList);
+            Assert.Equal(CallType.OutBound, sent.callType);
+            Assert.Equal("lee", sent.userId);
+            Assert.Equal("1001", sent.phoneNumber);
+            CallData missedCall = Assert.Single(CallList(lee, CallType.Missed, ReadMode.NoneRead).CallList);
+            Assert.Equal(callId, missedCall.callId);
+            Assert.Equal("Kim Minsu", missedCall.userName);
+            Assert.Equal(0, missedCall.isRead);
+
+            var memos = Events<CommandEventArgs>(h => lee.CallMemoModifyCompleted += h);
+            lee.SetCallMemo(this, callId, "call back after lunch");
+            CallMemoModifyEventArgs memo = Assert.IsType<CallMemoModifyEventArgs>(Next(memos));
+            Assert.Equal(missedCall.callSeq, memo.CallSeq);
+            Assert.Equal("call back after lunch", memo.Memo);
+            Assert.Equal("call back after lunch", Assert.Single(CallList(lee, CallType.All, ReadMode.All).CallList).memo);
+            Assert.Equal("", Assert.Single(CallList(kim, CallType.All, ReadMode.All).CallList).memo);
+
+            var reads = new BlockingCollection<CallEventArgs>();
+            var readEvents = Events<CallEventArgs>(h => lee.SetReadMissedCallCompleted += h);
+            lee.SetReadMissedCall(this, reads.Add, 1, 0);
+            Assert.True(Next(reads).IsAll);
+            Assert.True(Next(readEvents).IsAll);
+            Assert.Empty(CallList(lee, CallType.Missed, ReadMode.NoneRead).CallList);
+        }
+
+        [Fact]
+        public void CallForwarding_IsSetAndReadBack_AndSendsTheCallsOn()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
+            var set = Events<PhoneEventArgs>(h => lee.SetCallForwardingCompleted += h);
+            var info = Events<PhoneEventArgs>(h => lee.GetCallForwardingInfoCompleted += h);
+            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+
+            lee.SetCallForwarding(this, true, "1002");
+            Assert.True(Next(set).IsActive);
+            lee.GetCallForwardingInfo(this);
+            PhoneEventArgs forwarding = Next(info);
+            Assert.True(forwarding.IsActive);
+            Assert.Equal("1002", forwarding.Telephone);
+
+            Dial(kim, "1001");
+            Assert.Equal("kim", Next(parksCallerIds).UserId);
+
+            lee.SetCallForwarding(this, false, string.Empty);
+            Assert.False(Next(set).IsActive);
+            lee.GetCallForwardingInfo(this);
+            Assert.False(Next(info).IsActive);
+        }
+
+        [Fact]
+        public void NightDuty_IsSet_AndTheNextLoginReadsItBack()
+        {
+            CafeCommand choi = LogIn("choi");
+            var nightDuty = Events<NightDutyEventArgs>(h => choi.NightDutySetCompleted += h);
+            var logouts = Events<EventArgs>(h => choi.Logouted += (s, e) => h(s, e));
+
+            choi.SetNightDuty(this, Auth_NightDuty.NightDuty, "on the phone until 22:00");
+            NightDutyEventArgs set = Next(nightDuty);
+            Assert.True(set.Success);
+            Assert.Equal(Auth_NightDuty.NightDuty, set.NightDutyActive);
+            choi.Logout(this);
+            Next(logouts);
+
+            LoginEventArgs login;
+            LogIn("choi", out login);
+            MyInfo.Instance.SetData(login.Data);
+            Assert.Equal(Auth_NightDuty.NightDuty, MyInfo.Instance.Auth.NightDuty);
+        }
+
+        [Fact]
+        public void Audit_IsSwitchedOn_AndTheNextLoginOffersToSwitchItOff()
+        {
+            CafeCommand jung = LogIn("jung");
+            var audits = Events<PhoneEventArgs>(h => jung.SetAuditCompleted += h);
+            var logouts = Events<EventArgs>(h => jung.Logouted += (s, e) => h(s, e));
+
+            jung.SetAudit(this, true);
+            PhoneEventArgs audit = Next(audits);
+            Assert.True(audit.Success);
+            Assert.True(audit.IsActive);
+            jung.Logout(this);
+            Next(logouts);
+
+            LoginEventArgs login;
+            LogIn("jung", out login);
+            MyInfo.Instance.SetData(login.Data);
+            Assert.Equal(Auth_Audit.Block, MyInfo.Instance.Auth.Audit);
+        }
+
+        [Fact]
+        public void Pickup_ListsTheCallRingingInTheGroup_AndAnswersIt()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
+            var lists = Events<DataTableEventArgs>(h => park.PickupListRecevied += h);
+            var picked = Events<PhoneEventArgs>(h => park.CallPickupCompleted += h);
+            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            string callId = Dial(kim, "1001");
+
+            park.GetCallPickupList(this);
+            DataRow ringing = Assert.Single(Next(lists).Tables[0].Rows.Cast<DataRow>());
+            Assert.Equal("lee", ringing["sID"]);
+            Assert.Equal("Kim Minsu", ringing["sNM"]);
+            Assert.Equal(callId, ringing["cID"]);
+
+            park.CallPickup(this, (string)ringing["sID"]);
+            PhoneEventArgs pickup = Next(picked);
+            Assert.True(pickup.Success);
+            Assert.Equal(callId, pickup.CallID);
+            Assert.Equal("park", Next(missed).PickupId);
+        }
+
+        [Fact]
+        public void Pickup_WithNothingRinging_GivesTheEmptyList()
+        {
+            CafeCommand park = LogIn("park");
+            var empty = Events<EventArgs>(h => park.PickupListEmptyReceived += (s, e) => h(s, e));
+
+            park.GetCallPickupList(this);
+
+            Next(empty);
+        }
+
+        [Fact]
+        public void Transfer_HandsTheAnsweredCallOnToAColleague()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
+            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            var transfers = Events<PhoneEventArgs>(h => lee.SetCallTransferCompleted += h);
+            Answer(lee, Dial(kim, "1001"));
+
+            lee.SetCallTransfer(this, "park");
+
+            Assert.True(Next(transfers).Success);
+            Assert.Equal("kim", Next(parksCallerIds).UserId);
+            Assert.Equal(CallType.InBound, Assert.Single(CallList(lee, CallType.All, ReadMode.All).CallList).callType);
+        }
+
+        [Fact]
+        public void ConferenceCall_RingsTheThirdPhone_AndJoinsItOnceAnswered_RepliesToTheRequestingForm()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
+            object form = new object();
+            var requests = new BlockingCollection<Tuple<object, ConferenceCallEventArgs>>();
+            kim.ConferenceCallRequestCompleted += (s, e) => requests.Add(Tuple.Create(s, e));
+            kim.ConferenceCallStartCompleted += (s, e) => requests.Add(Tuple.Create(s, e));
+            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            string callId = Dial(kim, "1001");
+            Answer(lee, callId);
+
+            kim.ConferenceCallRequest(form, "1002");
+            var request = Next(requests);
+            Assert.Same(form, request.Item1);
+            Assert.True(request.Item2.Success);
+            Assert.Equal("kim", Next(parksCallerIds).UserId);
+            Answer(park, request.Item2.CallID);
+            kim.ConferenceCallStartRequest(form, request.Item2.CallID);
+
+            var start = Next(requests);
+            Assert.Same(form, start.Item1);
+            Assert.True(start.Item2.Success);
+            Assert.Equal(callId, start.Item2.CallID);
+        }
+
+        [Fact]
+        public void CallToABusyPhone_LeavesAVoiceMail()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), choi = LogIn("choi");
+            var voiceMails = Events<VoiceMailEventArgs>(h => lee.AlertVoiceMail += h);
+            Answer(lee, Dial(kim, "1001"));
+
+            Dial(choi, "1001");
+
+            VoiceMailEventArgs voiceMail = Next(voiceMails);
+            Assert.Equal("1003", voiceMail.Tel);
+            Assert.Equal(VoiceMailType.VMS, voiceMail.MsgType);
+        }
+
+        [Fact]
+        public void Recording_AskedForInACall_SendsTheRecordingNoticeWhenStopped()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
+            var recordings = Events<VoiceRecordingEventArgs>(h => lee.NotifyVoiceRecording += h);
+            string callId = Dial(kim, "1001");
+            Answer(lee, callId);
+
+            lee.VoiceRecordingAction(this, int.Parse(callId), VoiceRecordingAction.Start);
+            lee.VoiceRecordingAction(this, int.Parse(callId), VoiceRecordingAction.Stop);
+
+            VoiceRecordingEventArgs recording = Next(recordings);
+            Assert.True(recording.Result);
+            Assert.Equal("1000", recording.Telephone);
+            Assert.EndsWith(".wav", recording.Message);
+        }
+
+        [Fact]
+        public void SoundBroadcasting_StartsWithItsIdAndStops_AndWantsReceivers()
+        {
+            CafeCommand kim = LogIn("kim");
+            var results = Events<CommandEventArgs>(h => kim.SoundBroadcastingCompleted += h);
+
+            kim.SoundBroadcasting(this, 1, "fire drill", "", 0);
+            CommandEventArgs none = Next(results);
+            Assert.False(none.Success);
+            Assert.False(string.IsNullOrEmpty(none.ErrorMessage));
+
+            kim.SoundBroadcasting(this, 1, "fire drill", "lee,park", 0);
+            CommandEventArgs started = Next(results);
+            Assert.True(started.Success);
+            long id = Assert.IsType<long>(started.Tag);
+            kim.SoundBroadcasting(this, 2, "fire drill", "lee,park", id);
+            CommandEventArgs stopped = Next(results);
+            Assert.True(stopped.Success);
+            Assert.Null(stopped.Tag);
+        }
+
+        [Theory]
+        [InlineData("01010000001", true, '0', MobileNumDisplayType.HyphenIn, "010-1000-0001", CoreUtils.PhoneType.MobilePhone)]
+        [InlineData("010-1000-0001", true, '0', MobileNumDisplayType.Global, "+82-10-1000-0001", CoreUtils.PhoneType.MobilePhone)]
+        [InlineData("0212345678", true, '0', MobileNumDisplayType.HyphenIn, "02-1234-5678", CoreUtils.PhoneType.LocalPhone)]
+        [InlineData("031-123-4567", true, '0', MobileNumDisplayType.HyphenIn, "031-123-4567", CoreUtils.PhoneType.LocalPhone)]
+        [InlineData("07012345678", true, '0', MobileNumDisplayType.HyphenIn, "070-1234-5678", CoreUtils.PhoneType.HiTalk)]
+        [InlineData("15881234", true, '0', MobileNumDisplayType.HyphenIn, "1588-1234", CoreUtils.PhoneType.Number)]
+        [InlineData("5551234", true, '0', MobileNumDisplayType.HyphenIn, "555-1234", CoreUtils.PhoneType.DirectPhone)]
+        [InlineData("1001", true, '0', MobileNumDisplayType.HyphenIn, "1001", CoreUtils.PhoneType.InLine)]
+        [InlineData("901012345678", false, '9', MobileNumDisplayType.HyphenIn, "9-010-1234-5678", CoreUtils.PhoneType.MobilePhone)]
+        [InlineData("ext. 12", true, '0', MobileNumDisplayType.HyphenIn, "ext. 12", CoreUtils.PhoneType.Etc)]
+        public void ConvertPhoneNumber_HyphenatesByTheKindOfNumber(string number, bool isKorea, char prefix, MobileNumDisplayType display, string shown, CoreUtils.PhoneType kind)
+        {
+            CoreUtils.PhoneType type = CoreUtils.PhoneType.Etc;
+            Assert.Equal(shown, CoreUtils.ConvertPhoneNumber(number, isKorea, prefix, display, ref type));
+            Assert.Equal(kind, type);
+        }
+
+        [Fact]
+        public void Reservation_FiresInItsMinuteOnly()
+        {
+            if (DateTime.Now.Second >= 58)
+                Thread.Sleep(3000);
+            var scheduler = new CallReserveScheduler() { CallReserveFilePath = Path.GetTempFileName() };
+            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.AddMinutes(-1).ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1002" });
+            // A reservation's sno is the time of its adding to the millisecond.
+            Thread.Sleep(2);
+            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1001", Memo = "quarterly report" });
+            var raised = Events<CallReserveRaiseEventArgs>(h => scheduler.CallReserveRaiseEvent += h);
+
+            scheduler.ScheduleCheckStart();
+
+            CallReserveInfo due = Assert.Single(Next(raised).CallReserveList);
+            scheduler.ScheduleCheckStop();
+            File.Delete(scheduler.CallReserveFilePath);
+            Assert.Equal("1001", due.TelNumber);
+            Assert.Equal("quarterly report", due.Memo);
+        }
+
+        [Fact]
+        public void Reservations_AreKeptInTheUsersFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_CallReserve.dat");
+            try
+            {
+                var scheduler = new CallReserveScheduler() { CallReserveFilePath = file };
+                scheduler.Add(new CallReserveInfo() { ReserveTime = "2030-01-02 09:30", TelNumber = "1003", Memo = "contract", UserId = "choi", UserName = "Choi Hyun" });
+
+                var loaded = new CallReserveScheduler() { CallReserveFilePath = file };
+                loaded.LoadCallReserve();
+
+                CallReserveInfo info = new CallReserveInfo(Assert.Single(loaded.CallReserveDt.Rows.Cast<DataRow>()));
+                Assert.Equal("2030-01-02 09:30", info.ReserveTime);
+                Assert.Equal("1003", info.TelNumber);
+                Assert.Equal("choi", info.UserId);
+                Assert.Equal("Choi Hyun", info.UserName);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
