@@ -134,7 +134,9 @@ namespace CafeMessenger.Tests.Organization
 
             lee.Close();
             lee = LogIn("lee");
+            // The buddy tree and the add-colleague dialog's group picker (UserGroup) list them.
             Assert.Equal(new[] { "Friends" }, Column(List(lee, GroupType.Personal, Root)[0], "gNM"));
+            Assert.Equal(new[] { "Friends" }, Column(List(lee, GroupType.UserGroup, Root)[0], "gNM"));
             Assert.Equal(new[] { "Project team" }, Column(List(lee, GroupType.Personal, friends.GroupId)[0], "gNM"));
             Assert.Empty(List(LogIn("kim"), GroupType.Personal, Root)[0].Rows);
 

@@ -32,7 +32,7 @@ namespace Dorverix.CafeMessenger.Data
         FindUser = Search,
         PrivateChat = MyChat,
         User = Search,
-        UserGroup = 18,
+        UserGroup = Personal,
         Department = 19,
         Unknown = 254,
         NULL = 255,
