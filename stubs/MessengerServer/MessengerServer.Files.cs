@@ -34,9 +34,10 @@ namespace Dorverix.CafeMessenger.MessengerServer
         private void OnFileUploadRequest(Session session, CommandHeaderVer6 request, string body)
         {
             JArray files = new JArray();
-            foreach (JObject file in JObject.Parse(body)["files"])
+            JObject json = JObject.Parse(body);
+            foreach (JObject file in json["files"])
             {
-                Files.ExpectUpload((long)file["id"], (string)file["fId"], (string)file["name"]);
+                NoteFileUploaded(json["destInfo"], file, Files.ExpectUpload((long)file["id"], (string)file["fId"], (string)file["name"]));
                 files.Add(FileServerOf(file, null));
             }
             Reply(session, request, "svok", new JObject(new JProperty("files", files)));

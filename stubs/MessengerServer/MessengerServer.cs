@@ -61,6 +61,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             RegisterFiles();
             RegisterOrganization();
             RegisterPhone();
+            RegisterNotes();
         }
 
         /// <summary>

@@ -33,6 +33,6 @@ namespace Dorverix.CafeMessenger.Data
         RECV = Receive,
         recieve = Receive,
         Reseve = 4,
-        NomalMessage = 8,
+        NomalMessage = Receive,
     }
 }

@@ -21,6 +21,6 @@ namespace Dorverix.CafeMessenger.Data
         /// 딸깍불 에이전트
         /// </summary>
         IPT_MSG = 2,
-        Reserved = 3,
+        Reserved = IPT_MSG,
     }
 }

@@ -87,6 +87,7 @@ namespace Dorverix.CafeMessenger.Data.FileInfo
         {
             switch (this.DestType)
             {
+                case FileDestType.Message:
                 case FileDestType.MessageFile:
                     return new { msgID = this.MessageID };
                 case FileDestType.ChatFile:
