@@ -417,7 +417,7 @@ namespace Dorverix.CafeMessenger
 
             // An unknown code, or a dictionary not yet filled, yields a new NoData entry that is
             // not stored.
-            return new PhoneStatusInfo(PhoneStatusType.NoData);
+            return new PhoneStatusInfo(PhoneStatusType.NA);
         }
         #endregion
         #region CustomUserDisplayString

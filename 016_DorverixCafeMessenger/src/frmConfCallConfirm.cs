@@ -254,7 +254,7 @@ namespace Dorverix.CafeMessenger
                 return;
             }
 
-            if (MyInfo.Instance.PhoneStatus == PhoneStatusType.CallRing)
+            if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Ring)
             {
                 btnConfCallRequest.Enabled = false;
                 btnConfCallStart.Enabled = false;

@@ -225,7 +225,7 @@ namespace Dorverix.CafeMessenger {
 				return;
 			}
 			
-			bool enable = MyInfo.Auth.CallOutbound && MyInfo.PhoneStatus == PhoneStatusType.Connected;
+			bool enable = MyInfo.Auth.CallOutbound && MyInfo.PhoneStatus == PhoneStatusType.Active;
 			// A button with no number stays disabled even when calling is allowed.
 			btnPhone.Enabled = string.IsNullOrEmpty((string)btnPhone.Tag)?false:enable;
 			btnMobile.Enabled = string.IsNullOrEmpty((string)btnMobile.Tag)?false:enable;

@@ -415,7 +415,7 @@ namespace Dorverix.CafeMessenger
 		{
 			switch (this.CurrentStatus)
 			{
-				case PhoneStatusType.Waiting:
+				case PhoneStatusType.Held:
 					{
 						if (this.Info.CallType == CallType.Outgoing)
 						{
@@ -430,7 +430,7 @@ namespace Dorverix.CafeMessenger
 						}
 					}
 					break;
-				case PhoneStatusType.Normal:
+				case PhoneStatusType.Idle:
 					{
 						if (this.timer_sec != null)
 						{
@@ -438,7 +438,7 @@ namespace Dorverix.CafeMessenger
 						}
 						// The talk time is only shown if the call reached Talking; a missed or
 						// cancelled call shows the plain end caption.
-						if (this.PastStatus == PhoneStatusType.Talking)
+						if (this.PastStatus == PhoneStatusType.Active)
 						{
 							this.Caption = string.Format("{0} | 통화종료", this.ElapsedTime);
 						}
@@ -462,7 +462,7 @@ namespace Dorverix.CafeMessenger
 						}
 					}
 					break;
-				case PhoneStatusType.Talking:
+				case PhoneStatusType.Active:
 					// Start point for the one-second timer that builds ElapsedTime.
 					this.CallActiveTime = DateTime.Now;
 					this.CallButtonType = CallButtonTypes.HangUp;

@@ -167,7 +167,7 @@ namespace Dorverix.CafeMessenger
 
                 // NameOnly is the initial search type. Going through the SearchType setter also
                 // puts its caption on btnSearchType.
-                if (cv.Value == UserSearchType.NameOnly)
+                if (cv.Value == UserSearchType.Name)
                 {
                     menu.Checked = true;
                     this.SearchType = cv.Value;
@@ -596,12 +596,12 @@ namespace Dorverix.CafeMessenger
             {
                 called = called.Replace("-", "");
 
-                if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Standby)
+                if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Idle)
                 {
                     PhoneActionHandler.CallPhoneCall(this, this, called);
                 }
-                else if (MyInfo.Instance.PhoneStatus == PhoneStatusType.IsConnecting
-                    || MyInfo.Instance.PhoneStatus == PhoneStatusType.IsConversation)
+                else if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Ring
+                    || MyInfo.Instance.PhoneStatus == PhoneStatusType.Active)
                 {
                     PhoneActionHandler.CallHangUp(this, this);
                 }

@@ -716,7 +716,7 @@ namespace Dorverix.CafeMessenger
                     {
                         return;
                     }
-                    if (Dorverix.CafeMessenger.Manager.DataManager.GetStatusValue(uID).PhoneStatus != Dorverix.CafeMessenger.Data.PhoneStatusType.None)
+                    if (Dorverix.CafeMessenger.Manager.DataManager.GetStatusValue(uID).PhoneStatus != Dorverix.CafeMessenger.Data.PhoneStatusType.Idle)
                     {
                         return;
                     }

@@ -1258,7 +1258,7 @@ namespace Dorverix.CafeMessenger
                 row[COL_STATE] = (int)state;
                 row[COL_NAME] = name;
                 // Group rows always carry Online and OutHour status.
-                row[COL_STATUS] = (int)StatusType.Online;
+                row[COL_STATUS] = (int)StatusType.OnLine;
                 row[COL_PHONE_STATUS] = (int)PhoneStatusType.OutHour;
                 row[COL_LINE_COUNT] = lineCnt;
                 Rows.Add(row);

@@ -116,7 +116,7 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("1000", callerId.Number);
             PhoneStatusEventArgs[] states = { Next(phones), Next(phones) };
             Assert.Contains(states, s => s.UserId == "lee" && s.Status == PhoneStatusType.Ring);
-            Assert.Contains(states, s => s.UserId == "kim" && s.Status == PhoneStatusType.Talk);
+            Assert.Contains(states, s => s.UserId == "kim" && s.Status == PhoneStatusType.Active);
         }
 
         [Fact]

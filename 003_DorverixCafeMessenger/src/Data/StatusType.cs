@@ -23,11 +23,6 @@ namespace Dorverix.CafeMessenger.Data
         MobileOnline = 11,
 
         Unknown = 99,
-        Online = OnLine,
-        Offline = OffLine,
-        Login = OnLine,
-        Available = OnLine,
-        Mobile = MobileOnline,
         Invisible = 12,
         NONE = 20,
         FREE = 21,

@@ -116,10 +116,7 @@ namespace Dorverix.CafeMessenger.Controls
                     break;
 
                 case "chatlist":
-                    MainChatListPage mainChatList = MainChatListPage.FromMainPageInfo(info);
-                    mainChatList.Dock = DockStyle.Fill;
-                    pageControl = mainChatList;
-                    this.pnlPageContainer.Controls.Add(mainChatList);
+                    pageControl = AddChatListPage(info);
                     break;
                 case "mail":
                     MainMailPage mailPage = MainMailPage.FromMainPageInfo(info);
@@ -189,6 +186,18 @@ namespace Dorverix.CafeMessenger.Controls
             }
 
             return pageControl;
+        }
+
+        /// <summary>
+        /// The chat list page hosts WPF views (part 009): in a method of its own, so that a page
+        /// list without it never loads their types (Mono has no WPF).
+        /// </summary>
+        private IMainPage AddChatListPage(MainPageInfo info)
+        {
+            MainChatListPage mainChatList = MainChatListPage.FromMainPageInfo(info);
+            mainChatList.Dock = DockStyle.Fill;
+            this.pnlPageContainer.Controls.Add(mainChatList);
+            return mainChatList;
         }
 
         /// <summary>
@@ -653,9 +662,9 @@ namespace Dorverix.CafeMessenger.Controls
                         break;
                 }
 
-                // This runs after the switch, so when the phone is not On it overrides the Enabled
+                // This runs after the switch, so when the phone is not Active it overrides the Enabled
                 // = true set above. It also resets the recording status to off.
-                if (isExist && MyInfo.Instance.PhoneStatus != PhoneStatusType.On)
+                if (isExist && MyInfo.Instance.PhoneStatus != PhoneStatusType.Active)
                 {
                     MyInfo.Instance.VoiceRecordStatus = VoiceRecordingAction.VoiceRecOff;
                     control.Enabled = false;

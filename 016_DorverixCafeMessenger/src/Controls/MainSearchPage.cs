@@ -473,13 +473,13 @@ namespace Dorverix.CafeMessenger.Controls
 				// other status does nothing.
 				telnumber = telnumber.Replace("-", ""); 
 				// 폰 상태가  정상인 경우
-				if (Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.OK)
+				if (Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Idle)
 				{
 					// 전화걸기
 					Manager.PhoneActionHandler.CallPhoneCall(this, this, telnumber);
 				}
 					//통화중이거나, 통화 벨 울리는 경우
-				else if (Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Active || Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Ringing)
+				else if (Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Active || Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Ring)
 				{
 					// 전화 끊기
 					Manager.PhoneActionHandler.CallHangUp(this, this);

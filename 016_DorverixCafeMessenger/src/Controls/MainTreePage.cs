@@ -1678,7 +1678,7 @@ namespace Dorverix.CafeMessenger.Controls
                 bool isMyGroup = (int)e.Node.RefDataRow["rgID"] > 0;
                 if (isMyGroup)
                 {
-                    vStatus = e.Node.IsExpanded ? FolderStatus.SpecialOpen : FolderStatus.Special;
+                    vStatus = e.Node.IsExpanded ? FolderStatus.OpenGreen : FolderStatus.CloseGreen;
                 }
                 else
                 {
@@ -1691,7 +1691,7 @@ namespace Dorverix.CafeMessenger.Controls
 
                 if (isMyGroup)
                 {
-                    vStatus = e.Node.IsExpanded ? FolderStatus.SpecialOpen : FolderStatus.Special;
+                    vStatus = e.Node.IsExpanded ? FolderStatus.OpenGreen : FolderStatus.CloseGreen;
                 }
                 else
                 {

@@ -293,7 +293,7 @@ namespace Dorverix.CafeMessenger.Controls {
 			notifyIcon.Visible = true;
 			// While logging in or logged out, the tray shows the parent form's icon instead of a
 			// status icon. This requires the control to be inside a form.
-			if (MyInfo.Instance.Status == StatusType.Login || MyInfo.Instance.Status == StatusType.Logout) {
+			if (MyInfo.Instance.Status == StatusType.OnLine || MyInfo.Instance.Status == StatusType.Logout) {
 				notifyIcon.Icon = this.ParentForm.Icon;
 				return;
 			}
@@ -343,7 +343,7 @@ namespace Dorverix.CafeMessenger.Controls {
 			// 상태
 			if (item == null) {
 				StatusInfo info = e.Item.Tag as StatusInfo;
-				if (info != null && info.Code == StatusType.Online) {
+				if (info != null && info.Code == StatusType.OnLine) {
 					// Choosing an item whose tag is an Online StatusInfo switches the size mode
 					// between Normal and Silver.
 					UIUtils.SizeMode = UIUtils.IsSilverMode ? SizeMode.Normal : SizeMode.Silver;

@@ -10,9 +10,6 @@ namespace Dorverix.CafeMessenger.Data
 		MyGroup,
 		Empty,
 		CloseGreen,
-		OpenGreen,
-		// The folders of my own groups.
-		Special = CloseGreen,
-		SpecialOpen = OpenGreen
+		OpenGreen
 	}
 }

@@ -281,7 +281,7 @@ namespace Dorverix.CafeMessenger.Handler
                 case "call_transfer":
                     if (isUser)
                     {
-                        link.Item.Enabled = (users[0].PhoneStatus == PhoneStatusType.Offline && Dorverix.CafeMessenger.Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Online);
+                        link.Item.Enabled = (users[0].PhoneStatus == PhoneStatusType.NA && Dorverix.CafeMessenger.Data.Info.MyInfo.Instance.PhoneStatus == PhoneStatusType.Idle);
                     }
                     break;
             }

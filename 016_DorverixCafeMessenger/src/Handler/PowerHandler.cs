@@ -205,7 +205,7 @@ namespace Dorverix.CafeMessenger.Handler
                             StatusInfo si = ClientUtils.GetStatusInfo(MyInfo.Instance.Status);
                             // Invisible and Mobile count as logged in even if their StatusInfo is
                             // not online.
-                            if (MyInfo.Instance.Status == StatusType.Invisible || MyInfo.Instance.Status == StatusType.Mobile)
+                            if (MyInfo.Instance.Status == StatusType.Invisible || MyInfo.Instance.Status == StatusType.MobileOnline)
                             {
                                 usable = true;
                             }

@@ -108,14 +108,14 @@ namespace Dorverix.CafeMessenger.Manager
 
                 DestUser temp = list[key];
 
-                if (temp.Chatting && value.Status == StatusType.Available)
+                if (temp.Chatting && value.Status == StatusType.OnLine)
                 {
                     temp.Chatting = false;
                     LogUtil.DLog.INFO(string.Format("{0} Chatting / UserId: {1}", "AlarmMonitor.Elapsed", temp.UserId));
                     CallAlarm(temp.UserId, "chatting");
                 }
 
-                if (temp.Phone && value.PhoneStatus == PhoneStatusType.Busy)
+                if (temp.Phone && value.PhoneStatus == PhoneStatusType.Active)
                 {
                     temp.Phone = false;
                     LogUtil.DLog.INFO(string.Format("{0} Phone / UserId: {1}", "AlarmMonitor.Elapsed", temp.UserId));

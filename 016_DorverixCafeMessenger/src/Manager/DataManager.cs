@@ -1523,7 +1523,7 @@ namespace Dorverix.CafeMessenger.Manager
             private bool _isAutoLeave;
             private bool _isStart;
             
-            private bool IsOnLine { get { return MyInfo.Instance.Status == StatusType.Online; } }
+            private bool IsOnLine { get { return MyInfo.Instance.Status == StatusType.OnLine; } }
             private bool IsLeave { get { return MyInfo.Instance.Status == StatusType.Leave; } }
 
             private bool UseLeave { get { return SystemLoader.Environment.Basic.UseLeave; } }
@@ -1621,7 +1621,7 @@ namespace Dorverix.CafeMessenger.Manager
                     {
                         _isAutoLeave = false;
 
-                        MessengerActionHandler.InternalSetMyStatus(this, StatusType.Online);
+                        MessengerActionHandler.InternalSetMyStatus(this, StatusType.OnLine);
                         LogUtil.DLog.INFO("[DataManager.AutoLeaveTimer] 자동 온라인으로 변경");                        
                     }                                  
                 }
@@ -1880,7 +1880,7 @@ namespace Dorverix.CafeMessenger.Manager
                 }
                 else
                 {                    
-                    return PhoneStatusType.Undefined;
+                    return PhoneStatusType.Unknown;
                 }
             }
             public static StatusType GetStatus(string userId)
@@ -1903,8 +1903,8 @@ namespace Dorverix.CafeMessenger.Manager
             public static StatusValue GetValue(string userId)
             {
                 StatusValue value = new StatusValue();
-                value.PhoneStatus = PhoneStatusType.Undefined;
-                value.Status = StatusType.Offline;
+                value.PhoneStatus = PhoneStatusType.Unknown;
+                value.Status = StatusType.OffLine;
                 if (statusDic == null) return value;
 
 				if (statusDic.ContainsKey(userId))

@@ -53,13 +53,12 @@ namespace Dorverix.CafeMessenger.Manager
         }
 
         /// <summary>
-        /// Idle, HangUp and Other all end the current call. The conference flag and CallId reset
+        /// Idle (the hang-up) and Other end the current call. The conference flag and CallId reset
         /// together, and the ended id moves to PastCallId.
         /// </summary>
         private void PhoneStatusChanged(object sender, EventArgs e)
         {
             if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Idle
-                || MyInfo.Instance.PhoneStatus == PhoneStatusType.HangUp
                 || MyInfo.Instance.PhoneStatus == PhoneStatusType.Other)
             {
                 IsConferenceCall = false;

@@ -385,11 +385,11 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         private void RequestCall(string _phoneNumber)
         {
             // Only a Free phone reaches CallPhoneCall.
-            if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Free)
+            if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Idle)
             {
                 PhoneActionHandler.CallPhoneCall(this, this, _phoneNumber);
             }
-            else if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Bell || MyInfo.Instance.PhoneStatus == PhoneStatusType.Talk)
+            else if (MyInfo.Instance.PhoneStatus == PhoneStatusType.Ring || MyInfo.Instance.PhoneStatus == PhoneStatusType.Active)
             {
                 UxBarItem item = new UxBarItem("control", string.Empty, "hangup");
 

@@ -15,7 +15,6 @@ namespace  Dorverix.CafeMessenger.Data.Enums
 
         Dept = 8,
 
-        All = 15,
-        NameOnly = Name,
+        All = 15
     }
 }
