@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Handler;
+using Dorverix.Windows;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace CafeMessenger.Tests.Organization
+{
+    /// <summary>
+    /// The exe's rules under the organisation tree: which items of the user context menu a
+    /// selection shows, and the group name the group editor takes.
+    /// </summary>
+    public class TreeRuleTests
+    {
+        /// <summary>
+        /// The items of the user context menu ("Sid.Mnu_UserContext") whose visible condition the
+        /// tree's condition meets, as ContextMenuHandler checks them.
+        /// </summary>
+        private static string[] VisibleItems(string treeCondition)
+        {
+            ConditionInfo selection = ConditionInfo.FromString(treeCondition);
+            return Localizer.GetString("Sid.Mnu_UserContext").Split(',')
+                .Select(id => JObject.Parse(Localizer.GetString(id)))
+                .Where(item => selection.Check(ConditionInfo.FromString((string)item["vc"])))
+                .Select(item => (string)item["ac"]).ToArray();
+        }
+
+        [Fact]
+        public void ContextMenu_ShowsWhatTheSelectionInTheTreeAllows()
+        {
+            // The conditions as MainTreePage.GetCondition gives them.
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_info", "floating", "alias_edit", "set_alarm", "set_psn_noti", "remote_req", "screen_share", "user_join" },
+                VisibleItems("g_edit:false,u_edit:false,user:user,group:empty,sel:single,usta:online,me:false"));
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_info", "floating", "alias_edit", "user_join" },
+                VisibleItems("g_edit:false,u_edit:false,user:user,group:empty,sel:single,me:true"));
+            Assert.Equal(new[] { "chatting", "write_message", "group_join" },
+                VisibleItems("g_edit:false,u_edit:false,group:orggroup,user:empty,sel:single"));
+            Assert.Equal(new[] { "chatting", "write_message", "group_add", "group_modify", "group_delete" },
+                VisibleItems("g_edit:true,u_edit:true,group:personalcontact,user:empty,sel:single"));
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_join", "user_delete", "group_add" },
+                VisibleItems("g_edit:true,u_edit:true,user:unknown,group:empty,sel:multi"));
+        }
+
+        /// <summary>
+        /// A new group needs a name: OK stays disabled until the name holds more than blanks, and
+        /// the dialog does not close as OK without one.
+        /// </summary>
+        [Fact]
+        public void GroupEdit_TakesNoEmptyName()
+        {
+            using (frmGroupEdit form = new frmGroupEdit("Buddy list", EditMode.Insert))
+            {
+                TextBox name = form.Controls.Find("txtGroupName", true).OfType<TextBox>().Single();
+                Button ok = form.Controls.Find("btnOK", true).OfType<Button>().Single();
+                Assert.False(ok.Enabled);
+                name.Text = "   ";
+                Assert.False(ok.Enabled);
+                name.Text = "Friends";
+                Assert.True(ok.Enabled);
+
+                form.Show();
+                name.Text = string.Empty;
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+                Assert.True(form.Visible);
+                name.Text = "Friends";
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+                Assert.False(form.Visible);
+            }
+        }
+    }
+}
