@@ -10,6 +10,7 @@ using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
+using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.Windows.Forms;
 using Xunit;
@@ -42,12 +43,17 @@ namespace CafeMessenger.Tests.Forms
             try
             {
                 using (SystemLoader loader = new SystemLoader(false))
+                using (Form main = new Form())
                 using (LoginControl login = new LoginControl())
                 {
                     SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", server.Port.ToString());
-                    loader.Start();
+                    main.Controls.Add(login);
+                    IntPtr handle = main.Handle;
                     bool loggedIn = false;
-                    SystemLoader.CafeCommand.LoginSuccess += (s, e) => loggedIn = e.Success;
+                    DataManager.LoginSuccess += (s, e) => loggedIn = true;
+                    loader.Start();
+                    // As frmMain does once the system has loaded.
+                    ActionManager.SetForm(main, new object[] { login });
 
                     login.ExtrenalLoginRequest(" ", "kim1234", LoginType.Default);
                     PumpUntil(() => SystemLoader.CafeCommand.CommandClient.IsConnected, 1);
@@ -57,8 +63,16 @@ namespace CafeMessenger.Tests.Forms
                     PumpUntil(() => loggedIn, 10);
 
                     Assert.True(loggedIn);
-                    Assert.Equal("kim", MyInfo.Instance.LoginId);
-                    SystemLoader.CafeCommand.CommandClient.Close();
+                    Assert.Equal("kim", MyInfo.Instance.ID);
+                    try
+                    {
+                        SystemLoader.CafeCommand.CommandClient.Close();
+                    }
+                    catch (TypeLoadException)
+                    {
+                        // The disconnect logs out, which closes the chat windows; under Mono their
+                        // WPF host (WindowsFormsIntegration) cannot load.
+                    }
                 }
             }
             finally

@@ -44,9 +44,9 @@ namespace Dorverix.CafeMessenger.Controls
         {
             InitializeComponent();
 
-            // The replies come on the network threads; they are handed to this thread, also before
-            // the window is first shown (automatic login starts at once).
-            _uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+            // The replies come on the network threads; they are handed to this control's thread,
+            // also before the window is first shown (automatic login starts at once).
+            _uiContext = new WindowsFormsSynchronizationContext();
 
             if (DesignMode)
                 return;
