@@ -1,20 +1,60 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Controls;
+using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.Windows;
+using TreeNode = Dorverix.Windows.Forms.TreeNode;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace CafeMessenger.Tests.Organization
 {
     /// <summary>
-    /// The exe's rules under the organisation tree: which items of the user context menu a
-    /// selection shows, and the group name the group editor takes.
+    /// The exe's rules under the organisation tree: a group's members, fetched when it opens, hang
+    /// under it; which items of the user context menu a selection shows; the group name the group
+    /// editor takes.
     /// </summary>
     public class TreeRuleTests
     {
+        [Fact]
+        public void Tree_HangsTheMembersOfAnOpenedGroupUnderIt()
+        {
+            GroupTable groups = new GroupTable();
+            groups.Rows.Add((byte)2, 22, "Dorverix", 0, -1, 1, 3);
+            UserTable users = new UserTable();
+            using (OrganizationTreeView tree = new OrganizationTreeView())
+            {
+                tree.Initialize();
+                tree.GroupTopValue = 0;
+                tree.GroupRootValue = 0;
+                tree.SetData(groups, users);
+                tree.DataBind();
+                TreeNode top = Assert.Single(tree.Nodes.Cast<TreeNode>());
+                top.IsExpanded = true;
+
+                // The reply to the opened group's user list, merged as DataManager does, then bound
+                // from that group as MainTreePage does.
+                GroupTable received = new GroupTable();
+                received.Rows.Add((byte)2, 23, "Development", 22, -1, 1, 2);
+                groups.Merge(received);
+                DataRow kim = users.NewRow();
+                kim[UserTable.COL_USER_ID] = "kim";
+                kim[UserTable.COL_USER_NM] = "Kim";
+                kim[UserTable.COL_GROUP_ID] = 22;
+                kim[UserTable.COL_USER_TYPE] = (byte)1;
+                users.Rows.Add(kim);
+                tree.GroupTopValue = 22;
+                tree.DataBind();
+
+                Assert.Equal(new[] { "Development", "Kim" }, top.Nodes.Cast<TreeNode>().Select(n => n.Name).OrderBy(t => t));
+                Assert.Equal(3, tree.Count);
+            }
+        }
+
         /// <summary>
         /// The items of the user context menu ("Sid.Mnu_UserContext") whose visible condition the
         /// tree's condition meets, as ContextMenuHandler checks them.

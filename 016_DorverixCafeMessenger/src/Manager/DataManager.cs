@@ -819,13 +819,15 @@ namespace Dorverix.CafeMessenger.Manager
 					e.Tag = GetGroupDataRow(info.GroupId);
 					OrganizationGroupSorted(null, e);
 				}
-                // One merge event per info. MyGroup, Department and Project refresh under the
-                // parent id, Jobscope refreshes with -1, and other group types raise none here.
+                // One merge event per info. MyGroup, Department, Project and the buddy list's
+                // Personal groups refresh under the parent id, Jobscope refreshes with -1, and
+                // other group types raise none here.
                 switch (info.GroupType)
                 {
                     case GroupType.MyGroup:
                     case GroupType.Department:
                     case GroupType.Project:
+                    case GroupType.Personal:
                         OnOrganizationMerged(info.GroupType, info.ParentId);
                         break;
                     case GroupType.Jobscope:

@@ -6,8 +6,8 @@ using Dorverix.Data;
 namespace Dorverix.CafeMessenger.Data.DataTables
 {
     /// <summary>
-    /// Groups of the organization tree and the buddy lists, keyed by group id plus group type,
-    /// so one id can stand once per tree. DataManager merges tables by the name "Group".
+    /// Groups of the organization tree and the buddy lists, keyed by group id, which the trees
+    /// (SmartTreeView) find a group's parent by. DataManager merges tables by the name "Group".
     /// </summary>
     [ToolboxItem(false)]
     public class GroupTable : DataTable
@@ -36,11 +36,7 @@ namespace Dorverix.CafeMessenger.Data.DataTables
             this.Columns[COL_SEQ].DefaultValue = 0;
             this.Columns[COL_CHILD_CNT].DefaultValue = 0;
 
-            this.PrimaryKey = new DataColumn[]
-                {
-                    this.Columns[COL_GROUP_ID],
-                    this.Columns[COL_GROUP_TYPE]
-                };
+            this.PrimaryKey = new DataColumn[] { this.Columns[COL_GROUP_ID] };
         }
 
         /// <summary>
