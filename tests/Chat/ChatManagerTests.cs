@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Commands;
+using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Commands.Events.Chat;
+using Dorverix.CafeMessenger.Controls;
+using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Core.Data;
+using Dorverix.CafeMessenger.Core.Net;
+using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.JsonSerializableData;
+using Dorverix.CafeMessenger.Manager;
+using Dorverix.CafeMessenger.MessengerServer;
+using Xunit;
+
+namespace CafeMessenger.Tests.Chat
+{
+    /// <summary>
+    /// The program's chat side: logged in through LoginControl as frmMain does, ChattingActionHandler
+    /// opens the user's chat store and ChatManager; the actions go through ActionManager. Another
+    /// user's CafeCommand talks first (the chat window, whose WPF host does not load under Mono, is
+    /// not opened).
+    /// </summary>
+    public class ChatManagerTests
+    {
+        private static bool PumpUntil(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        /// <summary>
+        /// kim makes a room with lee and says three things in it; then lee logs in to the program
+        /// and the job runs on lee's side.
+        /// </summary>
+        private static void AsLeeAfterKimsChat(Action<Form, string> job)
+        {
+            MessengerServer server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
+            server.Start(0);
+            CafeCommand kim = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
+            kim.SetClient(new NetworkClient("UCA", new IpInfo("127.0.0.1", server.Port)));
+            kim.CommandClient.Start();
+            var sent = new BlockingCollection<object>();
+            kim.LoginSuccess += (s, e) => sent.Add(e);
+            kim.CreateChatRoomCompleted += (s, e) => sent.Add(e.RoomInfo.roomId);
+            kim.ChatNotify += (s, e) => sent.Add(e);
+            object item;
+            kim.Login(kim, "kim", "kim1234", "3.2.105", LoginType.Default);
+            Assert.True(sent.TryTake(out item, 10000));
+            kim.CreateChatRoom(kim, new[] { "lee" }, null);
+            Assert.True(sent.TryTake(out item, 10000));
+            string roomId = (string)item;
+            foreach (string text in new[] { "one", "two", "three" })
+            {
+                kim.SendChat(kim, new ChatData() { chatId = text, chatterId = "kim", chatType = 1, roomId = roomId, chatContent = text, chatSequence = long.MaxValue - 1 });
+                Assert.True(sent.TryTake(out item, 10000));
+            }
+
+            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            LogUtil.InitializeManualLog(CoreUtils.RootPath);
+            // Under Mono a logout cannot close the chat windows (their WPF host does not load), so
+            // ChattingActionHandler keeps the last login's ChatManager; it is let go as the logout would.
+            FieldInfo chatManager = typeof(ChattingActionHandler).GetField("_chatManager", BindingFlags.NonPublic | BindingFlags.Static);
+            chatManager.SetValue(null, null);
+            bool loggedIn = false;
+            EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
+            try
+            {
+                using (SystemLoader loader = new SystemLoader(false))
+                using (Form main = new Form())
+                using (LoginControl login = new LoginControl())
+                {
+                    SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", server.Port.ToString());
+                    main.Controls.Add(login);
+                    IntPtr handle = main.Handle;
+                    DataManager.LoginSuccess += onLogin;
+                    loader.Start();
+                    ActionManager.SetForm(main, new object[] { login });
+                    login.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
+                    Assert.True(PumpUntil(() => loggedIn));
+
+                    job(main, roomId);
+                    try
+                    {
+                        SystemLoader.CafeCommand.CommandClient.Close();
+                    }
+                    catch (TypeLoadException)
+                    {
+                        // The logout closes the chat windows, whose WPF host cannot load under Mono.
+                    }
+                }
+            }
+            finally
+            {
+                chatManager.SetValue(null, null);
+                DataManager.LoginSuccess -= onLogin;
+                kim.Close();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void RoomListAndFavourite_ReachTheUsersStoreThroughChatManager()
+        {
+            var rooms = new BlockingCollection<ChatRoomData>();
+            var favourites = new BlockingCollection<int>();
+            EventHandler<ChatDataManager.ChatRoomListChangeEventArgs> onRooms = (s, e) => Array.ForEach(e.ChatRoomDatas, rooms.Add);
+            Action<string, int> onFavourite = (roomId, val) => favourites.Add(val);
+            ChatDataManager.ChatRoomListChanged += onRooms;
+            ChatDataManager.ChatRoomFavoriteChanged += onFavourite;
+            try
+            {
+                AsLeeAfterKimsChat((main, roomId) =>
+                {
+                    ChattingActionHandler.CallChatRoomList("MainChatListPage", 0, ChatManager.VisibleChatRoomCount);
+                    Assert.True(PumpUntil(() => rooms.Count == 1));
+                    ChatRoomData room = rooms.Take();
+                    Assert.Equal(new object[] { roomId, 3L, 3, false }, new object[] { room.roomId, room.lastChatSequence, room.newChatCount, room.favorite });
+
+                    ChattingActionHandler.CallSetFavorite("mainChatListPage", roomId, true);
+
+                    Assert.True(PumpUntil(() => rooms.Count == 1 && favourites.Count == 1));
+                    Assert.True(rooms.Take().favorite);
+                    Assert.Equal(1, favourites.Take());
+                });
+            }
+            finally
+            {
+                ChatDataManager.ChatRoomListChanged -= onRooms;
+                ChatDataManager.ChatRoomFavoriteChanged -= onFavourite;
+            }
+        }
+
+        [Fact]
+        public void IncomingChatToast_ShowsTheRoomAndItsLastMessage()
+        {
+            var rooms = new BlockingCollection<ChatRoomData>();
+            EventHandler<ChatDataManager.ChatRoomListChangeEventArgs> onRooms = (s, e) => Array.ForEach(e.ChatRoomDatas, rooms.Add);
+            ChatDataManager.ChatRoomListChanged += onRooms;
+            try
+            {
+                AsLeeAfterKimsChat((main, roomId) =>
+                {
+                    ChattingActionHandler.CallChatRoomList("MainChatListPage", 0, ChatManager.VisibleChatRoomCount);
+                    Assert.True(PumpUntil(() => rooms.Count == 1));
+                    ChatRoomData room = rooms.Take();
+
+                    // As ChatManager.ShowChatRoomForm does for a room whose window is minimised.
+                    NotifyActionHandler.CallNotifyChatting(main, room.roomName, room.lastChatContent.ToString());
+
+                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmNotifyChatting>().Any()));
+                    frmNotifyChatting toast = Application.OpenForms.OfType<frmNotifyChatting>().First();
+                    Assert.Equal(new[] { "[Kim Minsu, Lee Jiwon]", "three" }, new[] { toast.Header, toast.Message });
+                    Assert.True(toast.Visible);
+                    toast.Close();
+                });
+            }
+            finally
+            {
+                ChatDataManager.ChatRoomListChanged -= onRooms;
+            }
+        }
+
+        [Fact]
+        public void ChatList_PagesTheRoomsMessagesFromTheServerThroughChatManager()
+        {
+            AsLeeAfterKimsChat((main, roomId) =>
+            {
+                var pages = new BlockingCollection<ChatListEventArgs>();
+
+                ChattingActionHandler.CallChatList("ChatHistoryBoxControl", pages.Add, roomId, 0, 3L, 2, ChatListDirection.Desc);
+
+                Assert.True(PumpUntil(() => pages.Count == 1));
+                Assert.Equal(new[] { "three", "two" }, pages.Take().ChatList.Select(c => (string)c.chatContent));
+                ChattingActionHandler.CallChatList("ChatHistoryBoxControl", pages.Add, roomId, 0, 2L, 2, ChatListDirection.Desc);
+                Assert.True(PumpUntil(() => pages.Count == 1));
+                Assert.Equal(new long[] { 2, 1 }, pages.Take().ChatList.Select(c => c.chatSequence));
+            });
+        }
+    }
+}
