@@ -6,6 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -150,7 +152,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             if (type == 0)
                 Reply(session, request, "sve1", new JObject(new JProperty("msg", "No such note.")));
             else
-                Reply(session, request, "svok", View(note, session.UserId, type));
+                Reply(session, request, "svok", View(note, session.UserId, type, (bool)json["isFull"]));
         }
 
         private void OnSetReadMessage(Session session, CommandHeaderVer6 request, JObject json)
@@ -321,16 +323,17 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// <summary>
         /// The note as one user sees it (003 MessageListData): a receiver sees the sender and
         /// whether it has read it, the sender the receivers and whether none (0), all (1) or some
-        /// (2) of them have.
+        /// (2) of them have. Its title is the note's text, without its markup unless full.
         /// </summary>
-        private JObject View(Note note, string userId, int type)
+        private JObject View(Note note, string userId, int type, bool full = false)
         {
             bool sent = type == TypeSend;
             int read = note.Receivers.Count(r => r.ReadTime != null);
             return new JObject(
                 new JProperty("messageId", note.Id), new JProperty("messageClass", note.Class), new JProperty("messageType", type),
                 new JProperty("displayName", sent ? string.Join(", ", note.Receivers.Select(r => NameOf(r.UserId))) : note.SenderName),
-                new JProperty("title", note.Text), new JProperty("isReceipt", note.Receipt ? 1 : 0),
+                new JProperty("title", full ? note.Text : WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(note.Text, "<[^>]*>", " "), @"\s+", " ")).Trim()),
+                new JProperty("isReceipt", note.Receipt ? 1 : 0),
                 new JProperty("isRead", sent ? (read == 0 ? 0 : read == note.Receivers.Count ? 1 : 2) : note.Find(userId).ReadTime == null ? 0 : 1),
                 new JProperty("date", note.Date.ToString(DateFormat)), new JProperty("isFileExpired", 0),
                 new JProperty("dispUserIds", sent ? new JArray(note.Receivers.Select(r => r.UserId)) : new JArray(note.SenderId)),

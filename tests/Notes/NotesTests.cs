@@ -252,7 +252,7 @@ namespace CafeMessenger.Tests.Notes
 
             Send(lee, note.ID, "<p>thanks</p>", MessageClass.Message, false);
             MessageListData answer = Next(kimNotes);
-            Assert.Equal(new object[] { MessageClass.Message, "Lee Jiwon", "<p>thanks</p>" }, new object[] { answer.messageClass, answer.displayName, answer.title });
+            Assert.Equal(new object[] { MessageClass.Message, "Lee Jiwon", "thanks" }, new object[] { answer.messageClass, answer.displayName, answer.title });
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace Dorverix.CafeMessenger.Data
         Notify = Notice,
         Group = 8,
         Phone = 9,
-        User = 10,
+        User = Message,
         SMS = 11,
         UNIFIED = 12,
         BasicInfo = 13,

@@ -38,7 +38,6 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.callRecvHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.CallRecvHistoryBoxControl();
             this.sendMessageBox = new Dorverix.CafeMessenger.UnifiedBox.SendMessageBoxControl();
             this.callSendHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.CallSendHistoryBoxControl();
-            this.chatHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.ChatHistoryBoxControl();
             this.callMissedHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.CallMissedHistoryBoxControl();
             this.callAllHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.CallAllHistoryBoxControl();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
@@ -68,7 +67,13 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.splitContainer1.Panel2.Controls.Add(this.callRecvHistoryBox);
             this.splitContainer1.Panel2.Controls.Add(this.sendMessageBox);
             this.splitContainer1.Panel2.Controls.Add(this.callSendHistoryBox);
-            this.splitContainer1.Panel2.Controls.Add(this.chatHistoryBox);
+            try
+            {
+                this.InitializeChatHistoryBox();
+            }
+            catch (System.TypeLoadException)
+            {
+            }
             this.splitContainer1.Panel2.Controls.Add(this.callMissedHistoryBox);
             this.splitContainer1.Panel2.Controls.Add(this.callAllHistoryBox);
             this.splitContainer1.Size = new System.Drawing.Size(1124, 497);
@@ -163,17 +168,6 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.callSendHistoryBox.SkinColor = System.Drawing.Color.Empty;
             this.callSendHistoryBox.TabIndex = 2;
             // 
-            // chatHistoryBox
-            // 
-            this.chatHistoryBox.Dock = System.Windows.Forms.DockStyle.Top;
-            this.chatHistoryBox.HighlightColor = System.Drawing.Color.Empty;
-            this.chatHistoryBox.Location = new System.Drawing.Point(0, 80);
-            this.chatHistoryBox.Name = "chatHistoryBox";
-            this.chatHistoryBox.SearchText = "";
-            this.chatHistoryBox.Size = new System.Drawing.Size(951, 40);
-            this.chatHistoryBox.SkinColor = System.Drawing.Color.Empty;
-            this.chatHistoryBox.TabIndex = 3;
-            // 
             // callMissedHistoryBox
             // 
             this.callMissedHistoryBox.Dock = System.Windows.Forms.DockStyle.Top;
@@ -215,6 +209,27 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         }
 
         #endregion
+
+        /// <summary>
+        /// The chat history page hosts a WPF view (part 009): it is built in a method of its own,
+        /// so that where WPF types cannot load (Mono) the unified box opens without that page.
+        /// </summary>
+        private void InitializeChatHistoryBox()
+        {
+            this.chatHistoryBox = new Dorverix.CafeMessenger.UnifiedBox.ChatHistoryBoxControl();
+            // 
+            // chatHistoryBox
+            // 
+            this.chatHistoryBox.Dock = System.Windows.Forms.DockStyle.Top;
+            this.chatHistoryBox.HighlightColor = System.Drawing.Color.Empty;
+            this.chatHistoryBox.Location = new System.Drawing.Point(0, 80);
+            this.chatHistoryBox.Name = "chatHistoryBox";
+            this.chatHistoryBox.SearchText = "";
+            this.chatHistoryBox.Size = new System.Drawing.Size(951, 40);
+            this.chatHistoryBox.SkinColor = System.Drawing.Color.Empty;
+            this.chatHistoryBox.TabIndex = 3;
+            this.splitContainer1.Panel2.Controls.Add(this.chatHistoryBox);
+        }
 
         private System.Windows.Forms.SplitContainer splitContainer1;
         private SendMessageBoxControl sendMessageBox;

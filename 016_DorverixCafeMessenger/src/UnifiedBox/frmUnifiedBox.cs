@@ -104,9 +104,12 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             this.recvMessageBox.Tag = UnifiedBoxPages.RecvMessage;
             this._pageControls.Add(this.recvMessageBox);
 
-            this.chatHistoryBox.Dock = DockStyle.Fill;
-            this.chatHistoryBox.Tag = UnifiedBoxPages.ChatHistory;
-            this._pageControls.Add(this.chatHistoryBox);
+            if (this.chatHistoryBox != null)
+            {
+                this.chatHistoryBox.Dock = DockStyle.Fill;
+                this.chatHistoryBox.Tag = UnifiedBoxPages.ChatHistory;
+                this._pageControls.Add(this.chatHistoryBox);
+            }
 
             this.callAllHistoryBox.Dock = DockStyle.Fill;
             this.callAllHistoryBox.Tag = UnifiedBoxPages.AllCall;

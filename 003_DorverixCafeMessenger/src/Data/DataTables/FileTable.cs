@@ -16,7 +16,7 @@ namespace Dorverix.CafeMessenger.Data.DataTables
         public const string COL_PATH = "path";
         public const string COL_EXT = "ext";
         public const string COL_LEN = "len";
-        public const string COL_STATUS = "sta";
+        public const string COL_STATUS = "fileSta";
         public const string COL_UNIQUE_ID = "uniqueId";
         public const string COL_SPEED = "speed";
         public const string COL_PROGRESS = "progress";
