@@ -11,6 +11,11 @@ namespace Dorverix.CafeMessenger
     /// </summary>
     internal class LogUtil
     {
+        /// <summary>
+        /// The log files are named after this: CafeMessenger_yyyyMMdd.log.
+        /// </summary>
+        internal const string LogName = "CafeMessenger";
+
         private static ILogger _dLog;
         internal static ILogger DLog
         {
@@ -24,7 +29,7 @@ namespace Dorverix.CafeMessenger
 
         internal static void InitializeManualLog(string rootPath)
         {
-            LogSettingInfo info = new LogSettingInfo(LoggerType.File, rootPath, "Log", "CafeMessenger");
+            LogSettingInfo info = new LogSettingInfo(LoggerType.File, rootPath, "Log", LogName);
             _dLog = LogManager.GetLogger(info);
         }
 

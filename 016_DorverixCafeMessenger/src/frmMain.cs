@@ -758,7 +758,6 @@ namespace Dorverix.CafeMessenger
             this.mnuViewLog,
             this.mnuViewDLog});
             this.mnuSettings.Name = "mnuSettings";
-            this.mnuSettings.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.F5)));
             this.mnuSettings.Size = new System.Drawing.Size(43, 20);
             this.mnuSettings.Text = "설정";
             // 

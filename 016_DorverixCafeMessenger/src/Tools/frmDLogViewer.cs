@@ -69,7 +69,7 @@ namespace Dorverix.CafeMessenger.Tools
         }
 
         /// <summary>
-        /// Reads the newest log file, shared, since the logger keeps it open for writing.
+        /// Reads the newest log file of LogUtil, shared, since the logger keeps it open for writing.
         /// </summary>
         private void LoadLogFile()
         {
@@ -79,7 +79,8 @@ namespace Dorverix.CafeMessenger.Tools
             FileInfo newest = null;
             if (folder.Exists)
             {
-                foreach (FileInfo file in folder.GetFiles("*.log"))
+                // The parts' own logs (ClientCore_..., Core_...) share the folder; only the messenger's is read.
+                foreach (FileInfo file in folder.GetFiles(LogUtil.LogName + "_*.log"))
                 {
                     if (newest == null || file.LastWriteTime > newest.LastWriteTime)
                         newest = file;

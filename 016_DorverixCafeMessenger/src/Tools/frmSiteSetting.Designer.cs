@@ -217,7 +217,7 @@ namespace Dorverix.CafeMessenger.Tools
                 SiteInfo.Program.Caption = Caption;
                 if (!SiteInfo.Program.Version.SetVersion(this.Version))
                 {
-                    System.Windows.MessageBox.Show("버전 포멧이 맞지 않습니다! this.Version");
+                    MessageBox.Show("버전 포멧이 맞지 않습니다! this.Version");
                 }
             }
         }
