@@ -421,7 +421,8 @@ namespace Dorverix.CafeMessenger
         {
             try
             {
-                string updaterPath = CoreUtils.RootPath + "\\AutoUpdate\\CafeUpdater.exe";
+                // Built with the system's separator: the updater finds its libraries beside the path it is started by.
+                string updaterPath = Path.Combine(CoreUtils.RootPath, "AutoUpdate", "CafeUpdater.exe");
                 FileInfo updater = new FileInfo(updaterPath);
                 if (!updater.Exists)
                 {

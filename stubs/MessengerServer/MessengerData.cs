@@ -26,6 +26,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// </summary>
         public JObject fileServer { get; set; } = new JObject();
 
+        /// <summary>
+        /// The update announced to a client that logs in with another version: "version",
+        /// "checkSum" (the lowercase MD5 of CafeMessenger_&lt;version&gt;.zip) and "updateUrl" (the
+        /// folder the updater downloads it from). An empty version announces none.
+        /// </summary>
+        public JObject update { get; set; } = new JObject();
+
         public static MessengerData Load(string file)
         {
             return JsonConvert.DeserializeObject<MessengerData>(File.ReadAllText(file));

@@ -34,7 +34,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         // Status values (003 StatusType) and login result codes (the client's CafeCommand.Common).
         private const short StatusLogout = 0, StatusOnLine = 1;
-        private const string ResultInvalid = "sve1", ResultDuplicate = "sve2";
+        private const string ResultInvalid = "sve1", ResultDuplicate = "sve2", ResultUpdate = "sve3";
 
         private readonly MessengerData _data;
         private readonly List<Session> _sessions = new List<Session>();
@@ -62,6 +62,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             RegisterOrganization();
             RegisterPhone();
             RegisterNotes();
+            RegisterRemote();
         }
 
         /// <summary>
@@ -145,7 +146,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// Checks the id and password; a right login gets the user's info and authority, a wrong
-        /// one "sve1", an id already logged in elsewhere "sve2". The others hear of the login.
+        /// one "sve1", an id already logged in elsewhere "sve2", a client of another version than the
+        /// data file's update "sve3" with that update. The others hear of the login.
         /// </summary>
         private void OnLogin(Session session, CommandHeaderVer6 request, string body)
         {
@@ -155,6 +157,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
             if (user == null || (string)user["password"] != (string)json["pwd"])
             {
                 Reply(session, request, ResultInvalid, new JObject(new JProperty("msg", "The id or the password is wrong.")));
+                return;
+            }
+            if (!string.IsNullOrEmpty((string)_data.update["version"]) && (string)_data.update["version"] != (string)json["ver"])
+            {
+                // The client is to restart updated: it exits at once when it finds itself disconnected.
+                Reply(session, request, ResultUpdate, _data.update);
+                session.Close();
                 return;
             }
 

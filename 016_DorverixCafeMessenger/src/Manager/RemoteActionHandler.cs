@@ -8,6 +8,7 @@ using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Common;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Controls.Remote;
 using Dorverix.CafeMessenger.Remote;
 using Dorverix.CafeMessenger.Remote.RunRemote;
 
@@ -51,6 +52,7 @@ namespace Dorverix.CafeMessenger.Manager
             Command.RemoteRequestNotified += new EventHandler<RemoteRequestNotifyEventArgs>(Command_RemoteRequestNotified);
             Command.RemoteRequestCompleted += new EventHandler<RemoteReqResponseEventArgs>(Command_RemoteRequestCompleted);
             Command.RemoteControlFailed += new EventHandler<RemoteRequestFailEventArgs>(Command_RemoteControlFailed);
+            Command.ScreenShareReqNotified += new EventHandler<ScreenShareNotiEventArgs>(Command_ScreenShareReqNotified);
         }
         /// <summary>
         /// 서버와의 통신이 끊어진 경우 처리
@@ -416,6 +418,62 @@ namespace Dorverix.CafeMessenger.Manager
         /// <param name="userInfos"></param>
         private void InternalScreenShare(UserInfo[] userInfos)
         {
+            // The host is this user's agent: a running share ends first, and a remote request
+            // meanwhile is answered as already started.
+            RemoteAgentClose();
+            var myUserInfo = MyInfo.Instance.GetUserInfo();
+            object host = RemoteManager.CreateScreenShareClient(control);
+            RemoteManager.SetProperty(host, "UserName", myUserInfo.Name);
+            // The relay numbers the host's room by its user id: the viewers are sent that number.
+            string roomNo = (string)RemoteManager.CallProperty(host, "UserId");
+            string[] userIds = Array.ConvertAll(userInfos, u => u.OriginUserId);
+            ExternalAssemblyUtil.AddEventHandler(host, "AccessCompleted", new EventHandler((snd, ev) =>
+            {
+                if ((bool)RemoteManager.CallProperty(ev, "Success"))
+                    Command.ScreenShareRequest(control, userIds, myUserInfo.Name, RemoteReqType.Req, roomNo, string.Empty);
+            }));
+            _remoteAgentObj = host;
+            ExternalAssemblyUtil.CallMethod(host, "StartDisplayShare");
+        }
+
+        /// <summary>
+        /// 화면 공유 요청 수신: joins the host's room and shows its screen until the share ends.
+        /// </summary>
+        void Command_ScreenShareReqNotified(object sender, ScreenShareNotiEventArgs e)
+        {
+            if (control.InvokeRequired)
+            {
+                control.BeginInvoke(new EventHandler<ScreenShareNotiEventArgs>(Command_ScreenShareReqNotified), sender, e);
+                return;
+            }
+
+            object viewer = RemoteManager.CreateScreenShareClient(control);
+            _remoteControllers.Add(viewer);
+            var view = new ScreenShareControl() { Dock = DockStyle.Fill };
+            var frmView = new UxForm() { Text = string.Format("화면공유 - {0}", e.ChatRoomName), ClientSize = new Size(800, 600) };
+            frmView.Controls.Add(view);
+            var timer = new Timer() { Interval = 200 };
+            timer.Tick += (snd, ev) =>
+            {
+                if ((bool)RemoteManager.CallProperty(viewer, "IsChangeShareImage"))
+                    view.DisplayImage = (Bitmap)ExternalAssemblyUtil.CallMethod(viewer, "GetShareImage");
+            };
+            frmView.FormClosed += (snd, ev) =>
+            {
+                timer.Dispose();
+                _remoteControllers.Remove(viewer);
+                RemoteManager.CloseRemoteControl(viewer);
+            };
+            EventHandler stopped = (snd, ev) =>
+            {
+                if (frmView.IsHandleCreated)
+                    frmView.BeginInvoke(new MethodInvoker(frmView.Close));
+            };
+            ExternalAssemblyUtil.AddEventHandler(viewer, "Disconnected", stopped);
+            ExternalAssemblyUtil.AddEventHandler(viewer, "RemoteStopped", stopped);
+            timer.Start();
+            frmView.Show();
+            ExternalAssemblyUtil.CallMethod(viewer, "JoinDispShare", e.RoomNo);
         }
 
         #endregion
