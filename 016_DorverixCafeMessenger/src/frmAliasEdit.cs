@@ -184,7 +184,7 @@ namespace Dorverix.CafeMessenger
             this.MinimizeBox = false;
             this.Name = "frmAliasEdit";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.pnlBottom.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -54,6 +54,21 @@ namespace Dorverix.CafeMessenger.Controls
         {
             _toolTipTimer.Interval = ToolTipDelay;
             _toolTipTimer.Tick += ToolTipTimerTick;
+            SelectedIndexChanged += SyncSingleSelection;
+        }
+
+        /// <summary>
+        /// Without multi-select the selected node is the one entry of SelectedNodes, which the
+        /// pages read for the selected users (context menu, Enter, node buttons).
+        /// </summary>
+        private void SyncSingleSelection(object sender, EventArgs e)
+        {
+            if (MultiSelect)
+                return;
+
+            SelectedNodes.Clear();
+            if (SelectedNode != null)
+                SelectedNodes.Add(SelectedNode);
         }
 
         #region Properties
@@ -195,16 +210,22 @@ namespace Dorverix.CafeMessenger.Controls
 
         /// <summary>
         /// The user as the chosen display type (name, name and position...), or the name alone
-        /// when that gives nothing.
+        /// when that gives nothing; the alias I gave the user stands in for the name.
         /// </summary>
         public string GetItemNodeName(DataRow row)
         {
             if (!DataRowUtils.DataRowIsActive(row))
                 return string.Empty;
 
+            string name = row.GetString(UserTable.COL_USER_NM);
             string text = ClientUtils.GetUserDisplayString(row);
             if (string.IsNullOrEmpty(text))
-                text = row.GetString(UserTable.COL_USER_NM);
+                text = name;
+
+            string originId = UserTable.GetOriginUserId(row);
+            string alias = string.IsNullOrEmpty(originId) ? null : DataManager.GetAlias(originId);
+            if (!string.IsNullOrEmpty(alias))
+                text = string.IsNullOrEmpty(name) || !text.Contains(name) ? alias : text.Replace(name, alias);
             return text;
         }
 
