@@ -82,7 +82,7 @@ namespace CafeMessenger.Tests.Forms
         }
 
         [Fact]
-        public void OrganizationTree_HangsGroupsUnderTheirParentAndUsersUnderTheirGroup()
+        public void OrganizationTree_HangsGroupsUnderTheirParentAndUsersUnderTheirGroup_AndSelectsOneNode()
         {
             GroupTable groups = new GroupTable();
             groups.Rows.Add((byte)2, 23, "Sales", 22, -1, 0, 1);
@@ -108,7 +108,12 @@ namespace CafeMessenger.Tests.Forms
                 TreeNode sales = tree.Nodes[0];
                 Assert.Equal("Sales (1)", tree.GetNodeText(sales));
                 Assert.Contains(sales.Nodes.Cast<TreeNode>(), n => n.NodeType == TreeNodeType.Group && tree.GetNodeText(n) == "Seoul");
-                Assert.Contains(sales.Nodes.Cast<TreeNode>(), n => n.NodeType == TreeNodeType.Item && n.RefDataRow == kim);
+                TreeNode kimNode = sales.Nodes.Cast<TreeNode>().Single(n => n.NodeType == TreeNodeType.Item && n.RefDataRow == kim);
+
+                // Without multi-select the pages read the selected user from SelectedNodes.
+                sales.IsExpanded = true;
+                tree.SelectedIndex = tree.GetDataIndex(kimNode);
+                Assert.Same(kimNode, tree.SelectedNodes.Single());
             }
         }
     }
