@@ -17,6 +17,10 @@ namespace Dorverix.CafeMessenger
             GetIconImage = (name, size) => Localizer.Active.GetIconImage(name, size) as Bitmap;
             GetString = Localizer.GetString;
             CustomSetBarItemSizeMode = SetStatusItemSizeMode;
+            // A menu item with "m":"status" (the tray's and the main menu's My status) lists the
+            // statuses; choosing one sets my status, as in the status popup.
+            AddCreateBarItemAction("status", (manager, owner, items, handler) =>
+                CreateStatusItems(manager, owner, items, handler + Manager.MessengerActionHandler.StatusSelected));
         }
 
         /// <summary>

@@ -363,6 +363,7 @@ namespace Dorverix.CafeMessenger
             DataManager.UpdateRequire += DataManager_UpdateRequire;
             DataManager.AdditionalLogin += DataManager_AdditionalLogin;
             loginCtrl.UnlockSuccessed += UnlockSuccessed;
+            UIUtils.TopMostChanged += (sender, e) => TopMost = UIUtils.TopMost;
 
             Program._sysLoader.Start();
             PrintCheck();

@@ -28,13 +28,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public const string DATA_FILE = "messenger-data.json";
 
         // Command codes (003 CommandCode) the server answers or sends.
-        public const uint Login = 0x01000001, Logout = 0x01000002, SetMyStatus = 0x01000003, SetUserPCInfo = 0x01000008;
+        public const uint Login = 0x01000001, Logout = 0x01000002, SetMyStatus = 0x01000003, SelectAdditionalPosition = 0x01000006, SetUserPCInfo = 0x01000008;
         public const uint GetUserList = 0x02000001, GetUserDetailInfo = 0x02000008;
         public const uint IsConnected = 0x08000001, NotifyLogin = 0x08000003, NotifyStatusChanged = 0x08000006;
 
         // Status values (003 StatusType) and login result codes (the client's CafeCommand.Common).
         private const short StatusLogout = 0, StatusOnLine = 1;
-        private const string ResultInvalid = "sve1", ResultDuplicate = "sve2", ResultUpdate = "sve3";
+        private const string ResultInvalid = "sve1", ResultDuplicate = "sve2", ResultUpdate = "sve3", ResultAdditionalPosition = "sve4";
 
         private readonly MessengerData _data;
         private readonly List<Session> _sessions = new List<Session>();
@@ -52,6 +52,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
         {
             _data = data;
             Handlers[Login] = OnLogin;
+            Handlers[SelectAdditionalPosition] = OnSelectAdditionalPosition;
+            Handlers[IsConnected] = (session, request, body) => Reply(session, request, "svok", null);
             Handlers[Logout] = OnLogout;
             Handlers[SetMyStatus] = OnSetMyStatus;
             Handlers[SetUserPCInfo] = (session, request, body) => Reply(session, request, "svok", null);
@@ -147,7 +149,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// <summary>
         /// Checks the id and password; a right login gets the user's info and authority, a wrong
         /// one "sve1", an id already logged in elsewhere "sve2", a client of another version than the
-        /// data file's update "sve3" with that update. The others hear of the login.
+        /// data file's update "sve3" with that update. A login id that several users (positions)
+        /// share gets "sve4" with the positions to choose from. The others hear of the login.
         /// </summary>
         private void OnLogin(Session session, CommandHeaderVer6 request, string body)
         {
@@ -167,6 +170,36 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 return;
             }
 
+            JObject[] positions = _data.users.Where(u => (string)u["loginId"] == loginId).ToArray();
+            if (positions.Length > 1)
+            {
+                session.PositionsOf = loginId;
+                Reply(session, request, ResultAdditionalPosition, new JObject(new JProperty("additionalPosition", new JArray(positions.Select(p => new JObject(
+                    new JProperty("userId", p["uID"]), new JProperty("userName", p["uNM"]), new JProperty("poz", p["poz"] ?? ""),
+                    new JProperty("deptName", _data.FindGroup((int)p["gID"])?["gNM"] ?? ""), new JProperty("tel", p["tel1"] ?? ""),
+                    new JProperty("mail", p["eml1"] ?? ""), new JProperty("biz", p["biz"] ?? ""), new JProperty("masterUserId", ""), new JProperty("topGroupId", 0)))))));
+                return;
+            }
+            LoginAs(session, request, user);
+        }
+
+        /// <summary>
+        /// Logs the session in as the position (user id) chosen from its login's positions.
+        /// </summary>
+        private void OnSelectAdditionalPosition(Session session, CommandHeaderVer6 request, string body)
+        {
+            string userId = (string)JObject.Parse(body)["uID"];
+            JObject user = _data.users.FirstOrDefault(u => session.PositionsOf != null && (string)u["loginId"] == session.PositionsOf && (string)u["uID"] == userId);
+            if (user == null)
+            {
+                Reply(session, request, ResultInvalid, new JObject(new JProperty("msg", "No such position.")));
+                return;
+            }
+            LoginAs(session, request, user);
+        }
+
+        private void LoginAs(Session session, CommandHeaderVer6 request, JObject user)
+        {
             string userId = (string)user["uID"];
             lock (_sessions)
             {
@@ -344,6 +377,11 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
             public string UserId { get; set; }
             public string SessionId { get; set; }
+
+            /// <summary>
+            /// The login id whose positions were offered (sve4) and not yet chosen.
+            /// </summary>
+            public string PositionsOf { get; set; }
             public short Status { get; set; }
 
             public Session(TcpClient client)

@@ -310,6 +310,16 @@ namespace Dorverix.CafeMessenger.Data
 
             switch (status)
             {
+                // The statuses of the messenger server (003 StatusType) a user picks while logged in.
+                case StatusType.OnLine:
+                case StatusType.Leave:
+                case StatusType.Eat:
+                case StatusType.Busy:
+                case StatusType.Trip:
+                case StatusType.Meeting:
+                case StatusType.Vacation:
+                case StatusType.DND:
+                case StatusType.Dispatch:
                 case StatusType.RESERVE:
                 case StatusType.FREE:
                 case StatusType.CHART_IN:
