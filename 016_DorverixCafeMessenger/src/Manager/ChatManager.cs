@@ -487,7 +487,8 @@ namespace Dorverix.CafeMessenger.Manager {
 
         internal void Close() {
             ChatCmd.Close();
-            ChatRoomFormClose();
+            // With no chat window open the windows' types (WPF hosts, not under Mono) are not loaded.
+            if (_chatRoomDic.Count > 0) ChatRoomFormClose();
             _owner = null;
         }
     }
