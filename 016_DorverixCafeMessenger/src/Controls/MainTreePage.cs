@@ -2474,9 +2474,10 @@ namespace Dorverix.CafeMessenger.Controls
                     }
                     else
                     {
-                        // User rows are found by the source id string. The row's gID becomes the
+                        // The moved row is the buddy list's own (Personal) row of the source id,
+                        // not the colleague's row in the organisation. Its gID becomes the
                         // destination group.
-                        DataRow[] userRows = DataManager.User.Find(source.id);
+                        DataRow[] userRows = DataManager.User.Find(source.id, UserType.Personal);
 
                         userRows[0]["gID"] = e.DestID;
                         if (userRows.Length == 1)
