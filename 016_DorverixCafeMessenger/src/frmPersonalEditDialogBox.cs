@@ -85,10 +85,10 @@ namespace Dorverix.CafeMessenger
             AddField("Sid.Frm_Txt_Position", txtPosition);
             AddField("Sid.Frm_Txt_Biz", txtBusiness);
             AddField("Sid.Frm_Txt_FullTel", txtTel1);
-            AddField("Sid.Frm_Txt_FullTel", txtTel2);
+            AddField("Sid.Frm_Txt_Tel2", txtTel2);
             AddField("Sid.Frm_Txt_Mobile", txtMobile);
-            AddField("Sid.Frm_Txt_Email", txtEmail1);
-            AddField("Sid.Frm_Txt_Email", txtEmail2);
+            AddField("Sid.Frm_Txt_Email1", txtEmail1);
+            AddField("Sid.Frm_Txt_Email2", txtEmail2);
             AddField("Sid.Frm_Txt_Fax", txtFax);
             AddField("Sid.Frm_Txt_Memo", txtMemo);
 

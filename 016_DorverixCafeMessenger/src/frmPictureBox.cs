@@ -59,10 +59,10 @@ namespace Dorverix.CafeMessenger
                 return;
 
             Rectangle area = Screen.GetWorkingArea(this);
-            Size extra = new Size(this.Width - pnlImage.ClientSize.Width, this.Height - pnlImage.ClientSize.Height);
-            this.Size = new Size(
-                Math.Min(Math.Max(_image.Width + extra.Width, MinimumSize.Width), area.Width),
-                Math.Min(Math.Max(_image.Height + extra.Height, MinimumSize.Height), area.Height));
+            Size frame = new Size(this.Width - this.ClientSize.Width, this.Height - this.ClientSize.Height);
+            this.ClientSize = new Size(
+                Math.Min(Math.Max(_image.Width, MinimumSize.Width - frame.Width), area.Width - frame.Width),
+                Math.Min(_image.Height + toolBar.Height + statusBar.Height, area.Height - frame.Height));
             SetZoom(1f);
         }
 
@@ -195,7 +195,7 @@ namespace Dorverix.CafeMessenger
             this.Controls.Add(this.pnlImage);
             this.Controls.Add(this.statusBar);
             this.Controls.Add(this.toolBar);
-            this.MinimumSize = new System.Drawing.Size(280, 200);
+            this.MinimumSize = new System.Drawing.Size(380, 200);
             this.Name = "frmPictureBox";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.toolBar.ResumeLayout(false);

@@ -65,8 +65,8 @@ namespace Dorverix.CafeMessenger
             lblName.Text = string.IsNullOrEmpty(info.Position) ? info.Name : string.Format("{0} {1}", info.Name, info.Position);
             lblDept.Text = string.IsNullOrEmpty(info.CompanyName) ? info.Department : string.Format("{0} / {1}", info.CompanyName, info.Department);
 
-            StatusValue status = DataManager.GetStatusValue(_userId);
-            lblStatus.Text = ClientUtils.GetStatusInfo(status.Status).Text;
+            StatusType status = DataManager.HasStatusInfo(_userId) ? DataManager.GetStatusValue(_userId).Status : info.Status;
+            lblStatus.Text = ClientUtils.GetStatusInfo(status).Text;
 
             lblTel.Text = FormatItem(GetStr("Sid.Frm_Txt_FullTel"), info.Telephone1);
             lblMobile.Text = FormatItem(GetStr("Sid.Frm_Txt_Mobile"), info.MobileNo);
