@@ -208,7 +208,7 @@ namespace Dorverix.CafeMessenger.Controls
             }
             else
             {
-                LoginId = _realId;
+                LoginId = MyInfo.Instance.LoginId;
                 lblStatus.Text = string.Empty;
             }
             SetInputEnabled(true, lblStatus.Text);
