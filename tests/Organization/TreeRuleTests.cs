@@ -56,6 +56,29 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// DataManager finds a user's row, for the floating window, the memo or the delete, by the
+        /// id: the colleague's own row, or the buddy list's row that refers to them.
+        /// </summary>
+        [Fact]
+        public void DataManager_FindsAUsersRowOrTheBuddyRowThatRefersToThem()
+        {
+            UserTable users = new UserTable();
+            DataRow park = users.NewRow();
+            park[UserTable.COL_USER_ID] = "park";
+            park[UserTable.COL_USER_TYPE] = (byte)1;
+            users.Rows.Add(park);
+            DataRow buddy = users.NewRow();
+            buddy[UserTable.COL_USER_ID] = "kim";
+            buddy[UserTable.COL_REF_USER_ID] = "kim";
+            buddy[UserTable.COL_USER_TYPE] = (byte)2;
+            users.Rows.Add(buddy);
+
+            Assert.Same(park, Dorverix.CafeMessenger.Manager.DataManager.GetUserDataRow(users, "park"));
+            Assert.Same(buddy, Dorverix.CafeMessenger.Manager.DataManager.GetUserDataRow(users, "kim"));
+            Assert.Null(Dorverix.CafeMessenger.Manager.DataManager.GetUserDataRow(users, "lee"));
+        }
+
+        /// <summary>
         /// The items of the user context menu ("Sid.Mnu_UserContext") whose visible condition the
         /// tree's condition meets, as ContextMenuHandler checks them.
         /// </summary>
