@@ -41,7 +41,7 @@ namespace Dorverix.CafeMessenger
             {
                 this.lbl_CallType.Image = Localizer.Active.GetImage("call_incomming");
             }
-            else if (info.CallType == CallType.OutGoingCall)
+            else if (info.CallType == CallType.OutBound)
             {
                 this.lbl_CallType.Image = Localizer.Active.GetImage("call_outgoing");
             }

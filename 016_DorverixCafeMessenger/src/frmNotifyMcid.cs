@@ -417,13 +417,13 @@ namespace Dorverix.CafeMessenger
 			{
 				case PhoneStatusType.Held:
 					{
-						if (this.Info.CallType == CallType.Outgoing)
+						if (this.Info.CallType == CallType.OutBound)
 						{
 							this.Caption = "발신중...";
 							this.CallButtonType = CallButtonTypes.HangUp;
 						}
 
-						if (this.Info.CallType == CallType.Incoming)
+						if (this.Info.CallType == CallType.InBound)
 						{
 							this.Caption = "수신중...";
 							this.CallButtonType = CallButtonTypes.Answer;

@@ -361,6 +361,16 @@ namespace CafeMessenger.Tests.Phone
             Assert.Null(stopped.Tag);
         }
 
+        [Fact]
+        public void CallHistory_TypeColumn_NamesEachKindOfCall()
+        {
+            string[] texts = new[] { CallType.OutBound, CallType.InBound, CallType.Missed }
+                .Select(Dorverix.CafeMessenger.UnifiedBox.UnifiedBoxUtils.getCallTypeToString).ToArray();
+
+            Assert.DoesNotContain("", texts);
+            Assert.Equal(3, texts.Distinct().Count());
+        }
+
         [Theory]
         [InlineData("01010000001", true, '0', MobileNumDisplayType.HyphenIn, "010-1000-0001", CoreUtils.PhoneType.MobilePhone)]
         [InlineData("010-1000-0001", true, '0', MobileNumDisplayType.Global, "+82-10-1000-0001", CoreUtils.PhoneType.MobilePhone)]

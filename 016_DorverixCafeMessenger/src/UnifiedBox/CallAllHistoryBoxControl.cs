@@ -15,7 +15,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 {
     public partial class CallAllHistoryBoxControl : UnifiedBoxControlBase
     {
-        private CallType _callHistotyType = CallType.ALL;
+        private CallType _callHistotyType = CallType.All;
         private DateTime searchStartDate = new DateTime();
         private DateTime searchEndDate = new DateTime();
 
@@ -530,17 +530,17 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             switch(selectedPage)
             {
                 case UnifiedBoxPages.MissedCall:
-                    CallHistoryType = CallType.MISSED;
+                    CallHistoryType = CallType.Missed;
                     break;
                 case UnifiedBoxPages.RecvCall:
-                    CallHistoryType = CallType.RECEIVED;
+                    CallHistoryType = CallType.InBound;
                     break;
                 case UnifiedBoxPages.SendCall:
-                    CallHistoryType = CallType.SENT;
+                    CallHistoryType = CallType.OutBound;
                     break;
                 case UnifiedBoxPages.AllCall:
                 default:
-                    CallHistoryType = CallType.ALL;
+                    CallHistoryType = CallType.All;
                     break;
             }
             // Asks for the first page and inserts it at the top. If the type was unchanged, the

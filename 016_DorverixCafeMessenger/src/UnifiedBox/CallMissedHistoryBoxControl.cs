@@ -77,7 +77,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         #endregion
 
         #region Private Fields
-        CallType _callHistotyType = CallType.MissedCall;
+        CallType _callHistotyType = CallType.Missed;
 
         DateTime searchStartDate;
         DateTime searchEndDate;
@@ -650,13 +650,13 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             switch (selectedPage)
             {
                 case UnifiedBoxPages.MissedCall:
-                    CallHistoryType = CallType.MissedCall;
+                    CallHistoryType = CallType.Missed;
                     break;
                 case UnifiedBoxPages.RecvCall:
-                    CallHistoryType = CallType.RecvCall;
+                    CallHistoryType = CallType.InBound;
                     break;
                 case UnifiedBoxPages.SendCall:
-                    CallHistoryType = CallType.SendCall;
+                    CallHistoryType = CallType.OutBound;
                     break;
                 case UnifiedBoxPages.AllCall:
                 default:

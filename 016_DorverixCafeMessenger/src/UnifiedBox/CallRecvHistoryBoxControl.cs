@@ -39,7 +39,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         /// <summary>
         /// Starts on received calls. SelectedUnifiedBoxPage changes the type when a page is chosen.
         /// </summary>
-        private Dorverix.CafeMessenger.Data.CallType _callHistotyType = CallType.RECV;
+        private Dorverix.CafeMessenger.Data.CallType _callHistotyType = CallType.InBound;
         public Dorverix.CafeMessenger.Data.CallType CallHistoryType
         {
             get
@@ -547,17 +547,17 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             {
 
                 case UnifiedBoxPages.MissedCall:
-                    CallHistoryType = CallType.MISSED;
+                    CallHistoryType = CallType.Missed;
                     break;
                 case UnifiedBoxPages.RecvCall:
-                    CallHistoryType = CallType.RECV;
+                    CallHistoryType = CallType.InBound;
                     break;
                 case UnifiedBoxPages.SendCall:
-                    CallHistoryType = CallType.SEND;
+                    CallHistoryType = CallType.OutBound;
                     break;
                 case UnifiedBoxPages.AllCall:
                 default:
-                    CallHistoryType = CallType.ALL;
+                    CallHistoryType = CallType.All;
                     break;
             }
 

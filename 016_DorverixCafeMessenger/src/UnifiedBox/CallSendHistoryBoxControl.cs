@@ -16,7 +16,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
     {
         private UnifiedBoxSearchType selectedSearchType;
         private SearchRange selectedperiod;
-        private CallType _callHistotyType = CallType.CallSend;
+        private CallType _callHistotyType = CallType.OutBound;
 
         private IContainer components;
         private ScrollListView lstView;
@@ -485,13 +485,13 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             switch (selectedPage)
             {
                 case UnifiedBoxPages.MissedCall:
-                   CallHistoryType = CallType.MissedCall;
+                   CallHistoryType = CallType.Missed;
                     break;
                 case UnifiedBoxPages.RecvCall:
-                   CallHistoryType = CallType.CallReceive;
+                   CallHistoryType = CallType.InBound;
                     break;
                 case UnifiedBoxPages.SendCall:
-                   CallHistoryType = CallType.CallSend;
+                   CallHistoryType = CallType.OutBound;
                     break;
                 case UnifiedBoxPages.AllCall:
                 default:

@@ -85,6 +85,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
             this.menu.AddGroupMenu(UnifiedBoxGroupPage.Message);
 			this.menu.AddGroupMenu(UnifiedBoxGroupPage.Chat);
+            // The call pages below are reached through their group: all, missed, received, dialled.
+            this.menu.AddGroupMenu(UnifiedBoxGroupPage.Call);
 
             // Only the menu group depends on the Sms permission. The SMS page controls are still
             // added below, so SelectPage can reach them directly.
