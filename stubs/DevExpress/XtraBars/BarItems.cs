@@ -226,9 +226,12 @@ namespace DevExpress.XtraBars
                 ((ToolStripButton)view).Checked = Down;
             else if (view is ToolStripMenuItem)
                 ((ToolStripMenuItem)view).Checked = Down;
+            // Mono's ToolStripDropDownItem takes no null drop-down: until DropDownControl is set the
+            // split button keeps its own empty one.
             ToolStripSplitButton split = view as ToolStripSplitButton;
-            if (split != null)
-                split.DropDown = PopupControls.GetDropDown(DropDownControl);
+            ToolStripDropDown dropDown = PopupControls.GetDropDown(DropDownControl);
+            if (split != null && dropDown != null && split.DropDown != dropDown)
+                split.DropDown = dropDown;
         }
     }
 
