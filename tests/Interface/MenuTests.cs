@@ -26,13 +26,14 @@ namespace CafeMessenger.Tests.Interface
 
         private static readonly Dictionary<string, string> Resources = new Dictionary<string, string>
         {
-            ["Sid.Tool_Chat"] = "Sid.T_Send,Sid.T_Missing,Sid.T_Bold,Sid.T_Files,Sid.T_Hidden",
+            ["Sid.Tool_Chat"] = "Sid.T_Send,Sid.T_Missing,Sid.T_Bold,Sid.T_Files,Sid.T_Hidden,Sid.T_Color",
             ["Sid.T_Send"] = "{\"t\":\"button\",\"n\":\"btnSend\",\"c\":\"Send\",\"ac\":\"msg_send\",\"y\":\"send\"}",
             ["Sid.T_Bold"] = "{\"t\":\"check\",\"n\":\"btnBold\",\"c\":\"Bold\",\"ac\":\"txt_bold\",\"b\":true}",
             ["Sid.T_Files"] = "Sid.T_File:Sid.T_Save,Sid.T_SaveAll",
             ["Sid.T_File"] = "{\"t\":\"button\",\"n\":\"subFile\",\"c\":\"File\"}",
             ["Sid.T_Save"] = "{\"t\":\"button\",\"n\":\"btnSave\",\"c\":\"Save\",\"ac\":\"file_save\",\"s\":\"Control,S\"}",
             ["Sid.T_SaveAll"] = "{\"t\":\"button\",\"n\":\"btnSaveAll\",\"c\":\"Save all\",\"ac\":\"file_save_all\",\"b\":true}",
+            ["Sid.T_Color"] = "{\"t\":\"dropdown\",\"n\":\"btnColor\",\"c\":\"Color\",\"ac\":\"txt_color\"}",
             ["Sid.T_Hidden"] = "{\"t\":\"button\",\"n\":\"btnHidden\",\"c\":\"Hidden\",\"ac\":\"hidden\",\"v\":false}",
             ["Sid.Mnu_Notify"] = "Sid.Mnu_NShow,Sid.Mnu_NStatus,Sid.Mnu_NExit",
             ["Sid.Mnu_NShow"] = "{\"t\":\"button\",\"n\":\"mnuShow\",\"c\":\"Show\",\"ac\":\"show\"}",
@@ -74,7 +75,7 @@ namespace CafeMessenger.Tests.Interface
                     (sender, e) => actions.Add(((UxBarItem)e.Item.Tag).Action), false);
 
                 ToolStripItem[] shown = StripOf(form).Items.Cast<ToolStripItem>().Where(i => i.Available).ToArray();
-                Assert.Equal(new[] { "Send", "", "Bold", "File" }, shown.Select(i => i.Text));
+                Assert.Equal(new[] { "Send", "", "Bold", "File", "Color" }, shown.Select(i => i.Text));
                 Assert.IsType<ToolStripSeparator>(shown[1]);
                 Assert.Equal(16, shown[0].Image.Width);
 
@@ -83,9 +84,17 @@ namespace CafeMessenger.Tests.Interface
                 Assert.Equal(new[] { "Save", "", "Save all" }, children.Select(i => i.Text));
                 Assert.Equal(Keys.Control | Keys.S, ((ToolStripMenuItem)children[0]).ShortcutKeys);
 
+                // A drop-down button opens the popup set as its DropDownControl, as MessageInputControl sets them.
+                PopupMenu popup = new PopupMenu { Manager = manager };
+                BaseMenuUtils.CreatePopupMenu(manager, popup.ItemLinks, "Sid.Mnu_Single", (sender, e) => { });
+                ((BarButtonItem)bar.ItemLinks.Cast<BarItemLink>().Last().Item).DropDownControl = popup;
+                ToolStripSplitButton color = (ToolStripSplitButton)shown[4];
+                Assert.Equal(new[] { "Only" }, color.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+
                 children[0].PerformClick();
                 shown[2].PerformClick();
-                Assert.Equal(new[] { "file_save", "txt_bold" }, actions);
+                color.PerformButtonClick();
+                Assert.Equal(new[] { "file_save", "txt_bold", "txt_color" }, actions);
                 Assert.True(((ToolStripButton)shown[2]).Checked);
             }
         }
