@@ -45,12 +45,10 @@ namespace CafeMessenger.Tests.Remote
 
         static RemoteSupportTests()
         {
-            // Under the test host Application.StartupPath is the runner's folder: CafeRemote's log and
-            // config are taken from the test output folder instead.
+            // Under the test host Application.StartupPath is the runner's folder: CafeRemote's log is
+            // taken from the test output folder instead, its relay config from TestRelay's copy.
             CafeRemote.Core.Log.LogUtil.StartupPath = Folder;
-            typeof(RemoteController).Assembly.GetType("CafeRemote.Client.Data.RemoteConfigInfo")
-                .GetProperty("CONFIG_FILE_NAME", BindingFlags.Public | BindingFlags.Static)
-                .SetValue(null, Path.Combine(Folder, "CafeRemote.Client.config"));
+            _ = TestRelay.Port;
             CoreUtils.RootPath = Folder.TrimEnd(Path.DirectorySeparatorChar);
             LogUtil.InitializeManualLog(CoreUtils.RootPath);
         }
@@ -178,7 +176,7 @@ namespace CafeMessenger.Tests.Remote
         public void ScreenShareToAUserOpensItsViewerWithTheSharedArea()
         {
             var relay = new RelayServer();
-            relay.Start("127.0.0.1", RelayServer.DEFAULT_PORT);
+            relay.Start("127.0.0.1", TestRelay.Port);
             try
             {
                 RunLoggedIn(MessengerData.Load(Path.Combine(Folder, MessengerServer.DATA_FILE)), (main, login) =>

@@ -29,12 +29,10 @@ namespace CafeMessenger.Tests.Remote
     {
         static RemoteTests()
         {
-            // Under the test host Application.StartupPath is the runner's folder: the log and
-            // CafeRemote.Client.config are taken from the test output folder instead.
+            // Under the test host Application.StartupPath is the runner's folder: the log is taken
+            // from the test output folder instead, the relay config from TestRelay's copy.
             LogUtil.StartupPath = AppDomain.CurrentDomain.BaseDirectory;
-            typeof(RemoteController).Assembly.GetType("CafeRemote.Client.Data.RemoteConfigInfo")
-                .GetProperty("CONFIG_FILE_NAME", BindingFlags.Public | BindingFlags.Static)
-                .SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CafeRemote.Client.config"));
+            _ = TestRelay.Port;
         }
 
         /// <summary>
@@ -52,7 +50,7 @@ namespace CafeMessenger.Tests.Remote
             public Agent()
             {
                 var sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                sock.Connect("127.0.0.1", RelayServer.DEFAULT_PORT);
+                sock.Connect("127.0.0.1", TestRelay.Port);
                 SetSocket(sock);
                 InitializeSocket();
                 DataReceiveStart();
@@ -119,7 +117,7 @@ namespace CafeMessenger.Tests.Remote
         public void ControllerListsTheAgentRoomJoinsItAndShowsTheAgentScreen()
         {
             var relay = new RelayServer();
-            relay.Start("127.0.0.1", RelayServer.DEFAULT_PORT);
+            relay.Start("127.0.0.1", TestRelay.Port);
             Assert.True(WaitFor(() => relay.IsListening));
 
             Form owner = null;
