@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Dorverix;
 using Dorverix.MiriTia.Updater.Engine;
 using Dorverix.MiriTia.Updater.FileChecksum;
@@ -9,8 +10,13 @@ using Xunit;
 
 namespace CafeMessenger.Tests.Updater
 {
-    public class UpdateManagerTests
+    public class UpdateManagerTests : IDisposable
     {
+        // The engine downloads and extracts into folders beside the running program (UpdateConstants),
+        // here the test host's folder, which every test run on this machine shares: each test holds a
+        // lock on a file there, so that two runs at once do not delete or patch from each other's download.
+        private readonly FileStream _hostLock = new FileStream(Path.Combine(Application.StartupPath, "UpdateManagerTests.lock"),
+            FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
         private readonly string _root = Path.Combine(Path.GetTempPath(), "cafeupd_" + Guid.NewGuid().ToString("N"));
         private readonly string _client, _server, _zip;
 
@@ -29,6 +35,23 @@ namespace CafeMessenger.Tests.Updater
             _zip = Path.Combine(_server, UpdateConstants.GetUpdCompFileName("6.0.1"));
             new FastZip().CreateZip(_zip, Path.Combine(_root, "new"), false, null);
             LogWriter.updateLogDirectory = Path.Combine(_root, "log");
+            while (true)
+            {
+                try
+                {
+                    _hostLock.Lock(0, 1);
+                    break;
+                }
+                catch (IOException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            _hostLock.Dispose();
         }
 
         [Fact]
