@@ -28,9 +28,10 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public const uint UserJoin = 0x03000011, UserAdd = 0x03000012, UserModify = 0x03000013, UserDelete = 0x03000014, UserMove = 0x03000015;
         public const uint UserAddRange = 0x03000016, GroupJoin = 0x03000017;
 
-        // Group types (003 GroupType) of a user's own groups and of a search, the user type of what
-        // a user keeps (UserType.Personal) and the actions (ActionType) the replies carry.
-        private const byte GroupTypePersonal = 3, GroupTypeMyChat = 7, GroupTypeSearch = 5;
+        // Group types (003 GroupType) of a user's own groups (the contact import asks for its root
+        // with Department) and of a search, the user type of what a user keeps (UserType.Personal)
+        // and the actions (ActionType) the replies carry.
+        private const byte GroupTypePersonal = 3, GroupTypeMyChat = 7, GroupTypeDepartment = 19, GroupTypeSearch = 5;
         private const byte PersonalUser = 2;
         private const int ActionAdd = 0, ActionModify = 1, ActionDelete = 2;
 
@@ -151,7 +152,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 foreach (JObject user in Search((string)json["sch"], (int?)json["schTY"] ?? 0))
                     AppendUser(xml, user, (string)_data.FindGroup((int)user["gID"])?["gNM"], 1, StatusOf((string)user["uID"]));
             }
-            else if ((groupType == GroupTypePersonal || groupType == GroupTypeMyChat) && session.UserId != null)
+            else if ((groupType == GroupTypePersonal || groupType == GroupTypeMyChat || groupType == GroupTypeDepartment) && session.UserId != null)
             {
                 int groupId = (int)json["gID"];
                 lock (_own)
@@ -473,6 +474,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 number++;
             JObject contact = new JObject(UserColumns.Where(c => json[c] != null && c != "ruID").Select(c => new JProperty(c, json[c])));
             contact["uID"] = "p" + number;
+            contact["gID"] = (int)json["gID"];
             contact["seq"] = own.users.Count(u => (int)u["gID"] == (int)json["gID"]) + 1;
             own.users.Add(contact);
             return contact;

@@ -252,6 +252,7 @@ namespace CafeMessenger.Tests.Organization
             DataTableEventArgs added = Next<DataTableEventArgs>(h => lee.UserAddRangeCompleted += h, () => lee.UserAddRange(this, users));
 
             Assert.Equal(new[] { "Han Sora", "Oh Jun" }, Column(added.Tables[0], "uNM"));
+            Assert.Equal(partners.GroupId, added.GroupId);
             DataTable listed = List(lee, GroupType.Personal, partners.GroupId)[1];
             Assert.Equal(new[] { "Carrier", "Supplier" }, Column(listed, "cNM"));
             Assert.Equal(new[] { "", "sora@supplier.example" }, Column(listed, "eml1"));

@@ -211,7 +211,9 @@ namespace Dorverix.CafeMessenger.Commands
                 UserTable users = new UserTable() { CaseSensitive = true };
                 if (e.Header.ResponseSuccess && FillTable(this, e, users, "users", "user"))
                 {
-                    Manager.Raise(Manager.UserAddRangeCompleted, new DataTableEventArgs(command == null ? null : command.Owner, GroupType.Personal, -1, users));
+                    // The contacts are added to one group (the import's), which the trees refresh.
+                    int groupId = users.Rows.Count == 0 ? -1 : (int)users.Rows[0][UserTable.COL_GROUP_ID];
+                    Manager.Raise(Manager.UserAddRangeCompleted, new DataTableEventArgs(command == null ? null : command.Owner, GroupType.Personal, groupId, users));
                 }
                 else
                 {
