@@ -11,7 +11,9 @@ namespace Dorverix.CafeMessenger.MessengerServer
     /// <summary>
     /// The organisation the server answers with: groups (gID, gNM, pID, gTY, seq), users
     /// (loginId, password, uID, uNM, gID and the other user columns) and the authority and
-    /// configuration every login gets, and the file server.
+    /// configuration every login gets, and the file server. A user logs in with loginId as typed;
+    /// its uID, the id the server gives out, is in capitals, as the client compares ids (it
+    /// upper-cases a chatter's id before it asks MyInfo.ItisMe, and keeps a room's chatters upper-cased).
     /// </summary>
     public sealed class MessengerData
     {

@@ -59,12 +59,12 @@ namespace CafeMessenger.Tests.Chat
             object item;
             kim.Login(kim, "kim", "kim1234", "3.2.105", LoginType.Default);
             Assert.True(sent.TryTake(out item, 10000));
-            kim.CreateChatRoom(kim, new[] { "lee" }, null);
+            kim.CreateChatRoom(kim, new[] { "LEE" }, null);
             Assert.True(sent.TryTake(out item, 10000));
             string roomId = (string)item;
             foreach (string text in new[] { "one", "two", "three" })
             {
-                kim.SendChat(kim, new ChatData() { chatId = text, chatterId = "kim", chatType = 1, roomId = roomId, chatContent = text, chatSequence = long.MaxValue - 1 });
+                kim.SendChat(kim, new ChatData() { chatId = text, chatterId = "KIM", chatType = 1, roomId = roomId, chatContent = text, chatSequence = long.MaxValue - 1 });
                 Assert.True(sent.TryTake(out item, 10000));
             }
 

@@ -105,16 +105,16 @@ namespace CafeMessenger.Tests.Chat
             var leeChats = On<NotifyChatEventArgs>(h => lee.ChatNotify += h);
             var kimChats = On<NotifyChatEventArgs>(h => kim.ChatNotify += h);
 
-            ChatRoomDetailData room = CreateRoom(kim, "lee");
-            Assert.True(room.HasUser("kim") && room.HasUser("lee"));
+            ChatRoomDetailData room = CreateRoom(kim, "LEE");
+            Assert.True(room.HasUser("KIM") && room.HasUser("LEE"));
             Assert.Equal(room.roomId, Next(leeRooms).RoomInfo.roomId);
-            Assert.Equal(room.roomId, CreateRoom(kim, "lee").roomId);
+            Assert.Equal(room.roomId, CreateRoom(kim, "LEE").roomId);
 
-            ChatData sent = Text(room.roomId, "kim", "hello");
+            ChatData sent = Text(room.roomId, "KIM", "hello");
             kim.SendChat(kim, sent);
 
             ChatData received = Next(leeChats).Chat;
-            Assert.Equal(new object[] { room.roomId, "kim", "hello", 1L, 1 },
+            Assert.Equal(new object[] { room.roomId, "KIM", "hello", 1L, 1 },
                 new object[] { received.roomId, received.chatterId, received.chatContent, received.chatSequence, received.unreadChatterCount });
             ChatData echo = Next(kimChats).Chat;
             Assert.Equal(sent.chatId, echo.chatId);
@@ -128,8 +128,8 @@ namespace CafeMessenger.Tests.Chat
             var leeChats = On<NotifyChatEventArgs>(h => lee.ChatNotify += h);
             var unread = On<NotifyChatUnreadCountEventArgs>(h => kim.ChatUnreadCountNotify += h);
             var read = On<ChatReadEventArgs>(h => lee.ChatReadComplete += h);
-            string roomId = CreateRoom(kim, "lee").roomId;
-            kim.SendChat(kim, Text(roomId, "kim", "are you there?"));
+            string roomId = CreateRoom(kim, "LEE").roomId;
+            kim.SendChat(kim, Text(roomId, "KIM", "are you there?"));
             long sequence = Next(leeChats).Chat.chatSequence;
             ChatRoomDetailData before = Info(lee, roomId);
             Assert.False(before.ReadLastSequece());
@@ -140,7 +140,7 @@ namespace CafeMessenger.Tests.Chat
             ChatReadEventArgs done = Next(read);
             Assert.Equal(new object[] { roomId, sequence }, new object[] { done.RoomId, done.ReadChatSequence });
             NotifyChatUnreadCountEventArgs notice = Next(unread);
-            Assert.Equal(new object[] { roomId, "lee", sequence }, new object[] { notice.RoomId, notice.ChatterId, notice.ReadSequence });
+            Assert.Equal(new object[] { roomId, "LEE", sequence }, new object[] { notice.RoomId, notice.ChatterId, notice.ReadSequence });
             ChatListEventArgs list = Call<ChatListEventArgs>(reply => kim.ChatList(kim, reply, roomId, 0, 10, sequence, ChatListDirection.Before));
             Assert.Equal(0, Assert.Single(list.ChatList).unreadChatterCount);
             ChatRoomDetailData after = Info(lee, roomId);
@@ -156,22 +156,22 @@ namespace CafeMessenger.Tests.Chat
             var parkRooms = On<ChatRoomInfoEventArgs>(h => park.CreateChatRoomNotify += h);
             var kimExits = On<NotifyExitChatRoomEventArgs>(h => kim.ExitChatRoomNotify += h);
             var leeExit = On<ExitChatRoomEventArgs>(h => lee.ExitChatRoomCompleted += h);
-            string roomId = CreateRoom(kim, "lee").roomId;
+            string roomId = CreateRoom(kim, "LEE").roomId;
 
-            kim.ChatterInvite(kim, roomId, new[] { "park" });
+            kim.ChatterInvite(kim, roomId, new[] { "PARK" });
 
             NotifyInvitedChatterEventArgs invited = Next(leeInvites);
             Assert.Equal(roomId, invited.RoomId);
-            Assert.Equal("park", Assert.Single(invited.ChatterList).chatterId);
-            Assert.True(Next(parkRooms).RoomInfo.HasUser("park"));
+            Assert.Equal("PARK", Assert.Single(invited.ChatterList).chatterId);
+            Assert.True(Next(parkRooms).RoomInfo.HasUser("PARK"));
             Assert.True(Info(lee, roomId).IsMultiChat);
 
             lee.ExitChatRoom(lee, roomId, true);
 
             Assert.Equal(roomId, Next(leeExit).RoomId);
-            Assert.Equal("lee", Next(kimExits).ChatterId);
+            Assert.Equal("LEE", Next(kimExits).ChatterId);
             ChatRoomDetailData room = Info(park, roomId);
-            Assert.False(room.HasUser("lee"));
+            Assert.False(room.HasUser("LEE"));
             Assert.Equal(2, room.chatterCount);
             ChatRoomListEventArgs leesRooms = Call<ChatRoomListEventArgs>(reply => { lee.ChatRoomListCompleted += (s, e) => reply(e); lee.ChatRoomList(lee, 0, 10); });
             Assert.Empty(leesRooms.RoomList.roomList);
@@ -182,9 +182,9 @@ namespace CafeMessenger.Tests.Chat
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
             var leeChats = On<NotifyChatEventArgs>(h => lee.ChatNotify += h);
-            string roomId = CreateRoom(kim, "lee").roomId;
+            string roomId = CreateRoom(kim, "LEE").roomId;
             for (int i = 1; i <= 5; i++)
-                kim.SendChat(kim, Text(roomId, "kim", "m" + i));
+                kim.SendChat(kim, Text(roomId, "KIM", "m" + i));
             for (int i = 1; i <= 5; i++)
                 Next(leeChats);
 
@@ -206,8 +206,8 @@ namespace CafeMessenger.Tests.Chat
             var favourites = On<CommandEventArgs>(h => kim.AddFavoriteCompleted += h);
             var changes = On<NotifyChangeFavoriteEventArgs>(h => kim.FavoritChangedNotify += h);
             var kimChats = On<NotifyChatEventArgs>(h => kim.ChatNotify += h);
-            string first = CreateRoom(kim, "lee").roomId, second = CreateRoom(kim, "choi").roomId;
-            kim.SendChat(kim, Text(first, "kim", "latest"));
+            string first = CreateRoom(kim, "LEE").roomId, second = CreateRoom(kim, "CHOI").roomId;
+            kim.SendChat(kim, Text(first, "KIM", "latest"));
             Next(kimChats);
 
             kim.ChatRoomList(kim, 0, 1);
@@ -228,8 +228,8 @@ namespace CafeMessenger.Tests.Chat
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
             var leeChats = On<NotifyChatEventArgs>(h => lee.ChatNotify += h);
-            string roomId = CreateRoom(kim, "lee").roomId;
-            kim.SendChat(kim, Text(roomId, "kim", "minutes of the meeting"));
+            string roomId = CreateRoom(kim, "LEE").roomId;
+            kim.SendChat(kim, Text(roomId, "KIM", "minutes of the meeting"));
             Next(leeChats);
             Func<CafeCommand, int, string, List<HistoryChatRoomInfo>> history = (client, searchType, filter) =>
                 Call<ChatRoomHistoryListEventArgs>(reply => client.ChatRoomHistoryList(client, reply, 0, 10, ChatHistoryTypes.Unknown, ChatHistorySortOrder.Newest,

@@ -75,7 +75,7 @@ namespace CafeMessenger.Tests.ClientCore
             LoginEventArgs args = Next(success);
             Assert.True(args.Success);
             MyInfo.Instance.SetData(args.Data);
-            Assert.Equal("lee", MyInfo.Instance.ID);
+            Assert.Equal("LEE", MyInfo.Instance.ID);
             Assert.Equal("Lee Jiwon", MyInfo.Instance.Name);
             Assert.Equal(23, MyInfo.Instance.GroupId);
             Assert.True(MyInfo.Instance.Auth.Organization);
@@ -124,7 +124,7 @@ namespace CafeMessenger.Tests.ClientCore
             CafeCommand second = LogIn("choi", "choi1234");
 
             StatusEventArgs change = Next(changes);
-            Assert.Equal("choi", change.UserId);
+            Assert.Equal("CHOI", change.UserId);
             Assert.Equal(StatusType.OnLine, change.Status);
             second.Close();
             Assert.Equal(StatusType.Logout, Next(changes).Status);
@@ -149,7 +149,7 @@ namespace CafeMessenger.Tests.ClientCore
             DataRow team = Assert.Single(groups.Rows.Cast<DataRow>());
             Assert.Equal(25, team["gID"]);
             Assert.Equal(1, team["cCnt"]);
-            Assert.Equal(new[] { "lee", "park" }, users.Rows.Cast<DataRow>().Select(r => (string)r["uID"]).OrderBy(id => id));
+            Assert.Equal(new[] { "LEE", "PARK" }, users.Rows.Cast<DataRow>().Select(r => (string)r["uID"]).OrderBy(id => id));
             Assert.All(users.Rows.Cast<DataRow>(), r => Assert.Equal((short)StatusType.Logout, r["sta"]));
 
             command.GetUserList(this, GroupType.Company, 25, false);

@@ -63,7 +63,7 @@ namespace CafeMessenger.Tests.Forms
                     PumpUntil(() => loggedIn, 10);
 
                     Assert.True(loggedIn);
-                    Assert.Equal("kim", MyInfo.Instance.ID);
+                    Assert.Equal("KIM", MyInfo.Instance.ID);
                     try
                     {
                         SystemLoader.CafeCommand.CommandClient.Close();

@@ -232,12 +232,12 @@ namespace CafeMessenger.Tests.Notes
             string file = Path.Combine(_folder, "report.txt");
             File.WriteAllBytes(file, bytes);
 
-            long msgId = Send(kim, "lee", "<p>see the report</p>", MessageClass.Message, true, 0, file);
+            long msgId = Send(kim, "LEE", "<p>see the report</p>", MessageClass.Message, true, 0, file);
 
             MessageListData toast = Next(leeNotes);
             Assert.Equal(new object[] { msgId, MessageClass.Message, "Kim Minsu" }, new object[] { toast.messageId, toast.messageClass, toast.displayName });
             ReceiveMessageInfo note = Assert.IsType<ReceiveMessageInfo>(Detail(lee, msgId));
-            Assert.Equal(new object[] { "kim", "<p>see the report</p>", true, false, "report.txt" }, new object[] { note.ID, note.Message, note.Receipt, note.IsRead, note.Files.GetFileName() });
+            Assert.Equal(new object[] { "KIM", "<p>see the report</p>", true, false, "report.txt" }, new object[] { note.ID, note.Message, note.Receipt, note.IsRead, note.Files.GetFileName() });
             Assert.Equal(bytes, Download(msgId, note.Files[0]));
 
             Assert.True(Call<MessageEventArgs>(reply => lee.SetReadMesage(lee, msgId, reply)).Success);
@@ -262,10 +262,10 @@ namespace CafeMessenger.Tests.Notes
             var parkNotes = Received(park);
             string file = Path.Combine(_folder, "plan.txt");
             File.WriteAllText(file, "the plan");
-            long original = Send(kim, "lee", "<p>plan</p>", MessageClass.Message, false, 0, file);
+            long original = Send(kim, "LEE", "<p>plan</p>", MessageClass.Message, false, 0, file);
             MessageInfoBase received = Detail(lee, original);
 
-            Send(lee, "park", "<p>fyi</p>", MessageClass.Message, false, original, received.Files[0].Name);
+            Send(lee, "PARK", "<p>fyi</p>", MessageClass.Message, false, original, received.Files[0].Name);
 
             MessageListData forwarded = Next(parkNotes);
             Assert.Equal(received.Files[0].Name, forwarded.files.Single().name);
@@ -280,7 +280,7 @@ namespace CafeMessenger.Tests.Notes
             var leeNotes = Received(lee);
             var parkNotes = Received(park);
 
-            long msgId = Send(kim, "lee,park,choi,jung", "<p>office closed friday</p>", MessageClass.Ntc, false);
+            long msgId = Send(kim, "LEE,PARK,CHOI,JUNG", "<p>office closed friday</p>", MessageClass.Ntc, false);
 
             foreach (MessageListData notice in new[] { Next(leeNotes), Next(parkNotes) })
                 Assert.Equal(new object[] { msgId, MessageClass.Notify }, new object[] { notice.messageId, notice.messageClass });
@@ -293,9 +293,9 @@ namespace CafeMessenger.Tests.Notes
         public void NoteBoxes_ListSearchAndDeleteForEachSideOnItsOwn()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            long lunch = Send(kim, "lee", "<p>lunch at noon</p>", MessageClass.Message, false);
-            long report = Send(kim, "lee,park", "<p>report due</p>", MessageClass.Message, false);
-            Send(park, "lee", "<p>hello</p>", MessageClass.Message, false);
+            long lunch = Send(kim, "LEE", "<p>lunch at noon</p>", MessageClass.Message, false);
+            long report = Send(kim, "LEE,PARK", "<p>report due</p>", MessageClass.Message, false);
+            Send(park, "LEE", "<p>hello</p>", MessageClass.Message, false);
             lee.SetReadMesage(lee, report);
 
             Assert.Equal(3, List(lee, MessageType.Receive).Count);
@@ -367,11 +367,11 @@ namespace CafeMessenger.Tests.Notes
             CafeCommand kim = LogIn("kim");
             var sent = On<MessageEventArgs>(h => kim.SendMessageCompleted += h);
 
-            kim.SendMessage(kim, "lee,leee", 0, 0L, 0, "<p>hi</p>", MessageClass.Message, false, "");
+            kim.SendMessage(kim, "LEE,LEEE", 0, 0L, 0, "<p>hi</p>", MessageClass.Message, false, "");
 
             MessageEventArgs failed = Next(sent);
             Assert.False(failed.Success);
-            Assert.Contains("leee", failed.ErrorMessage);
+            Assert.Contains("LEEE", failed.ErrorMessage);
             Assert.Same(kim, failed.Owner);
         }
     }

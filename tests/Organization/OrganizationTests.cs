@@ -168,26 +168,26 @@ namespace CafeMessenger.Tests.Organization
             GroupInfo friends = AddGroup(lee, Root, "Friends");
             GroupInfo team = AddGroup(lee, Root, "Team");
 
-            UserEventArgs joined = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "kim", "park" }, friends.GroupId));
+            UserEventArgs joined = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "KIM", "PARK" }, friends.GroupId));
             Assert.True(joined.Success);
             Assert.All((UserInfo[])joined.Info, u => Assert.Equal(friends.GroupId, u.GroupId));
 
             DataTable users = List(lee, GroupType.Personal, friends.GroupId)[1];
-            Assert.Equal(new[] { "kim", "park" }, Column(users, "ruID"));
-            DataRow kim = users.Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "kim");
+            Assert.Equal(new[] { "KIM", "PARK" }, Column(users, "ruID"));
+            DataRow kim = users.Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "KIM");
             Assert.Equal((byte)UserType.Personal, kim["uTY"]);
             Assert.Equal("Kim Minsu", kim["uNM"]);
             Assert.Equal((short)StatusType.OnLine, kim["sta"]);
 
-            UserEventArgs again = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "park" }, team.GroupId));
+            UserEventArgs again = Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "PARK" }, team.GroupId));
             Assert.False(again.Success);
             Assert.Equal("e3", again.ResultCode);
 
             TreeNodeMoveEventArgs move = new TreeNodeMoveEventArgs(Node(new GroupTable(), "gTY", (byte)GroupType.Personal, "gID", team.GroupId),
-                new[] { Node(new UserTable(), "uID", "park", "ruID", "park", "uTY", (byte)UserType.Personal) });
+                new[] { Node(new UserTable(), "uID", "PARK", "ruID", "PARK", "uTY", (byte)UserType.Personal) });
             Assert.True(Next<UserMoveEventArgs>(h => lee.UserMoveCompleted += h, () => lee.UserMove(this, move)).Success);
-            Assert.Equal(new[] { "park" }, Column(List(lee, GroupType.Personal, team.GroupId)[1], "uID"));
-            Assert.Equal(new[] { "kim" }, Column(List(lee, GroupType.Personal, friends.GroupId)[1], "uID"));
+            Assert.Equal(new[] { "PARK" }, Column(List(lee, GroupType.Personal, team.GroupId)[1], "uID"));
+            Assert.Equal(new[] { "KIM" }, Column(List(lee, GroupType.Personal, friends.GroupId)[1], "uID"));
         }
 
         [Fact]
@@ -204,7 +204,7 @@ namespace CafeMessenger.Tests.Organization
             Assert.Equal("Development", group["gNM"]);
             Assert.Equal(23, group["rgID"]);
             Assert.Equal(GroupType.Company, GroupTable.GetOriginGroupType(group));
-            Assert.Equal(new[] { "lee", "park" }, Column(List(choi, GroupType.Personal, (int)group["gID"])[1], "ruID"));
+            Assert.Equal(new[] { "LEE", "PARK" }, Column(List(choi, GroupType.Personal, (int)group["gID"])[1], "ruID"));
 
             GroupJoinEventArgs again = Next<GroupJoinEventArgs>(h => choi.GroupJoinCompleted += h, () => choi.GroupJoin(this, Root, GroupType.Personal, new[] { "23|2" }));
             Assert.Equal(23, Assert.Single(again.JoinFailedGroups).GroupId);
@@ -263,9 +263,9 @@ namespace CafeMessenger.Tests.Organization
         {
             CafeCommand lee = LogIn("lee");
 
-            CommandEventArgs saved = Next<CommandEventArgs>(h => lee.UserAliasModifyCompleted += h, () => lee.UserAliasModify(this, "park", "Seoyeon", ActionType.Add));
+            CommandEventArgs saved = Next<CommandEventArgs>(h => lee.UserAliasModifyCompleted += h, () => lee.UserAliasModify(this, "PARK", "Seoyeon", ActionType.Add));
             Assert.True(saved.Success);
-            Assert.Equal(new object[] { "park", "Seoyeon", (byte)ActionType.Add }, (object[])saved.Tag);
+            Assert.Equal(new object[] { "PARK", "Seoyeon", (byte)ActionType.Add }, (object[])saved.Tag);
 
             lee.Close();
             BlockingCollection<DataTableEventArgs> aliases = new BlockingCollection<DataTableEventArgs>();
@@ -275,7 +275,7 @@ namespace CafeMessenger.Tests.Organization
             DataTable table = Assert.Single(args.Tables);
             Assert.Equal("Alias", table.TableName);
             DataRow row = Assert.Single(table.Rows.Cast<DataRow>());
-            Assert.Equal(new object[] { "park", "Seoyeon" }, new[] { row["uID"], row["alias"] });
+            Assert.Equal(new object[] { "PARK", "Seoyeon" }, new[] { row["uID"], row["alias"] });
         }
 
         [Fact]
@@ -283,16 +283,16 @@ namespace CafeMessenger.Tests.Organization
         {
             CafeCommand lee = LogIn("lee");
 
-            UserMemoEventArgs memo = Next<UserMemoEventArgs>(h => lee.UserMemoChanged += h, () => lee.SetUserMemo(this, "park", UserType.UcUser, "Reviews the client code"));
+            UserMemoEventArgs memo = Next<UserMemoEventArgs>(h => lee.UserMemoChanged += h, () => lee.SetUserMemo(this, "PARK", UserType.UcUser, "Reviews the client code"));
             Assert.True(memo.IsSuccess);
             Assert.Equal("Reviews the client code", memo.Memo);
 
-            UserInfo park = Next<UserInfoEventArgs>(h => lee.GetUserDetailInfoCompleted += h, () => lee.GetUserDetailInfo(this, "park", UserType.UcUser)).Info;
+            UserInfo park = Next<UserInfoEventArgs>(h => lee.GetUserDetailInfoCompleted += h, () => lee.GetUserDetailInfo(this, "PARK", UserType.UcUser)).Info;
             Assert.Equal("Reviews the client code", park.Memo);
             Assert.Equal("Development", park.GroupName);
             Assert.Equal("1002", park.Telephone1);
             CafeCommand choi = LogIn("choi");
-            Assert.Equal("", Next<UserInfoEventArgs>(h => choi.GetUserDetailInfoCompleted += h, () => choi.GetUserDetailInfo(this, "park", UserType.UcUser)).Info.Memo);
+            Assert.Equal("", Next<UserInfoEventArgs>(h => choi.GetUserDetailInfoCompleted += h, () => choi.GetUserDetailInfo(this, "PARK", UserType.UcUser)).Info.Memo);
         }
 
         [Fact]
@@ -308,10 +308,10 @@ namespace CafeMessenger.Tests.Organization
                 return Column(Next<DataTableEventArgs>(h => lee.UserListRecevied += (s, e) => { if (e.Owner == owner) h(s, e); },
                     () => lee.GetUserList(owner, type, 0, false, by, text)).Tables[1], "uID");
             };
-            Assert.Equal(new[] { "park" }, search(GroupType.User, UserSearchType.Name, "seoyeon"));
-            Assert.Equal(new[] { "choi" }, search(GroupType.FindUser, UserSearchType.Tel, "1003"));
+            Assert.Equal(new[] { "PARK" }, search(GroupType.User, UserSearchType.Name, "seoyeon"));
+            Assert.Equal(new[] { "CHOI" }, search(GroupType.FindUser, UserSearchType.Tel, "1003"));
             Assert.Empty(search(GroupType.FindUser, UserSearchType.Name, "1003"));
-            Assert.Equal(new[] { "lee", "park" }, search(GroupType.Administration, UserSearchType.All, "develop"));
+            Assert.Equal(new[] { "LEE", "PARK" }, search(GroupType.Administration, UserSearchType.All, "develop"));
         }
 
         [Fact]
@@ -322,16 +322,16 @@ namespace CafeMessenger.Tests.Organization
             BlockingCollection<PersonalNotiEventArgs> heard = new BlockingCollection<PersonalNotiEventArgs>();
             kim.PersonalNotiChanged += (s, e) => heard.Add(e);
 
-            PersonalNotiEventArgs own = Next<PersonalNotiEventArgs>(h => lee.PersonalNotiChanged += h, () => lee.SetPersonalNoti(this, "lee", "Away until 3 pm"));
+            PersonalNotiEventArgs own = Next<PersonalNotiEventArgs>(h => lee.PersonalNotiChanged += h, () => lee.SetPersonalNoti(this, "LEE", "Away until 3 pm"));
             Assert.Equal("Away until 3 pm", own.Noti);
             PersonalNotiEventArgs other;
             Assert.True(heard.TryTake(out other, Wait));
-            Assert.Equal("lee", other.UserId);
+            Assert.Equal("LEE", other.UserId);
             Assert.Equal("Away until 3 pm", other.Noti);
 
             lee.Close();
             LogIn("lee");
-            DataRow row = List(kim, GroupType.Company, 23)[1].Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "lee");
+            DataRow row = List(kim, GroupType.Company, 23)[1].Rows.Cast<DataRow>().Single(r => (string)r["uID"] == "LEE");
             Assert.Equal("Away until 3 pm", row["noti"]);
         }
 
@@ -339,17 +339,17 @@ namespace CafeMessenger.Tests.Organization
         public void Floating_AnAddGivesTheUsersRows_ADeleteTheUsers()
         {
             CafeCommand lee = LogIn("lee");
-            List<TinyFloatingInfo> park = new List<TinyFloatingInfo>() { new TinyFloatingInfo("park", UserType.UcUser) };
+            List<TinyFloatingInfo> park = new List<TinyFloatingInfo>() { new TinyFloatingInfo("PARK", UserType.UcUser) };
 
             FloatingEventArgs added = Next<FloatingEventArgs>(h => lee.SetFloatingCompleted += h, () => lee.SetFloating(this, park, ActionType.Add));
             Assert.True(added.Success);
             Assert.Equal(ActionType.Add, added.ActionType);
-            Assert.Equal("park", Assert.Single(added.Items).uID);
+            Assert.Equal("PARK", Assert.Single(added.Items).uID);
             Assert.Equal("Park Seoyeon", Assert.Single(added.UserTable.Rows.Cast<DataRow>())["uNM"]);
 
             FloatingEventArgs deleted = Next<FloatingEventArgs>(h => lee.SetFloatingCompleted += h, () => lee.SetFloating(this, park, ActionType.Delete));
             Assert.Equal(ActionType.Delete, deleted.ActionType);
-            Assert.Equal("park", Assert.Single(deleted.Items).uID);
+            Assert.Equal("PARK", Assert.Single(deleted.Items).uID);
         }
 
         [Fact]
@@ -357,7 +357,7 @@ namespace CafeMessenger.Tests.Organization
         {
             CafeCommand lee = LogIn("lee");
             GroupInfo friends = AddGroup(lee, Root, "Friends");
-            Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "park" }, friends.GroupId));
+            Next<UserEventArgs>(h => lee.UserJoinCompleted += h, () => lee.UserJoin(this, new[] { "PARK" }, friends.GroupId));
             Next<UserEventArgs>(h => lee.UserInfoChanged += h, () => lee.UserAdd(this, new UserInfo() { Name = "Han Sora", GroupId = friends.GroupId }));
             string exported = (string)Next<CommandEventArgs>(h => lee.GetMyChatExportDataCompleted += h, () => lee.GetMyChatExportData(this)).Tag;
 

@@ -109,14 +109,14 @@ namespace CafeMessenger.Tests.Phone
             Assert.False(string.IsNullOrEmpty(Dial(kim, "1001")));
 
             CallerIdEventArgs callerId = Next(callerIds);
-            Assert.Equal("kim", callerId.UserId);
+            Assert.Equal("KIM", callerId.UserId);
             Assert.Equal("Kim Minsu", callerId.UserName);
             Assert.Equal("Dorverix", callerId.GroupName);
             Assert.Equal("Director", callerId.Position);
             Assert.Equal("1000", callerId.Number);
             PhoneStatusEventArgs[] states = { Next(phones), Next(phones) };
-            Assert.Contains(states, s => s.UserId == "lee" && s.Status == PhoneStatusType.Ring);
-            Assert.Contains(states, s => s.UserId == "kim" && s.Status == PhoneStatusType.Active);
+            Assert.Contains(states, s => s.UserId == "LEE" && s.Status == PhoneStatusType.Ring);
+            Assert.Contains(states, s => s.UserId == "KIM" && s.Status == PhoneStatusType.Active);
         }
 
         [Fact]
@@ -130,7 +130,7 @@ namespace CafeMessenger.Tests.Phone
 
             Assert.True(Next(hungUp).Success);
             MissedCallEventArgs call = Next(missed);
-            Assert.Equal("kim", call.SenderId);
+            Assert.Equal("KIM", call.SenderId);
             Assert.Equal("Kim Minsu", call.SenderName);
             Assert.Equal("1000", call.SenderTel);
             Assert.Equal("Dorverix", call.SenderGroup);
@@ -148,7 +148,7 @@ namespace CafeMessenger.Tests.Phone
 
             CallData sent = Assert.Single(CallList(kim, CallType.All, ReadMode.All).CallList);
             Assert.Equal(CallType.OutBound, sent.callType);
-            Assert.Equal("lee", sent.userId);
+            Assert.Equal("LEE", sent.userId);
             Assert.Equal("1001", sent.phoneNumber);
             CallData missedCall = Assert.Single(CallList(lee, CallType.Missed, ReadMode.NoneRead).CallList);
             Assert.Equal(callId, missedCall.callId);
@@ -187,7 +187,7 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("1002", forwarding.Telephone);
 
             Dial(kim, "1001");
-            Assert.Equal("kim", Next(parksCallerIds).UserId);
+            Assert.Equal("KIM", Next(parksCallerIds).UserId);
 
             lee.SetCallForwarding(this, false, string.Empty);
             Assert.False(Next(set).IsActive);
@@ -246,7 +246,7 @@ namespace CafeMessenger.Tests.Phone
 
             park.GetCallPickupList(this);
             DataRow ringing = Assert.Single(Next(lists).Tables[0].Rows.Cast<DataRow>());
-            Assert.Equal("lee", ringing["sID"]);
+            Assert.Equal("LEE", ringing["sID"]);
             Assert.Equal("Kim Minsu", ringing["sNM"]);
             Assert.Equal(callId, ringing["cID"]);
 
@@ -254,7 +254,7 @@ namespace CafeMessenger.Tests.Phone
             PhoneEventArgs pickup = Next(picked);
             Assert.True(pickup.Success);
             Assert.Equal(callId, pickup.CallID);
-            Assert.Equal("park", Next(missed).PickupId);
+            Assert.Equal("PARK", Next(missed).PickupId);
         }
 
         [Fact]
@@ -276,10 +276,10 @@ namespace CafeMessenger.Tests.Phone
             var transfers = Events<PhoneEventArgs>(h => lee.SetCallTransferCompleted += h);
             Answer(lee, Dial(kim, "1001"));
 
-            lee.SetCallTransfer(this, "park");
+            lee.SetCallTransfer(this, "PARK");
 
             Assert.True(Next(transfers).Success);
-            Assert.Equal("kim", Next(parksCallerIds).UserId);
+            Assert.Equal("KIM", Next(parksCallerIds).UserId);
             Assert.Equal(CallType.InBound, Assert.Single(CallList(lee, CallType.All, ReadMode.All).CallList).callType);
         }
 
@@ -299,7 +299,7 @@ namespace CafeMessenger.Tests.Phone
             var request = Next(requests);
             Assert.Same(form, request.Item1);
             Assert.True(request.Item2.Success);
-            Assert.Equal("kim", Next(parksCallerIds).UserId);
+            Assert.Equal("KIM", Next(parksCallerIds).UserId);
             Answer(park, request.Item2.CallID);
             kim.ConferenceCallStartRequest(form, request.Item2.CallID);
 
@@ -351,11 +351,11 @@ namespace CafeMessenger.Tests.Phone
             Assert.False(none.Success);
             Assert.False(string.IsNullOrEmpty(none.ErrorMessage));
 
-            kim.SoundBroadcasting(this, 1, "fire drill", "lee,park", 0);
+            kim.SoundBroadcasting(this, 1, "fire drill", "LEE,PARK", 0);
             CommandEventArgs started = Next(results);
             Assert.True(started.Success);
             long id = Assert.IsType<long>(started.Tag);
-            kim.SoundBroadcasting(this, 2, "fire drill", "lee,park", id);
+            kim.SoundBroadcasting(this, 2, "fire drill", "LEE,PARK", id);
             CommandEventArgs stopped = Next(results);
             Assert.True(stopped.Success);
             Assert.Null(stopped.Tag);

@@ -98,24 +98,24 @@ namespace CafeMessenger.Tests.Remote
                 kim.RemoteRequestCompleted += (s, e) => answered.Add(e);
 
                 // RemoteActionHandler's request, and the helped user's acceptance (frmYesNo's Yes).
-                kim.RemoteDesktopRequest(this, "lee", RemoteReqType.Req, "kim", "Kim Minsu", "Director", "Dorverix", "1000");
+                kim.RemoteDesktopRequest(this, "LEE", RemoteReqType.Req, "KIM", "Kim Minsu", "Director", "Dorverix", "1000");
                 RemoteRequestNotifyEventArgs request = Next(asked);
                 Assert.Equal(RemoteReqType.Req, request.RequestType);
-                Assert.Equal("kim", request.UserId);
+                Assert.Equal("KIM", request.UserId);
                 Assert.Equal("Kim Minsu", request.UserName);
                 string roomKey = null;
-                RunRemoteServer.StartUpRunRemoteServer("lee", request.UserId, key =>
+                RunRemoteServer.StartUpRunRemoteServer("LEE", request.UserId, key =>
                 {
                     roomKey = key;
-                    lee.SendRemoteRequestNotifyResponse(this, RemoteAgreeType.Agree, request.UserId, "lee", key);
+                    lee.SendRemoteRequestNotifyResponse(this, RemoteAgreeType.Agree, request.UserId, "LEE", key);
                 });
 
                 RemoteReqResponseEventArgs answer = Next(answered);
                 Assert.Equal(RemoteAgreeType.Agree, answer.RemoteAgree);
-                Assert.Equal("lee", answer.ResponseUserId);
+                Assert.Equal("LEE", answer.ResponseUserId);
                 Assert.False(string.IsNullOrEmpty(roomKey));
                 Assert.Equal(roomKey, answer.RoomNo);
-                RunRemoteViewer.StartUpRunRemoteViewer("kim", answer.RoomNo);
+                RunRemoteViewer.StartUpRunRemoteViewer("KIM", answer.RoomNo);
                 Assert.Equal((uint)RunRemoteCode.VIEWER_STATUS_REMOTING, RunRemoteViewer.GetViewerStatus());
             }
             finally

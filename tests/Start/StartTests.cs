@@ -72,7 +72,7 @@ namespace CafeMessenger.Tests.Start
                     login.ExtrenalLoginRequest("kim", "kim1234", LoginType.Default);
 
                     Assert.True(PumpUntil(() => loggedIn));
-                    Assert.Equal("kim", MyInfo.Instance.ID);
+                    Assert.Equal("KIM", MyInfo.Instance.ID);
                     Assert.Equal("Kim Minsu", MyInfo.Instance.Name);
                     Assert.Equal(StatusType.OnLine, MyInfo.Instance.Status);
                     Assert.True(MyInfo.Instance.Auth.Organization);
@@ -152,13 +152,13 @@ namespace CafeMessenger.Tests.Start
                 command.Login(this, "yoon", "yoon1234", "6.0.0", LoginType.Default);
                 PositionDataRapper positions;
                 Assert.True(offered.TryTake(out positions, 10000));
-                Assert.Equal(new[] { "yoon", "yoon.sales" }, positions.additionalPosition.Select(p => p.userId));
+                Assert.Equal(new[] { "YOON", "YOON.SALES" }, positions.additionalPosition.Select(p => p.userId));
                 Assert.Equal(0, success.Count);
 
-                command.AdditionalPossitionLogin(this, "yoon.sales");
+                command.AdditionalPossitionLogin(this, "YOON.SALES");
                 LoginEventArgs login;
                 Assert.True(success.TryTake(out login, 10000));
-                Assert.Equal("yoon.sales", JsonUtil.GetStringValue(((JsonObjectCollection)login.Data)["userId"]));
+                Assert.Equal("YOON.SALES", JsonUtil.GetStringValue(((JsonObjectCollection)login.Data)["userId"]));
             }
             finally
             {
