@@ -14,6 +14,7 @@ using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Biz;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
@@ -43,9 +44,9 @@ namespace CafeMessenger.Tests.Chat
 
         /// <summary>
         /// kim makes a room with lee and says three things in it; then lee logs in to the program
-        /// and the job runs on lee's side.
+        /// and the job runs on lee's side, with kim's CafeCommand still logged in.
         /// </summary>
-        private static void AsLeeAfterKimsChat(Action<Form, string> job)
+        private static void AsLeeAfterKimsChat(Action<Form, string, CafeCommand> job)
         {
             MessengerServer server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
             server.Start(0);
@@ -91,7 +92,7 @@ namespace CafeMessenger.Tests.Chat
                     login.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
                     Assert.True(PumpUntil(() => loggedIn));
 
-                    job(main, roomId);
+                    job(main, roomId, kim);
                     try
                     {
                         SystemLoader.CafeCommand.CommandClient.Close();
@@ -122,7 +123,7 @@ namespace CafeMessenger.Tests.Chat
             ChatDataManager.ChatRoomFavoriteChanged += onFavourite;
             try
             {
-                AsLeeAfterKimsChat((main, roomId) =>
+                AsLeeAfterKimsChat((main, roomId, kim) =>
                 {
                     ChattingActionHandler.CallChatRoomList("MainChatListPage", 0, ChatManager.VisibleChatRoomCount);
                     Assert.True(PumpUntil(() => rooms.Count == 1));
@@ -151,7 +152,7 @@ namespace CafeMessenger.Tests.Chat
             ChatDataManager.ChatRoomListChanged += onRooms;
             try
             {
-                AsLeeAfterKimsChat((main, roomId) =>
+                AsLeeAfterKimsChat((main, roomId, kim) =>
                 {
                     ChattingActionHandler.CallChatRoomList("MainChatListPage", 0, ChatManager.VisibleChatRoomCount);
                     Assert.True(PumpUntil(() => rooms.Count == 1));
@@ -173,10 +174,93 @@ namespace CafeMessenger.Tests.Chat
             }
         }
 
+        /// <summary>
+        /// kim says "four" while lee is logged in to the program; returns once lee's ChatManager has
+        /// raised the incoming-chat toast (the room is then in lee's store).
+        /// </summary>
+        private static frmNotifyChatting KimSaysFour(CafeCommand kim, string roomId)
+        {
+            var before = Application.OpenForms.OfType<frmNotifyChatting>().ToList();
+            kim.SendChat(kim, new ChatData() { chatId = "four", chatterId = "KIM", chatType = 1, roomId = roomId, chatContent = "four", chatSequence = long.MaxValue - 1 });
+            Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmNotifyChatting>().Except(before).Any()));
+            return Application.OpenForms.OfType<frmNotifyChatting>().Except(before).First();
+        }
+
+        [Fact]
+        public void IncomingChat_IsStoredAndRaisesTheToastThroughChatManager()
+        {
+            AsLeeAfterKimsChat((main, roomId, kim) =>
+            {
+                frmNotifyChatting toast = KimSaysFour(kim, roomId);
+
+                Assert.Equal(new[] { "[Kim Minsu, Lee Jiwon]", "four" }, new[] { toast.Header, toast.Message });
+                toast.Close();
+                SQLiteChatDbService store = new SQLiteChatDbService("LEE", CoreUtils.RootPath);
+                ChatData chat = Assert.Single(store.SelectChatListDesc(roomId, 4, 10, ChatListDirection.Before));
+                Assert.Equal(new object[] { "KIM", "four", 4L }, new object[] { chat.chatterId, chat.chatContent, chat.chatSequence });
+                ChatRoomData room = store.SelectChatRoom(roomId);
+                Assert.Equal(new object[] { 4L, 4, 0L }, new object[] { room.lastChatSequence, room.newChatCount, room.readSequence });
+            });
+        }
+
+        [Fact]
+        public void ReadingTheIncomingChat_MarksTheStoreReadAndTheUnreadCountFalls()
+        {
+            var rooms = new BlockingCollection<ChatRoomData>();
+            EventHandler<ChatDataManager.ChatRoomListChangeEventArgs> onRooms = (s, e) => Array.ForEach(e.ChatRoomDatas, rooms.Add);
+            AsLeeAfterKimsChat((main, roomId, kim) =>
+            {
+                var unread = new BlockingCollection<NotifyChatUnreadCountEventArgs>();
+                kim.ChatUnreadCountNotify += (s, e) => unread.Add(e);
+                KimSaysFour(kim, roomId).Close();
+                SQLiteChatDbService store = new SQLiteChatDbService("LEE", CoreUtils.RootPath);
+
+                ChattingActionHandler.CallChatRead(main, roomId, 4L);
+
+                Assert.True(PumpUntil(() => store.SelectChatRoom(roomId).readSequence == 4));
+                NotifyChatUnreadCountEventArgs notice;
+                Assert.True(unread.TryTake(out notice, 10000));
+                Assert.Equal(new object[] { "LEE", 4L }, new object[] { notice.ChatterId, notice.ReadSequence });
+                ChatDataManager.ChatRoomListChanged += onRooms;
+                ChattingActionHandler.CallChatRoomList("MainChatListPage", 0, ChatManager.VisibleChatRoomCount);
+                Assert.True(PumpUntil(() => rooms.Count == 1));
+                Assert.Equal(0, rooms.Take().newChatCount);
+            });
+            ChatDataManager.ChatRoomListChanged -= onRooms;
+        }
+
+        [Fact]
+        public void InviteAndLeave_ChangeTheRoomsMembersOnBothSides()
+        {
+            AsLeeAfterKimsChat((main, roomId, kim) =>
+            {
+                var kimsNotices = new BlockingCollection<object>();
+                var infos = new BlockingCollection<ChatRoomDetailData>();
+                kim.InvitedChatterNotify += (s, e) => kimsNotices.Add(e);
+                kim.ExitChatRoomNotify += (s, e) => kimsNotices.Add(e);
+                kim.ChatRoomInfoCompleted += (s, e) => infos.Add(e.RoomInfo);
+                KimSaysFour(kim, roomId).Close();
+                SQLiteChatDbService store = new SQLiteChatDbService("LEE", CoreUtils.RootPath);
+                Assert.NotNull(store.SelectChatRoom(roomId));
+
+                ChattingActionHandler.CallUserInvite(main, roomId, "PARK");
+
+                Assert.True(PumpUntil(() => kimsNotices.Count == 1));
+                Assert.Equal("PARK", Assert.Single(((NotifyInvitedChatterEventArgs)kimsNotices.Take()).ChatterList).chatterId);
+                ChattingActionHandler.CallExitChatRoom(main, roomId, true);
+                Assert.True(PumpUntil(() => store.SelectChatRoom(roomId) == null && kimsNotices.Count == 1));
+                Assert.Equal("LEE", ((NotifyExitChatRoomEventArgs)kimsNotices.Take()).ChatterId);
+                kim.ChatRoomInfo(kim, roomId);
+                ChatRoomDetailData room;
+                Assert.True(infos.TryTake(out room, 10000));
+                Assert.Equal(new[] { true, true, false }, new[] { room.HasUser("KIM"), room.HasUser("PARK"), room.HasUser("LEE") });
+            });
+        }
+
         [Fact]
         public void ChatList_PagesTheRoomsMessagesFromTheServerThroughChatManager()
         {
-            AsLeeAfterKimsChat((main, roomId) =>
+            AsLeeAfterKimsChat((main, roomId, kim) =>
             {
                 var pages = new BlockingCollection<ChatListEventArgs>();
 

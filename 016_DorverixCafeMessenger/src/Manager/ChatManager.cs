@@ -220,20 +220,64 @@ namespace Dorverix.CafeMessenger.Manager {
                     return;
                 }
 
-                frmChatting chatForm = new frmChatting(room);
-                chatForm.FormClosed += delegate(object snd, FormClosedEventArgs ev) {
-                    // A room that never got a message is dropped from the cache when its window
-                    // closes.
-                    if (room.lastChatSequence == 0) _chatDataManager.RemoveChatRoom(room.roomId);
-                    ChatRoomFormRemove(room.roomId);
-                };
-                chatForm.Activated += delegate(object snd, EventArgs ev) {
-                    CheckChatRead(chatForm);
-                };
+                frmChatting chatForm;
+                try {
+                    chatForm = NewChatRoomForm(room);
+                }
+                catch (TypeLoadException ex) {
+                    // Under Mono the window's WPF views (part 009) cannot load: a notice is then
+                    // told by the toast alone, as the Notify alert does beside the window.
+                    LogUtil.DLog.WARN("[ChatManager.CreateChatRoomForm] Chat Room Form Not Loaded! RoomId: {0} {1}", room.roomId, ex.Message);
+                    if (isNoti && SystemLoader.Environment.Notify.AlertChat && SystemLoader.Environment.Notify.AlertChatAction == AlertChatAction.Notify)
+                        NotifyActionHandler.CallNotifyChatting(_owner, room.roomName, room.lastChatContent.ToString());
+                    return;
+                }
                 _chatRoomDic.Add(room.roomId, chatForm);
                 ShowChatRoomForm(chatForm, isNoti);
             }
         }
+
+        #region Chat window
+
+        // The chat window's part of the replies and notices stands in methods of its own: the window
+        // hosts part 009's WPF views, whose types don't load under Mono, and a method that names them
+        // fails whole there. Apart, the rest of each handler (the store, the toast) runs all the same.
+
+        frmChatting NewChatRoomForm(ChatRoomDetailData room) {
+            frmChatting chatForm = new frmChatting(room);
+            chatForm.FormClosed += delegate(object snd, FormClosedEventArgs ev) {
+                // A room that never got a message is dropped from the cache when its window
+                // closes.
+                if (room.lastChatSequence == 0) _chatDataManager.RemoveChatRoom(room.roomId);
+                ChatRoomFormRemove(room.roomId);
+            };
+            chatForm.Activated += delegate(object snd, EventArgs ev) {
+                CheckChatRead(chatForm);
+            };
+            return chatForm;
+        }
+
+        static void SetCompletedChatData(frmChatting chatForm, ChatData[] chats) {
+            chatForm.ChatControl.SetCompletedChatData(chats);
+        }
+
+        static void SetReadSequence(frmChatting chatForm, long readSequence) {
+            chatForm.ChatControl.RoomInfo.readSequence = readSequence;
+        }
+
+        static void ChangeRoomName(frmChatting chatForm, string roomName) {
+            chatForm.ChatControl.ChangeRoomName(roomName);
+        }
+
+        static void ReceiveChatMessage(frmChatting chatForm, ChatData chat) {
+            chatForm.ChatControl.ReceiveChatMessage(chat);
+        }
+
+        static void NotifyExitRoom(frmChatting chatForm, string chatterId, string chatterInfo) {
+            chatForm.ChatControl.NotifyExitRoom(chatterId, chatterInfo);
+        }
+
+        #endregion Chat window
 
         void ShowChatRoomForm(frmChatting chatForm, bool isNoti) {
             if (_owner.InvokeRequired) {
@@ -301,7 +345,7 @@ namespace Dorverix.CafeMessenger.Manager {
 
             lock (_chatRoomDic) {
                 if (_chatRoomDic.ContainsKey(e.RoomId))
-                    _chatRoomDic[e.RoomId].ChatControl.SetCompletedChatData(chatlist);
+                    SetCompletedChatData(_chatRoomDic[e.RoomId], chatlist);
             }
         }
 
@@ -370,7 +414,7 @@ namespace Dorverix.CafeMessenger.Manager {
                 _chatDataManager.UpdateReadChatSequence(e.RoomId, e.ReadChatSequence);
                 frmChatting form = null;
                 if (TryFindChatRoomForm(e.RoomId, out form))
-                    form.ChatControl.RoomInfo.readSequence = e.ReadChatSequence;
+                    SetReadSequence(form, e.ReadChatSequence);
             }
         }
 
@@ -425,7 +469,7 @@ namespace Dorverix.CafeMessenger.Manager {
             _chatDataManager.UpdateChatRoomName(e.RoomId, e.RoomName);
             frmChatting chatForm = null;
             if (TryFindChatRoomForm(e.RoomId, out chatForm)) {
-                chatForm.ChatControl.ChangeRoomName(e.RoomName);
+                ChangeRoomName(chatForm, e.RoomName);
             }
         }
 
@@ -441,7 +485,7 @@ namespace Dorverix.CafeMessenger.Manager {
 
                 frmChatting chatForm;
                 if (TryFindChatRoomForm(e.Chat.roomId, out chatForm)) {
-                    chatForm.ChatControl.ReceiveChatMessage(e.Chat);
+                    ReceiveChatMessage(chatForm, e.Chat);
                     return;
                 }
                 // 채팅방이 구현되지 않은 상태이지만 다른곳에서 보낸 채팅이 발생했을 경우 등의 자동으로 채팅방을 띄우는 형태.
@@ -465,7 +509,7 @@ namespace Dorverix.CafeMessenger.Manager {
 
                 lock (_chatRoomDic) {
                     if (_chatRoomDic.ContainsKey(e.RoomId)) {
-                        _chatRoomDic[e.RoomId].ChatControl.NotifyExitRoom(e.ChatterId, e.ChatterInfo);
+                        NotifyExitRoom(_chatRoomDic[e.RoomId], e.ChatterId, e.ChatterInfo);
                     }
                 }
             }
