@@ -1314,7 +1314,11 @@ namespace Dorverix.CafeMessenger {
 			}
 			this.DialogResult = DialogResult.OK;
 
-			var path = String.Format("{0}\\Capture_{1}.png", Core.CoreUtils.MyDocumentPath, DateTime.Now.ToString("yyyy.MM.dd_HHmmss"));
+			// The folder is made first, as PrintHandler does (nothing else makes it), and the path is
+			// joined by the system's separator: the image is written by GDI+, which Mono's path
+			// mapping does not reach.
+			System.IO.Directory.CreateDirectory(Core.CoreUtils.MyDocumentPath);
+			var path = System.IO.Path.Combine(Core.CoreUtils.MyDocumentPath, String.Format("Capture_{0}.png", DateTime.Now.ToString("yyyy.MM.dd_HHmmss")));
 			this.ImageFileName = path;
 			this.pic.Image.Save(path, ImageFormat.Png);
 			this.Close();
