@@ -53,6 +53,10 @@ namespace DevExpress.XtraBars
             Item.UpdateView(View, this, InMenu);
             bool shown = _visible && Item.Visibility == BarItemVisibility.Always;
             View.Available = shown;
+            // Mono's tool strip leaves the control of a hosted item shown when the item is not.
+            ToolStripControlHost host = View as ToolStripControlHost;
+            if (host != null)
+                host.Control.Visible = shown;
             if (Separator != null)
                 Separator.Available = shown;
             if (View.Owner != null)

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 
@@ -162,6 +163,13 @@ namespace DevExpress.XtraBars
                 return;
             foreach (Bar bar in Bars.List)
                 bar.Place(this);
+            // The bars of a dock control lie in their DockRow order: the first row is docked first,
+            // outermost, so it stands last among the dock's controls.
+            foreach (Bar bar in Bars.List.OrderByDescending(b => b.DockRow))
+            {
+                if (bar.Strip.Parent is BarDockControl)
+                    bar.Strip.SendToBack();
+            }
         }
 
         protected override void Dispose(bool disposing)
