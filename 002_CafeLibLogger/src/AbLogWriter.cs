@@ -83,6 +83,9 @@ namespace Cafe.Lib.Logger
                     // The thread is a foreground thread, so the process stays alive until the
                     // queue is drained.
                     this._writeTrd = new Thread(this.WriteProc);
+                    // Set before the start, so the next message does not find the new thread
+                    // "not running" and abort it while it starts (under Mono that abort ends the process).
+                    IsRunning = true;
                     this._writeTrd.Start();
                 }
             }
@@ -93,8 +96,6 @@ namespace Cafe.Lib.Logger
         /// </summary>
         private void WriteProc()
         {
-            // Set by the thread itself, so Enqueue can still see false for a moment after Start
-            // and start a second thread.
             IsRunning = true;
 
             LogMsg msg = null;
