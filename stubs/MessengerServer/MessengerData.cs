@@ -35,6 +35,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// </summary>
         public JObject update { get; set; } = new JObject();
 
+        /// <summary>
+        /// The site's "bookmarks" (type, id, name, url, idx, list), "meetingRooms" (seq, rname,
+        /// makeUserName, date, pwd) and the users' "alarms" (uID, id, title, systemCode, content,
+        /// time, link).
+        /// </summary>
+        public JObject site { get; set; }
+
         public static MessengerData Load(string file)
         {
             return JsonConvert.DeserializeObject<MessengerData>(File.ReadAllText(file));

@@ -65,6 +65,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             RegisterPhone();
             RegisterNotes();
             RegisterRemote();
+            RegisterSite();
         }
 
         /// <summary>

@@ -4,11 +4,15 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Data.FileInfo;
+using Dorverix.CafeMessenger.Net;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
@@ -27,6 +31,7 @@ namespace CafeMessenger.Tests.Settings
         public readonly MessengerServer Server;
         public SystemLoader Loader { get; private set; }
         public readonly Form Main = new Form();
+        private bool _started;
 
         public Messenger(bool withServer = true)
         {
@@ -55,8 +60,9 @@ namespace CafeMessenger.Tests.Settings
         public void Restart()
         {
             if (Loader != null)
-                Loader.Dispose();
+                Stop();
             Loader = new SystemLoader(false);
+            _started = false;
         }
 
         /// <summary>
@@ -65,6 +71,7 @@ namespace CafeMessenger.Tests.Settings
         /// </summary>
         public void Start()
         {
+            _started = true;
             Loader.Start();
             IntPtr handle = Main.Handle;
             ActionManager.SetForm(Main, new object[0]);
@@ -81,7 +88,7 @@ namespace CafeMessenger.Tests.Settings
             DataManager.LoginSuccess += success;
             try
             {
-                if (SystemLoader.NetworkManager == null)
+                if (!_started)
                     Start();
                 SystemLoader.CafeCommand.CommandClient.Start();
                 SystemLoader.CafeCommand.Login(this, id, id + "1234", SystemLoader.Version.ToString(), LoginType.Default);
@@ -90,6 +97,60 @@ namespace CafeMessenger.Tests.Settings
             finally
             {
                 DataManager.LoginSuccess -= success;
+            }
+        }
+
+        /// <summary>
+        /// The note of another user's messenger: the first send names the note, the file goes to the file server the
+        /// reply names (a client per file, as frmFileManager makes), the second send delivers it.
+        /// </summary>
+        public long SendNote(string from, string to, string file)
+        {
+            CafeCommand lee = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
+            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", Server.Port));
+            lee.SetClient(client);
+            client.Start();
+            FileCommand files = new FileCommand() { Name = "File Manager" };
+            files.SetClient(client);
+            NetworkManager network = new NetworkManager(new TinyServerInfo(), null);
+            try
+            {
+                bool loggedIn = false, uploaded = false;
+                long msgId = 0;
+                lee.LoginSuccess += (s, e) => loggedIn = true;
+                lee.Login(lee, from, from + "1234", SystemLoader.Version.ToString(), LoginType.Default);
+                Until(() => loggedIn);
+                lee.SendMessageCompleted += (s, e) => msgId = e.MessageID;
+                lee.SendMessage(lee, to, 0, 0L, (byte)MessageFileType.Send, "<p>the figures</p>", MessageClass.Message, false, Path.GetFileName(file) + "|0");
+                Until(() => msgId > 0);
+
+                UploadFileInfo upload = new UploadFileInfo(FileDestType.Message) { TransType = FileTransType.Byte };
+                upload.SetFileInfo(file);
+                upload.ExpectedLength = upload.Length;
+                files.UploadRequestCompleted += (s, e) =>
+                {
+                    FileServerInfo server = e.Files.Single();
+                    network.AddFileClient(server.UniqueID.ToString(), server, false);
+                    NetworkClient fileClient = (NetworkClient)network.GetClient(NetServerType.File, server.UniqueID.ToString());
+                    FileCommand command = new FileCommand() { Name = "File " + server.UniqueID };
+                    command.SetClient(fileClient);
+                    command.UploadCompleted += (c, ev) => uploaded = ev.Success;
+                    fileClient.Connected += (c, ev) => command.Upload(lee, upload);
+                    fileClient.ConnectAsync();
+                };
+                files.UploadRequest(lee, new FileDestInfo(FileDestType.Message) { MessageID = msgId }, new[] { upload });
+                Until(() => uploaded);
+
+                long delivered = 0;
+                lee.SendMessageCompleted += (s, e) => delivered = e.MessageID;
+                lee.SendMessage(lee, to, msgId, "<p>the figures</p>", MessageClass.Message, false, Path.GetFileName(file) + "|0");
+                Until(() => delivered == msgId);
+                return msgId;
+            }
+            finally
+            {
+                network.Dispose();
+                lee.Close();
             }
         }
 
@@ -130,12 +191,21 @@ namespace CafeMessenger.Tests.Settings
             timer.Start();
         }
 
+        /// <summary>
+        /// A click of the mouse, also on the image buttons, which take no focus (PerformClick
+        /// passes them by).
+        /// </summary>
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        public void Dispose()
+        private void Stop()
         {
             try
             {
@@ -148,6 +218,11 @@ namespace CafeMessenger.Tests.Settings
                 // host (WindowsFormsIntegration) cannot load.
             }
             Loader.Dispose();
+        }
+
+        public void Dispose()
+        {
+            Stop();
             Main.Dispose();
             if (Server != null)
                 Server.Stop();

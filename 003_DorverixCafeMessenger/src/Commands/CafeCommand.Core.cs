@@ -601,6 +601,13 @@ namespace Dorverix.CafeMessenger.Commands
                                 JsonUtil.GetStringValue(json["pickupPhoneNumber"]), JsonUtil.GetStringValue(json["pickupGroupName"]), JsonUtil.GetStringValue(json["date"])));
                         }
                         break;
+                    case CommandCode.NotifyUnifiedAlarm:
+                        // An alarm has the columns of UnifiedHistoryAlarmTable and the text of its link.
+                        if (json != null)
+                            Manager.Raise(Manager.NotifyUnifiedAlarm, new UnifiedAlarmEventArgs() { SystemCode = JsonUtil.GetStringValue(json["systemCode"]),
+                                Title = JsonUtil.GetStringValue(json["title"]), Contents = JsonUtil.GetStringValue(json["content"]), Time = JsonUtil.GetStringValue(json["time"]),
+                                LinkUrl = JsonUtil.GetStringValue(json["link"]), LinkText = JsonUtil.GetStringValue(json["linkText"]) });
+                        break;
                     case CommandCode.NotifyCountChanged:
                         CountEventArgs count = new CountEventArgs(e.Header);
                         count.CountData = Body<SystemCountDataRapper>(e);

@@ -1,0 +1,64 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Controls;
+using Xunit;
+using static CafeMessenger.Tests.Settings.Messenger;
+
+namespace CafeMessenger.Tests.Settings
+{
+    /// <summary>
+    /// The bookmark button's menu of MyInfoControl and its editor frmBookMarkSetting, against the
+    /// bookmarks the messenger server keeps.
+    /// </summary>
+    public class BookmarkTests
+    {
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static string[] Texts(ToolStripItemCollection items)
+        {
+            return items.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray();
+        }
+
+        [Fact]
+        public void AFolderAndAPageAddedInTheEditorShowInTheBookmarkMenu()
+        {
+            using (Messenger messenger = new Messenger())
+            using (MyInfoControl myInfo = new MyInfoControl())
+            {
+                messenger.Main.Controls.Add(myInfo);
+                messenger.LogIn("kim");
+                ContextMenuStrip menu = Field<ContextMenuStrip>(myInfo, "BookMarkList");
+                // The site's bookmarks come with the login.
+                Until(() => Texts(menu.Items).Contains("Groupware"));
+
+                WhenShown<frmBookMarkSetting>(form =>
+                {
+                    BookMarkTreeView tree = Find<BookMarkTreeView>(form, "tree_bookmark");
+                    Click(Find<Control>(form, "btn_GroupAdd"));
+                    Find<TextBox>(form, "txt_Name").Text = "Work";
+                    Click(Find<Control>(form, "btn_OK"));
+                    Until(() => tree.Nodes.Count == 1);
+
+                    tree.SelectNode = tree.Nodes[0];
+                    Click(Find<Control>(form, "btn_BookMarkAdd"));
+                    Find<TextBox>(form, "txt_Name").Text = "Wiki";
+                    Find<TextBox>(form, "txt_URL").Text = "http://127.0.0.1:9/wiki";
+                    Click(Find<Control>(form, "btn_OK"));
+                    Until(() => tree.Nodes[0].Nodes.Count == 1);
+                    form.Close();
+                });
+                Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").PerformClick();
+
+                Until(() => Texts(menu.Items).Contains("Work"));
+                ToolStripMenuItem work = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Work");
+                Assert.Equal(new[] { "Wiki" }, Texts(work.DropDownItems));
+                Assert.Equal(new[] { "Groupware", "Company", "Work" }, Texts(menu.Items).Where(t => t != Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").Text));
+            }
+        }
+    }
+}
