@@ -72,6 +72,7 @@ namespace CafeMessenger.Tests.Settings
                     ListView lines = Application.OpenForms.OfType<frmLogViewer>().Select(f => Find<ListView>(f, "lstLog")).Single();
                     Until(() => lines.Items.Cast<ListViewItem>().Any(i => i.SubItems[1].Text == "Recv" && i.SubItems[3].Text.Contains("G:01, M:000001")));
                     Assert.Contains(lines.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Send" && i.SubItems[3].Text.Contains("G:01, M:000001"));
+                    CommandLogUtil6.NetworkClientEventHandlerRemove(SystemLoader.CafeCommand.CommandClient);
                     Application.OpenForms.OfType<frmLogViewer>().Single().Dispose();
                 }
                 finally

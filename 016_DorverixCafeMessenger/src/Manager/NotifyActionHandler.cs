@@ -232,13 +232,14 @@ namespace Dorverix.CafeMessenger.Manager
                 return;
             }
 
-            foreach (var item in notifyForms)
+            // A closed popup leaves its list (FormClosed), so copies of the lists are walked.
+            foreach (var item in notifyForms.ToArray())
             {
                 item.Close();
             }
             notifyForms.Clear();
 
-            foreach (var item in downForms.Values)
+            foreach (var item in new List<frmNotifyDownload>(downForms.Values))
             {
                 item.Close();
             }
