@@ -127,6 +127,8 @@ namespace DevExpress.XtraBars
                     _dropDown.Opening += delegate
                     {
                         Visible = true;
+                        // The designer's location on the form would put the panel outside the drop-down.
+                        Location = Point.Empty;
                         _host.Size = AutoSize ? GetPreferredSize(Size.Empty) : Size;
                     };
                     _dropDown.Opened += delegate { Popup?.Invoke(this, EventArgs.Empty); };
