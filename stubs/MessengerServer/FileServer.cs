@@ -56,12 +56,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
         }
 
         /// <summary>
-        /// An upload is stored as "fId/name" (the client's FileID keeps two files of one name apart);
+        /// An upload is stored as "fId/name" (the client's FileID keeps two files of one name apart),
+        /// or "fId_name" with "_" as separator (a user picture, which the client keeps by its name);
         /// that stored name is what the client later asks for.
         /// </summary>
-        public string ExpectUpload(long id, string fileId, string name)
+        public string ExpectUpload(long id, string fileId, string name, string separator = "/")
         {
-            string stored = fileId + "/" + Path.GetFileName(name);
+            string stored = fileId + separator + Path.GetFileName(name);
             lock (_expected)
                 _expected[id] = stored;
             return stored;

@@ -13,6 +13,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
     {
         // File command codes (003 CommandCode, group 0x0A).
         public const uint FileUploadRequest = 0x0A000001, FileDownloadRequest = 0x0A000003;
+        // The destination (006 FileDestType) of the user's own picture.
+        private const int DestPicture = 6;
 
         /// <summary>
         /// The file server that the replies to FileUploadRequest and FileDownloadRequest name
@@ -37,7 +39,10 @@ namespace Dorverix.CafeMessenger.MessengerServer
             JObject json = JObject.Parse(body);
             foreach (JObject file in json["files"])
             {
-                NoteFileUploaded(json["destInfo"], file, Files.ExpectUpload((long)file["id"], (string)file["fId"], (string)file["name"]));
+                if ((int?)json["dest"] == DestPicture && session.UserId != null)
+                    SetPicture(session.UserId, Files.ExpectUpload((long)file["id"], (string)file["fId"], (string)file["name"], "_"), (long)file["tSize"]);
+                else
+                    NoteFileUploaded(json["destInfo"], file, Files.ExpectUpload((long)file["id"], (string)file["fId"], (string)file["name"]));
                 files.Add(FileServerOf(file, null));
             }
             Reply(session, request, "svok", new JObject(new JProperty("files", files)));

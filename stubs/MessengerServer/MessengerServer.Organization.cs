@@ -58,6 +58,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             public Dictionary<string, string> aliases { get; set; } = new Dictionary<string, string>();
             public List<JObject> floating { get; set; } = new List<JObject>();
             public string noti { get; set; }
+            public string pic { get; set; }
         }
 
         /// <summary>
@@ -73,7 +74,29 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 JObject user = _data.FindUser(item.Key);
                 if (user != null && item.Value.noti != null)
                     user["noti"] = item.Value.noti;
+                if (user != null && item.Value.pic != null)
+                    user["pic"] = item.Value.pic;
             }
+        }
+
+        /// <summary>
+        /// The user's own picture ("stored name,size,date" as UserPictureInfo reads it), which their
+        /// rows, detail and login carry from now on.
+        /// </summary>
+        private void SetPicture(string userId, string stored, long size)
+        {
+            lock (_own)
+            {
+                OwnOf(userId).pic = string.Format("{0},{1},{2:yyyyMMddHHmmss}", stored, size, DateTime.Now);
+                _data.FindUser(userId)["pic"] = OwnOf(userId).pic;
+                SaveOwnData();
+            }
+        }
+
+        private void SaveOwnData()
+        {
+            if (_ownFile != null)
+                File.WriteAllText(_ownFile, JsonConvert.SerializeObject(_own, Formatting.Indented));
         }
 
         private void RegisterOrganization()
@@ -118,8 +141,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 lock (_own)
                 {
                     handler(new OwnRequest() { Session = session, Header = request }, OwnOf(session.UserId), string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body));
-                    if (_ownFile != null)
-                        File.WriteAllText(_ownFile, JsonConvert.SerializeObject(_own, Formatting.Indented));
+                    SaveOwnData();
                 }
             };
         }
@@ -195,10 +217,15 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 || ((searchType & SearchDept) != 0 && (holds(u, new[] { "dept" }) || holds(_data.FindGroup((int)u["gID"]) ?? new JObject(), new[] { "gNM" }))));
         }
 
+        /// <summary>
+        /// Every user column is sent, empty when the user has no value (the client reads an org
+        /// member's ruID as an empty string).
+        /// </summary>
         private static void AppendUser(StringBuilder xml, JObject user, string groupName, int userType, short status)
         {
             xml.Append("<user>");
-            AppendElements(xml, user, UserColumns);
+            foreach (string name in UserColumns)
+                xml.AppendFormat("<{0}>{1}</{0}>", name, SecurityElement.Escape(user[name]?.ToString() ?? string.Empty));
             xml.AppendFormat("<gNM>{0}</gNM><uTY>{1}</uTY><sta>{2}</sta><telSta>0</telSta></user>", SecurityElement.Escape(groupName ?? string.Empty), userType, status);
         }
 

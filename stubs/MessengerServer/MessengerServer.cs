@@ -233,7 +233,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 new JProperty("fullGroupPath", GroupPath(group)), new JProperty("companyName", user["cNM"] ?? ""),
                 new JProperty("position", user["poz"] ?? ""), new JProperty("extensionNumber", user["tel1"] ?? ""),
                 new JProperty("mobile", user["mob1"] ?? ""), new JProperty("email1", user["eml1"] ?? ""), new JProperty("biz", user["biz"] ?? ""),
-                new JProperty("picturePath", ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0), new JProperty("personalNotice", user["noti"] ?? ""),
+                new JProperty("picturePath", user["pic"] ?? ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0), new JProperty("personalNotice", user["noti"] ?? ""),
                 new JProperty("authority", user["authority"] ?? _data.authority), new JProperty("userConfig", _data.userConfig));
         }
 
@@ -282,12 +282,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             }
             xml.Append("</grps><users>");
             foreach (JObject user in _data.Members(groupId))
-            {
-                xml.Append("<user>");
-                AppendElements(xml, user, "uID", "uNM", "gID", "cNM", "dept", "poz", "biz", "tel1", "tel2", "mob1", "eml1", "seq", "noti");
-                xml.AppendFormat("<gNM>{0}</gNM><uTY>1</uTY><sta>{1}</sta><telSta>0</telSta></user>",
-                    SecurityElement.Escape((string)_data.FindGroup(groupId)?["gNM"] ?? ""), StatusOf((string)user["uID"]));
-            }
+                AppendUser(xml, user, (string)_data.FindGroup(groupId)?["gNM"], 1, StatusOf((string)user["uID"]));
             xml.Append("</users></root>");
             Send(session, request, CommandType.Server | CommandType.Response, "svok", CommandDataType.ByXml, xml.ToString());
         }
