@@ -679,7 +679,7 @@ namespace Dorverix.CafeMessenger
             void UserAddValidateCheck(object sender, UserCancelEventArgs e)
             {
                 // External users are rejected before any row is built.
-                if (Dorverix.CafeMessenger.Data.DataTables.UserTable.GetOriginUserType(e.Row) == Dorverix.CafeMessenger.Data.UserType.External)
+                if (Dorverix.CafeMessenger.Data.DataTables.UserTable.GetOriginUserType(e.Row) == Dorverix.CafeMessenger.Data.UserType.Personal)
                 {
                     e.Cancel = true;
                 }

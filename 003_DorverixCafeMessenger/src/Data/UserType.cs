@@ -19,7 +19,6 @@ namespace Dorverix.CafeMessenger.Data
         ACTIVE = UcUser,
         Unknown = UnKnown,
         Me = UcUser,
-        FovoriteUser = Personal,
         System = 6,
         Department = 7,
         Guest = 9,
@@ -34,6 +33,5 @@ namespace Dorverix.CafeMessenger.Data
         OuterMember = 18,
         Webhard = 19,
         Internal = UcUser,
-        External = Personal,
     }
 }

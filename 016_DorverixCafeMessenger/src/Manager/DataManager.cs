@@ -179,7 +179,7 @@ namespace Dorverix.CafeMessenger.Manager
 				"' AND ",
 				"uTY",
 				"=",
-				((byte)UserType.FovoriteUser).ToString(), 
+				((byte)UserType.Personal).ToString(), 
 				")"
 			};
 
@@ -492,7 +492,7 @@ namespace Dorverix.CafeMessenger.Manager
         {
             string expression = string.Format("{0}='{1}' AND {2}={3}", 
                 "uID", CoreUtils.ConvertQueryStr(userId), 
-                "uTY", (byte)UserType.FovoriteUser);
+                "uTY", (byte)UserType.Personal);
             DataRow row = null;
 
             row = InternalGetUserDataRow(User, string.Empty, expression);
@@ -583,7 +583,7 @@ namespace Dorverix.CafeMessenger.Manager
                     filterExpression.Append("' AND ");
                     filterExpression.Append("uTY");
                     filterExpression.Append("=");
-                    filterExpression.Append(((byte)UserType.FovoriteUser).ToString());
+                    filterExpression.Append(((byte)UserType.Personal).ToString());
                     filterExpression.Append(")");
                 }
                 string bugTraceUserExpression = filterExpression.ToString();
@@ -862,7 +862,7 @@ namespace Dorverix.CafeMessenger.Manager
 			string expression = string.Concat("pID" , "=" , groupId);
 			string[] exByGroup = new string[] {
 				"gID", "=", "", " AND ",
-				"uTY", "=", ((byte)(UserType.FovoriteUser)).ToString() }; 
+				"uTY", "=", ((byte)(UserType.Personal)).ToString() }; 
 			string exByGroupResult=string.Empty;
 
 			DataRow[] rows = Group.Select(expression);
@@ -876,7 +876,7 @@ namespace Dorverix.CafeMessenger.Manager
 				DataRow[] childUserRows = User.Select(exByGroupResult);
 				foreach(DataRow childUserRow in childUserRows)
 				{
-					UserInfo.DeleteDataRow(User, (string)childUserRow["uID"], UserType.FovoriteUser, false);
+					UserInfo.DeleteDataRow(User, (string)childUserRow["uID"], UserType.Personal, false);
 				}
 
 				InternalGroupDeleteItems(gId);
@@ -895,7 +895,7 @@ namespace Dorverix.CafeMessenger.Manager
                     UserInfo.DeleteDataRow(
                         User, 
                         (string)userrow["uID"], 
-                        UserType.FovoriteUser, false
+                        UserType.Personal, false
                     );
 				}
 				Group.Rows.Remove(row);
@@ -920,7 +920,7 @@ namespace Dorverix.CafeMessenger.Manager
 			string expression = string.Concat("pID" , "=" , groupId.ToString());
 			string[] exByGroup = new string[] {
 				"gID", "=", "", " AND ",
-				"uTY", "=", ((byte)(UserType.FovoriteUser)).ToString() }; 
+				"uTY", "=", ((byte)(UserType.Personal)).ToString() }; 
 			string exByGroupResult=string.Empty;
 
 			DataRow[] rows = Group.Select(expression);
@@ -933,7 +933,7 @@ namespace Dorverix.CafeMessenger.Manager
 				foreach(DataRow delrow in delrows)
 				{
 					string userId = (string)delrow["uID"];
-					UserInfo.DeleteDataRow(User, (string)delrow["uID"], UserType.FovoriteUser, false);
+					UserInfo.DeleteDataRow(User, (string)delrow["uID"], UserType.Personal, false);
 				}
 				return;
 			}
@@ -952,7 +952,7 @@ namespace Dorverix.CafeMessenger.Manager
 					foreach(DataRow delrow in delrows)
 					{
 						string userId = (string)delrow["uID"];
-						UserInfo.DeleteDataRow(User, (string)delrow["uID"], UserType.FovoriteUser, false);
+						UserInfo.DeleteDataRow(User, (string)delrow["uID"], UserType.Personal, false);
 					}
 
 					InternalGroupDeleteItems(childGroupId);
@@ -1107,7 +1107,7 @@ namespace Dorverix.CafeMessenger.Manager
 					{
 						// Added rows are stored as favourite users whatever type the server sent.
 						// The child count rises once per row, so three rows add three.
-						row["uTY"] = (byte)UserType.FovoriteUser;
+						row["uTY"] = (byte)UserType.Personal;
 						GroupInfo.UpdateChildCount(Group, e.GroupId, e.GroupType, true);
 					}
 					lock(User)
