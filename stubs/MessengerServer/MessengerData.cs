@@ -36,7 +36,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public JObject update { get; set; } = new JObject();
 
         /// <summary>
-        /// The site's "bookmarks" (type, id, name, url, idx, list), "meetingRooms" (seq, rname,
+        /// The site's "links" given at login (name, url, param, type), "bookmarks" (type, id, name,
+        /// url, idx, list), "meetingRooms" (seq, rname,
         /// makeUserName, date, pwd) and the users' "alarms" (uID, id, title, systemCode, content,
         /// time, link).
         /// </summary>

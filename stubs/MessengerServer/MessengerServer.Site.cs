@@ -1,4 +1,4 @@
-// Stand-in for the messenger server's site services: web bookmarks, meeting rooms, the counters a
+// Stand-in for the messenger server's site services: the links given at login, web bookmarks, meeting rooms, the counters a
 // user is told of at login, and the unified alarms (from the data file's "site").
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,8 @@
 // Stand-in for the browser's interop assembly (Interop.SHDocVw, made by tlbimp from the Windows
 // browser control library): the InternetExplorer window that the messenger opens for a form POST
 // (CommonActionHandler, action "open_browser_post"). The browser is not rebuilt: when the window is
-// made visible, the page is opened in the system's browser, through a local page that posts the
-// form data to the address. Only the members the messenger calls are here.
+// made visible, the page is opened in the system's browser (xdg-open, the desktop's opener), through a
+// local page that posts the form data to the address. Only the members the messenger calls are here.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -82,7 +82,8 @@ namespace SHDocVw
                 target = Path.Combine(Path.GetTempPath(), "post_" + Guid.NewGuid().ToString("N") + ".html");
                 File.WriteAllText(target, page.ToString(), Encoding.UTF8);
             }
-            Process.Start(new ProcessStartInfo(target) { UseShellExecute = true });
+            // Mono's shell execute opens no page or address; the desktop's opener does.
+            Process.Start(new ProcessStartInfo("xdg-open", "\"" + target + "\"") { UseShellExecute = false });
         }
     }
 }

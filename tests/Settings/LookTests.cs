@@ -87,8 +87,9 @@ namespace CafeMessenger.Tests.Settings
         public void AThemeChosenInMyThemeColoursTheTreesSelectionAndIsKept()
         {
             using (Messenger messenger = new Messenger(false))
+            using (Form page = new Form())
             {
-                OrganizationTreeView tree = ShowTree(messenger.Main);
+                OrganizationTreeView tree = ShowTree(page);
                 Func<Color, bool> lightBlue = c => c.B > 220 && c.B - c.R > 25;
                 using (Bitmap before = Shot(tree))
                     Assert.Equal(0, Count(before, lightBlue));
@@ -119,9 +120,10 @@ namespace CafeMessenger.Tests.Settings
         public void ATreeDecorationColoursTheTreesTextAndIsKept()
         {
             using (Messenger messenger = new Messenger(false))
+            using (Form page = new Form())
             {
                 messenger.Start();
-                OrganizationTreeView tree = ShowTree(messenger.Main);
+                OrganizationTreeView tree = ShowTree(page);
                 Color picked = Color.Empty;
                 WhenShown<frmTreeDecoration>(form =>
                 {

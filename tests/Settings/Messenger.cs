@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
@@ -23,7 +24,7 @@ namespace CafeMessenger.Tests.Settings
     /// The messenger as Program.Run starts it, in a program folder of its own (the shipped site
     /// settings file beside it, pointed at the messenger server stand-in on a free 127.0.0.1 port):
     /// SystemLoader reads the settings, Start joins the network, the file manager and the handlers,
-    /// and LogIn logs in through CafeCommand as LoginControl does.
+    /// and LogIn logs in through its LoginControl.
     /// </summary>
     internal sealed class Messenger : IDisposable
     {
@@ -31,6 +32,7 @@ namespace CafeMessenger.Tests.Settings
         public readonly MessengerServer Server;
         public SystemLoader Loader { get; private set; }
         public readonly Form Main = new Form();
+        public LoginControl Login { get; private set; }
         private bool _started;
 
         public Messenger(bool withServer = true)
@@ -63,6 +65,10 @@ namespace CafeMessenger.Tests.Settings
                 Stop();
             Loader = new SystemLoader(false);
             _started = false;
+            if (Login != null)
+                Login.Dispose();
+            Login = new LoginControl();
+            Main.Controls.Add(Login);
         }
 
         /// <summary>
@@ -74,7 +80,7 @@ namespace CafeMessenger.Tests.Settings
             _started = true;
             Loader.Start();
             IntPtr handle = Main.Handle;
-            ActionManager.SetForm(Main, new object[0]);
+            ActionManager.SetForm(Main, new object[] { Login });
         }
 
         /// <summary>
@@ -90,8 +96,7 @@ namespace CafeMessenger.Tests.Settings
             {
                 if (!_started)
                     Start();
-                SystemLoader.CafeCommand.CommandClient.Start();
-                SystemLoader.CafeCommand.Login(this, id, id + "1234", SystemLoader.Version.ToString(), LoginType.Default);
+                Login.ExtrenalLoginRequest(id, id + "1234", LoginType.Default);
                 Until(() => loggedIn);
             }
             finally
@@ -223,6 +228,7 @@ namespace CafeMessenger.Tests.Settings
         public void Dispose()
         {
             Stop();
+            Login.Dispose();
             Main.Dispose();
             if (Server != null)
                 Server.Stop();
