@@ -2395,6 +2395,8 @@ namespace Dorverix.CafeMessenger.Controls
                     {
                         DataRow[] groupRows = DataManager.Group.Find(int.Parse(source.id));
 
+                        // The group leaves its parent's count.
+                        GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
                         groupRows[0]["pID"] = e.DestID;
                         if (groupRows.Length == 1)
                         {
@@ -2466,6 +2468,8 @@ namespace Dorverix.CafeMessenger.Controls
                     {
                         DataRow[] groupRows = DataManager.Group.Find(int.Parse(source.id));
 
+                        // Each moved group or user leaves its old group's count for the destination's.
+                        GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
                         groupRows[0]["pID"] = e.DestID;
                         if (groupRows.Length == 1)
                         {
@@ -2479,6 +2483,7 @@ namespace Dorverix.CafeMessenger.Controls
                         // destination group.
                         DataRow[] userRows = DataManager.User.Find(source.id, UserType.Personal);
 
+                        GroupInfo.UpdateChildCount(DataManager.Group, (int)userRows[0]["gID"], this.TreeGroupType, false);
                         userRows[0]["gID"] = e.DestID;
                         if (userRows.Length == 1)
                         {
@@ -2487,6 +2492,7 @@ namespace Dorverix.CafeMessenger.Controls
                         }
                     }
                     #endregion
+                    GroupInfo.UpdateChildCount(DataManager.Group, e.DestID, this.TreeGroupType, true);
 
                     if (node != null)
                     {
