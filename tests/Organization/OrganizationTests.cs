@@ -4,13 +4,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.Windows.Forms;
@@ -258,6 +261,37 @@ namespace CafeMessenger.Tests.Organization
             Assert.Equal(new[] { "", "sora@supplier.example" }, Column(listed, "eml1"));
         }
 
+        /// <summary>
+        /// The contact export writes the colleagues dropped on it from the organisation tree (their
+        /// rows as the server lists them) to a CSV file, which the contact import reads back.
+        /// </summary>
+        [Fact]
+        public void ContactExport_WritesTheDroppedColleagues_AndTheImportReadsThemBack()
+        {
+            DataTable development = List(LogIn("lee"), GroupType.Org, 23)[1];
+            string folder = Path.Combine(Path.GetTempPath(), "OrganizationTests-" + Guid.NewGuid().ToString("N"));
+            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            LogUtil.InitializeManualLog(CoreUtils.RootPath);
+            using (SystemLoader loader = new SystemLoader(false))
+            {
+                loader.Start();
+                using (frmExport export = new frmExport(frmExport.PageMode.Export))
+                {
+                    export.Show();
+                    foreach (DataRow row in development.Rows)
+                        export.UserAdd(row);
+                    export.Controls.Find("txt_EX_Path", true)[0].Text = folder;
+                    export.Controls.Find("txt_EX_FileName", true)[0].Text = "team.csv";
+                    ((System.Windows.Forms.Button)export.Controls.Find("btn2", true)[0]).PerformClick();
+                }
+            }
+
+            List<UserInfo> read = new OutlookContactParser(",").Read(Path.Combine(folder, "team.csv"));
+            Directory.Delete(folder, true);
+            Assert.Equal(new[] { "Lee Jiwon", "Park Seoyeon" }, read.Select(u => u.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "1001", "1002" }, read.Select(u => u.Telephone1).OrderBy(n => n));
+        }
+
         [Fact]
         public void Alias_IsSavedAndComesBackAtTheNextLogin()
         {
@@ -293,6 +327,37 @@ namespace CafeMessenger.Tests.Organization
             Assert.Equal("1002", park.Telephone1);
             CafeCommand choi = LogIn("choi");
             Assert.Equal("", Next<UserInfoEventArgs>(h => choi.GetUserDetailInfoCompleted += h, () => choi.GetUserDetailInfo(this, "PARK", UserType.UcUser)).Info.Memo);
+        }
+
+        /// <summary>
+        /// A picture the user uploads (PictureManager's request, dest Picture, on the messenger
+        /// connection) becomes the user's picture: "stored name,size,date" in the detail others
+        /// get, by which PictureManager downloads it.
+        /// </summary>
+        [Fact]
+        public void Picture_AnUploadedPictureIsTheUsersPictureInTheirDetail()
+        {
+            CafeCommand kim = LogIn("kim");
+            FileCommand files = new FileCommand() { Name = "File Manager" };
+            files.SetClient(kim.CommandClient);
+            string file = Path.Combine(Path.GetTempPath(), "OrganizationTests-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(file, new byte[300]);
+            try
+            {
+                UploadFileInfo picture = new UploadFileInfo(FileDestType.Picture);
+                picture.SetFileInfo(file);
+                Next<FileResponseEventArgs>(h => files.UploadRequestCompleted += h, () => files.UploadRequest(this, new FileDestInfo(FileDestType.Picture), new[] { picture }));
+
+                CafeCommand lee = LogIn("lee");
+                UserInfo info = Next<UserInfoEventArgs>(h => lee.GetUserDetailInfoCompleted += h, () => lee.GetUserDetailInfo(this, "KIM", UserType.UcUser)).Info;
+                Assert.True(info.HasPicture);
+                Assert.Equal(300, info.PictureInfo.Size);
+                Assert.EndsWith(Path.GetFileName(file), info.PictureInfo.FileName);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
+using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.Windows;
@@ -108,6 +109,47 @@ namespace CafeMessenger.Tests.Organization
                 VisibleItems("g_edit:true,u_edit:true,user:personal,group:empty,sel:single,me:false"));
             Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_join", "user_add", "user_delete", "group_add", "go_root" },
                 VisibleItems("g_edit:true,u_edit:true,user:unknown,group:empty,sel:multi"));
+        }
+
+        /// <summary>
+        /// The Contacts page names a selected personal contact (a Personal row of the user's own,
+        /// no colleague behind it) "user:personal", so its menu offers Edit contact; a colleague
+        /// of the organisation tree gets no Edit contact.
+        /// </summary>
+        [Fact]
+        public void ContextMenu_OfAPersonalContactOffersEditContact()
+        {
+            GroupTable groups = new GroupTable();
+            groups.Rows.Add((byte)3, 101, "Partners", 2, -1, 1, 1);
+            UserTable users = new UserTable();
+            DataRow contact = users.NewRow();
+            contact[UserTable.COL_USER_ID] = "p1001";
+            contact[UserTable.COL_REF_USER_ID] = string.Empty;
+            contact[UserTable.COL_USER_NM] = "Han Mira";
+            contact[UserTable.COL_GROUP_ID] = 101;
+            contact[UserTable.COL_USER_TYPE] = (byte)2;
+            users.Rows.Add(contact);
+            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
+            LogUtil.InitializeManualLog(CoreUtils.RootPath);
+            using (SystemLoader loader = new SystemLoader(false))
+            {
+                loader.Start();
+                using (MainTreePage page = MainTreePage.FromMainPageInfo(MainPageInfo.Read(Localizer.GetString("Sid.MainP_Personal"))))
+                {
+                    IntPtr handle = page.Handle;
+                    page.SetData(groups, users);
+                    page.DataBind();
+                    page.Nodes[0].IsExpanded = true;
+                    // A click selects the node into the page's selection list.
+                    page.SelectedIndex = 1;
+                    page.SelectedNodes.Add(page.SelectedNode);
+
+                    Assert.Same(contact, page.SelectedNode.RefDataRow);
+                    string condition = page.GetCondition();
+                    Assert.True(VisibleItems(condition).Contains("user_modify"), condition);
+                }
+            }
+            Assert.DoesNotContain("user_modify", VisibleItems("g_edit:false,u_edit:false,user:ucuser,group:empty,sel:single,me:false"));
         }
 
         /// <summary>
