@@ -287,10 +287,11 @@ namespace Dorverix.CafeMessenger
             SystemLoader.CallReserveScheduler.SaveCallReserve();
             SystemLoader.CallReserveScheduler.ScheduleCheckStop();
 
+            // Floating windows stay open: the disconnect that follows saves their places and closes them.
             ArrayList forms = new ArrayList(Application.OpenForms);
             foreach (Form form in forms)
             {
-                if (form != this)
+                if (form != this && !(form is frmFloating))
                     form.Close();
             }
             ClientUtils.MemCollect();
