@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -31,6 +32,9 @@ namespace CafeMessenger.Tests.Settings
             using (MyInfoControl myInfo = new MyInfoControl())
             {
                 messenger.Main.Controls.Add(myInfo);
+                messenger.Disposed += () => Forget(myInfo);
+                // Shown, it takes the menu's changes on its own thread.
+                IntPtr handle = myInfo.Handle;
                 messenger.LogIn("kim");
                 ContextMenuStrip menu = Field<ContextMenuStrip>(myInfo, "BookMarkList");
                 // The site's bookmarks come with the login.

@@ -197,6 +197,29 @@ namespace CafeMessenger.Tests.Settings
         }
 
         /// <summary>
+        /// The main window's controls are made once a run and stay subscribed to the program's
+        /// static events; a control of a test that is gone is taken off them.
+        /// </summary>
+        public static void Forget(Control control)
+        {
+            foreach (Type type in new[] { typeof(SystemLoader), typeof(DataManager) })
+            {
+                foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+                {
+                    Delegate handlers = field.GetValue(null) as Delegate;
+                    if (handlers == null)
+                        continue;
+                    foreach (Delegate handler in handlers.GetInvocationList())
+                    {
+                        if (handler.Target == control)
+                            handlers = Delegate.Remove(handlers, handler);
+                    }
+                    field.SetValue(null, handlers);
+                }
+            }
+        }
+
+        /// <summary>
         /// A click of the mouse, also on the image buttons, which take no focus (PerformClick
         /// passes them by).
         /// </summary>
@@ -225,9 +248,16 @@ namespace CafeMessenger.Tests.Settings
             Loader.Dispose();
         }
 
+        /// <summary>
+        /// Raised once the program has stopped.
+        /// </summary>
+        public event Action Disposed;
+
         public void Dispose()
         {
             Stop();
+            if (Disposed != null)
+                Disposed();
             Login.Dispose();
             Main.Dispose();
             if (Server != null)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -22,11 +23,14 @@ namespace CafeMessenger.Tests.Settings
             using (MyInfoControl myInfo = new MyInfoControl())
             {
                 messenger.Main.Controls.Add(myInfo);
+                messenger.Disposed += () => Forget(myInfo);
+                // Shown, it takes the counts on its own thread.
+                IntPtr handle = myInfo.Handle;
                 string file = Path.Combine(messenger.Root, "agenda.txt");
                 File.WriteAllText(file, "agenda");
                 messenger.SendNote("lee", "KIM", file);
                 List<UnifiedAlarmEventArgs> alarms = new List<UnifiedAlarmEventArgs>();
-                System.EventHandler started = (s, e) => SystemLoader.CafeCommand.NotifyUnifiedAlarm += (c, alarm) => alarms.Add(alarm);
+                EventHandler started = (s, e) => SystemLoader.CafeCommand.NotifyUnifiedAlarm += (c, alarm) => alarms.Add(alarm);
                 SystemLoader.LoadCompleted += started;
                 try
                 {
