@@ -24,10 +24,11 @@ namespace Dorverix.CafeMessenger.MessengerServer
             GetMessageList = 0x05000005, MessageDelete = 0x05000007, SendMessageService = 0x0500000A, SmsDelete = 0x05000081, GetSmsHistory = 0x05000082;
 
         // How a user sees a note (003 MessageType: sent, received, a received IP-phone text), the
-        // classes of a read receipt and an IP-phone text (MessageClass), the IP-phone text of
-        // SendMessageService (SmsSendType), DeleteType.Selected, ReadMode and a number search (016 MessageSearchType).
+        // classes of a read receipt and an IP-phone text (MessageClass), the class the IP-phone text
+        // pages ask with (MessageClass.SMS), the IP-phone text of SendMessageService (SmsSendType),
+        // DeleteType.Selected, ReadMode and a number search (016 MessageSearchType).
         private const int TypeSend = 1, TypeReceive = 2, TypeIpt = 4;
-        private const int ClassReceipt = 3, ClassIpt = 4, SmsIpt = 2, DeleteSelected = 1, ReadNone = 1, ReadDone = 2, SearchPhoneNumber = 5;
+        private const int ClassReceipt = 3, ClassIpt = 4, ClassSms = 11, SmsIpt = 2, DeleteSelected = 1, ReadNone = 1, ReadDone = 2, SearchPhoneNumber = 5;
         private const string DateFormat = "yyyyMMddHHmmss";
 
         private readonly List<Note> _notes = new List<Note>();
@@ -131,14 +132,14 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// The note reaches each logged-in receiver at once (a received view, which the client
-        /// alerts of) and the sender's own clients (the sent view).
+        /// alerts of) and the sender's own clients (the sent view; not of an IP-phone text).
         /// </summary>
         private void Deliver(Note note)
         {
             note.Delivered = true;
             foreach (Receiver receiver in note.Receivers)
                 Notify(new[] { receiver.UserId }, NotifyMessage, View(note, receiver.UserId, note.Ipt ? TypeIpt : TypeReceive));
-            if (!note.SenderDeleted)
+            if (!note.SenderDeleted && !note.Ipt)
                 Notify(new[] { note.SenderId }, NotifyMessage, View(note, note.SenderId, TypeSend));
         }
 
@@ -170,15 +171,15 @@ namespace Dorverix.CafeMessenger.MessengerServer
         }
 
         /// <summary>
-        /// The caller's notes of msgType (sent, received, received IP-phone texts), the latest
-        /// first, dated from sDate to eDate, unread or read only by readMode, found by sender or
+        /// The caller's notes of msgType (sent, received, received IP-phone texts; IP-phone texts
+        /// only when asked with msgCls SMS, notes otherwise), the latest first, dated from sDate to eDate, unread or read only by readMode, found by sender or
         /// receiver name or content, from curCnt on, reqCnt of them.
         /// </summary>
         private void OnGetMessageList(Session session, CommandHeaderVer6 request, JObject json)
         {
             int type = (int)json["msgType"], readMode = (int)json["readMode"], searchType = (int)json["schType"];
             string filter = (string)json["flt"] ?? "";
-            IEnumerable<JObject> views = Enumerable.Reverse(_notes).Where(n => n.Visible && InPeriod(n.Date, json) && (filter.Length == 0 || Found(n, searchType, filter)))
+            IEnumerable<JObject> views = Enumerable.Reverse(_notes).Where(n => n.Visible && n.Ipt == IptBox(json) && InPeriod(n.Date, json) && (filter.Length == 0 || Found(n, searchType, filter)))
                 .Select(n => new { Note = n, Type = ViewOf(n, session.UserId, type) }).Where(n => n.Type != 0)
                 .Select(n => View(n.Note, session.UserId, n.Type))
                 .Where(v => readMode != ReadNone && readMode != ReadDone || ((int)v["isRead"] == 1) == (readMode == ReadDone));
@@ -208,7 +209,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
         {
             bool selected = (int)json["delType"] == DeleteSelected;
             string[] ids = Ids(json["msgID"]);
-            foreach (Note note in _notes.Where(n => n.Visible && (selected ? ids.Contains(n.Id.ToString()) : InPeriod(n.Date, json))))
+            foreach (Note note in _notes.Where(n => n.Visible && n.Ipt == IptBox(json) && (selected ? ids.Contains(n.Id.ToString()) : InPeriod(n.Date, json))))
             {
                 int type = ViewOf(note, session.UserId, (int)json["msgType"]);
                 if (type == TypeSend)
@@ -235,7 +236,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 IEnumerable<string> receivers = to.Select(r => Digits((string)r["no"])).SelectMany(no => _data.users.Where(u => no.Length > 0 && Digits((string)u["tel1"]) == no))
                     .Select(u => (string)u["uID"]).Distinct();
                 Note note = NewNote(session.UserId, (string)json["fromNM"] ?? NameOf(session.UserId), (string)json["msg"], ClassIpt, receivers);
-                note.Ipt = note.SenderDeleted = note.Delivered = true;
+                note.Ipt = note.Delivered = true;
                 note.Date = date;
                 if (note.Visible)
                     Deliver(note);
@@ -278,6 +279,14 @@ namespace Dorverix.CafeMessenger.MessengerServer
             bool selected = (int)json["delType"] == DeleteSelected;
             _sms.RemoveAll(s => s.Owner == session.UserId && (selected ? ids.Contains((string)s.Data["msgID"]) : InPeriod(DateOf(s), json)));
             Reply(session, request, "svok", null);
+        }
+
+        /// <summary>
+        /// Whether a list or delete is of the IP-phone text pages (msgCls SMS) or of the notes.
+        /// </summary>
+        private static bool IptBox(JObject json)
+        {
+            return (int?)json["msgCls"] == ClassSms;
         }
 
         private static DateTime DateOf(Sms sms)

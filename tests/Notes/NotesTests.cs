@@ -198,10 +198,10 @@ namespace CafeMessenger.Tests.Notes
             return detail.Info;
         }
 
-        private static List<MessageListData> List(CafeCommand client, MessageType type, ReadMode readMode = ReadMode.All, int searchType = 0, string filter = "")
+        private static List<MessageListData> List(CafeCommand client, MessageType type, ReadMode readMode = ReadMode.All, int searchType = 0, string filter = "", MessageClass msgClass = MessageClass.normal)
         {
             GetMessageListCompletedEventArgs list = Call<GetMessageListCompletedEventArgs>(reply => client.GetMessageList(client, reply,
-                type == MessageType.Reseve ? MessageClass.SMS : MessageClass.normal, type, readMode, DateTime.Now.AddDays(-7), DateTime.Now, 0, 20, searchType, filter));
+                type == MessageType.Reseve ? MessageClass.SMS : msgClass, type, readMode, DateTime.Now.AddDays(-7), DateTime.Now, 0, 20, searchType, filter));
             Assert.True(list.Success, list.ErrorMessage);
             return list.MessageDataList;
         }
@@ -341,7 +341,7 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
-        public void IpPhoneText_ReachesTheUserOfTheDeskPhone_AndIsListedReadAndDeleted()
+        public void IpPhoneText_ReachesTheUserOfTheDeskPhone_IsInTheSendersSentTexts_AndIsListedReadAndDeleted()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
             var texts = Received(lee, MessageType.Reseve);
@@ -354,6 +354,7 @@ namespace CafeMessenger.Tests.Notes
             Assert.Equal(new[] { text.messageId }, List(lee, MessageType.Reseve).Select(m => m.messageId));
             Assert.Empty(List(lee, MessageType.Receive));
             Assert.Empty(List(kim, MessageType.Send));
+            Assert.Equal(new[] { "Lee Jiwon" }, List(kim, MessageType.Send, msgClass: MessageClass.SMS).Select(m => m.displayName));
             Assert.True(Call<MessageEventArgs>(reply => lee.SetReadMesage(lee, text.messageId, reply)).Success);
             Assert.Equal(1, List(lee, MessageType.Reseve).Single().isRead);
 

@@ -83,6 +83,15 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         //첨부파일 연결 리스트 갯수
         private int fileDownCount = 5;
 
+        /// <summary>
+        /// The texts this page lists, deletes and is told of: the sent ones here; the received
+        /// page (RecvIPTSMSHistoryBoxControl) takes the received ones.
+        /// </summary>
+        protected virtual MessageType PageMessageType
+        {
+            get { return MessageType.Send; }
+        }
+
         private static ITransmitManager FileManager
         {
             get { return SystemLoader.FileManager; }
@@ -227,7 +236,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         {
             if(MessageBox.Show("받은 메시지 항목을 삭제하시겠습니까?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                 // A delete-all request carries an empty ID list.
-                this.MessageDeleteRequest(MessageClass.SMS, MessageType.Reseve, DeleteType.All, "");
+                this.MessageDeleteRequest(MessageClass.SMS, PageMessageType, DeleteType.All, "");
             }
         }
 
@@ -262,7 +271,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
                 }
 
-                this.MessageDeleteRequest(MessageClass.SMS, MessageType.Reseve, DeleteType.Part, delMessageIDList);
+                this.MessageDeleteRequest(MessageClass.SMS, PageMessageType, DeleteType.Part, delMessageIDList);
             }
         }
 
@@ -799,8 +808,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         internal void CafeCommand_AlertMessage(object sender, NotifyMesageEventArgs e)
         {
             if(e.Data != null) {
-                // Only received messages are added to this list.
-                if(e.Data.messageType == MessageType.Reseve) {
+                // Only texts of this page's type are added to its list.
+                if(e.Data.messageType == PageMessageType) {
                     InsertToFirstMessageData(e.Data);
                 }
             }
@@ -867,7 +876,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // CurrentCount + 5. With 12 items loaded, that is 12 to 17. With no search text,
             // search type 0 and an empty string are sent.
             SystemLoader.CafeCommand.GetMessageList(this, GetMessageListCallback
-                , MessageClass.SMS, MessageType.Reseve, ReadMode.All
+                , MessageClass.SMS, PageMessageType, ReadMode.All
                 , searchStartDate, searchEndDate, CurrentCount, CurrentCount + 5
                 , isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0, isSearch ? searchText : "");
         }

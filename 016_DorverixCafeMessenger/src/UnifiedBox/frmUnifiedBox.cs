@@ -87,6 +87,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 			this.menu.AddGroupMenu(UnifiedBoxGroupPage.Chat);
             // The call pages below are reached through their group: all, missed, received, dialled.
             this.menu.AddGroupMenu(UnifiedBoxGroupPage.Call);
+            // The IP-phone text pages (received and sent) are reached through their group too.
+            this.menu.AddGroupMenu(UnifiedBoxGroupPage.IPTMessage);
 
             // Only the menu group depends on the Sms permission. The SMS page controls are still
             // added below, so SelectPage can reach them directly.
