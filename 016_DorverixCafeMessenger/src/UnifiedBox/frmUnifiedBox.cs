@@ -155,6 +155,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // This runs before InitPage is set, so the current page check in SetInitSearchText
             // normally fails here and the text is only stored, not searched.
             this.SetInitSearchText(initPage, initSearchText);
+            // The page asks for its list at once, and its reply is shown through the window
+            // (BeginInvoke), so the window is made first.
+            this.CreateHandle();
             this.InitPage = initPage;
 
             this.ResumeLayout();
