@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,7 @@ using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Drawing;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
@@ -23,8 +25,8 @@ using Xunit;
 namespace CafeMessenger.Tests.Notes
 {
     /// <summary>
-    /// The program's side of a note: lee logged in through LoginControl as frmMain does, with the
-    /// action handlers of ActionManager; kim's CafeCommand writes to lee.
+    /// The program's side of notes and IP-phone texts: lee logged in through LoginControl as frmMain
+    /// does, with the action handlers of ActionManager; kim's CafeCommand writes to lee.
     /// </summary>
     public class NoteProgramTests
     {
@@ -40,6 +42,17 @@ namespace CafeMessenger.Tests.Notes
         }
 
         /// <summary>
+        /// The next of the notes kim is sent that matches, pumping lee's window messages meanwhile.
+        /// </summary>
+        private static MessageListData Next(BlockingCollection<MessageListData> notes, Func<MessageListData, bool> match)
+        {
+            MessageListData note = null;
+            bool found = false;
+            Assert.True(PumpUntil(() => found = found || notes.TryTake(out note) && match(note)), "kim got no such note");
+            return note;
+        }
+
+        /// <summary>
         /// Starts the handler on this loader's command unless its event already calls the handler.
         /// </summary>
         private static void JoinToThisCommand(Type handlerType, string eventName)
@@ -50,22 +63,39 @@ namespace CafeMessenger.Tests.Notes
                 handler.Initialize();
         }
 
-        [Fact]
-        public void NoteFromKim_OpensInTheReadWindowWithItsSender_SendsTheReceipt_AndIsListedInTheUnifiedBox()
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// The list of a unified box page.
+        /// </summary>
+        private static ListView List(frmUnifiedBox box, string page)
+        {
+            object control = Field<object>(box, page);
+            FieldInfo list = null;
+            for (Type type = control.GetType(); list == null; type = type.BaseType)
+                list = type.GetField("lstView", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            return (ListView)list.GetValue(control);
+        }
+
+        /// <summary>
+        /// Runs the job with kim logged in through a CafeCommand (with the notes kim is sent) and
+        /// lee through LoginControl with the program's action handlers.
+        /// </summary>
+        private static void AsLee(Action<Form, CafeCommand, BlockingCollection<MessageListData>> job)
         {
             MessengerServer server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
             server.Start(0);
+            server.Files.Start(0);
             CafeCommand kim = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
             kim.SetClient(new NetworkClient("UCA", new IpInfo("127.0.0.1", server.Port)));
             kim.CommandClient.Start();
             var logins = new BlockingCollection<LoginEventArgs>();
-            var receipts = new BlockingCollection<MessageListData>();
+            var notes = new BlockingCollection<MessageListData>();
             kim.LoginSuccess += (s, e) => logins.Add(e);
-            kim.NotifyMessage += (s, e) =>
-            {
-                if (e.Data.messageClass == MessageClass.Receipt)
-                    receipts.Add(e.Data);
-            };
+            kim.NotifyMessage += (s, e) => notes.Add(e.Data);
             LoginEventArgs login;
             kim.Login(kim, "kim", "kim1234", "3.2.105", LoginType.Default);
             Assert.True(logins.TryTake(out login, 10000));
@@ -93,31 +123,16 @@ namespace CafeMessenger.Tests.Notes
                     JoinToThisCommand(typeof(MessengerActionHandler), "GetDetailMessageCompleted");
                     lee.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
                     Assert.True(PumpUntil(() => loggedIn));
-
-                    kim.SendMessage(kim, "LEE", 0L, "<p>see you at noon</p>", MessageClass.Message, true, "");
-
-                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "no read window");
-                    frmReadMessage read = Application.OpenForms.OfType<frmReadMessage>().First();
-                    Assert.StartsWith("Kim Minsu", read.Text);
-                    MessageListData receipt;
-                    Assert.True(receipts.TryTake(out receipt, 10000), "no receipt");
-                    Assert.Equal("Lee Jiwon", receipt.displayName);
-                    read.Close();
-
-                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "test", "unifiedbox"), "recvMsg"));
-
-                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmUnifiedBox>().Any()), "no unified box");
-                    frmUnifiedBox box = Application.OpenForms.OfType<frmUnifiedBox>().First();
-                    // The box asks for the page's list while it is being made; a reply that comes
-                    // before its window exists finds no window to show in, so the page is chosen
-                    // again as the menu does.
-                    box.SelectPage(UnifiedBoxPages.RecvMessage);
-                    Control received = (Control)typeof(frmUnifiedBox).GetField("recvMessageBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    ListView list = (ListView)received.GetType().GetField("lstView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(received);
-                    Assert.True(PumpUntil(() => list.Items.Count == 1), "not listed");
-                    Assert.Equal(new[] { "Kim Minsu", "see you at noon" }, new[] { list.Items[0].SubItems[0].Text, list.Items[0].SubItems[1].Text });
-                    box.Close();
-                    SystemLoader.CafeCommand.CommandClient.Close();
+                    try
+                    {
+                        job(main, kim, notes);
+                    }
+                    finally
+                    {
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != main).ToArray())
+                            form.Close();
+                        SystemLoader.CafeCommand.CommandClient.Close();
+                    }
                 }
             }
             finally
@@ -127,6 +142,138 @@ namespace CafeMessenger.Tests.Notes
                 kim.Close();
                 server.Stop();
             }
+        }
+
+        [Fact]
+        public void NoteFromKim_OpensInTheReadWindowWithItsSender_SendsTheReceipt_AndIsListedInTheUnifiedBox()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                kim.SendMessage(kim, "LEE", 0L, "<p>see you at noon</p>", MessageClass.Message, true, "");
+
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "no read window");
+                frmReadMessage read = Application.OpenForms.OfType<frmReadMessage>().First();
+                Assert.StartsWith("Kim Minsu", read.Text);
+                MessageListData receipt = Next(notes, n => n.messageClass == MessageClass.Receipt);
+                Assert.Equal("Lee Jiwon", receipt.displayName);
+                read.Close();
+
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "test", "unifiedbox"), "recvMsg"));
+
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmUnifiedBox>().Any()), "no unified box");
+                ListView list = List(Application.OpenForms.OfType<frmUnifiedBox>().First(), "recvMessageBox");
+                Assert.True(PumpUntil(() => list.Items.Count == 1), "not listed");
+                Assert.Equal(new[] { "Kim Minsu", "see you at noon" }, new[] { list.Items[0].SubItems[0].Text, list.Items[0].SubItems[1].Text });
+            });
+        }
+
+        [Fact]
+        public void NoteFromKim_WithTheAlertSetToNotify_ShowsAToast_WhichOpensTheNote()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                SystemLoader.Environment.Notify.AlertMessageAction = AlertMessageAction.Notify;
+                kim.SendMessage(kim, "LEE", 0L, "<p>call me back</p>", MessageClass.Message, false, "");
+
+                bool toasted = PumpUntil(() => Application.OpenForms.OfType<frmNotifyMessage>().Any());
+                SystemLoader.Environment.Notify.AlertMessageAction = AlertMessageAction.Popup;
+                Assert.True(toasted, "no toast");
+                Assert.Empty(Application.OpenForms.OfType<frmReadMessage>());
+                frmNotifyMessage toast = Application.OpenForms.OfType<frmNotifyMessage>().First();
+                typeof(CustomNotifyForm).GetMethod("OnConfirmClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toast, null);
+
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "the toast opened no note");
+                Assert.StartsWith("Kim Minsu", Application.OpenForms.OfType<frmReadMessage>().First().Text);
+            });
+        }
+
+        [Fact]
+        public void IpPhoneTexts_TheMenuOffersBothPages_TheReceivedPageListsTheTextToLeesDesk_TheSentPageLeesOwn()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                var sent = new BlockingCollection<MessageServiceEventArgs>();
+                kim.SendMessageServiceCompleted += (s, e) => sent.Add(e);
+                ShortMessageData toLee = new ShortMessageData() { fromNM = "Kim Minsu", fromNo = "1000", type = SmsSendType.Reserved, msg = "visitor at the desk" };
+                toLee.to.Add(new ShortMessageData.ReceiverData() { nm = "", no = "1001" });
+                kim.SendMessageService(kim, toLee);
+                Assert.True(sent.Take().Success);
+                // lee's own text to kim's desk, as frmWriteIPTMessage sends it.
+                ShortMessageData toKim = new ShortMessageData() { fromNM = "Lee Jiwon", fromNo = "1001", type = SmsSendType.Reserved, msg = "on my way" };
+                toKim.to.Add(new ShortMessageData.ReceiverData() { nm = "Kim Minsu", no = "1000" });
+                SystemLoader.CafeCommand.SendMessageService(main, toKim);
+                Assert.Equal("on my way", Next(notes, n => true).title);
+
+                // The history button of frmWriteIPTMessage opens the received texts.
+                ActionManager.ActionProc(main, new ActionEventArgs(main, main, new UxBarItem("control", "", "unifiedbox"), "IPTRecvMessage"));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmUnifiedBox>().Any()), "no unified box");
+                frmUnifiedBox box = Application.OpenForms.OfType<frmUnifiedBox>().First();
+                ListView received = List(box, "recvIptSMSHistoryBox"), sentList = List(box, "sendIptSMSHistoryBox");
+                Assert.True(PumpUntil(() => received.Items.Count == 1), "no received text");
+                Assert.Equal(new[] { "Kim Minsu", "visitor at the desk" }, new[] { received.Items[0].SubItems[0].Text, received.Items[0].SubItems[1].Text });
+
+                Control menu = Field<Control>(box, "menu");
+                Label sentPage = menu.Controls.OfType<Label>().Single(l => Equals(l.Tag, UnifiedBoxPages.IPTSendMessage));
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sentPage, new object[] { EventArgs.Empty });
+                Assert.True(PumpUntil(() => sentList.Items.Count == 1), "no sent text");
+                Assert.Equal(new[] { "Kim Minsu", "on my way" }, new[] { sentList.Items[0].SubItems[0].Text, sentList.Items[0].SubItems[1].Text });
+                Assert.Single(received.Items);
+            });
+        }
+
+        [Fact]
+        public void UnifiedBox_ShowsTheListThatCameBeforeItsWindowWasShown()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                kim.SendMessage(kim, "LEE", 0L, "<p>early</p>", MessageClass.Message, false, "");
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "no read window");
+
+                using (frmUnifiedBox box = new frmUnifiedBox(UnifiedBoxPages.RecvMessage, null))
+                {
+                    // The page has asked for its list; the reply comes while the box is not shown yet.
+                    System.Threading.Thread.Sleep(1000);
+                    box.Show();
+                    ListView list = List(box, "recvMessageBox");
+                    Assert.True(PumpUntil(() => list.Items.Count == 1), "the list was lost");
+                }
+            });
+        }
+
+        [Fact]
+        public void ErrorReport_GoesToItsReceiverWithItsFile_WithoutAWindow()
+        {
+            string report = Path.Combine(Path.GetTempPath(), "error-" + Guid.NewGuid().ToString("N") + ".log");
+            File.WriteAllText(report, "stack trace");
+            try
+            {
+                AsLee((main, kim, notes) =>
+                {
+                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "send_err_msg"),
+                        new object[] { new[] { "KIM" }, "the messenger stopped", new[] { report } }));
+
+                    MessageListData note = Next(notes, n => true);
+                    Assert.Equal(new object[] { "Lee Jiwon", "the messenger stopped", Path.GetFileName(report) },
+                        new object[] { note.displayName, note.title, note.files.Select(f => Path.GetFileName(f.name)).Single() });
+                    Assert.DoesNotContain(Application.OpenForms.OfType<frmWriteMessage>(), f => f.Visible);
+                });
+            }
+            finally
+            {
+                File.Delete(report);
+            }
+        }
+
+        [Fact]
+        public void BlankPicture_OfAUserWithoutOne_IsShippedAndReadable()
+        {
+            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string path = PictureManager.PhotoNonePath;
+            Assert.True(File.Exists(path));
+            Assert.Equal(Dorverix.CafeMessenger.Properties.Resources.PhotoNone, File.ReadAllBytes(path));
+            Bitmap source;
+            using (Bitmap picture = ImagePaint.GetDorverixPicture(path, 40, 40, Color.White, false, out source))
+                Assert.NotNull(picture);
         }
     }
 }
