@@ -578,22 +578,19 @@ namespace CafeRemote.Client.Controller
         /// </summary>
         private void InternalClose()
         {
-            if (_frmControl != null &&
-                !_frmControl.IsDisposed)
+            // The window is taken from the field once, so a second close (the display connection's
+            // Disconnected, raised while this one closes the commanders, or another network thread)
+            // finds none instead of queueing on a window whose handle the first close destroyed.
+            FrmController frmControl = Interlocked.Exchange(ref _frmControl, null);
+            if (frmControl != null &&
+                !frmControl.IsDisposed)
             {
                 // BeginInvoke queues the close on the window's thread without blocking the network
-                // thread calling here. The inner null check covers a second queued close that runs
-                // after the first has already cleared the field.
-                _frmControl.BeginInvoke(new MethodInvoker(() =>
+                // thread calling here.
+                frmControl.BeginInvoke(new MethodInvoker(() =>
                 {
-                    if (_frmControl == null)
-                    {
-                        return;
-                    }
-
-                    _frmControl.Close();
-                    _frmControl.Dispose();
-                    _frmControl = null;
+                    frmControl.Close();
+                    frmControl.Dispose();
                 }));
             }
 
