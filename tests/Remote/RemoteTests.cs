@@ -121,7 +121,7 @@ namespace CafeMessenger.Tests.Remote
             Assert.True(WaitFor(() => relay.IsListening));
 
             Form owner = null;
-            var ui = new Thread(() => { owner = new Form(); Application.Run(owner); });
+            var ui = new Thread(() => { owner = new Form(); Application.Run(owner); }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             Assert.True(WaitFor(() => owner != null && owner.IsHandleCreated));
