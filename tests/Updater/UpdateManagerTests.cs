@@ -19,6 +19,54 @@ namespace CafeMessenger.Tests.Updater
             FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
         private readonly string _root = Path.Combine(Path.GetTempPath(), "cafeupd_" + Guid.NewGuid().ToString("N"));
         private readonly string _client, _server, _zip;
+        private AppDomain _domain;
+
+        /// <summary>
+        /// An UpdateManager run in a domain of its own. The engine downloads through WebClient, which
+        /// hands the completion to the synchronization context of the pool thread that started it; in
+        /// the test process, controls that program code creates on pool threads leave Windows Forms
+        /// contexts there, and under Mono these post to the thread that made the first one, which
+        /// runs them only while a test on it pumps (the updater's own process has its message loop
+        /// there). A new domain starts with none.
+        /// </summary>
+        private class Run : MarshalByRefObject
+        {
+            private readonly ManualResetEvent _paused = new ManualResetEvent(false), _done = new ManualResetEvent(false);
+            private UpdateManager _updater;
+            public int Downloads;
+            public string Message;
+
+            public void Start(string info, string logDirectory, UpdateStatus pauseStatus)
+            {
+                LogWriter.updateLogDirectory = logDirectory;
+                _updater = new UpdateManager(new UpdateInfo(info));
+                _updater.PauseStatus = pauseStatus;
+                _updater.UpdatePause += (s, e) => { if (e.IsPause) _paused.Set(); };
+                _updater.ChangeStatus += (s, e) =>
+                {
+                    if (e.Status == (UpdateStatus.FileDownload | UpdateStatus.Process_Complete))
+                        Interlocked.Increment(ref Downloads);
+                    if (e.Status == (UpdateStatus.Update | UpdateStatus.Process_Complete))
+                        _done.Set();
+                };
+                _updater.UpdateException += (s, e) => { Message = e.Message; _done.Set(); };
+                _updater.UpdateStart();
+            }
+
+            public bool Paused() { return _paused.WaitOne(20000); }
+            public void GoNext() { _updater.GoNextProcess(true); }
+            public bool Done() { return _done.WaitOne(20000); }
+            public UpdateStatus Status { get { return _updater.Status; } }
+        }
+
+        private Run StartUpdate(string chk, UpdateStatus pauseStatus)
+        {
+            _domain = AppDomain.CreateDomain("updater", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            Run run = (Run)_domain.CreateInstanceAndUnwrap(typeof(Run).Assembly.FullName, typeof(Run).FullName);
+            run.Start(string.Format("Svr>{0}|Ver>6.0.1|chk>{1}|exe>{2}|upd>t=sso,i=kim,p=pw", _server, chk, Path.Combine(_client, "UpdTestMessenger.exe")),
+                Path.Combine(_root, "log"), pauseStatus);
+            return run;
+        }
 
         // An installed copy (client) and an update folder (server, reached as a path, not over HTTP)
         // whose zip changes one file.
@@ -34,7 +82,6 @@ namespace CafeMessenger.Tests.Updater
             File.WriteAllText(Path.Combine(_root, "new", "data.txt"), "new");
             _zip = Path.Combine(_server, UpdateConstants.GetUpdCompFileName("6.0.1"));
             new FastZip().CreateZip(_zip, Path.Combine(_root, "new"), false, null);
-            LogWriter.updateLogDirectory = Path.Combine(_root, "log");
             while (true)
             {
                 try
@@ -51,26 +98,19 @@ namespace CafeMessenger.Tests.Updater
 
         public void Dispose()
         {
+            if (_domain != null)
+                AppDomain.Unload(_domain);
             _hostLock.Dispose();
         }
 
         [Fact]
         public void UpdatePausesAfterBackupThenPatchesTheInstalledCopy()
         {
-            string chk = new FileChecksumGenerator().GenerateChecksumString(_zip);
-            UpdateManager updater = new UpdateManager(new UpdateInfo(string.Format("Svr>{0}|Ver>6.0.1|chk>{1}|exe>{2}|upd>t=sso,i=kim,p=pw",
-                _server, chk, Path.Combine(_client, "UpdTestMessenger.exe"))));
-            updater.PauseStatus = UpdateStatus.Backup | UpdateStatus.Process_Complete;
-            ManualResetEvent paused = new ManualResetEvent(false), done = new ManualResetEvent(false);
-            updater.UpdatePause += (s, e) => { if (e.IsPause) paused.Set(); };
-            updater.ChangeStatus += (s, e) => { if (e.Status == (UpdateStatus.Update | UpdateStatus.Process_Complete)) done.Set(); };
-            updater.UpdateException += (s, e) => done.Set();
-
-            updater.UpdateStart();
-            Assert.True(paused.WaitOne(20000));
+            Run updater = StartUpdate(new FileChecksumGenerator().GenerateChecksumString(_zip), UpdateStatus.Backup | UpdateStatus.Process_Complete);
+            Assert.True(updater.Paused());
             Assert.Equal("old", File.ReadAllText(Path.Combine(_client, "data.txt")));
-            updater.GoNextProcess(true);
-            Assert.True(done.WaitOne(20000));
+            updater.GoNext();
+            Assert.True(updater.Done());
 
             Assert.Equal(UpdateStatus.Update | UpdateStatus.Process_Complete, updater.Status);
             Assert.Equal("new", File.ReadAllText(Path.Combine(_client, "data.txt")));
@@ -83,19 +123,11 @@ namespace CafeMessenger.Tests.Updater
         [Fact]
         public void WrongChecksumRetriesTheDownloadThenFailsWithoutPatching()
         {
-            UpdateManager updater = new UpdateManager(new UpdateInfo(string.Format("Svr>{0}|Ver>6.0.1|chk>{1}|exe>{2}",
-                _server, "0123456789abcdef0123456789abcdef", Path.Combine(_client, "UpdTestMessenger.exe"))));
-            ManualResetEvent done = new ManualResetEvent(false);
-            int downloads = 0;
-            string message = null;
-            updater.ChangeStatus += (s, e) => { if (e.Status == (UpdateStatus.FileDownload | UpdateStatus.Process_Complete)) Interlocked.Increment(ref downloads); };
-            updater.UpdateException += (s, e) => { message = e.Message; done.Set(); };
+            Run updater = StartUpdate("0123456789abcdef0123456789abcdef", 0);
+            Assert.True(updater.Done());
 
-            updater.UpdateStart();
-            Assert.True(done.WaitOne(20000));
-
-            Assert.Equal(5, downloads);
-            Assert.Contains("retry count:6", message);
+            Assert.Equal(5, updater.Downloads);
+            Assert.Contains("retry count:6", updater.Message);
             Assert.Equal("old", File.ReadAllText(Path.Combine(_client, "data.txt")));
             Assert.False(Directory.Exists(Path.Combine(_client, "Backup")));
         }
