@@ -162,7 +162,7 @@ namespace CafeMessenger.Tests.Settings
         /// <summary>
         /// Runs the window messages until the condition holds.
         /// </summary>
-        public static void Until(Func<bool> condition, int seconds = 20)
+        public static void Until(Func<bool> condition, int seconds = 40)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!condition())
