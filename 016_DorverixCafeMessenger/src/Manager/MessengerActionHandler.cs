@@ -2059,7 +2059,7 @@ namespace Dorverix.CafeMessenger.Manager
         private void ShowReceiveFax(object sender, ActionEventArgs e)
         {
             LogUtil.DLog.INFO("MessageActionHandler.ShowReceiveFax");
-            CommonActionHandler.OpenBrowserByLinkInfo("MessageActionHandler.ShowReceiveFax", e.Action, false);
+            CommonActionHandler.OpenBrowserByLinkInfo(e.Action, "get", false);
         }
 
         /// <summary>
@@ -2069,7 +2069,7 @@ namespace Dorverix.CafeMessenger.Manager
         private void ShowSendFax(object sender, ActionEventArgs e)
         {
             LogUtil.DLog.INFO("MessageActionHandler.ShowSendFax");
-            CommonActionHandler.OpenBrowserByLinkInfo("MessageActionHandler.ShowSendFax", e.Action, false);
+            CommonActionHandler.OpenBrowserByLinkInfo(e.Action, "get", false);
         }
 
         /// <summary>
@@ -2079,7 +2079,7 @@ namespace Dorverix.CafeMessenger.Manager
         private void ShowRemoteLink(object sender, ActionEventArgs e)
         {
             LogUtil.DLog.INFO("MessageActionHandler.ShowRemoteLink");
-            CommonActionHandler.OpenBrowserByLinkInfo("MessageActionHandler.ShowRemoteLink", e.Action, false);
+            CommonActionHandler.OpenBrowserByLinkInfo(e.Action, "get", false);
         }
 
         /// <summary>
