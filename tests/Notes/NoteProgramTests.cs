@@ -63,6 +63,11 @@ namespace CafeMessenger.Tests.Notes
                 handler.Initialize();
         }
 
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -84,9 +89,11 @@ namespace CafeMessenger.Tests.Notes
         /// Runs the job with kim logged in through a CafeCommand (with the notes kim is sent) and
         /// lee through LoginControl with the program's action handlers.
         /// </summary>
-        private static void AsLee(Action<Form, CafeCommand, BlockingCollection<MessageListData>> job)
+        private static void AsLee(Action<Form, CafeCommand, BlockingCollection<MessageListData>> job, Action<MessengerData> configure = null)
         {
-            MessengerServer server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
+            MessengerData data = MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE));
+            configure?.Invoke(data);
+            MessengerServer server = new MessengerServer(data);
             server.Start(0);
             server.Files.Start(0);
             CafeCommand kim = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
@@ -213,8 +220,7 @@ namespace CafeMessenger.Tests.Notes
                 Assert.Equal(new[] { "Kim Minsu", "visitor at the desk" }, new[] { received.Items[0].SubItems[0].Text, received.Items[0].SubItems[1].Text });
 
                 Control menu = Field<Control>(box, "menu");
-                Label sentPage = menu.Controls.OfType<Label>().Single(l => Equals(l.Tag, UnifiedBoxPages.IPTSendMessage));
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sentPage, new object[] { EventArgs.Empty });
+                Click(menu.Controls.OfType<Label>().Single(l => Equals(l.Tag, UnifiedBoxPages.IPTSendMessage)));
                 Assert.True(PumpUntil(() => sentList.Items.Count == 1), "no sent text");
                 Assert.Equal(new[] { "Kim Minsu", "on my way" }, new[] { sentList.Items[0].SubItems[0].Text, sentList.Items[0].SubItems[1].Text });
                 Assert.Single(received.Items);
@@ -262,6 +268,98 @@ namespace CafeMessenger.Tests.Notes
             {
                 File.Delete(report);
             }
+        }
+
+        /// <summary>
+        /// Answers the program's message boxes (the DevExpress stand-in's dialog) with the answer,
+        /// keeping their texts, while the job runs.
+        /// </summary>
+        private static System.Collections.Generic.List<string> AnsweringMessageBoxes(DialogResult answer, Action job)
+        {
+            var texts = new System.Collections.Generic.List<string>();
+            using (Timer timer = new Timer() { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (DevExpress.XtraEditors.XtraMessageBoxForm box in Application.OpenForms.OfType<DevExpress.XtraEditors.XtraMessageBoxForm>().ToArray())
+                    {
+                        texts.Add(box.Controls[0].Controls.OfType<Label>().Single().Text);
+                        box.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                job();
+            }
+            return texts;
+        }
+
+        /// <summary>
+        /// The SMS history page of lee's unified box (the page the SMS group of its menu offers).
+        /// </summary>
+        private static ListView SmsHistory()
+        {
+            frmUnifiedBox box = new frmUnifiedBox(UnifiedBoxPages.SMSSendMessage, null);
+            box.Show();
+            return List(box, "sendSMSHistoryBox");
+        }
+
+        [Fact]
+        public void SmsToATypedNumber_IsSentFromTheSmsWindow_AndShowsInTheSmsHistory()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                var asked = AnsweringMessageBoxes(DialogResult.No, () =>
+                {
+                    // The send-SMS action of the menus (which offer it with the Sms authority only).
+                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "write_sms"), null));
+                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteShortMessageReceiver>().Any()), "no SMS window");
+                    frmWriteShortMessage sms = Application.OpenForms.OfType<frmWriteShortMessage>().Single();
+                    Field<TelNumberListBox>(Application.OpenForms.OfType<frmWriteShortMessageReceiver>().Single(), "lstReceiver").ItemAdd("010-1234-5678");
+                    Field<TextBox>(sms, "txtMessage").Text = "running late";
+                    Click(Field<Button>(sms, "btnOK"));
+                    // Asked whether to send more, No closes the window.
+                    Assert.True(PumpUntil(() => sms.IsDisposed), "not sent");
+                });
+                Assert.Single(asked);
+
+                ListView history = SmsHistory();
+                Assert.True(PumpUntil(() => history.Items.Count == 1), "not in the SMS history");
+                Assert.Equal(new[] { "01012345678", "running late", "01012345678" }, history.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(i => i.Text));
+            });
+        }
+
+        [Fact]
+        public void BusinessCard_IsSentByMmsAsAnImage_AndShowsInTheSmsHistory()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                // The business card action of the menus (which offer it with the Sms authority only).
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "namecard"), null));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmNameCard>().Any()), "no business card window");
+                frmNameCard card = Application.OpenForms.OfType<frmNameCard>().Single();
+                Assert.False(card.IsSmsMode);
+                card.FromName = "Lee Jiwon";
+                card.MobileNumber = "010-1000-0002";
+                // frmNameCard takes a number that CoreUtils.ConvertPhoneNumber(number, false, '9') calls a
+                // LocalPhone; 006's CoreUtils calls a mobile number MobilePhone there.
+                card.ToNumber = "031-555-6666";
+                var asked = AnsweringMessageBoxes(DialogResult.No, () =>
+                {
+                    Click(Field<Button>(card, "btnSend"));
+                    // Told it was sent and asked whether to send another, No closes the window.
+                    Assert.True(PumpUntil(() => card.IsDisposed), "not sent");
+                });
+                Assert.Equal(new[] { Localizer.GetString("Sid.Frm_NCard_Success_Msg") }, asked);
+
+                ListView history = SmsHistory();
+                Assert.True(PumpUntil(() => history.Items.Count == 1), "not in the SMS history");
+                string[] texts = history.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text).ToArray();
+                Assert.Equal("031-555-6666", texts[2]);
+                // The card as the shape editor draws it, an image.
+                Assert.StartsWith("<![CDATA[", texts[1]);
+                using (Image drawn = Image.FromStream(new MemoryStream(Convert.FromBase64String(texts[1].Substring(9, texts[1].Length - 12)))))
+                    Assert.True(drawn.Width > 0);
+            }, data => data.authority["nameCard"] = 3);
         }
 
         [Fact]
