@@ -16,7 +16,9 @@ namespace Dorverix.CafeMessenger.MessengerServer
     /// (a mobile "mob1" or an outside number) goes out on an outside line, which answers at once.
     /// A desk phone that rings tells its user's client who calls; a call hung up before its called
     /// side answers is a missed call for it; a call to a phone already in a call goes to its voice
-    /// mailbox. Every command answers with its reply body, or throws Refusal with the reason.
+    /// mailbox. A counsellor's phone shows the customer-call (MCID) window instead of the caller's
+    /// id; a user whose authority records all calls gets each call's recording notice. Every
+    /// command answers with its reply body, or throws Refusal with the reason.
     /// </summary>
     public sealed class Pbx
     {
@@ -24,15 +26,19 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public const uint SetAudit = 0x04000001, PhoneCall = 0x04000002, HangUp = 0x04000003, SetCallForwarding = 0x04000004,
             GetCallForwardingInfo = 0x04000005, SetHoTransfer = 0x04000006, GetCallPickupList = 0x04000007, CallPickup = 0x04000008,
             SetNightDuty = 0x04000009, ConferenceCallReq = 0x0400000A, ConferenceCallCancel = 0x0400000B, ConferenceCallStart = 0x0400000D,
-            SoundBroadcasting = 0x0400000E, AnswerCall = 0x04000011, CallRndPickup = 0x04000013;
+            SoundBroadcasting = 0x0400000E, SoftphoneReq = 0x04000010, AnswerCall = 0x04000011, CallRndPickup = 0x04000013;
         public const uint GetCallList = 0x05000006, CallDelete = 0x05000008, SetReadMissedCall = 0x05000009,
             AlertVoiceMail = 0x0500000B, VoiceRecordingAction = 0x05000010, NotifyVoiceRecording = 0x05000012, ModifyCallMemo = 0x05000014;
         public const uint NotifyPhoneStatus = 0x08000002, NotifyCallerID = 0x08000007, NotifyMissedCall = 0x08000008;
+        public const uint McidNotify = 0x20000001, McidConsultTransfer = 0x20000003, McidInsertMemo = 0x20000006;
 
-        // Phone states (003 PhoneStatusType), call kinds (003 CallType), recording actions (003 VoiceRecordingAction).
-        private const int Idle = 0, Talking = 1, Ringing = 2;
-        private const int OutBound = 1, InBound = 2, Missed = 3;
-        private const int RecordStart = 1, RecordStop = 2;
+        // Phone states (003 PhoneStatusType), call kinds (003 CallType, the MCID history's incoming
+        // call 5), recording actions (003 VoiceRecordingAction) and recording authority (003
+        // Auth_VoiceRecord: all calls), the MCID caller kinds (003 McidType).
+        private const int Idle = 0, Talking = 1, Ringing = 2, Held = 3, Unregistered = 6;
+        private const int OutBound = 1, InBound = 2, Missed = 3, McidIncoming = 5;
+        private const int RecordStart = 1, RecordStop = 2, RecordAll = 2;
+        private const int McidUnknown = 0, McidEmployee = 2;
 
         private readonly MessengerData _data;
         private readonly Action<string, uint, JObject> _notify;
@@ -42,6 +48,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
         private readonly Dictionary<string, List<JObject>> _history = new Dictionary<string, List<JObject>>();
         private readonly Dictionary<string, int> _told = new Dictionary<string, int>();
         private readonly Dictionary<long, string> _broadcasts = new Dictionary<long, string>();
+        private readonly HashSet<string> _softphonesOff = new HashSet<string>();
         private long _lastId = 1000;
 
         /// <summary>
@@ -65,6 +72,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 { ConferenceCallReq, Conference }, { ConferenceCallCancel, CancelConference }, { ConferenceCallStart, StartConference },
                 { SetNightDuty, NightDuty }, { SetAudit, Audit }, { SoundBroadcasting, Broadcast }, { VoiceRecordingAction, Record },
                 { GetCallList, CallList }, { ModifyCallMemo, Memo }, { SetReadMissedCall, ReadMissedCalls }, { CallDelete, DeleteCalls },
+                { McidConsultTransfer, McidTransfer }, { McidInsertMemo, McidMemo }, { SoftphoneReq, Softphone },
             };
         }
 
@@ -103,6 +111,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 throw new Refusal("Your phone is in a call.");
 
             Call call = NewCall(userId, number);
+            if (IsCounsellor(userId))
+                Mcid(call, call.Parties[0], OutBound);
             return new JObject(new JProperty("tel", number), new JProperty("cId", call.Id));
         }
 
@@ -154,12 +164,27 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// </summary>
         private JObject Transfer(string userId, JObject request)
         {
+            return HandOn(userId, (string)request["uID"], null);
+        }
+
+        /// <summary>
+        /// The MCID window's transfer ({tel}, {memo}): the call goes on to the number as a
+        /// transfer does, and the memo waits in the call for the one it goes to (in their
+        /// history). The stand-in has no consultation hold, so every kind ({type}) hands on at once.
+        /// </summary>
+        private JObject McidTransfer(string userId, JObject request)
+        {
+            return HandOn(userId, (string)request["tel"], (string)request["memo"]);
+        }
+
+        private JObject HandOn(string userId, string target, string memo)
+        {
             Party party = PartyOf(userId);
             if (party == null || !party.Answered)
                 throw new Refusal("You have no call to transfer.");
-            string target = (string)request["uID"];
             JObject user = _data.FindUser(target);
             Party to = Reach(user != null ? (string)user["tel1"] : target);
+            to.Memo = memo;
             Call call = CallOfParty(party);
             call.Parties.Add(to);
             Leave(call, party, null, false);
@@ -258,6 +283,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 throw new Refusal("The conference call can't start: it isn't answered, or your call is over.");
             _calls.Remove(call);
             call.ConferenceOf.Parties.Add(joining);
+            call.ConferenceOf.Joined.Add(call.Id);
             return new JObject(new JProperty("cId", call.ConferenceOf.Id));
         }
 
@@ -308,9 +334,36 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 Leave(call, party, null, false);
                 return;
             }
+            if (IsCounsellor(party.UserId))
+            {
+                Mcid(call, party, InBound);
+                return;
+            }
             _notify(party.UserId, NotifyCallerID, new JObject(new JProperty("cId", call.Id), new JProperty("uID", caller.UserId ?? ""),
                 new JProperty("uNM", caller.Name), new JProperty("gNM", caller.Group), new JProperty("poz", caller.Position),
                 new JProperty("tel", caller.Number)));
+        }
+
+        /// <summary>
+        /// A counsellor's desk phone shows the customer-call (MCID) window of its call in place of
+        /// the caller-ID notice, once its state is told: the other side, a colleague's details
+        /// (an outside number is the caller's own phone) and the counsellor's last three calls
+        /// with that number.
+        /// </summary>
+        private void Mcid(Call call, Party party, int type)
+        {
+            Party other = call.Other(party);
+            JObject user = other.UserId != null ? _data.FindUser(other.UserId) : Owner("mob1", other.Number);
+            JArray history = new JArray(Calls(party.UserId).Where(c => Digits((string)c["phoneNumber"]) == Digits(other.Number)).Take(3)
+                .Select(c => new JObject(new JProperty("name", c["userName"]), new JProperty("tel", c["phoneNumber"]),
+                    new JProperty("callType", (int)c["callType"] == OutBound ? OutBound : McidIncoming), new JProperty("date", c["date"]),
+                    new JProperty("duration", c["duration"]), new JProperty("memo", c["memo"]))));
+            TellPhoneStates();
+            _notify(party.UserId, McidNotify, new JObject(new JProperty("cId", call.Id), new JProperty("tel", other.Number),
+                new JProperty("callType", type), new JProperty("mcidType", user == null ? McidUnknown : McidEmployee),
+                new JProperty("uID", user?["uID"] ?? ""), new JProperty("uNM", user?["uNM"] ?? ""), new JProperty("poz", user?["poz"] ?? ""),
+                new JProperty("dept", user?["dept"] ?? ""), new JProperty("tel1", user?["tel1"] ?? ""), new JProperty("mob1", user?["mob1"] ?? other.Number),
+                new JProperty("pic", user?["pic"] ?? ""), new JProperty("history", history)));
         }
 
         /// <summary>
@@ -323,10 +376,10 @@ namespace Dorverix.CafeMessenger.MessengerServer
             Party other = call.Other(party);
             call.Parties.Remove(party);
             call.LastLeft = party;
-            if (party.RecordedSince.HasValue)
-                Recorded(call, party);
             if (party.UserId != null)
             {
+                if (party.RecordedSince.HasValue && party.Answered)
+                    Recorded(call, party);
                 int type = party.Placed ? OutBound : party.Answered ? InBound : Missed;
                 JObject record = History(party, other, call, type, pickup);
                 if (type == Missed && !byItself)
@@ -378,15 +431,24 @@ namespace Dorverix.CafeMessenger.MessengerServer
             {
                 UserId = userId, Name = (string)user["uNM"], Position = (string)user["poz"] ?? "",
                 Group = group == null ? "" : (string)group["gNM"], Number = (string)user["tel1"] ?? "", Since = DateTime.Now,
+                RecordedSince = Authority(userId, "voiceRecord") == RecordAll ? DateTime.Now : (DateTime?)null,
             };
         }
 
         private Call CallOf(string callId)
         {
-            Call call = _calls.FirstOrDefault(c => c.Id == callId);
+            Call call = FindCall(callId);
             if (call == null)
                 throw new Refusal("No such call.");
             return call;
+        }
+
+        /// <summary>
+        /// The call of the id, or of a call joined to it as a conference.
+        /// </summary>
+        private Call FindCall(string callId)
+        {
+            return _calls.FirstOrDefault(c => c.Id == callId || c.Joined.Contains(callId));
         }
 
         private Call CallOfParty(Party party)
@@ -403,7 +465,9 @@ namespace Dorverix.CafeMessenger.MessengerServer
         }
 
         /// <summary>
-        /// Tells every logged-in client of each desk phone whose state changed ({uID, telSta}).
+        /// Tells every logged-in client of each desk phone whose state changed ({uID, telSta}). A
+        /// counsellor's phone is held while its call is put through, as the MCID window reads it;
+        /// a phone whose softphone signed out is unregistered.
         /// </summary>
         private void TellPhoneStates()
         {
@@ -411,7 +475,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
             {
                 string userId = (string)user["uID"];
                 List<Party> parties = _calls.SelectMany(c => c.Parties).Where(p => p.UserId == userId).ToList();
-                int state = parties.Any(p => p.Answered) ? Talking : parties.Any() ? Ringing : Idle;
+                int state = parties.Any(p => p.Answered) ? Talking : parties.Any() ? (IsCounsellor(userId) ? Held : Ringing)
+                    : _softphonesOff.Contains(userId) ? Unregistered : Idle;
                 int told;
                 if (_told.TryGetValue(userId, out told) ? told != state : state != Idle)
                 {
@@ -477,6 +542,31 @@ namespace Dorverix.CafeMessenger.MessengerServer
             return new JObject(new JProperty("act", act));
         }
 
+        /// <summary>
+        /// The user's softphone signs in ({reqTy} 1 in its low byte, the vendor in the high byte)
+        /// or out (2): out, the user's phone is unregistered. Every client of the user is told
+        /// ({reqTy}, {msg}).
+        /// </summary>
+        private JObject Softphone(string userId, JObject request)
+        {
+            int type = (int?)request["reqTy"] ?? 0;
+            if ((type & 0xFF) == 1)
+                _softphonesOff.Remove(userId);
+            else if ((type & 0xFF) == 2)
+                _softphonesOff.Add(userId);
+            JObject reply = new JObject(new JProperty("reqTy", type), new JProperty("msg", (string)request["msg"] ?? ""));
+            _notify(userId, SoftphoneReq, reply);
+            return reply;
+        }
+
+        /// <summary>
+        /// A counsellor (authority counselor) takes customer calls in the MCID window.
+        /// </summary>
+        private bool IsCounsellor(string userId)
+        {
+            return Authority(userId, "counselor") == 1;
+        }
+
         private int Authority(string userId, string name)
         {
             JToken authority = _data.FindUser(userId)["authority"] ?? _data.authority;
@@ -528,7 +618,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 new JProperty("userName", other.Name), new JProperty("userPosition", other.Position ?? ""),
                 new JProperty("phoneNumber", other.Number), new JProperty("isRead", type == Missed ? 0 : 1),
                 new JProperty("date", party.Since.ToString("yyyyMMddHHmmss")),
-                new JProperty("duration", type == Missed ? "" : (DateTime.Now - party.Since).ToString(@"hh\:mm\:ss")), new JProperty("memo", ""),
+                new JProperty("duration", type == Missed ? "" : (DateTime.Now - party.Since).ToString(@"hh\:mm\:ss")), new JProperty("memo", party.Memo ?? ""),
                 new JProperty("pickupUserId", pickup == null ? "" : pickup.UserId), new JProperty("pickupUserName", pickup == null ? "" : pickup.Name),
                 new JProperty("pickupUserPosition", pickup == null ? "" : pickup.Position), new JProperty("pickupPhoneNumber", pickup == null ? "" : pickup.Number));
             Calls(party.UserId).Insert(0, record);
@@ -572,6 +662,19 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 throw new Refusal("No such call in your history.");
             call["memo"] = (string)request["memo"] ?? "";
             return new JObject(new JProperty("callSeq", call["callSeq"]), new JProperty("callType", call["callType"]), new JProperty("memo", call["memo"]));
+        }
+
+        /// <summary>
+        /// The MCID window's memo ({cId}, {memo}): kept for the user's history while the call
+        /// lasts, else set as Memo sets it.
+        /// </summary>
+        private JObject McidMemo(string userId, JObject request)
+        {
+            Party party = FindCall((string)request["cId"])?.Parties.FirstOrDefault(p => p.UserId == userId);
+            if (party == null)
+                return Memo(userId, request);
+            party.Memo = (string)request["memo"];
+            return new JObject(new JProperty("cId", request["cId"]), new JProperty("memo", party.Memo));
         }
 
         /// <summary>
@@ -625,11 +728,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
         }
 
         /// <summary>
-        /// A call: the phones in it, and the call a conference call being set up is for.
+        /// A call: the phones in it, the call a conference call being set up is for, and the
+        /// conference calls joined to it, whose ids stay the call's.
         /// </summary>
         private sealed class Call
         {
             public string Id;
+            public readonly List<string> Joined = new List<string>();
             public readonly List<Party> Parties = new List<Party>();
             public Call ConferenceOf;
             public Party LastLeft;
@@ -650,7 +755,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// </summary>
         private sealed class Party
         {
-            public string UserId, Name, Position, Group, Number;
+            public string UserId, Name, Position, Group, Number, Memo;
             public bool Placed, Answered;
             public DateTime Since;
             public DateTime? RecordedSince;

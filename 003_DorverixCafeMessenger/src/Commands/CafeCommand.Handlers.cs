@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
@@ -459,6 +460,20 @@ namespace Dorverix.CafeMessenger.Commands
                             info.CallID = JsonValue.CallID(json);
                             info.CallType = (CallType)JsonUtil.GetByteValue(json["callType"]);
                             info.McidType = (McidType)JsonUtil.GetInt32Value(json["mcidType"]);
+                            // frmNotifyMcid reads the caller's details for every kind of caller
+                            // (its user-add button takes them too) and shows the last calls.
+                            info.EmployeeInfo = new McidEmployeeInfo();
+                            info.EmployeeInfo.SetData(JsonValue.UserName(json), JsonValue.Position(json), JsonValue.Department(json), JsonValue.UserId(json),
+                                JsonValue.Telephone1(json), JsonValue.MobileNo(json), JsonValue.Picture(json));
+                            foreach (JsonObject item in json["history"] as JsonArrayCollection ?? new JsonArrayCollection())
+                            {
+                                JsonObjectCollection call = (JsonObjectCollection)item;
+                                McidCallHistoryInfo history = new McidCallHistoryInfo();
+                                history.SetData(JsonUtil.GetStringValue(call["name"]), JsonUtil.GetStringValue(call["tel"]), (CallType)JsonUtil.GetByteValue(call["callType"]),
+                                    DateTime.ParseExact(JsonUtil.GetStringValue(call["date"]), "yyyyMMddHHmmss", CultureInfo.InvariantCulture),
+                                    JsonUtil.GetStringValue(call["duration"]), JsonValue.Memo(call));
+                                info.CallHistoryList.Add(history);
+                            }
                         }
                         McidEventArgs args = new McidEventArgs(info);
                         if (e.IsResponse)
