@@ -407,6 +407,21 @@ namespace Dorverix.CafeMessenger.Manager
             frmSndBroadcast.Show();
         }
 
+        /// <summary>
+        /// The conference call window (its nickname conf_call) for the one user chosen, by their desk phone.
+        /// </summary>
+        private void ShowConfCall(object sender, ActionEventArgs e)
+        {
+            UserInfo[] users = e.Tag as UserInfo[];
+            if (users == null || users.Length != 1)
+                return;
+
+            var frmConfCall = new frmConfCallConfirm(Command);
+            frmConfCall.SetUser(users[0].ID, users[0].Name, users[0].Telephone1, users[0].Department);
+            frmConfCall.Show(control);
+            e.Handled = true;
+        }
+
 		private void SetAudit(object sender, ActionEventArgs e)
 		{
 			LogUtil.DLog.INFO("PhoneActionHandler.SetAudit");
@@ -500,6 +515,9 @@ namespace Dorverix.CafeMessenger.Manager
                     break;
                 case "set_audit":
                     SetAudit(sender, e);
+                    break;
+                case "conf_call":
+                    ShowConfCall(sender, e);
                     break;
             }
         }
