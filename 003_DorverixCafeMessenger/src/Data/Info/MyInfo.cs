@@ -787,7 +787,21 @@ namespace Dorverix.CafeMessenger.Data.Info
 
             public bool Secretary { get; private set; }
             public bool VoiceBroadcast { get; private set; }
-            public Auth_Audit Audit { get; set; }
+            /// <summary>
+            /// A change tells MyInfo's AuditChanged (the main window's audit button).
+            /// </summary>
+            public Auth_Audit Audit
+            {
+                get { return _audit; }
+                set
+                {
+                    if (_audit == value) return;
+                    _audit = value;
+                    if (_owner.AuditChanged != null)
+                        _owner.AuditChanged(_owner, EventArgs.Empty);
+                }
+            }
+            private Auth_Audit _audit;
             public bool Vms { get; private set; }
             public bool Ars { get; private set; }
             public bool Sms { get { return false; } private set { } }
@@ -822,7 +836,21 @@ namespace Dorverix.CafeMessenger.Data.Info
                     return ((byte)NameCard & 0x02) == 0x02;
                 }
             }
-            public Auth_NightDuty NightDuty { get; set; }
+            /// <summary>
+            /// A change tells MyInfo's NightDutyChanged (the main window's night-duty button).
+            /// </summary>
+            public Auth_NightDuty NightDuty
+            {
+                get { return _nightDuty; }
+                set
+                {
+                    if (_nightDuty == value) return;
+                    _nightDuty = value;
+                    if (_owner.NightDutyChanged != null)
+                        _owner.NightDutyChanged(_owner, new Commands.Events.NightDutyEventArgs(true, value));
+                }
+            }
+            private Auth_NightDuty _nightDuty;
             public bool GroupManager { get; private set; }
             public bool Counselor { get; private set; }
 
@@ -969,8 +997,8 @@ namespace Dorverix.CafeMessenger.Data.Info
                 DocumentSave                    = JsonUtil.GetBooleanValue(authorityJsonObj["saveAndPrint"]);
                 Print = JsonUtil.GetBooleanValue(authorityJsonObj["saveAndPrint"]);
                
-				// The change event fires once, after every field is set. Assigning Audit or
-				// NightDuty through their public setters raises nothing.
+				// The change event fires once, after every field is set. Audit and NightDuty tell
+				// their own changes.
 				OnAuthInfoChanged();
             }
 
