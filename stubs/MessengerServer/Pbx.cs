@@ -301,14 +301,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
             if (party == null)
                 throw new Refusal("You are not talking in this call.");
             if (act == RecordStop && party.RecordedSince.HasValue)
-                Recorded(call, party);
+                Recorded(party, call.Other(party));
             party.RecordedSince = act == RecordStart ? DateTime.Now : (DateTime?)null;
             return new JObject();
         }
 
-        private void Recorded(Call call, Party party)
+        private void Recorded(Party party, Party other)
         {
-            Party other = call.Other(party);
             _notify(party.UserId, NotifyVoiceRecording, new JObject(new JProperty("tel", other.Number), new JProperty("result", true),
                 new JProperty("msg", string.Format("{0:yyyyMMdd_HHmmss}_{1}_{2}.wav", party.RecordedSince, Digits(party.Number), Digits(other.Number)))));
         }
@@ -379,7 +378,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
             if (party.UserId != null)
             {
                 if (party.RecordedSince.HasValue && party.Answered)
-                    Recorded(call, party);
+                    Recorded(party, other);
                 int type = party.Placed ? OutBound : party.Answered ? InBound : Missed;
                 JObject record = History(party, other, call, type, pickup);
                 if (type == Missed && !byItself)

@@ -4,16 +4,22 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Biz;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.JsonSerializableData;
+using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
 
@@ -22,7 +28,8 @@ namespace CafeMessenger.Tests.Phone
     /// <summary>
     /// The phone jobs through CafeCommand, one client per user as SystemLoader joins it, against
     /// the messenger server stand-in and its PBX on a free 127.0.0.1 port. The users' desk phones
-    /// are their extensions: kim 1000, lee 1001, park 1002 (lee and park share a group), choi 1003.
+    /// are their extensions: kim 1000, lee 1001, park 1002 (lee and park share a group), choi 1003,
+    /// jung 1004 (a counsellor, whose calls are all recorded).
     /// </summary>
     public class PhoneTests : IDisposable
     {
@@ -359,6 +366,185 @@ namespace CafeMessenger.Tests.Phone
             CommandEventArgs stopped = Next(results);
             Assert.True(stopped.Success);
             Assert.Null(stopped.Tag);
+        }
+
+        [Fact]
+        public void Mcid_ACallToACounsellorShowsTheCallerAndTheirLastCallsWithTheMemo_AndItsTransferTakesAMemoOn()
+        {
+            CafeCommand kim = LogIn("kim"), jung = LogIn("jung"), park = LogIn("park");
+            var mcids = Events<McidEventArgs>(h => jung.McidNotify += h);
+            var callerIds = Events<CallerIdEventArgs>(h => jung.NotifyCallerId += h);
+            var phones = Events<PhoneStatusEventArgs>(h => park.PhoneStatusChanged += h);
+            var memos = Events<CommandEventArgs>(h => jung.McidInsertMemoCompleted += h);
+            var hungUp = Events<PhoneEventArgs>(h => kim.HangUpCompleted += h);
+
+            string first = Dial(kim, "1004");
+            McidInfo ringing = Next(mcids).Info;
+            Assert.Equal(first, ringing.CallID);
+            Assert.Equal(CallType.InBound, ringing.CallType);
+            Assert.Equal(McidType.Employee, ringing.McidType);
+            Assert.Equal("Kim Minsu", ringing.EmployeeInfo.Name);
+            Assert.Equal("1000", ringing.EmployeeInfo.Extension);
+            Assert.Empty(ringing.CallHistoryList);
+            // frmNotifyMcid offers to answer an incoming call while the phone is held.
+            Assert.Contains(new[] { Next(phones), Next(phones) }, s => s.UserId == "JUNG" && s.Status == PhoneStatusType.Held);
+            Answer(jung, first);
+            jung.McidInsertMemo(this, CommandDataType.TerminateNotifyType, first, "wants a quote", string.Empty);
+            Assert.True(Next(memos).Success);
+            kim.HangUp(this, first);
+            Next(hungUp);
+
+            string second = Dial(kim, "1004");
+            McidCallHistoryInfo last = Assert.Single(Next(mcids).Info.CallHistoryList);
+            Assert.Equal("wants a quote", last.Memo);
+            Assert.Equal(CallType.Odering, last.CallType);
+            Assert.Equal("1000", last.Telephone);
+            Answer(jung, second);
+            var transfers = Events<CommandEventArgs>(h => jung.McidConsultTransferCompleted += h);
+            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            jung.McidTransfer(this, (int)Dorverix.CafeMessenger.TransferTypes.General, "1002", second, "quote sent", null);
+            Assert.True(Next(transfers).Success);
+            Assert.Equal("KIM", Next(parksCallerIds).UserId);
+            kim.HangUp(this, second);
+            Next(hungUp);
+
+            Assert.Equal("quote sent", Assert.Single(CallList(park, CallType.All, ReadMode.All).CallList).memo);
+            Assert.Empty(callerIds);
+        }
+
+        [Fact]
+        public void Recording_OfEveryCallOfAUserWhoseAuthorityRecordsAllCalls_IsNoticedAtTheEnd()
+        {
+            CafeCommand kim = LogIn("kim"), jung = LogIn("jung");
+            var recordings = Events<VoiceRecordingEventArgs>(h => jung.NotifyVoiceRecording += h);
+            var kimsRecordings = Events<VoiceRecordingEventArgs>(h => kim.NotifyVoiceRecording += h);
+            string callId = Dial(kim, "1004");
+            Answer(jung, callId);
+
+            kim.HangUp(this, callId);
+
+            VoiceRecordingEventArgs recording = Next(recordings);
+            Assert.True(recording.Result);
+            Assert.Equal("1000", recording.Telephone);
+            Assert.Empty(kimsRecordings);
+        }
+
+        [Fact]
+        public void Softphone_SignedOutLeavesThePhoneUnregisteredUntilItSignsIn_AndTellsTheUsersClients()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
+            var replies = Events<SoftphoneEventArgs>(h => lee.SoftphoneResponse += h);
+            var notices = Events<SoftphoneEventArgs>(h => lee.NotifySoftphone += h);
+            var phones = Events<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
+
+            lee.SoftPhoneLogoutCompleted(this);
+
+            Assert.True(Next(replies).Success);
+            Assert.Equal(258, Next(notices).RequestType);
+            PhoneStatusEventArgs signedOut = Next(phones);
+            Assert.Equal("LEE", signedOut.UserId);
+            Assert.Equal(PhoneStatusType.UnREGISTERED, signedOut.Status);
+            lee.SoftPhoneLoginCompleted(this);
+            Assert.Equal(257, Next(replies).RequestType);
+            Assert.Equal(PhoneStatusType.Idle, Next(phones).Status);
+        }
+
+        [Fact]
+        public void RandomPickup_AnswersACallRingingInTheGroup()
+        {
+            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
+            var picked = Events<PhoneEventArgs>(h => park.CallRndPickupCompleted += h);
+            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            string callId = Dial(kim, "1001");
+
+            park.CallRndPickup(this);
+
+            PhoneEventArgs pickup = Next(picked);
+            Assert.True(pickup.Success);
+            Assert.Equal(callId, pickup.CallID);
+            Assert.Equal("PARK", Next(missed).PickupId);
+        }
+
+        private static bool PumpUntil(Func<bool> done)
+        {
+            for (DateTime end = DateTime.Now + Wait; DateTime.Now < end; Thread.Sleep(20))
+            {
+                Application.DoEvents();
+                if (done())
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The program logged in as kim, its action handlers joined to its form, as FormsTests logs it in.
+        /// </summary>
+        private void RunProgram(Action<Form> job)
+        {
+            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            LogUtil.InitializeManualLog(CoreUtils.RootPath);
+            using (SystemLoader loader = new SystemLoader(false))
+            using (Form main = new Form())
+            using (LoginControl login = new LoginControl())
+            {
+                SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", _server.Port.ToString());
+                main.Controls.Add(login);
+                IntPtr handle = main.Handle;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DataManager).TypeHandle);
+                loader.Start();
+                ActionManager.SetForm(main, new object[] { login });
+                bool loggedIn = false;
+                EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
+                DataManager.LoginSuccess += onLogin;
+                login.ExtrenalLoginRequest("kim", "kim1234", LoginType.Default);
+                Assert.True(PumpUntil(() => loggedIn));
+                DataManager.LoginSuccess -= onLogin;
+                job(main);
+                try
+                {
+                    SystemLoader.CafeCommand.CommandClient.Close();
+                }
+                catch (TypeLoadException)
+                {
+                    // The disconnect logs out, which closes the chat windows; under Mono their WPF host cannot load.
+                }
+            }
+        }
+
+        [Fact]
+        public void UserMenu_DialsTheChosenColleaguesMobile_AndAddsAnotherByConferenceCall()
+        {
+            CafeCommand jung = LogIn("jung");
+            var mcids = Events<McidEventArgs>(h => jung.McidNotify += h);
+            RunProgram(main =>
+            {
+                var dialled = Events<PhoneEventArgs>(h => SystemLoader.CafeCommand.PhoneCallCompleted += h);
+                UserTable users = new UserTable();
+                DataRow lee = users.NewRow();
+                lee[UserTable.COL_USER_ID] = "LEE";
+                lee[UserTable.COL_USER_TYPE] = (byte)UserType.UcUser;
+                lee[UserTable.COL_MOBI_NO1] = "010-1000-0002";
+                users.Rows.Add(lee);
+                UxBarItem mobile = UxBarItem.FromString(Localizer.GetString("Sid.Mnu_UCallMobile"));
+
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, mobile, new[] { new UserInfo(lee) }));
+                PhoneEventArgs call = null;
+                Assert.True(PumpUntil(() => dialled.TryTake(out call)));
+                Assert.Equal("010-1000-0002", call.Telephone);
+
+                UserInfo other = new UserInfo() { ID = "JUNG", Name = "Jung Yuna", Telephone1 = "1004", Department = "Client Team" };
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, "conf_call", new[] { other }));
+                frmConfCallConfirm form = null;
+                Assert.True(PumpUntil(() => (form = Application.OpenForms.OfType<frmConfCallConfirm>().FirstOrDefault()) != null));
+                Assert.Equal("1004", form.Telephone);
+                ((Button)form.Controls.Find("btnConfCallRequest", true).Single()).PerformClick();
+                McidEventArgs ringing = null;
+                Assert.True(PumpUntil(() => mcids.TryTake(out ringing)));
+                Answer(jung, ringing.Info.CallID);
+                Assert.True(PumpUntil(() => !string.IsNullOrEmpty(form.CallID)));
+                ((Button)form.Controls.Find("btnConfCallStart", true).Single()).PerformClick();
+                Assert.True(PumpUntil(() => form.IsDisposed));
+            });
         }
 
         [Fact]
