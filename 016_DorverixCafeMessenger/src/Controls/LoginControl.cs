@@ -33,7 +33,7 @@ namespace Dorverix.CafeMessenger.Controls
         private string _realId = string.Empty;
         private string _maskedId;
         private readonly System.Windows.Forms.Timer _retryTimer = new System.Windows.Forms.Timer();
-        private readonly SynchronizationContext _uiContext;
+        private readonly Control _uiThread = new Control();
 
         /// <summary>
         /// 잠금 해제에 성공하면 발생합니다.
@@ -44,9 +44,11 @@ namespace Dorverix.CafeMessenger.Controls
         {
             InitializeComponent();
 
-            // The replies come on the network threads; they are handed to this control's thread,
-            // also before the window is first shown (automatic login starts at once).
-            _uiContext = new WindowsFormsSynchronizationContext();
+            // The replies come on the network threads; they are handed to this control's thread
+            // through a window made on it, also before the login window is first shown (automatic
+            // login starts at once). A WindowsFormsSynchronizationContext would do it on .NET, but
+            // under Mono every one of them posts to the thread that made the first.
+            _uiThread.CreateControl();
 
             if (DesignMode)
                 return;
@@ -449,11 +451,11 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void RunOnUi(Action action)
         {
-            _uiContext.Post(state =>
+            _uiThread.BeginInvoke(new MethodInvoker(() =>
             {
                 if (!IsDisposed)
                     action();
-            }, null);
+            }));
         }
 
         private void SetInputEnabled(bool enabled, string message)
