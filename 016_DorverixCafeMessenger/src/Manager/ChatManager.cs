@@ -99,14 +99,17 @@ namespace Dorverix.CafeMessenger.Manager {
             }
             // With nothing cached, the whole page comes from the server.
             ChatData[] cachedList = _chatDataManager.GetDescChatList(roomId, shownCount, seq, listDirec);
+            // The server's page reaches the handler with its contents typed, as a cached page does
+            // (ChatDataToChatModel reads a file or image chat's content as its typed object).
+            Action<ChatListEventArgs> serverHandler = handler == null ? null : (Action<ChatListEventArgs>)(ev => { ChatConverter.CorrectChatContents(ev.ChatList); handler(ev); });
             if (cachedList == null || cachedList.Count() == 0) {
-                ChatCmd.ChatList(sender, handler, roomId, historyId, shownCount, seq, listDirec);
+                ChatCmd.ChatList(sender, serverHandler, roomId, historyId, shownCount, seq, listDirec);
                 return;
             }
 
             // 캐싱된 채팅 데이터가 모자랄 경우 List 직전의 캐시주문번호를 검색.
             if (cachedList.Count() < shownCount && seq - cachedList.Count() != StartChatSequence)
-                ChatCmd.ChatList(sender, handler, roomId, historyId, shownCount - cachedList.Count(), cachedList.Last().chatSequence, listDirec);
+                ChatCmd.ChatList(sender, serverHandler, roomId, historyId, shownCount - cachedList.Count(), cachedList.Last().chatSequence, listDirec);
 
             var ev = new ChatListEventArgs(true);
             ev.RoomId = roomId;
