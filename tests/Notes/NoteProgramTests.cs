@@ -218,6 +218,11 @@ namespace CafeMessenger.Tests.Notes
                 ListView received = List(box, "recvIptSMSHistoryBox"), sentList = List(box, "sendIptSMSHistoryBox");
                 Assert.True(PumpUntil(() => received.Items.Count == 1), "no received text");
                 Assert.Equal(new[] { "Kim Minsu", "visitor at the desk" }, new[] { received.Items[0].SubItems[0].Text, received.Items[0].SubItems[1].Text });
+                // Its search finds the text by the sender's name it lists.
+                UnifiedBoxSearchBar search = Field<UnifiedBoxControlBase>(box, "recvIptSMSHistoryBox").searchBar;
+                search.SearchText = "Kim";
+                search.Search_Click(null, EventArgs.Empty);
+                Assert.True(PumpUntil(() => received.Items.Count == 1), "not found by its sender");
 
                 Control menu = Field<Control>(box, "menu");
                 Click(menu.Controls.OfType<Label>().Single(l => Equals(l.Tag, UnifiedBoxPages.IPTSendMessage)));

@@ -105,6 +105,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             var comboItems = new List<ComboBoxValue<UnifiedBoxSearchType>>();
             comboItems.Add(new ComboBoxValue<UnifiedBoxSearchType>("수신자", UnifiedBoxSearchType.ReceverName));
             comboItems.Add(new ComboBoxValue<UnifiedBoxSearchType>("내용", UnifiedBoxSearchType.Content));
+            // The received page lists each text under its sender, and is searched by the sender.
+            if (PageMessageType == MessageType.Reseve)
+                comboItems[0] = new ComboBoxValue<UnifiedBoxSearchType>("발신자", UnifiedBoxSearchType.SenderName);
             searchBar = new UnifiedBoxSearchBar(comboItems);
             searchBar.Dock = DockStyle.Top;
             searchBar.Location = new System.Drawing.Point(0, 29);
