@@ -228,6 +228,7 @@ namespace CafeMessenger.Tests.Notes
                 Click(menu.Controls.OfType<Label>().Single(l => Equals(l.Tag, UnifiedBoxPages.IPTSendMessage)));
                 Assert.True(PumpUntil(() => sentList.Items.Count == 1), "no sent text");
                 Assert.Equal(new[] { "Kim Minsu", "on my way" }, new[] { sentList.Items[0].SubItems[0].Text, sentList.Items[0].SubItems[1].Text });
+                Assert.Equal(new[] { "To", "Sent" }, new[] { sentList.Columns[0].Text, sentList.Columns[2].Text });
                 Assert.Single(received.Items);
             });
         }

@@ -199,6 +199,12 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             time_Header.Width = 180;
             time_Header.DisplayIndex = displayIndex++;
             lstView.Columns.Add(time_Header);
+            // The sent page lists each text under its receivers, at its sending time.
+            if (PageMessageType == MessageType.Send)
+            {
+                sender_Header.Text = Localizer.GetString("Sid.Frm_Txt_Receiver");
+                time_Header.Text = Localizer.GetString("Sid.Frm_Txt_SendTime");
+            }
         }
 
         private void SearchBar_SearchRequest(object sender, EventArgs e)
