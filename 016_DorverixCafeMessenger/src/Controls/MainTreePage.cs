@@ -948,9 +948,12 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void OrganizationMerged(object sender, OrganizationEventArgs e)
         {
-            // Returns early only when the page is hidden and the merge is for another tree type. A
-            // visible page handles merges of any type.
-            if (this.Visible == false && e.GroupType != this.TreeGroupType)
+            // Returns early when the page is hidden and the merge is for another tree type, or,
+            // while its tree is empty, for another root than its own (the buddy list and the
+            // contacts share a type: a first bind takes the merged group's children as its top
+            // level). A visible page handles merges of any type.
+            if (this.Visible == false && (e.GroupType != this.TreeGroupType
+                || (this.Nodes.Count == 0 && !object.Equals(this.GroupRootValue, e.GroupId))))
             {
                 return;
             }
