@@ -2308,6 +2308,7 @@ namespace Dorverix.CafeMessenger.Manager
                         LogUtil.DLog.INFO("{0} {1}", doc, "Sametime BuddyList File Upload Fail");
                     }
                 };
+                uploader.UploadBuddyList(fileName, MessageClass.Message);
             }
             catch (FileNotFoundException fnfe)
             {
