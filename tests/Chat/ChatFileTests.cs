@@ -14,6 +14,7 @@ using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Chat;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.FileInfo;
+using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.Net;
@@ -27,12 +28,13 @@ namespace CafeMessenger.Tests.Chat
     /// A file sent into a chat room by lee (uploaded for the chat, then sent as a file chat, as
     /// ChattingControl.UploadFile does) reaches kim's messenger through ChatManager, shows in the
     /// chat history page's room and messages, and is saved from there (as ChatHistoryBoxControl
-    /// does) through the program's file manager.
+    /// does) through the program's file manager; kim's messenger sends it back into the room the
+    /// same way. (The chat window's WPF view, which calls these, can't open under Mono.)
     /// </summary>
     public class ChatFileTests
     {
         [Fact]
-        public void AFileSentIntoARoom_ReachesTheOtherMemberAndSavesWithTheSameBytes()
+        public void AFileSentIntoARoom_ReachesTheOtherMemberSavesWithTheSameBytesAndGoesBack()
         {
             FieldInfo chatManager = typeof(ChattingActionHandler).GetField("_chatManager", BindingFlags.NonPublic | BindingFlags.Static);
             chatManager.SetValue(null, null);
@@ -117,6 +119,29 @@ namespace CafeMessenger.Tests.Chat
                     // The chat's file is opened from the path the save keeps in the store.
                     string kept = (string)store.SelectChatListDesc(roomId, 1, 1, ChatListDirection.Before).Single().chatContent;
                     Assert.Equal(bytes, File.ReadAllBytes(Newtonsoft.Json.JsonConvert.DeserializeObject<ChatFileData>(kept).fileFullName));
+
+                    // kim sends it back as ChattingControl.UploadFile does: uploaded for the chat,
+                    // then sent under the name the file server stored it as.
+                    var leesChats = new System.Collections.Concurrent.BlockingCollection<ChatData>();
+                    lee.ChatNotify += (s, e) => leesChats.Add(e.Chat);
+                    UploadFileInfo upFile = new UploadFileInfo(FileDestType.Chat);
+                    upFile.SetFileInfo(Path.Combine(folder, "plan.bin"));
+                    ChatData reply = new ChatData()
+                    {
+                        chatId = Guid.NewGuid().ToString(), chatterId = MyInfo.Instance.ID, roomId = roomId, chatType = 3, chatSequence = long.MaxValue - 1,
+                        chatContent = new ChatFileData() { fileId = upFile.FileID, fileName = upFile.FileName, fileFullName = upFile.FullName, fileSize = upFile.Length, uniqueFileName = string.Empty },
+                    };
+                    upFile.TransmitCompleted += (s, e) =>
+                    {
+                        ((ChatFileData)reply.chatContent).uniqueFileName = e.ManagedFileName;
+                        ChattingActionHandler.CallSendChat("ChattingControl.SendChatMessageText", reply);
+                    };
+                    SystemLoader.FileManager.UploadFromChat(upFile, e => Assert.True(e.Success));
+                    ChatData received = null;
+                    Until(() => leesChats.TryTake(out received));
+                    ChatFileData sent = Newtonsoft.Json.JsonConvert.DeserializeObject<ChatFileData>(received.chatContent.ToString());
+                    Assert.Equal(new object[] { "KIM", 3, "plan.bin" }, new object[] { received.chatterId, (int)received.chatType, sent.fileName });
+                    Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(messenger.Server.Files.Folder, sent.uniqueFileName)));
                 }
                 finally
                 {
