@@ -4,6 +4,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -113,8 +114,14 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance { get; private set; }
 
-        /// <summary>Text is shown as it is; the messenger's label texts carry no markup.</summary>
+        /// <summary>With it a text's tags (&lt;b&gt;, &lt;color=...&gt;) are left out and &lt;br&gt; breaks the line.</summary>
         public bool AllowHtmlString { get; set; }
+
+        public override string Text
+        {
+            get { return base.Text; }
+            set { base.Text = AllowHtmlString && value != null ? Regex.Replace(Regex.Replace(value, "<br>", "\n", RegexOptions.IgnoreCase), "<[^>]*>", "") : value; }
+        }
 
         /// <summary>None keeps the size; Vertical keeps the width and fits the height to the wrapped text.</summary>
         public new LabelAutoSizeMode AutoSizeMode
