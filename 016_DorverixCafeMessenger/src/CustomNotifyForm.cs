@@ -104,6 +104,9 @@ namespace Dorverix.CafeMessenger
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+            // A notice kept on screen gets new texts (the missed-call notice of the next call).
+            foreach (InterLabel label in _labels)
+                label.TextChanged += delegate { Invalidate(); };
             if (UseCloseTimer)
             {
                 _remain = CloseTime;
