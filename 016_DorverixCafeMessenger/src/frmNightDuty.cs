@@ -107,6 +107,8 @@ namespace Dorverix.CafeMessenger
                 MyInfo.Instance.Auth.NightDuty = args.NightDutyActive;
                 string msg = GetStr(MyInfo.Instance.Auth.NightDuty == Auth_NightDuty.NightDuty ? "Sid.Frm_NightDuty_SetCompMsg" : "Sid.Frm_NightDuty_ReleaseCompMsg");
                 XtraMessageBox.Show(this, msg, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                // Under Mono a disabled form ignores Close.
+                Enabled = true;
                 Close();
             }
             else
