@@ -145,11 +145,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// The user's phone leaves the call ({cId}); the call ends when no two phones are left in it
-        /// talking, and a phone that never answered has missed it.
+        /// talking, and a phone that never answered has missed it. With no id (a call the client
+        /// did not place, such as one picked up) the user's phone puts down its call.
         /// </summary>
         private JObject OnHangUp(string userId, JObject request)
         {
-            Call call = CallOf((string)request["cId"]);
+            Party mine = PartyOf(userId);
+            Call call = string.IsNullOrEmpty((string)request["cId"]) && mine != null ? CallOfParty(mine) : CallOf((string)request["cId"]);
             Party party = call.Parties.FirstOrDefault(p => p.UserId == userId);
             if (party == null)
                 throw new Refusal("You are not in this call.");
@@ -606,7 +608,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
         #region Call history
 
         /// <summary>
-        /// Writes the call to the user's history (003 CallData): the other side, when and how long,
+        /// Writes the call to the user's history (003 CallData): the other side, when and how long
+        /// the two talked (from the later of the two phones' answers),
         /// read (0 for a missed call), memo and who answered in the user's place.
         /// </summary>
         private JObject History(Party party, Party other, Call call, int type, Party pickup)
@@ -617,7 +620,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 new JProperty("userName", other.Name), new JProperty("userPosition", other.Position ?? ""),
                 new JProperty("phoneNumber", other.Number), new JProperty("isRead", type == Missed ? 0 : 1),
                 new JProperty("date", party.Since.ToString("yyyyMMddHHmmss")),
-                new JProperty("duration", type == Missed ? "" : (DateTime.Now - party.Since).ToString(@"hh\:mm\:ss")), new JProperty("memo", party.Memo ?? ""),
+                new JProperty("duration", type == Missed ? "" : (other.Answered ? DateTime.Now - new DateTime(Math.Max(party.Since.Ticks, other.Since.Ticks)) : TimeSpan.Zero).ToString(@"hh\:mm\:ss")), new JProperty("memo", party.Memo ?? ""),
                 new JProperty("pickupUserId", pickup == null ? "" : pickup.UserId), new JProperty("pickupUserName", pickup == null ? "" : pickup.Name),
                 new JProperty("pickupUserPosition", pickup == null ? "" : pickup.Position), new JProperty("pickupPhoneNumber", pickup == null ? "" : pickup.Number));
             Calls(party.UserId).Insert(0, record);
