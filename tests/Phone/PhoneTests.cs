@@ -262,6 +262,11 @@ namespace CafeMessenger.Tests.Phone
             Assert.True(pickup.Success);
             Assert.Equal(callId, pickup.CallID);
             Assert.Equal("PARK", Next(missed).PickupId);
+
+            // The program keeps the id of the calls it placed only: a picked-up call is hung up without one.
+            var hungUp = Events<PhoneEventArgs>(h => park.HangUpCompleted += h);
+            park.HangUp(this, string.Empty);
+            Assert.Equal(callId, Next(hungUp).CallID);
         }
 
         [Fact]
