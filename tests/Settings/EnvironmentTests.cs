@@ -24,6 +24,7 @@ namespace CafeMessenger.Tests.Settings
                     Find<NumericUpDown>(form, "numLeaveTime").Value = 17;
                     Find<ComboBox>(form, "cboDoubleClick").SelectedValue = DoubleClickAction.WriteMessage;
                     Find<RadioButton>(form, "rdoNone").Checked = true;
+                    Find<CheckBox>(form, "chkUserToolTip").Checked = true;
                     Find<Button>(form, "btnSave").PerformClick();
                 }
 
@@ -32,6 +33,7 @@ namespace CafeMessenger.Tests.Settings
                 Assert.Equal(17, SystemLoader.Environment.Basic.LeaveTime);
                 Assert.Equal(DoubleClickAction.WriteMessage, SystemLoader.Environment.Basic.DoubleClickAction);
                 Assert.Equal(ChatSaveMode.None, SystemLoader.Environment.Chat.ChatSave);
+                Assert.True(SystemLoader.Environment.Basic.UseUserToolTip);
             }
         }
     }

@@ -411,6 +411,7 @@ namespace Dorverix.CafeMessenger.Data
                     // becomes the default, Chatting.
                     DoubleClickAction = action == DoubleClickAction.ShowContextMenu ? DefaultDoubleClickAction : action;
 
+                    UseUserToolTip = JsonUtil.GetBooleanValue(json["bcUTT"], DefaultUseUserToolTip);
                     UseSilverMode = JsonUtil.GetBooleanValue(json["bcUSM"], DefaultUseSilverMode);
                 }
                 else
