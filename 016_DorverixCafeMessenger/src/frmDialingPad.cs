@@ -29,8 +29,8 @@ namespace Dorverix.CafeMessenger
         private EdgeButton btnBack;
         private TableLayoutPanel tblKeys;
         private Panel pnlBottom;
-        private EdgeButton btnCall;
-        private EdgeButton btnHangUp;
+        private Button btnCall;
+        private Button btnHangUp;
         private EdgeButton btnTransfer;
         private CheckBox chkTopMost;
 
@@ -165,8 +165,8 @@ namespace Dorverix.CafeMessenger
             this.btnBack = new EdgeButton();
             this.tblKeys = new TableLayoutPanel();
             this.pnlBottom = new Panel();
-            this.btnCall = new EdgeButton();
-            this.btnHangUp = new EdgeButton();
+            this.btnCall = new Button();
+            this.btnHangUp = new Button();
             this.btnTransfer = new EdgeButton();
             this.chkTopMost = new CheckBox();
             this.pnlTop.SuspendLayout();
