@@ -146,6 +146,19 @@ namespace Dorverix.CafeMessenger
             }));
         }
 
+        protected override void WndProc(ref Message m)
+        {
+            // A chat shortcut started while the messenger runs (ChatShortcutHandler.SendRequest)
+            // names its user in the request file that the message's wParam numbers.
+            if (m.Msg == 1125)
+            {
+                string userId = ChatShortcutHandler.GetChatUserId((uint)m.WParam.ToInt64());
+                if (!string.IsNullOrEmpty(userId))
+                    ChattingActionHandler.CallCreateChat(this, new string[] { userId });
+            }
+            base.WndProc(ref m);
+        }
+
         private void InternalDispose()
         {
             MyInfo.Instance.StatusChanged -= MyInfoStatusChanged;
