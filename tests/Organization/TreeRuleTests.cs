@@ -153,6 +153,46 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// The buddy list and the contacts are both Personal trees: with the Contacts tab opened
+        /// first, the hidden Buddies page keeps out the contact groups, and shows its own when
+        /// opened.
+        /// </summary>
+        [Fact]
+        public void Pages_TheContactsOpenedFirstLeaveTheBuddyPageItsOwnGroups()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                messenger.LogIn("kim");
+                int added = 0;
+                EventHandler<Dorverix.CafeMessenger.Commands.Events.GroupEventArgs> onAdd = (s, e) => added++;
+                SystemLoader.CafeCommand.GroupInfoChanged += onAdd;
+                SystemLoader.CafeCommand.GroupAdd(this, 3, "Friends", Dorverix.CafeMessenger.Data.GroupType.Personal);
+                SystemLoader.CafeCommand.GroupAdd(this, 2, "Partners", Dorverix.CafeMessenger.Data.GroupType.Personal);
+                Settings.Messenger.Until(() => added == 2);
+                SystemLoader.CafeCommand.GroupInfoChanged -= onAdd;
+
+                using (MainTreePage buddies = MainTreePage.FromMainPageInfo(MainPageInfo.Read(Localizer.GetString("Sid.MainP_Buddy"))))
+                using (MainTreePage contacts = MainTreePage.FromMainPageInfo(MainPageInfo.Read(Localizer.GetString("Sid.MainP_Personal"))))
+                {
+                    foreach (MainTreePage page in new[] { buddies, contacts })
+                    {
+                        IntPtr handle = page.Handle;
+                        page.Visible = false;
+                    }
+                    contacts.PageShow();
+                    Settings.Messenger.Until(() => contacts.Nodes.Count > 0);
+                    Assert.Equal(0, buddies.Nodes.Count);
+
+                    contacts.PageClosed();
+                    buddies.PageShow();
+                    Settings.Messenger.Until(() => buddies.Nodes.Count > 0);
+                    Assert.Equal(new[] { "Friends" }, buddies.Nodes.Cast<TreeNode>().Select(n => n.Name));
+                    Assert.Equal(new[] { "Partners" }, contacts.Nodes.Cast<TreeNode>().Select(n => n.Name));
+                }
+            }
+        }
+
+        /// <summary>
         /// A new group needs a name: OK stays disabled until the name holds more than blanks, and
         /// the dialog does not close as OK without one.
         /// </summary>
