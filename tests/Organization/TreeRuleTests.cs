@@ -193,6 +193,51 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// File > Import Sametime buddy list: the user's buddy list file found, the import, once
+        /// confirmed, empties the buddy list and sends the file to the site manager in a hidden note.
+        /// </summary>
+        [Fact]
+        public void BuddyImport_SendsTheFoundBuddyListFileToTheSiteManager()
+        {
+            Assert.Contains("Sid.Mnu_BuddyImport", Localizer.GetString("Sid.Mnu_Files"));
+            Assert.Equal("buddy_import", (string)JObject.Parse(Localizer.GetString("Sid.Mnu_BuddyImport"))["ac"]);
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                messenger.LogIn("kim");
+                SystemLoader.SiteInfo.Program.ManagerId = "LEE";
+                bool added = false;
+                EventHandler<Dorverix.CafeMessenger.Commands.Events.GroupEventArgs> onAdd = (s, e) => added = true;
+                SystemLoader.CafeCommand.GroupInfoChanged += onAdd;
+                SystemLoader.CafeCommand.GroupAdd(this, 3, "Friends", Dorverix.CafeMessenger.Data.GroupType.Personal);
+                Settings.Messenger.Until(() => added && Dorverix.CafeMessenger.Manager.DataManager.Group.Select("pID = 3").Length == 1);
+                SystemLoader.CafeCommand.GroupInfoChanged -= onAdd;
+                string folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Mauminfo", "XMessenger", "BuddyList");
+                System.IO.Directory.CreateDirectory(folder);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "BuddyList(KIM).bak"), "LEE,PARK");
+
+                var texts = new System.Collections.Generic.List<string>();
+                using (Timer timer = new Timer() { Interval = 100 })
+                {
+                    // The confirmation is answered Yes, the end notice OK.
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (DevExpress.XtraEditors.XtraMessageBoxForm box in Application.OpenForms.OfType<DevExpress.XtraEditors.XtraMessageBoxForm>().ToArray())
+                        {
+                            texts.Add(box.Controls[0].Controls.OfType<Label>().Single().Text);
+                            box.DialogResult = DialogResult.Yes;
+                        }
+                    };
+                    timer.Start();
+                    Dorverix.CafeMessenger.Manager.ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "buddy_import"));
+                    Settings.Messenger.Until(() => texts.Count == 2);
+                }
+                Assert.Equal(new[] { Localizer.GetString("Sid.Frm_BuddyUpload_Confirm"), Localizer.GetString("Sid.Frm_BuddyUpload_Complete") }, texts);
+                Assert.Empty(Dorverix.CafeMessenger.Manager.DataManager.Group.Select("pID = 3"));
+                System.IO.File.Delete(System.IO.Path.Combine(folder, "BuddyList(KIM).bak"));
+            }
+        }
+
+        /// <summary>
         /// A new group needs a name: OK stays disabled until the name holds more than blanks, and
         /// the dialog does not close as OK without one.
         /// </summary>
