@@ -6,6 +6,7 @@ using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Data.DataTables;
+using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Handler;
 using Dorverix.Windows;
 using TreeNode = Dorverix.Windows.Forms.TreeNode;
@@ -234,6 +235,29 @@ namespace CafeMessenger.Tests.Organization
                 Assert.Equal(new[] { Localizer.GetString("Sid.Frm_BuddyUpload_Confirm"), Localizer.GetString("Sid.Frm_BuddyUpload_Complete") }, texts);
                 Assert.Empty(Dorverix.CafeMessenger.Manager.DataManager.Group.Select("pID = 3"));
                 System.IO.File.Delete(System.IO.Path.Combine(folder, "BuddyList(KIM).bak"));
+            }
+        }
+
+        /// <summary>
+        /// The user menu's User details opens the user's card, which closes, and opens again.
+        /// </summary>
+        [Fact]
+        public void UserDetails_OpenTheUsersCardWhichCloses()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                messenger.LogIn("kim");
+                UserInfo lee = new UserInfo() { ID = "LEE", Name = "Lee Jiwon" };
+                for (int i = 0; i < 2; i++)
+                {
+                    Dorverix.CafeMessenger.Manager.ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "user_info", new[] { lee }));
+                    Settings.Messenger.Until(() => Application.OpenForms.OfType<frmUserDetailInfoDragAble>().Any());
+                    frmUserDetailInfoDragAble card = Application.OpenForms.OfType<frmUserDetailInfoDragAble>().Single();
+                    Assert.Equal("LEE", card.OriginUserId);
+                    Assert.Contains("Lee Jiwon", card.Text);
+                    card.Close();
+                    Assert.Empty(Application.OpenForms.OfType<frmUserDetailInfoDragAble>());
+                }
             }
         }
 
