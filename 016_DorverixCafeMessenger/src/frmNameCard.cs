@@ -313,9 +313,9 @@ namespace Dorverix.CafeMessenger
             CoreUtils.PhoneType phoneType = CoreUtils.PhoneType.Number;
             string tel = CoreUtils.ConvertPhoneNumber(this.ToNumber, false, '9', ref phoneType);
             
-            // The recipient must convert to a LocalPhone number of at least 12 characters.
+            // The recipient must convert to a LocalPhone or mobile number of at least 12 characters.
             int minLen = 9 + 3;
-            if (phoneType != CoreUtils.PhoneType.LocalPhone)
+            if (phoneType != CoreUtils.PhoneType.LocalPhone && phoneType != CoreUtils.PhoneType.MobilePhone)
             {
                 msg = "받는 사람 휴대전화 번호를 입력하십시오!";
                 return false;

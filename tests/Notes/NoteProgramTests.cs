@@ -346,9 +346,7 @@ namespace CafeMessenger.Tests.Notes
                 Assert.False(card.IsSmsMode);
                 card.FromName = "Lee Jiwon";
                 card.MobileNumber = "010-1000-0002";
-                // frmNameCard takes a number that CoreUtils.ConvertPhoneNumber(number, false, '9') calls a
-                // LocalPhone; 006's CoreUtils calls a mobile number MobilePhone there.
-                card.ToNumber = "031-555-6666";
+                card.ToNumber = "010-2222-3333";
                 var asked = AnsweringMessageBoxes(DialogResult.No, () =>
                 {
                     Click(Field<Button>(card, "btnSend"));
@@ -360,11 +358,11 @@ namespace CafeMessenger.Tests.Notes
                 ListView history = SmsHistory();
                 Assert.True(PumpUntil(() => history.Items.Count == 1), "not in the SMS history");
                 string[] texts = history.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text).ToArray();
-                Assert.Equal("031-555-6666", texts[2]);
-                // The card as the shape editor draws it, an image.
+                Assert.Equal("010-2222-3333", texts[2]);
+                // The card as the shape editor draws it, an image of the card, which lies whole in the editor.
                 Assert.StartsWith("<![CDATA[", texts[1]);
-                using (Image drawn = Image.FromStream(new MemoryStream(Convert.FromBase64String(texts[1].Substring(9, texts[1].Length - 12)))))
-                    Assert.True(drawn.Width > 0);
+                using (Bitmap drawn = new Bitmap(new MemoryStream(Convert.FromBase64String(texts[1].Substring(9, texts[1].Length - 12)))))
+                    Assert.DoesNotContain(Enumerable.Range(0, drawn.Width * drawn.Height).Select(i => drawn.GetPixel(i % drawn.Width, i / drawn.Width)), pixel => pixel.A < 255);
             }, data => data.authority["nameCard"] = 3);
         }
 
