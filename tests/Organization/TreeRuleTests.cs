@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Handler;
@@ -259,6 +260,35 @@ namespace CafeMessenger.Tests.Organization
                     Assert.Empty(Application.OpenForms.OfType<frmUserDetailInfoDragAble>());
                 }
             }
+        }
+
+        /// <summary>
+        /// Chat shortcut on the desktop: the link starts the messenger with the shortcut option of
+        /// the user, whose request the running messenger takes once (under Mono the message cannot
+        /// reach the other process's window, so the test takes the request).
+        /// </summary>
+        [Fact]
+        public void ChatShortcut_StartsTheMessengerWithARequestForTheUser()
+        {
+            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+            System.IO.Directory.CreateDirectory(desktop);
+            string link = System.IO.Path.Combine(desktop, "Lee Jiwon.lnk");
+            System.IO.File.Delete(link);
+            ChatShortcutHandler.CreateUserShortcut("Lee Jiwon", "LEE");
+            byte[] bytes = System.IO.File.ReadAllBytes(link);
+            string text = System.Text.Encoding.Unicode.GetString(bytes) + System.Text.Encoding.Unicode.GetString(bytes, 1, bytes.Length - 1);
+            string arguments = System.Text.RegularExpressions.Regex.Match(text, "t=SC,i=LEE,p=[0-9a-f]{32}").Value;
+            AutoLoginOption option = (AutoLoginOption)new StartupAction(new[] { arguments }, false).ApplyStartupAction();
+            Assert.Equal(RunOptionType.Shortcut, option.RunType);
+
+            ChatShortcutHandler.SendRequest(option.Id, option.Password);
+            // The request's folder, under the user's documents and named after the program.
+            string folder = (string)typeof(ChatShortcutHandler).GetMethod("GetPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            string request = System.IO.Directory.GetFiles(folder, "chat*.tmp").OrderBy(System.IO.File.GetLastWriteTime).Last();
+            uint wParam = uint.Parse(System.IO.Path.GetFileNameWithoutExtension(request).Split('_')[1]);
+            Assert.Equal("LEE", ChatShortcutHandler.GetChatUserId(wParam));
+            Assert.Equal(string.Empty, ChatShortcutHandler.GetChatUserId(wParam));
+            System.IO.File.Delete(link);
         }
 
         /// <summary>
