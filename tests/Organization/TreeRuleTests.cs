@@ -240,6 +240,27 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// A double-click on a user runs the environment's default action: here the message window
+        /// to them.
+        /// </summary>
+        [Fact]
+        public void DoubleClick_RunsTheDefaultActionOfTheEnvironment()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                // The program folder's blank picture, which the message window's receiver list shows.
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(messenger.Root, "Picture"));
+                System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Picture", "PhotoNone.ucx"), System.IO.Path.Combine(messenger.Root, "Picture", "PhotoNone.ucx"));
+                messenger.LogIn("kim");
+                SystemLoader.Environment.Basic.DoubleClickAction = DoubleClickAction.WriteMessage;
+                UserInfo lee = new UserInfo() { ID = "LEE", Name = "Lee Jiwon" };
+                Dorverix.CafeMessenger.Manager.ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "double_click", new[] { lee }));
+                Settings.Messenger.Until(() => Application.OpenForms.OfType<frmWriteMessage>().Any());
+                Application.OpenForms.OfType<frmWriteMessage>().Single().Close();
+            }
+        }
+
+        /// <summary>
         /// The user menu's User details opens the user's card, which closes, and opens again.
         /// </summary>
         [Fact]
