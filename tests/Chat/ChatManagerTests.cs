@@ -20,6 +20,7 @@ using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Chat
 {
@@ -31,17 +32,6 @@ namespace CafeMessenger.Tests.Chat
     /// </summary>
     public class ChatManagerTests
     {
-        private static bool PumpUntil(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return done();
-        }
-
         /// <summary>
         /// kim makes a room with lee and says three things in it; then lee logs in to the program
         /// and the job runs on lee's side, with kim's CafeCommand still logged in.
@@ -69,44 +59,12 @@ namespace CafeMessenger.Tests.Chat
                 Assert.True(sent.TryTake(out item, 10000));
             }
 
-            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            LogUtil.InitializeManualLog(CoreUtils.RootPath);
-            // Under Mono a logout cannot close the chat windows (their WPF host does not load), so
-            // ChattingActionHandler keeps the last login's ChatManager; it is let go as the logout would.
-            FieldInfo chatManager = typeof(ChattingActionHandler).GetField("_chatManager", BindingFlags.NonPublic | BindingFlags.Static);
-            chatManager.SetValue(null, null);
-            bool loggedIn = false;
-            EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
             try
             {
-                using (SystemLoader loader = new SystemLoader(false))
-                using (Form main = new Form())
-                using (LoginControl login = new LoginControl())
-                {
-                    SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", server.Port.ToString());
-                    main.Controls.Add(login);
-                    IntPtr handle = main.Handle;
-                    DataManager.LoginSuccess += onLogin;
-                    loader.Start();
-                    ActionManager.SetForm(main, new object[] { login });
-                    login.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
-                    Assert.True(PumpUntil(() => loggedIn));
-
-                    job(main, roomId, kim);
-                    try
-                    {
-                        SystemLoader.CafeCommand.CommandClient.Close();
-                    }
-                    catch (TypeLoadException)
-                    {
-                        // The logout closes the chat windows, whose WPF host cannot load under Mono.
-                    }
-                }
+                LoggedIn(server.Port, "lee", main => job(main, roomId, kim));
             }
             finally
             {
-                chatManager.SetValue(null, null);
-                DataManager.LoginSuccess -= onLogin;
                 kim.Close();
                 server.Stop();
             }

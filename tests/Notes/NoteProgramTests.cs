@@ -21,6 +21,7 @@ using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.CafeMessenger.UnifiedBox;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Notes
 {
@@ -30,17 +31,6 @@ namespace CafeMessenger.Tests.Notes
     /// </summary>
     public class NoteProgramTests
     {
-        private static bool PumpUntil(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return done();
-        }
-
         /// <summary>
         /// The next of the notes kim is sent that matches, pumping lee's window messages meanwhile.
         /// </summary>
@@ -107,29 +97,10 @@ namespace CafeMessenger.Tests.Notes
             kim.Login(kim, "kim", "kim1234", "3.2.105", LoginType.Default);
             Assert.True(logins.TryTake(out login, 10000));
 
-            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            LogUtil.InitializeManualLog(CoreUtils.RootPath);
-            FieldInfo chatManager = typeof(ChattingActionHandler).GetField("_chatManager", BindingFlags.NonPublic | BindingFlags.Static);
-            chatManager.SetValue(null, null);
-            bool loggedIn = false;
-            EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
             try
             {
-                using (SystemLoader loader = new SystemLoader(false))
-                using (Form main = new Form())
-                using (LoginControl lee = new LoginControl())
+                LoggedIn(server.Port, "lee", main =>
                 {
-                    SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", server.Port.ToString());
-                    main.Controls.Add(lee);
-                    IntPtr handle = main.Handle;
-                    DataManager.LoginSuccess += onLogin;
-                    loader.Start();
-                    ActionManager.SetForm(main, new object[] { lee });
-                    // ActionManager joins its handlers to the command of the first loader only.
-                    JoinToThisCommand(typeof(NotifyActionHandler), "NotifyMessage");
-                    JoinToThisCommand(typeof(MessengerActionHandler), "GetDetailMessageCompleted");
-                    lee.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
-                    Assert.True(PumpUntil(() => loggedIn));
                     try
                     {
                         job(main, kim, notes);
@@ -138,14 +109,16 @@ namespace CafeMessenger.Tests.Notes
                     {
                         foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != main).ToArray())
                             form.Close();
-                        SystemLoader.CafeCommand.CommandClient.Close();
                     }
-                }
+                }, () =>
+                {
+                    // ActionManager joins its handlers to the command of the first loader only.
+                    JoinToThisCommand(typeof(NotifyActionHandler), "NotifyMessage");
+                    JoinToThisCommand(typeof(MessengerActionHandler), "GetDetailMessageCompleted");
+                });
             }
             finally
             {
-                chatManager.SetValue(null, null);
-                DataManager.LoginSuccess -= onLogin;
                 kim.Close();
                 server.Stop();
             }

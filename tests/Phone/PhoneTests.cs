@@ -22,6 +22,7 @@ using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
 using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Phone
 {
@@ -470,58 +471,15 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("PARK", Next(missed).PickupId);
         }
 
-        private static bool PumpUntil(Func<bool> done)
-        {
-            for (DateTime end = DateTime.Now + Wait; DateTime.Now < end; Thread.Sleep(20))
-            {
-                Application.DoEvents();
-                if (done())
-                    return true;
-            }
-            return false;
-        }
-
         /// <summary>
         /// The program logged in as kim, its action handlers joined to its form, as FormsTests logs it in.
         /// </summary>
-        private void RunProgram(Action<Form> job)
-        {
-            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            LogUtil.InitializeManualLog(CoreUtils.RootPath);
-            using (SystemLoader loader = new SystemLoader(false))
-            using (Form main = new Form())
-            using (LoginControl login = new LoginControl())
-            {
-                SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", _server.Port.ToString());
-                main.Controls.Add(login);
-                IntPtr handle = main.Handle;
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DataManager).TypeHandle);
-                loader.Start();
-                ActionManager.SetForm(main, new object[] { login });
-                bool loggedIn = false;
-                EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
-                DataManager.LoginSuccess += onLogin;
-                login.ExtrenalLoginRequest("kim", "kim1234", LoginType.Default);
-                Assert.True(PumpUntil(() => loggedIn));
-                DataManager.LoginSuccess -= onLogin;
-                job(main);
-                try
-                {
-                    SystemLoader.CafeCommand.CommandClient.Close();
-                }
-                catch (TypeLoadException)
-                {
-                    // The disconnect logs out, which closes the chat windows; under Mono their WPF host cannot load.
-                }
-            }
-        }
-
         [Fact]
         public void UserMenu_DialsTheChosenColleaguesMobile_AndAddsAnotherByConferenceCall()
         {
             CafeCommand jung = LogIn("jung");
             var mcids = Events<McidEventArgs>(h => jung.McidNotify += h);
-            RunProgram(main =>
+            LoggedIn(_server.Port, "kim", main =>
             {
                 var dialled = Events<PhoneEventArgs>(h => SystemLoader.CafeCommand.PhoneCallCompleted += h);
                 UserTable users = new UserTable();

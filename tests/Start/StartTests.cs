@@ -37,51 +37,22 @@ namespace CafeMessenger.Tests.Start
             return server;
         }
 
-        private static bool PumpUntil(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return done();
-        }
-
         [Fact]
         public void Login_ThroughLoginControl_ShowsMyInfoFromTheServer()
         {
             MessengerServer server = StartServer();
-            CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            LogUtil.InitializeManualLog(CoreUtils.RootPath);
-            bool loggedIn = false;
-            EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
             try
             {
-                using (SystemLoader loader = new SystemLoader(false))
-                using (Form main = new Form())
-                using (LoginControl login = new LoginControl())
+                ProgramRun.LoggedIn(server.Port, "kim", main =>
                 {
-                    SystemLoader.SiteInfo.Server.SetCafe("127.0.0.1", server.Port.ToString());
-                    main.Controls.Add(login);
-                    IntPtr handle = main.Handle;
-                    DataManager.LoginSuccess += onLogin;
-                    loader.Start();
-                    ActionManager.SetForm(main, new object[] { login });
-
-                    login.ExtrenalLoginRequest("kim", "kim1234", LoginType.Default);
-
-                    Assert.True(PumpUntil(() => loggedIn));
                     Assert.Equal("KIM", MyInfo.Instance.ID);
                     Assert.Equal("Kim Minsu", MyInfo.Instance.Name);
                     Assert.Equal(StatusType.OnLine, MyInfo.Instance.Status);
                     Assert.True(MyInfo.Instance.Auth.Organization);
-                    SystemLoader.CafeCommand.CommandClient.Close();
-                }
+                });
             }
             finally
             {
-                DataManager.LoginSuccess -= onLogin;
                 server.Stop();
             }
         }
