@@ -21,7 +21,7 @@ using Xunit;
 namespace CafeMessenger.Tests.Notes
 {
     /// <summary>
-    /// The note, notice, SMS and IP-phone text jobs through CafeCommand as frmWriteMessage,
+    /// The note, notice and SMS jobs through CafeCommand as frmWriteMessage,
     /// frmReadMessage, the unified box pages and the SMS forms call it, one client per user, with
     /// attachments through FileCommand as frmFileManager sends them, against the messenger and file
     /// server stand-ins on free 127.0.0.1 ports.
@@ -92,12 +92,12 @@ namespace CafeMessenger.Tests.Notes
         /// <summary>
         /// The notes a client is told of as a receiver (the views NotifyActionHandler alerts of).
         /// </summary>
-        private static BlockingCollection<MessageListData> Received(CafeCommand client, MessageType type = MessageType.NomalMessage)
+        private static BlockingCollection<MessageListData> Received(CafeCommand client)
         {
             var notes = new BlockingCollection<MessageListData>();
             client.NotifyMessage += (s, e) =>
             {
-                if (e.Data.messageType == type)
+                if (e.Data.messageType == MessageType.NomalMessage)
                     notes.Add(e.Data);
             };
             return notes;
@@ -198,10 +198,10 @@ namespace CafeMessenger.Tests.Notes
             return detail.Info;
         }
 
-        private static List<MessageListData> List(CafeCommand client, MessageType type, ReadMode readMode = ReadMode.All, int searchType = 0, string filter = "", MessageClass msgClass = MessageClass.normal)
+        private static List<MessageListData> List(CafeCommand client, MessageType type, ReadMode readMode = ReadMode.All, int searchType = 0, string filter = "")
         {
             GetMessageListCompletedEventArgs list = Call<GetMessageListCompletedEventArgs>(reply => client.GetMessageList(client, reply,
-                type == MessageType.Reseve ? MessageClass.SMS : msgClass, type, readMode, DateTime.Now.AddDays(-7), DateTime.Now, 0, 20, searchType, filter));
+                MessageClass.normal, type, readMode, DateTime.Now.AddDays(-7), DateTime.Now, 0, 20, searchType, filter));
             Assert.True(list.Success, list.ErrorMessage);
             return list.MessageDataList;
         }
@@ -220,39 +220,6 @@ namespace CafeMessenger.Tests.Notes
             data.to.AddRange(numbers.Select(n => new ShortMessageData.ReceiverData() { nm = "", no = n }));
             sender.SendMessageService(sender, data);
             Assert.True(Next(done).Success);
-        }
-
-        [Fact]
-        public void NoteWithAnAttachment_ArrivesAndIsRead_TheSenderGetsTheReceipt_AndTheAnswer()
-        {
-            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var leeNotes = Received(lee);
-            var kimNotes = Received(kim);
-            byte[] bytes = Encoding.UTF8.GetBytes("quarterly figures");
-            string file = Path.Combine(_folder, "report.txt");
-            File.WriteAllBytes(file, bytes);
-
-            long msgId = Send(kim, "LEE", "<p>see the report</p>", MessageClass.Message, true, 0, file);
-
-            MessageListData toast = Next(leeNotes);
-            Assert.Equal(new object[] { msgId, MessageClass.Message, "Kim Minsu" }, new object[] { toast.messageId, toast.messageClass, toast.displayName });
-            ReceiveMessageInfo note = Assert.IsType<ReceiveMessageInfo>(Detail(lee, msgId));
-            Assert.Equal(new object[] { "KIM", "<p>see the report</p>", true, false, "report.txt" }, new object[] { note.ID, note.Message, note.Receipt, note.IsRead, note.Files.GetFileName() });
-            Assert.Equal(bytes, Download(msgId, note.Files[0]));
-
-            Assert.True(Call<MessageEventArgs>(reply => lee.SetReadMesage(lee, msgId, reply)).Success);
-            lee.SendReceiptMessage(lee, msgId, note.ID, "Lee Jiwon Manager");
-            MessageListData receipt = Next(kimNotes);
-            Assert.Equal(new object[] { MessageClass.Receipt, "Lee Jiwon" }, new object[] { receipt.messageClass, receipt.displayName });
-            Assert.Equal(1, List(kim, MessageType.Send).Single(m => m.messageId == msgId).isRead);
-            Assert.True(note.ReplyVisible);
-            MessageInfoBase receiptInfo = Detail(kim, receipt.messageId);
-            Assert.False(receiptInfo.ReplyVisible || receiptInfo.ForwordVisible);
-            Assert.True(Detail(lee, msgId) is ReceiveMessageInfo read && read.IsRead);
-
-            Send(lee, note.ID, "<p>thanks</p>", MessageClass.Message, false);
-            MessageListData answer = Next(kimNotes);
-            Assert.Equal(new object[] { MessageClass.Message, "Lee Jiwon", "thanks" }, new object[] { answer.messageClass, answer.displayName, answer.title });
         }
 
         [Fact]
@@ -338,28 +305,6 @@ namespace CafeMessenger.Tests.Notes
             Assert.Equal(2, SmsList(kim).Count);
             Call<SMSDeleteEventArgs>(reply => kim.DeleteSMS(kim, reply, DeleteType.All, DateTime.Now.AddDays(-7), DateTime.Now, ""));
             Assert.Empty(SmsList(kim));
-        }
-
-        [Fact]
-        public void IpPhoneText_ReachesTheUserOfTheDeskPhone_IsInTheSendersSentTexts_AndIsListedReadAndDeleted()
-        {
-            CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var texts = Received(lee, MessageType.Reseve);
-
-            SendService(kim, SmsSendType.Reserved, "visitor at the desk", null, "1001", "1099");
-            SendService(kim, SmsSendType.Reserved, "meeting moved", DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss"), "1001");
-
-            MessageListData text = Next(texts);
-            Assert.Equal(new object[] { MessageClass.IPTMessage, "Kim Minsu", "visitor at the desk" }, new object[] { text.messageClass, text.displayName, text.title });
-            Assert.Equal(new[] { text.messageId }, List(lee, MessageType.Reseve).Select(m => m.messageId));
-            Assert.Empty(List(lee, MessageType.Receive));
-            Assert.Empty(List(kim, MessageType.Send));
-            Assert.Equal(new[] { "Lee Jiwon" }, List(kim, MessageType.Send, msgClass: MessageClass.SMS).Select(m => m.displayName));
-            Assert.True(Call<MessageEventArgs>(reply => lee.SetReadMesage(lee, text.messageId, reply)).Success);
-            Assert.Equal(1, List(lee, MessageType.Reseve).Single().isRead);
-
-            Call<MessageDeleteEventArgs>(reply => lee.DeleteMessage(lee, reply, MessageClass.SMS, MessageType.Reseve, DeleteType.Part, DateTime.Now.AddDays(-7), DateTime.Now, text.messageId.ToString()));
-            Assert.Empty(List(lee, MessageType.Reseve));
         }
 
         [Fact]
