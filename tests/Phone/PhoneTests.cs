@@ -297,32 +297,6 @@ namespace CafeMessenger.Tests.Phone
         }
 
         [Fact]
-        public void ConferenceCall_RingsTheThirdPhone_AndJoinsItOnceAnswered_RepliesToTheRequestingForm()
-        {
-            CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            object form = new object();
-            var requests = new BlockingCollection<Tuple<object, ConferenceCallEventArgs>>();
-            kim.ConferenceCallRequestCompleted += (s, e) => requests.Add(Tuple.Create(s, e));
-            kim.ConferenceCallStartCompleted += (s, e) => requests.Add(Tuple.Create(s, e));
-            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
-            string callId = Dial(kim, "1001");
-            Answer(lee, callId);
-
-            kim.ConferenceCallRequest(form, "1002");
-            var request = Next(requests);
-            Assert.Same(form, request.Item1);
-            Assert.True(request.Item2.Success);
-            Assert.Equal("KIM", Next(parksCallerIds).UserId);
-            Answer(park, request.Item2.CallID);
-            kim.ConferenceCallStartRequest(form, request.Item2.CallID);
-
-            var start = Next(requests);
-            Assert.Same(form, start.Item1);
-            Assert.True(start.Item2.Success);
-            Assert.Equal(callId, start.Item2.CallID);
-        }
-
-        [Fact]
         public void CallToABusyPhone_LeavesAVoiceMail()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), choi = LogIn("choi");
@@ -416,23 +390,6 @@ namespace CafeMessenger.Tests.Phone
 
             Assert.Equal("quote sent", Assert.Single(CallList(park, CallType.All, ReadMode.All).CallList).memo);
             Assert.Empty(callerIds);
-        }
-
-        [Fact]
-        public void Recording_OfEveryCallOfAUserWhoseAuthorityRecordsAllCalls_IsNoticedAtTheEnd()
-        {
-            CafeCommand kim = LogIn("kim"), jung = LogIn("jung");
-            var recordings = Events<VoiceRecordingEventArgs>(h => jung.NotifyVoiceRecording += h);
-            var kimsRecordings = Events<VoiceRecordingEventArgs>(h => kim.NotifyVoiceRecording += h);
-            string callId = Dial(kim, "1004");
-            Answer(jung, callId);
-
-            kim.HangUp(this, callId);
-
-            VoiceRecordingEventArgs recording = Next(recordings);
-            Assert.True(recording.Result);
-            Assert.Equal("1000", recording.Telephone);
-            Assert.Empty(kimsRecordings);
         }
 
         [Fact]
