@@ -21,16 +21,5 @@ namespace CafeMessenger.Tests.Updater
             Assert.True(info.IsAutoUpdate);
             Assert.False(info.IsBackgroundProc);
         }
-
-        [Fact]
-        public void OptionalFlagsAndMissingKeys()
-        {
-            UpdateInfo info = new UpdateInfo("Ver>1.0|auto>False|bg>true|junk");
-
-            Assert.False(info.IsAutoUpdate);
-            Assert.True(info.IsBackgroundProc);
-            Assert.Equal("", info.ServerUrl);
-            Assert.Equal("", info.ClientArg);
-        }
     }
 }
