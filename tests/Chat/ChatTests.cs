@@ -1,18 +1,13 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Commands.Events.Chat;
-using Dorverix.CafeMessenger.Core.Data;
-using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Chat;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
 
 namespace CafeMessenger.Tests.Chat
@@ -21,58 +16,8 @@ namespace CafeMessenger.Tests.Chat
     /// The chat history through CafeCommand, as ChattingActionHandler calls it, with two clients
     /// logged in as different users against the messenger server stand-in; a room's member rules.
     /// </summary>
-    public class ChatTests : IDisposable
+    public class ChatTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-        private readonly MessengerServer _server;
-        private readonly List<CafeCommand> _clients = new List<CafeCommand>();
-
-        public ChatTests()
-        {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-        }
-
-        public void Dispose()
-        {
-            _clients.ForEach(c => c.Close());
-            _server.Stop();
-        }
-
-        private CafeCommand LogIn(string id)
-        {
-            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
-            command.SetClient(client);
-            client.Start();
-            _clients.Add(command);
-            var success = On<LoginEventArgs>(h => command.LoginSuccess += h);
-            command.Login(this, id, id + "1234", "3.2.105", LoginType.Default);
-            Next(success);
-            return command;
-        }
-
-        private static BlockingCollection<T> On<T>(Action<EventHandler<T>> subscribe)
-        {
-            var events = new BlockingCollection<T>();
-            subscribe((s, e) => events.Add(e));
-            return events;
-        }
-
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no event from the server");
-            return item;
-        }
-
-        private static T Call<T>(Action<Action<T>> request)
-        {
-            var replies = new BlockingCollection<T>();
-            request(replies.Add);
-            return Next(replies);
-        }
-
         private static ChatRoomDetailData CreateRoom(CafeCommand owner, params string[] userIds)
         {
             var created = On<ChatRoomInfoEventArgs>(h => owner.CreateChatRoomCompleted += h);

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Data;
-using System.IO;
 using System.Linq;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
-using Dorverix.CafeMessenger.Core.Data;
-using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.Net.Json;
 using Xunit;
 
@@ -20,49 +16,8 @@ namespace CafeMessenger.Tests.ClientCore
     /// CafeCommand over a NetworkClient, as SystemLoader joins them, against the messenger server
     /// stand-in on a free 127.0.0.1 port with its own data file.
     /// </summary>
-    public class CafeCommandTests : IDisposable
+    public class CafeCommandTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-        private readonly MessengerServer _server;
-
-        public CafeCommandTests()
-        {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-        }
-
-        public void Dispose()
-        {
-            _server.Stop();
-        }
-
-        private CafeCommand Connect()
-        {
-            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
-            command.SetClient(client);
-            client.Start();
-            Assert.True(client.IsConnected);
-            return command;
-        }
-
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no event from the server");
-            return item;
-        }
-
-        private CafeCommand LogIn(string id, string password)
-        {
-            CafeCommand command = Connect();
-            var success = new BlockingCollection<LoginEventArgs>();
-            command.LoginSuccess += (s, e) => success.Add(e);
-            command.Login(this, id, password, "3.2.105", LoginType.Default);
-            Next(success);
-            return command;
-        }
-
         [Fact]
         public void Login_RightPassword_GivesTheUsersInfoAndAuthority()
         {
@@ -102,7 +57,7 @@ namespace CafeMessenger.Tests.ClientCore
         [Fact]
         public void Login_SameIdTwice_TheSecondGetsLoginDuplicate()
         {
-            CafeCommand first = LogIn("park", "park1234");
+            CafeCommand first = LogIn("park");
             CafeCommand second = Connect();
             var duplicate = new BlockingCollection<LoginEventArgs>();
             second.LoginDuplicate += (s, e) => duplicate.Add(e);
@@ -117,11 +72,11 @@ namespace CafeMessenger.Tests.ClientCore
         [Fact]
         public void Login_OfAnotherUser_ReachesTheLoggedInClientAsAStatusChange()
         {
-            CafeCommand first = LogIn("kim", "kim1234");
+            CafeCommand first = LogIn("kim");
             var changes = new BlockingCollection<StatusEventArgs>();
             first.StatusChanged += (s, e) => changes.Add(e);
 
-            CafeCommand second = LogIn("choi", "choi1234");
+            CafeCommand second = LogIn("choi");
 
             StatusEventArgs change = Next(changes);
             Assert.Equal("CHOI", change.UserId);
@@ -134,7 +89,7 @@ namespace CafeMessenger.Tests.ClientCore
         [Fact]
         public void GetUserList_FillsTheGroupsSubGroupsAndMembersWithPresence()
         {
-            CafeCommand command = LogIn("jung", "jung1234");
+            CafeCommand command = LogIn("jung");
             var lists = new BlockingCollection<DataTableEventArgs>();
             command.UserListRecevied += (s, e) => lists.Add(e);
 

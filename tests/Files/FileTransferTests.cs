@@ -8,7 +8,6 @@ using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data.FileInfo;
-using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.CafeMessenger.Net;
 using Xunit;
 
@@ -19,39 +18,28 @@ namespace CafeMessenger.Tests.Files
     /// NetworkManager keyed by the file's UniqueId, as SystemLoader and frmFileManager join them,
     /// against the messenger and file server stand-ins on free 127.0.0.1 ports.
     /// </summary>
-    public class FileTransferTests : IDisposable
+    public class FileTransferTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
-        private readonly MessengerServer _server;
         private readonly NetworkManager _networkManager = new NetworkManager(new TinyServerInfo(), null);
         private readonly FileCommand _fileManagerCommand = new FileCommand() { Name = "File Manager" };
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "FileTransferTests-" + Guid.NewGuid().ToString("N"));
 
         public FileTransferTests()
         {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-            _server.Files.Start(0);
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
+            Server.Files.Start(0);
+            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", Server.Port));
             _fileManagerCommand.SetClient(client);
             client.Start();
             Assert.True(client.IsConnected);
             Directory.CreateDirectory(_folder);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _fileManagerCommand.Close();
             _networkManager.Dispose();
-            _server.Stop();
+            base.Dispose();
             Directory.Delete(_folder, true);
-        }
-
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no answer from the stand-ins");
-            return item;
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.JsonSerializableData;
-using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.CafeMessenger.Net;
 using Xunit;
 
@@ -26,67 +25,27 @@ namespace CafeMessenger.Tests.Notes
     /// attachments through FileCommand as frmFileManager sends them, against the messenger and file
     /// server stand-ins on free 127.0.0.1 ports.
     /// </summary>
-    public class NotesTests : IDisposable
+    public class NotesTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-        private readonly MessengerServer _server;
-        private readonly List<CafeCommand> _clients = new List<CafeCommand>();
         private readonly NetworkManager _networkManager = new NetworkManager(new TinyServerInfo(), null);
         private readonly FileCommand _fileManagerCommand = new FileCommand() { Name = "File Manager" };
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "NotesTests-" + Guid.NewGuid().ToString("N"));
 
         public NotesTests()
         {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-            _server.Files.Start(0);
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
+            Server.Files.Start(0);
+            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", Server.Port));
             _fileManagerCommand.SetClient(client);
             client.Start();
             Directory.CreateDirectory(_folder);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            _clients.ForEach(c => c.Close());
             _fileManagerCommand.Close();
             _networkManager.Dispose();
-            _server.Stop();
+            base.Dispose();
             Directory.Delete(_folder, true);
-        }
-
-        private CafeCommand LogIn(string id)
-        {
-            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
-            command.SetClient(client);
-            client.Start();
-            _clients.Add(command);
-            var success = On<LoginEventArgs>(h => command.LoginSuccess += h);
-            command.Login(this, id, id + "1234", "3.2.105", LoginType.Default);
-            Next(success);
-            return command;
-        }
-
-        private static BlockingCollection<T> On<T>(Action<EventHandler<T>> subscribe)
-        {
-            var events = new BlockingCollection<T>();
-            subscribe((s, e) => events.Add(e));
-            return events;
-        }
-
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no event from the server");
-            return item;
-        }
-
-        private static T Call<T>(Action<Action<T>> request)
-        {
-            var replies = new BlockingCollection<T>();
-            request(replies.Add);
-            return Next(replies);
         }
 
         /// <summary>

@@ -8,14 +8,12 @@ using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Data.Info;
-using Dorverix.CafeMessenger.MessengerServer;
 using Dorverix.Windows.Forms;
 using Xunit;
 
@@ -25,50 +23,10 @@ namespace CafeMessenger.Tests.Organization
     /// The organisation, buddy list and contacts jobs through CafeCommand over a NetworkClient, as
     /// SystemLoader joins them, against the messenger server stand-in on a free 127.0.0.1 port.
     /// </summary>
-    public class OrganizationTests : IDisposable
+    public class OrganizationTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
         // The root of the buddy list (MessengerActionHandler's MyChat root, GroupType.Personal).
         private const int Root = 3;
-        private readonly MessengerServer _server;
-        private readonly List<CafeCommand> _clients = new List<CafeCommand>();
-
-        public OrganizationTests()
-        {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-        }
-
-        public void Dispose()
-        {
-            _clients.ForEach(c => c.Close());
-            _server.Stop();
-        }
-
-        private CafeCommand LogIn(string id, Action<CafeCommand> beforeLogin = null)
-        {
-            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
-            command.SetClient(client);
-            client.Start();
-            _clients.Add(command);
-            beforeLogin?.Invoke(command);
-            Assert.True(Next<LoginEventArgs>(h => command.LoginSuccess += h, () => command.Login(this, id, id + "1234", "3.2.105", LoginType.Default)).Success);
-            return command;
-        }
-
-        /// <summary>
-        /// Sends and waits for the first event of the handler it subscribes.
-        /// </summary>
-        private static T Next<T>(Action<EventHandler<T>> subscribe, Action send)
-        {
-            BlockingCollection<T> events = new BlockingCollection<T>();
-            subscribe((s, e) => events.Add(e));
-            send();
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no event from the server");
-            return item;
-        }
 
         /// <summary>
         /// The groups and users of a group, as the trees ask for them.

@@ -12,15 +12,12 @@ using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Commands;
-using Dorverix.CafeMessenger.Core.Data;
-using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.DataTables;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
-using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
 using static CafeMessenger.Tests.ProgramRun;
 
@@ -32,61 +29,14 @@ namespace CafeMessenger.Tests.Phone
     /// are their extensions: kim 1000, lee 1001, park 1002 (lee and park share a group), choi 1003,
     /// jung 1004 (a counsellor, whose calls are all recorded).
     /// </summary>
-    public class PhoneTests : IDisposable
+    public class PhoneTests : ServerRun
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-        private readonly MessengerServer _server;
-
-        public PhoneTests()
-        {
-            _server = new MessengerServer(MessengerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE)));
-            _server.Start(0);
-        }
-
-        public void Dispose()
-        {
-            _server.Stop();
-        }
-
-        private CafeCommand LogIn(string id)
-        {
-            LoginEventArgs login;
-            return LogIn(id, out login);
-        }
-
-        private CafeCommand LogIn(string id, out LoginEventArgs login)
-        {
-            CafeCommand command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-            NetworkClient client = new NetworkClient("UCA", new IpInfo("127.0.0.1", _server.Port));
-            command.SetClient(client);
-            client.Start();
-            var logins = Events<LoginEventArgs>(h => command.LoginSuccess += h);
-            command.Login(this, id, id + "1234", "3.2.105", LoginType.Default);
-            login = Next(logins);
-            Assert.True(login.Success);
-            return command;
-        }
-
-        private static BlockingCollection<T> Events<T>(Action<EventHandler<T>> subscribe)
-        {
-            var events = new BlockingCollection<T>();
-            subscribe((s, e) => events.Add(e));
-            return events;
-        }
-
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, Wait), "no event from the server");
-            return item;
-        }
-
         /// <summary>
         /// Dials the number from the caller's desk phone; the call's id.
         /// </summary>
         private string Dial(CafeCommand caller, string number)
         {
-            var dialled = Events<PhoneEventArgs>(h => caller.PhoneCallCompleted += h);
+            var dialled = On<PhoneEventArgs>(h => caller.PhoneCallCompleted += h);
             caller.PhoneCall(this, number);
             PhoneEventArgs call = Next(dialled);
             Assert.True(call.Success, call.ErrorMessage);
@@ -95,7 +45,7 @@ namespace CafeMessenger.Tests.Phone
 
         private void Answer(CafeCommand called, string callId)
         {
-            var answered = Events<PhoneEventArgs>(h => called.AnswerCallCompleted += h);
+            var answered = On<PhoneEventArgs>(h => called.AnswerCallCompleted += h);
             called.AnswerCall(this, callId);
             Assert.True(Next(answered).Success);
         }
@@ -111,8 +61,8 @@ namespace CafeMessenger.Tests.Phone
         public void Dial_RingsTheCalledDeskPhone_AndItsUserGetsTheCallersId()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var callerIds = Events<CallerIdEventArgs>(h => lee.NotifyCallerId += h);
-            var phones = Events<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
+            var callerIds = On<CallerIdEventArgs>(h => lee.NotifyCallerId += h);
+            var phones = On<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
 
             Assert.False(string.IsNullOrEmpty(Dial(kim, "1001")));
 
@@ -131,8 +81,8 @@ namespace CafeMessenger.Tests.Phone
         public void HangUp_BeforeTheAnswer_GivesTheCalledUserAMissedCall()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
-            var hungUp = Events<PhoneEventArgs>(h => kim.HangUpCompleted += h);
+            var missed = On<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            var hungUp = On<PhoneEventArgs>(h => kim.HangUpCompleted += h);
 
             kim.HangUp(this, Dial(kim, "1001"));
 
@@ -149,7 +99,7 @@ namespace CafeMessenger.Tests.Phone
         public void CallHistory_ShowsTheCallToBothUsers_WithTheMemoSet_AndReadMarksTheMissedCallsRead()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            var missed = On<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
             string callId = Dial(kim, "1001");
             kim.HangUp(this, callId);
             Next(missed);
@@ -163,7 +113,7 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("Kim Minsu", missedCall.userName);
             Assert.Equal(0, missedCall.isRead);
 
-            var memos = Events<CommandEventArgs>(h => lee.CallMemoModifyCompleted += h);
+            var memos = On<CommandEventArgs>(h => lee.CallMemoModifyCompleted += h);
             lee.SetCallMemo(this, callId, "call back after lunch");
             CallMemoModifyEventArgs memo = Assert.IsType<CallMemoModifyEventArgs>(Next(memos));
             Assert.Equal(missedCall.callSeq, memo.CallSeq);
@@ -172,7 +122,7 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("", Assert.Single(CallList(kim, CallType.All, ReadMode.All).CallList).memo);
 
             var reads = new BlockingCollection<CallEventArgs>();
-            var readEvents = Events<CallEventArgs>(h => lee.SetReadMissedCallCompleted += h);
+            var readEvents = On<CallEventArgs>(h => lee.SetReadMissedCallCompleted += h);
             lee.SetReadMissedCall(this, reads.Add, 1, 0);
             Assert.True(Next(reads).IsAll);
             Assert.True(Next(readEvents).IsAll);
@@ -183,9 +133,9 @@ namespace CafeMessenger.Tests.Phone
         public void CallForwarding_IsSetAndReadBack_AndSendsTheCallsOn()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            var set = Events<PhoneEventArgs>(h => lee.SetCallForwardingCompleted += h);
-            var info = Events<PhoneEventArgs>(h => lee.GetCallForwardingInfoCompleted += h);
-            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            var set = On<PhoneEventArgs>(h => lee.SetCallForwardingCompleted += h);
+            var info = On<PhoneEventArgs>(h => lee.GetCallForwardingInfoCompleted += h);
+            var parksCallerIds = On<CallerIdEventArgs>(h => park.NotifyCallerId += h);
 
             lee.SetCallForwarding(this, true, "1002");
             Assert.True(Next(set).IsActive);
@@ -207,8 +157,8 @@ namespace CafeMessenger.Tests.Phone
         public void NightDuty_IsSet_AndTheNextLoginReadsItBack()
         {
             CafeCommand choi = LogIn("choi");
-            var nightDuty = Events<NightDutyEventArgs>(h => choi.NightDutySetCompleted += h);
-            var logouts = Events<EventArgs>(h => choi.Logouted += (s, e) => h(s, e));
+            var nightDuty = On<NightDutyEventArgs>(h => choi.NightDutySetCompleted += h);
+            var logouts = On<EventArgs>(h => choi.Logouted += (s, e) => h(s, e));
 
             choi.SetNightDuty(this, Auth_NightDuty.NightDuty, "on the phone until 22:00");
             NightDutyEventArgs set = Next(nightDuty);
@@ -217,9 +167,9 @@ namespace CafeMessenger.Tests.Phone
             choi.Logout(this);
             Next(logouts);
 
-            LoginEventArgs login;
-            LogIn("choi", out login);
-            MyInfo.Instance.SetData(login.Data);
+            BlockingCollection<LoginEventArgs> login = null;
+            LogIn("choi", c => login = On<LoginEventArgs>(h => c.LoginSuccess += h));
+            MyInfo.Instance.SetData(Next(login).Data);
             Assert.Equal(Auth_NightDuty.NightDuty, MyInfo.Instance.Auth.NightDuty);
         }
 
@@ -227,8 +177,8 @@ namespace CafeMessenger.Tests.Phone
         public void Audit_IsSwitchedOn_AndTheNextLoginOffersToSwitchItOff()
         {
             CafeCommand jung = LogIn("jung");
-            var audits = Events<PhoneEventArgs>(h => jung.SetAuditCompleted += h);
-            var logouts = Events<EventArgs>(h => jung.Logouted += (s, e) => h(s, e));
+            var audits = On<PhoneEventArgs>(h => jung.SetAuditCompleted += h);
+            var logouts = On<EventArgs>(h => jung.Logouted += (s, e) => h(s, e));
 
             jung.SetAudit(this, true);
             PhoneEventArgs audit = Next(audits);
@@ -237,9 +187,9 @@ namespace CafeMessenger.Tests.Phone
             jung.Logout(this);
             Next(logouts);
 
-            LoginEventArgs login;
-            LogIn("jung", out login);
-            MyInfo.Instance.SetData(login.Data);
+            BlockingCollection<LoginEventArgs> login = null;
+            LogIn("jung", c => login = On<LoginEventArgs>(h => c.LoginSuccess += h));
+            MyInfo.Instance.SetData(Next(login).Data);
             Assert.Equal(Auth_Audit.Block, MyInfo.Instance.Auth.Audit);
         }
 
@@ -247,9 +197,9 @@ namespace CafeMessenger.Tests.Phone
         public void Pickup_ListsTheCallRingingInTheGroup_AndAnswersIt()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            var lists = Events<DataTableEventArgs>(h => park.PickupListRecevied += h);
-            var picked = Events<PhoneEventArgs>(h => park.CallPickupCompleted += h);
-            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            var lists = On<DataTableEventArgs>(h => park.PickupListRecevied += h);
+            var picked = On<PhoneEventArgs>(h => park.CallPickupCompleted += h);
+            var missed = On<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
             string callId = Dial(kim, "1001");
 
             park.GetCallPickupList(this);
@@ -265,7 +215,7 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal("PARK", Next(missed).PickupId);
 
             // The program keeps the id of the calls it placed only: a picked-up call is hung up without one.
-            var hungUp = Events<PhoneEventArgs>(h => park.HangUpCompleted += h);
+            var hungUp = On<PhoneEventArgs>(h => park.HangUpCompleted += h);
             park.HangUp(this, string.Empty);
             Assert.Equal(callId, Next(hungUp).CallID);
         }
@@ -274,7 +224,7 @@ namespace CafeMessenger.Tests.Phone
         public void Pickup_WithNothingRinging_GivesTheEmptyList()
         {
             CafeCommand park = LogIn("park");
-            var empty = Events<EventArgs>(h => park.PickupListEmptyReceived += (s, e) => h(s, e));
+            var empty = On<EventArgs>(h => park.PickupListEmptyReceived += (s, e) => h(s, e));
 
             park.GetCallPickupList(this);
 
@@ -285,8 +235,8 @@ namespace CafeMessenger.Tests.Phone
         public void Transfer_HandsTheAnsweredCallOnToAColleague()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
-            var transfers = Events<PhoneEventArgs>(h => lee.SetCallTransferCompleted += h);
+            var parksCallerIds = On<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            var transfers = On<PhoneEventArgs>(h => lee.SetCallTransferCompleted += h);
             Answer(lee, Dial(kim, "1001"));
 
             lee.SetCallTransfer(this, "PARK");
@@ -300,7 +250,7 @@ namespace CafeMessenger.Tests.Phone
         public void CallToABusyPhone_LeavesAVoiceMail()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), choi = LogIn("choi");
-            var voiceMails = Events<VoiceMailEventArgs>(h => lee.AlertVoiceMail += h);
+            var voiceMails = On<VoiceMailEventArgs>(h => lee.AlertVoiceMail += h);
             Answer(lee, Dial(kim, "1001"));
 
             Dial(choi, "1001");
@@ -314,7 +264,7 @@ namespace CafeMessenger.Tests.Phone
         public void Recording_AskedForInACall_SendsTheRecordingNoticeWhenStopped()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var recordings = Events<VoiceRecordingEventArgs>(h => lee.NotifyVoiceRecording += h);
+            var recordings = On<VoiceRecordingEventArgs>(h => lee.NotifyVoiceRecording += h);
             string callId = Dial(kim, "1001");
             Answer(lee, callId);
 
@@ -331,7 +281,7 @@ namespace CafeMessenger.Tests.Phone
         public void SoundBroadcasting_StartsWithItsIdAndStops_AndWantsReceivers()
         {
             CafeCommand kim = LogIn("kim");
-            var results = Events<CommandEventArgs>(h => kim.SoundBroadcastingCompleted += h);
+            var results = On<CommandEventArgs>(h => kim.SoundBroadcastingCompleted += h);
 
             kim.SoundBroadcasting(this, 1, "fire drill", "", 0);
             CommandEventArgs none = Next(results);
@@ -352,11 +302,11 @@ namespace CafeMessenger.Tests.Phone
         public void Mcid_ACallToACounsellorShowsTheCallerAndTheirLastCallsWithTheMemo_AndItsTransferTakesAMemoOn()
         {
             CafeCommand kim = LogIn("kim"), jung = LogIn("jung"), park = LogIn("park");
-            var mcids = Events<McidEventArgs>(h => jung.McidNotify += h);
-            var callerIds = Events<CallerIdEventArgs>(h => jung.NotifyCallerId += h);
-            var phones = Events<PhoneStatusEventArgs>(h => park.PhoneStatusChanged += h);
-            var memos = Events<CommandEventArgs>(h => jung.McidInsertMemoCompleted += h);
-            var hungUp = Events<PhoneEventArgs>(h => kim.HangUpCompleted += h);
+            var mcids = On<McidEventArgs>(h => jung.McidNotify += h);
+            var callerIds = On<CallerIdEventArgs>(h => jung.NotifyCallerId += h);
+            var phones = On<PhoneStatusEventArgs>(h => park.PhoneStatusChanged += h);
+            var memos = On<CommandEventArgs>(h => jung.McidInsertMemoCompleted += h);
+            var hungUp = On<PhoneEventArgs>(h => kim.HangUpCompleted += h);
 
             string first = Dial(kim, "1004");
             McidInfo ringing = Next(mcids).Info;
@@ -380,8 +330,8 @@ namespace CafeMessenger.Tests.Phone
             Assert.Equal(CallType.Odering, last.CallType);
             Assert.Equal("1000", last.Telephone);
             Answer(jung, second);
-            var transfers = Events<CommandEventArgs>(h => jung.McidConsultTransferCompleted += h);
-            var parksCallerIds = Events<CallerIdEventArgs>(h => park.NotifyCallerId += h);
+            var transfers = On<CommandEventArgs>(h => jung.McidConsultTransferCompleted += h);
+            var parksCallerIds = On<CallerIdEventArgs>(h => park.NotifyCallerId += h);
             jung.McidTransfer(this, (int)Dorverix.CafeMessenger.TransferTypes.General, "1002", second, "quote sent", null);
             Assert.True(Next(transfers).Success);
             Assert.Equal("KIM", Next(parksCallerIds).UserId);
@@ -396,9 +346,9 @@ namespace CafeMessenger.Tests.Phone
         public void Softphone_SignedOutLeavesThePhoneUnregisteredUntilItSignsIn_AndTellsTheUsersClients()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee");
-            var replies = Events<SoftphoneEventArgs>(h => lee.SoftphoneResponse += h);
-            var notices = Events<SoftphoneEventArgs>(h => lee.NotifySoftphone += h);
-            var phones = Events<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
+            var replies = On<SoftphoneEventArgs>(h => lee.SoftphoneResponse += h);
+            var notices = On<SoftphoneEventArgs>(h => lee.NotifySoftphone += h);
+            var phones = On<PhoneStatusEventArgs>(h => kim.PhoneStatusChanged += h);
 
             lee.SoftPhoneLogoutCompleted(this);
 
@@ -416,8 +366,8 @@ namespace CafeMessenger.Tests.Phone
         public void RandomPickup_AnswersACallRingingInTheGroup()
         {
             CafeCommand kim = LogIn("kim"), lee = LogIn("lee"), park = LogIn("park");
-            var picked = Events<PhoneEventArgs>(h => park.CallRndPickupCompleted += h);
-            var missed = Events<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
+            var picked = On<PhoneEventArgs>(h => park.CallRndPickupCompleted += h);
+            var missed = On<MissedCallEventArgs>(h => lee.NotifyMissedCall += h);
             string callId = Dial(kim, "1001");
 
             park.CallRndPickup(this);
@@ -435,10 +385,10 @@ namespace CafeMessenger.Tests.Phone
         public void UserMenu_DialsTheChosenColleaguesMobile_AndAddsAnotherByConferenceCall()
         {
             CafeCommand jung = LogIn("jung");
-            var mcids = Events<McidEventArgs>(h => jung.McidNotify += h);
-            LoggedIn(_server.Port, "kim", main =>
+            var mcids = On<McidEventArgs>(h => jung.McidNotify += h);
+            LoggedIn(Server.Port, "kim", main =>
             {
-                var dialled = Events<PhoneEventArgs>(h => SystemLoader.CafeCommand.PhoneCallCompleted += h);
+                var dialled = On<PhoneEventArgs>(h => SystemLoader.CafeCommand.PhoneCallCompleted += h);
                 UserTable users = new UserTable();
                 DataRow lee = users.NewRow();
                 lee[UserTable.COL_USER_ID] = "LEE";
@@ -505,7 +455,7 @@ namespace CafeMessenger.Tests.Phone
             // A reservation's sno is the time of its adding to the millisecond.
             Thread.Sleep(2);
             scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1001", Memo = "quarterly report" });
-            var raised = Events<CallReserveRaiseEventArgs>(h => scheduler.CallReserveRaiseEvent += h);
+            var raised = On<CallReserveRaiseEventArgs>(h => scheduler.CallReserveRaiseEvent += h);
 
             scheduler.ScheduleCheckStart();
 

@@ -20,7 +20,6 @@ using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Controls.Remote;
 using Dorverix.CafeMessenger.Core;
-using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
@@ -30,7 +29,7 @@ using Dorverix.CafeMessenger.Net;
 using Dorverix.CafeMessenger.Remote;
 using Dorverix.CafeMessenger.Remote.RunRemote;
 using Xunit;
-using IpInfo = Dorverix.CafeMessenger.Core.Data.IpInfo;
+using static CafeMessenger.Tests.ServerRun;
 
 namespace CafeMessenger.Tests.Remote
 {
@@ -53,13 +52,6 @@ namespace CafeMessenger.Tests.Remote
             LogUtil.InitializeManualLog(CoreUtils.RootPath);
         }
 
-        private static T Next<T>(BlockingCollection<T> events)
-        {
-            T item;
-            Assert.True(events.TryTake(out item, TimeSpan.FromSeconds(10)), "no event from the server");
-            return item;
-        }
-
         private static void PumpUntil(Func<bool> done, int seconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -73,25 +65,9 @@ namespace CafeMessenger.Tests.Remote
         [Fact]
         public void RemoteRequestReachesTheAskedUserAndTheAcceptanceBringsTheEngineRoomKeyBack()
         {
-            var server = new MessengerServer(MessengerData.Load(Path.Combine(Folder, MessengerServer.DATA_FILE)));
-            server.Start(0);
-            var clients = new List<CafeCommand>();
-            try
+            using (ServerRun run = new ServerRun())
             {
-                Func<string, CafeCommand> logIn = id =>
-                {
-                    var command = new CafeCommand() { Name = "Cafe", AsyncReceiveCommand = true };
-                    var client = new NetworkClient("UCA", new IpInfo("127.0.0.1", server.Port));
-                    command.SetClient(client);
-                    client.Start();
-                    clients.Add(command);
-                    var success = new BlockingCollection<LoginEventArgs>();
-                    command.LoginSuccess += (s, e) => success.Add(e);
-                    command.Login(this, id, id + "1234", "6.0.0", LoginType.Default);
-                    Next(success);
-                    return command;
-                };
-                CafeCommand kim = logIn("kim"), lee = logIn("lee");
+                CafeCommand kim = run.LogIn("kim"), lee = run.LogIn("lee");
                 var asked = new BlockingCollection<RemoteRequestNotifyEventArgs>();
                 lee.RemoteRequestNotified += (s, e) => asked.Add(e);
                 var answered = new BlockingCollection<RemoteReqResponseEventArgs>();
@@ -117,11 +93,6 @@ namespace CafeMessenger.Tests.Remote
                 Assert.Equal(roomKey, answer.RoomNo);
                 RunRemoteViewer.StartUpRunRemoteViewer("KIM", answer.RoomNo);
                 Assert.Equal((uint)RunRemoteCode.VIEWER_STATUS_REMOTING, RunRemoteViewer.GetViewerStatus());
-            }
-            finally
-            {
-                clients.ForEach(c => c.Close());
-                server.Stop();
             }
         }
 
