@@ -58,6 +58,33 @@ namespace CafeMessenger.Tests.Start
         }
 
         [Fact]
+        public void IdleForLongerThanTheLeaveTime_SetsMyStatusToLeave()
+        {
+            MessengerServer server = StartServer();
+            EnvironmentInfo.BasicInfo basic = null;
+            int leaveTime = 0;
+            try
+            {
+                ProgramRun.LoggedIn(server.Port, "kim", main =>
+                {
+                    // The idle time comes from the X server, through the native stand-in's GetLastInputInfo.
+                    Assert.True(ProgramRun.PumpUntil(() => MyInfo.Instance.Status == StatusType.Leave), "not away");
+                }, () =>
+                {
+                    basic = SystemLoader.Environment.Basic;
+                    leaveTime = basic.LeaveTime;
+                    basic.UseLeave = true;
+                    basic.LeaveTime = 0;
+                });
+            }
+            finally
+            {
+                if (basic != null) basic.LeaveTime = leaveTime;
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void StatusItems_TheServersStatusesAreOnesAUserPicksWhileOnline()
         {
             // Building the list fails on a status value that two names share.
