@@ -601,7 +601,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// Adds the groups and users of an exported document ({"data":xml}) under new ids; a
-        /// colleague in the list already stays where they are.
+        /// colleague in the list already stays where they are. With imprtTy Change they replace
+        /// the user's buddy groups (those under root 3, as the client picks them).
         /// </summary>
         private void OnUploadMyChatData(OwnRequest request, OwnData own, JObject json)
         {
@@ -618,6 +619,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
             Dictionary<int, int> ids = new Dictionary<int, int>();
             Func<XElement, string, string> value = (e, name) => (string)e.Element(name) ?? string.Empty;
             Func<int, int> newId = id => ids.ContainsKey(id) ? ids[id] : id;
+            if (value(root, "imprtTy") == "Change")
+                own.groups.Where(g => (int)g["pID"] == 3 && (byte)g["gTY"] == GroupTypePersonal).ToList().ForEach(g => DeleteGroup(own, (int)g["gID"]));
             foreach (XElement group in root.Elements("grps").Elements("grp"))
             {
                 int refGroupId;

@@ -376,7 +376,7 @@ namespace CafeMessenger.Tests.Organization
         }
 
         [Fact]
-        public void BuddyListBackup_AnExportedListImportsIntoAnotherUsersList()
+        public void BuddyListBackup_AnExportedListAddsToAnotherUsersList_OrReplacesIt()
         {
             CafeCommand lee = LogIn("lee");
             GroupInfo friends = AddGroup(lee, Root, "Friends");
@@ -385,8 +385,12 @@ namespace CafeMessenger.Tests.Organization
             string exported = (string)Next<CommandEventArgs>(h => lee.GetMyChatExportDataCompleted += h, () => lee.GetMyChatExportData(this)).Tag;
 
             CafeCommand choi = LogIn("choi");
+            AddGroup(choi, Root, "Old");
             Assert.True(Next<CommandEventArgs>(h => choi.UploadMyChatDataCompleted += h, () => choi.UploadMyChatData(this, exported)).Success);
+            Assert.Equal(new[] { "Friends", "Old" }, Column(List(choi, GroupType.Personal, Root)[0], "gNM"));
 
+            // Change (MyChatImport appends the mode to the list) replaces the buddy groups.
+            Assert.True(Next<CommandEventArgs>(h => choi.UploadMyChatDataCompleted += h, () => choi.UploadMyChatData(this, exported.Replace("</root>", "<imprtTy>Change</imprtTy></root>"))).Success);
             DataRow group = Assert.Single(List(choi, GroupType.Personal, Root)[0].Rows.Cast<DataRow>());
             Assert.Equal("Friends", group["gNM"]);
             Assert.Equal(new[] { "Han Sora", "Park Seoyeon" }, Column(List(choi, GroupType.Personal, (int)group["gID"])[1], "uNM"));
