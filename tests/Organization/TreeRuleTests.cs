@@ -195,6 +195,48 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// Adding an organisation group to the buddy list shows its result once (the Buddies and
+        /// the Contacts pages are both Personal trees; each takes only its own root's), and a
+        /// failing add names the group and why.
+        /// </summary>
+        [Fact]
+        public void GroupJoin_ShowsItsResultOnce_AFailureNamesTheGroup()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                messenger.LogIn("kim");
+                using (MainTreePage buddies = MainTreePage.FromMainPageInfo(MainPageInfo.Read(Localizer.GetString("Sid.MainP_Buddy"))))
+                using (MainTreePage contacts = MainTreePage.FromMainPageInfo(MainPageInfo.Read(Localizer.GetString("Sid.MainP_Personal"))))
+                using (Timer timer = new Timer() { Interval = 100 })
+                {
+                    // The boxes come on the command's thread: each is read and answered there.
+                    var texts = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (DevExpress.XtraEditors.XtraMessageBoxForm box in Application.OpenForms.OfType<DevExpress.XtraEditors.XtraMessageBoxForm>().Where(f => f.Visible && f.Tag == null).ToArray())
+                        {
+                            box.Tag = box;
+                            box.BeginInvoke((MethodInvoker)(() => { texts.Enqueue(box.Controls[0].Controls.OfType<Label>().Single().Text); box.DialogResult = DialogResult.OK; }));
+                        }
+                    };
+                    timer.Start();
+                    GroupTable org = new GroupTable();
+                    org.Rows.Add((byte)2, 24, "Sales", 22, -1, 2, 2);
+                    GroupInfo[] sales = { new GroupInfo(org.Rows[0]) };
+                    for (int i = 1; i <= 2; i++)
+                    {
+                        Dorverix.CafeMessenger.Manager.ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "group_join", sales));
+                        Settings.Messenger.Until(() => texts.Count >= i);
+                    }
+                    DateTime end = DateTime.Now.AddSeconds(1);
+                    Settings.Messenger.Until(() => DateTime.Now > end);
+                    Assert.Equal(new[] { Localizer.GetString("Sid.Frm_GJoin_Success") + "\r\n\r\n",
+                        Localizer.GetString("Sid.Frm_GJoin_Fail") + "\r\n\r\nSales: The group is in the list already.\r\n" }, texts);
+                }
+            }
+        }
+
+        /// <summary>
         /// File > Import Sametime buddy list: the user's buddy list file found, the import, once
         /// confirmed, empties the buddy list and sends the file to the site manager in a hidden note.
         /// </summary>

@@ -2585,8 +2585,9 @@ namespace Dorverix.CafeMessenger.Controls
 
         private void GroupJoinCompleted(object sender, GroupJoinEventArgs e)
         {
-            // Results for other tree types are ignored.
-            if (e.DestGroupType != this.TreeGroupType)
+            // Results for other tree types, or for another root than the page's own, are ignored
+            // (the buddy list and the contacts share a type, so both pages took each result).
+            if (e.DestGroupType != this.TreeGroupType || !object.Equals(this.GroupRootValue, e.DestGroupId))
             {
                 return;
             }
