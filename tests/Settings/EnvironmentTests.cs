@@ -1,6 +1,11 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Info;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static CafeMessenger.Tests.Settings.Messenger;
 
@@ -8,7 +13,7 @@ namespace CafeMessenger.Tests.Settings
 {
     /// <summary>
     /// The environment dialog (frmEnvironment and its pages) writes the environment file that the
-    /// next start of the program reads.
+    /// next start of the program reads; my notice, as my panel shows it.
     /// </summary>
     public class EnvironmentTests
     {
@@ -34,6 +39,32 @@ namespace CafeMessenger.Tests.Settings
                 Assert.Equal(DoubleClickAction.WriteMessage, SystemLoader.Environment.Basic.DoubleClickAction);
                 Assert.Equal(ChatSaveMode.None, SystemLoader.Environment.Chat.ChatSave);
                 Assert.True(SystemLoader.Environment.Basic.UseUserToolTip);
+            }
+        }
+
+        /// <summary>
+        /// My notice is offered in the main menu's settings, and a click on my notice line opens
+        /// it; saved, it is my notice.
+        /// </summary>
+        [Fact]
+        public void MyNotice_OpensFromMyNoticeLineAndIsSaved()
+        {
+            Assert.Contains("Sid.Mnu_PsnNoti", Localizer.GetString("Sid.Mnu_Settings"));
+            Assert.Equal("set_psn_noti", (string)JObject.Parse(Localizer.GetString("Sid.Mnu_PsnNoti"))["ac"]);
+            using (Messenger messenger = new Messenger())
+            using (MyInfoControl myInfo = new MyInfoControl())
+            {
+                messenger.Main.Controls.Add(myInfo);
+                messenger.Disposed += () => Forget(myInfo);
+                IntPtr handle = myInfo.Handle;
+                messenger.LogIn("kim");
+                WhenShown<frmPersonalNoti>(form =>
+                {
+                    Find<TextBox>(form, "txtNoti").Text = "Back at 3 pm";
+                    Find<Button>(form, "btnOK").PerformClick();
+                });
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<Panel>(myInfo, "pnl_Noti"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                Until(() => MyInfo.Instance.Noti == "Back at 3 pm");
             }
         }
     }

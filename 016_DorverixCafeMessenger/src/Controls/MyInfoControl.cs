@@ -102,6 +102,7 @@ namespace Dorverix.CafeMessenger.Controls {
 			pnl_MyInfo.Paint += new PaintEventHandler(pnl_MyInfo_Paint);
 			pnl_MyInfo.MouseClick += new MouseEventHandler(pnl_MyInfo_MouseClick);
 			pnl_Noti.Paint += new PaintEventHandler(pnl_Noti_Paint);
+			pnl_Noti.MouseClick += new MouseEventHandler(pnl_Noti_MouseClick);
 
 			Disposed += MyInfoControl_Disposed;
 		}
