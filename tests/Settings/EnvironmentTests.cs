@@ -1,10 +1,13 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Info;
+using Dorverix.CafeMessenger.SettingForm.Environment;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static CafeMessenger.Tests.Settings.Messenger;
@@ -13,7 +16,7 @@ namespace CafeMessenger.Tests.Settings
 {
     /// <summary>
     /// The environment dialog (frmEnvironment and its pages) writes the environment file that the
-    /// next start of the program reads; my notice, as my panel shows it.
+    /// next start of the program reads; my notice and my picture, as my panel shows them.
     /// </summary>
     public class EnvironmentTests
     {
@@ -65,6 +68,34 @@ namespace CafeMessenger.Tests.Settings
                 });
                 typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<Panel>(myInfo, "pnl_Noti"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
                 Until(() => MyInfo.Instance.Noti == "Back at 3 pm");
+            }
+        }
+
+        /// <summary>
+        /// Settings > My info: a new picture, once uploaded, shows in my panel at once.
+        /// </summary>
+        [Fact]
+        public void MyInfo_ANewPictureShowsInMyPanelAtOnce()
+        {
+            using (Messenger messenger = new Messenger())
+            using (MyInfoControl myInfo = new MyInfoControl())
+            using (EnvMyInfoPage page = new EnvMyInfoPage())
+            {
+                messenger.Main.Controls.Add(myInfo);
+                messenger.Disposed += () => Forget(myInfo);
+                IntPtr handle = myInfo.Handle;
+                messenger.LogIn("kim");
+                string file = Path.Combine(messenger.Root, "me.png");
+                using (Bitmap red = new Bitmap(40, 40))
+                {
+                    using (Graphics g = Graphics.FromImage(red))
+                        g.Clear(Color.Red);
+                    red.Save(file);
+                }
+                // The page's picture button leaves the chosen file here.
+                typeof(EnvMyInfoPage).GetField("_newPicturePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, file);
+                page.Save();
+                Until(() => myInfo.PicUser.Image != null && ((Bitmap)myInfo.PicUser.Image).GetPixel(myInfo.PicUser.Image.Width / 2, myInfo.PicUser.Image.Height / 2).ToArgb() == Color.Red.ToArgb());
             }
         }
     }

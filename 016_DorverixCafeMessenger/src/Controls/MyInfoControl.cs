@@ -148,6 +148,7 @@ namespace Dorverix.CafeMessenger.Controls {
 			// detaches them on dispose.
 			MyInfo.Instance.PhoneStatusChanged += InternalStatusChanged;
 			MyInfo.Instance.StatusChanged += InternalStatusChanged;
+			SystemLoader.CafeCommand.GetUserDetailInfoCompleted += MyDetailInfoCompleted;
 
 			DataManager.CountInfoManager.CountChanged += NotifyCountChanged;
 			DataManager.BookMarkListChanged += DataManager_BookMarkListChanged;
@@ -156,6 +157,7 @@ namespace Dorverix.CafeMessenger.Controls {
 		private void RemoveEvent() {
 			MyInfo.Instance.PhoneStatusChanged -= InternalStatusChanged;
 			MyInfo.Instance.StatusChanged -= InternalStatusChanged;
+			SystemLoader.CafeCommand.GetUserDetailInfoCompleted -= MyDetailInfoCompleted;
 			DataManager.CountInfoManager.CountChanged -= NotifyCountChanged;
 			DataManager.BookMarkListChanged -= DataManager_BookMarkListChanged;
 		}
@@ -176,6 +178,16 @@ namespace Dorverix.CafeMessenger.Controls {
 			this.btnDeptManager.Visible = MyInfo.Instance.Auth.GroupManager;
 
 			PowerHandler.PowerCheck(this.popupMenu.ItemLinks, false);
+		}
+		/// <summary>
+		/// My details come again after I upload a new picture (PictureManager asks for them): MyInfo
+		/// takes the new picture and my panel shows it, as at login.
+		/// </summary>
+		private void MyDetailInfoCompleted(object sender, Dorverix.CafeMessenger.Data.UserInfoEventArgs e) {
+			if (e.Info == null || !MyInfo.ItisMe(e.Info.ID) || e.Info.Picture == MyInfo.Instance.Picture)
+				return;
+			MyInfo.Instance.Picture = e.Info.Picture;
+			PictureManager.RequestPicture(this, MyInfo.Instance.ID, MyInfo.Instance.PictureInfo);
 		}
 		private void Logout(object sender, EventArgs e) {
 			if (this.InvokeRequired) {
