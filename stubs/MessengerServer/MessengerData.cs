@@ -43,6 +43,12 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// </summary>
         public JObject site { get; set; }
 
+        /// <summary>
+        /// What the groupware web stand-in (GroupwareWeb.cs) answers: the approval "boxes", the
+        /// "approvals" waiting in them per empNo and the "mails" per mailbox (mailId).
+        /// </summary>
+        public JObject groupware { get; set; }
+
         public static MessengerData Load(string file)
         {
             return JsonConvert.DeserializeObject<MessengerData>(File.ReadAllText(file));

@@ -233,7 +233,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
                 new JProperty("fullGroupPath", GroupPath(group)), new JProperty("companyName", user["cNM"] ?? ""),
                 new JProperty("position", user["poz"] ?? ""), new JProperty("extensionNumber", user["tel1"] ?? ""),
                 new JProperty("mobile", user["mob1"] ?? ""), new JProperty("email1", user["eml1"] ?? ""), new JProperty("biz", user["biz"] ?? ""),
-                new JProperty("picturePath", user["pic"] ?? ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0), new JProperty("personalNotice", user["noti"] ?? ""),
+                new JProperty("picturePath", user["pic"] ?? ""), new JProperty("status", StatusOnLine), new JProperty("phoneStatus", 0), new JProperty("personalNotice", user["noti"] ?? ""), new JProperty("empNo", user["empNo"] ?? ""),
                 new JProperty("authority", user["authority"] ?? _data.authority), new JProperty("userConfig", _data.userConfig),
                 new JProperty("links", Site["links"] ?? new JArray()));
         }

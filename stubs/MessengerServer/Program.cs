@@ -3,6 +3,8 @@
 // Start: mono MessengerServer.exe [port] [data file]
 //   listens on 127.0.0.1 only; port 7000 and messenger-data.json (beside the exe) by default; what
 //   users change (their groups, contacts, memos, aliases...) is kept in messenger-own-data.json beside it.
+// The groupware web stand-in (GroupwareWeb.cs) runs alone: mono MessengerServer.exe web [port] [data file]
+//   (port 7080, the site's cafeWebPort, by default).
 using System;
 using System.IO;
 using System.Threading;
@@ -13,6 +15,13 @@ namespace Dorverix.CafeMessenger.MessengerServer
     {
         private static void Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "web")
+            {
+                GroupwareWeb web = new GroupwareWeb(args.Length > 2 ? args[2] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE));
+                web.Start(args.Length > 1 ? int.Parse(args[1]) : GroupwareWeb.DEFAULT_PORT);
+                Console.WriteLine("Groupware web stand-in on http://127.0.0.1:{0}/", web.Port);
+                Thread.Sleep(Timeout.Infinite);
+            }
             int port = args.Length > 0 ? int.Parse(args[0]) : MessengerServer.DEFAULT_PORT;
             string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MessengerServer.DATA_FILE);
 
