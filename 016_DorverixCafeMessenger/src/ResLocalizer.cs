@@ -179,7 +179,8 @@ namespace Dorverix.CafeMessenger
             {
                 return String.Empty;
             }
-            return value;
+            // The site's web server (its address and cafeWebPort) stands in the URLs as {cafeWeb}.
+            return value.Replace("{cafeWeb}", SystemLoader.SiteInfo.Server.CafeWebIP + ":" + SystemLoader.SiteInfo.Server.CafeWebPort);
         }
 
     }
