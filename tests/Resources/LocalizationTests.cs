@@ -118,7 +118,7 @@ namespace CafeMessenger.Tests.Resources
             foreach (string page in pages)
             {
                 MainPageInfo info = MainPageInfo.Read(Localizer.GetString(page));
-                Assert.Contains(info.PageType, new[] { "tree", "search" });
+                Assert.Contains(info.PageType, new[] { "tree", "search", "appr", "mail" });
                 Assert.True(info.PageType != "tree" || info.Tree != null, page);
             }
 
