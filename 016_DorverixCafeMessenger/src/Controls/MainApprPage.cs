@@ -442,7 +442,7 @@ namespace Dorverix.CafeMessenger.Controls
             this.lnkLblPotal.TabIndex = 6;
             this.lnkLblPotal.TabStop = true;
             this.lnkLblPotal.Text = "시스템 준비중 입니다. (클릭시 포탈로 이동)";
-            this.lnkLblPotal.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lnkLblPotal.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.lnkLblPotal.VisitedLinkColor = System.Drawing.Color.White;
             // 
             // lnkLblTemp
@@ -544,7 +544,7 @@ namespace Dorverix.CafeMessenger.Controls
             this.lblApprWaitCnt.TabIndex = 7;
             this.lblApprWaitCnt.TabStop = true;
             this.lblApprWaitCnt.Text = "00 건";
-            this.lblApprWaitCnt.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lblApprWaitCnt.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblApprWaitCnt.VisitedLinkColor = System.Drawing.Color.White;
             // 
             // lblPublicWaitCnt
@@ -562,7 +562,7 @@ namespace Dorverix.CafeMessenger.Controls
             this.lblPublicWaitCnt.TabIndex = 6;
             this.lblPublicWaitCnt.TabStop = true;
             this.lblPublicWaitCnt.Text = "00 건";
-            this.lblPublicWaitCnt.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lblPublicWaitCnt.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblPublicWaitCnt.VisitedLinkColor = System.Drawing.Color.White;
             // 
             // lblPublicWait

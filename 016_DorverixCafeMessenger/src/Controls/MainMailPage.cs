@@ -294,7 +294,7 @@ namespace Dorverix.CafeMessenger.Controls
             this.lnkMailBox.TabIndex = 1;
             this.lnkMailBox.TabStop = true;
             this.lnkMailBox.Text = "메일함";
-            this.lnkMailBox.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lnkMailBox.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // btnRefresh
             // 
