@@ -637,7 +637,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// The user's calls newest first ({callType} 4 for all, {readMode} 1 unread, 2 read, 3
-        /// both, days sDate to eDate, search schType 4 memo, 5 number, others the name, in flt;
+        /// both (All, NEWEST), days sDate to eDate, search schType 4 memo, 5 number, others the name, in flt;
         /// curCnt calls skipped, reqCnt given) as {calls}.
         /// </summary>
         private JObject CallList(string userId, JObject request)

@@ -243,7 +243,8 @@ namespace CafeMessenger.Tests.Phone
 
             Assert.True(Next(transfers).Success);
             Assert.Equal("KIM", Next(parksCallerIds).UserId);
-            Assert.Equal(CallType.InBound, Assert.Single(CallList(lee, CallType.All, ReadMode.All).CallList).callType);
+            // The unified box's Received page asks so.
+            Assert.Equal("KIM", Assert.Single(CallList(lee, CallType.InBound, ReadMode.NEWEST).CallList).userId);
         }
 
         [Fact]

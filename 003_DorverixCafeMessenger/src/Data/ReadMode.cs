@@ -11,7 +11,7 @@ namespace Dorverix.CafeMessenger.Data
         ALL = All,
         all = All,
         None = 0,
-        NEWEST = NoneRead,
+        NEWEST = All,
         Auto = 4,
     }
 }
