@@ -452,16 +452,20 @@ namespace CafeMessenger.Tests.Phone
             if (DateTime.Now.Second >= 58)
                 Thread.Sleep(3000);
             var scheduler = new CallReserveScheduler() { CallReserveFilePath = Path.GetTempFileName() };
-            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.AddMinutes(-1).ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1002" });
+            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1002" });
             // A reservation's sno is the time of its adding to the millisecond.
             Thread.Sleep(2);
-            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1001", Memo = "quarterly report" });
+            scheduler.Add(new CallReserveInfo() { ReserveTime = DateTime.Now.AddMinutes(1).ToString(CallReserveInfo.ReserveTimeFormat), TelNumber = "1001", Memo = "quarterly report" });
             var raised = On<CallReserveRaiseEventArgs>(h => scheduler.CallReserveRaiseEvent += h);
 
             scheduler.ScheduleCheckStart();
 
-            CallReserveInfo due = Assert.Single(Next(raised).CallReserveList);
+            // The first check is at the next minute's start.
+            CallReserveRaiseEventArgs check;
+            Assert.True(raised.TryTake(out check, TimeSpan.FromSeconds(62)));
+            CallReserveInfo due = Assert.Single(check.CallReserveList);
             scheduler.ScheduleCheckStop();
+            Assert.True(check.RaiseTime.Second < 2);
             File.Delete(scheduler.CallReserveFilePath);
             Assert.Equal("1001", due.TelNumber);
             Assert.Equal("quarterly report", due.Memo);

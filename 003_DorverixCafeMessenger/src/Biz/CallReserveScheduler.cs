@@ -147,7 +147,7 @@ namespace Dorverix.CafeMessenger.Biz
             }
 
             DateTime now = DateTime.Now;
-            _timer = new Timer(ReserverCheckTime, null, 60 - now.Second, 60000);
+            _timer = new Timer(ReserverCheckTime, null, (60 - now.Second) * 1000, 60000);
         }
 
         public void ScheduleCheckStop()
