@@ -38,8 +38,8 @@ namespace Dorverix.CafeMessenger.MessengerServer
         /// <summary>
         /// The site's "links" given at login (name, url, param, type), "bookmarks" (type, id, name,
         /// url, idx, list), "meetingRooms" (seq, rname,
-        /// makeUserName, date, pwd) and the users' "alarms" (uID, id, title, systemCode, content,
-        /// time, link).
+        /// makeUserName, date, pwd), the users' "alarms" (uID, id, title, systemCode, content,
+        /// time, link) and "efaxes" (userID, title, transNumber, date, faxType: 003's EFaxInfo).
         /// </summary>
         public JObject site { get; set; }
 

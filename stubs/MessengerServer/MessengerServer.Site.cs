@@ -1,5 +1,5 @@
 // Stand-in for the messenger server's site services: the links given at login, web bookmarks, meeting rooms, the counters a
-// user is told of at login, and the unified alarms (from the data file's "site").
+// user is told of at login, and the unified alarms and e-fax notices (from the data file's "site").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
         public const uint GetMyBookmarkList = 0x0D000011, SetMyBookmarkInfo = 0x0D000012;
         public const uint ConfirmMtRoom = 0x05000016, GetMtRoomList = 0x05000017;
         public const uint UnifiedHistoryAlarmSearch = 0x05000070, UnifiedHistoryAlarmDelete = 0x05000071;
-        public const uint NotifyCountChanged = 0x0800000C, NotifyUnifiedAlarm = 0x08000010;
+        public const uint NotifyCountChanged = 0x0800000C, NotifyUnifiedAlarm = 0x08000010, NotifyEFax = 0x0C000002;
 
         // BookMarkActionType and BookMarkType (003), DeleteType.Selected.
         private const int BookmarkAdd = 1, BookmarkModify = 2, BookmarkDelete = 3, BookmarkMove = 4, BookmarkGroup = 1;
@@ -202,7 +202,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
 
         /// <summary>
         /// The counts of the user's unread notes and missed calls not yet read (their buttons'
-        /// names), then each alarm of the user not yet shown.
+        /// names), then each alarm and e-fax notice of the user not yet shown.
         /// </summary>
         private void TellLogin(Session session)
         {
@@ -218,6 +218,11 @@ namespace Dorverix.CafeMessenger.MessengerServer
             {
                 PushTo(session, NotifyUnifiedAlarm, new JObject(alarm.Properties().Where(p => p.Name != "uID")));
                 alarm["isRead"] = true;
+            }
+            foreach (JObject fax in (Site["efaxes"] ?? new JArray()).OfType<JObject>().Where(f => (string)f["userID"] == session.UserId && !((bool?)f["isRead"] ?? false)))
+            {
+                PushTo(session, NotifyEFax, fax);
+                fax["isRead"] = true;
             }
         }
 

@@ -2,8 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Dorverix.CafeMessenger;
+using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Manager;
 using Xunit;
 using static CafeMessenger.Tests.Settings.Messenger;
@@ -12,12 +17,13 @@ namespace CafeMessenger.Tests.Settings
 {
     /// <summary>
     /// Links opened in the desktop's browser (xdg-open, here one that notes what it is given): the
-    /// link of a unified alarm's notice, and a site link of the login data posted to its address.
+    /// link of a unified alarm's notice, a site link of the login data posted to its address, and the
+    /// received e-fax notice's link.
     /// </summary>
     public class LinkTests
     {
         [Fact]
-        public void AnAlarmsLinkAndASiteLinkOpenInTheBrowser()
+        public void AnAlarmsLinkASiteLinkAndAnEFaxNoticesLinkOpenInTheBrowser()
         {
             string path = Environment.GetEnvironmentVariable("PATH");
             using (Messenger messenger = new Messenger())
@@ -32,6 +38,14 @@ namespace CafeMessenger.Tests.Settings
                 SystemLoader.LoadCompleted += started;
                 try
                 {
+                    // E-fax notices of the area's earlier logins may still be open.
+                    frmNotifyEFax[] earlier = Application.OpenForms.OfType<frmNotifyEFax>().ToArray();
+                    messenger.Start();
+                    // ActionManager joins NotifyActionHandler to the first loader's command only; it shows this one's e-fax notices.
+                    MethodInfo notifyEFax = typeof(NotifyActionHandler).GetMethod("NotifyEFax", BindingFlags.NonPublic | BindingFlags.Static);
+                    Delegate joined = (Delegate)typeof(CafeCommand).GetField("NotifyEFax", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand);
+                    if (joined == null || !joined.GetInvocationList().Any(d => d.Method == notifyEFax))
+                        SystemLoader.CafeCommand.NotifyEFax += (EventHandler<NotifyEFaxEventArgs>)notifyEFax.CreateDelegate(typeof(EventHandler<NotifyEFaxEventArgs>));
                     messenger.LogIn("kim");
                     Until(() => alarms.Count == 1);
                     // The notice NotifyActionHandler shows; a click on it opens the link.
@@ -47,6 +61,15 @@ namespace CafeMessenger.Tests.Settings
                     ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, true, "link_site"));
                     Until(() => File.ReadAllLines(opened).Length == 2);
                     Assert.Contains("action=\"http://127.0.0.1:7080/sites\"", File.ReadAllText(File.ReadAllLines(opened)[1]));
+
+                    // The e-fax notices kim gets at login, each with its logo; the received one's click opens rcvEFax.
+                    frmNotifyEFax[] faxes = null;
+                    Until(() => (faxes = Application.OpenForms.OfType<frmNotifyEFax>().Except(earlier).ToArray()).Length == 2);
+                    Assert.Equal(new[] { "noti_fore_fax_fail", "noti_fore_fax_recv" }, faxes.Select(f => f.LogoImageName).OrderBy(n => n));
+                    faxes.Single(f => f.LogoImageName == "noti_fore_fax_fail").Close();
+                    Click(faxes.Single(f => f.LogoImageName == "noti_fore_fax_recv"));
+                    Until(() => File.ReadAllLines(opened).Length == 3);
+                    Assert.Equal("http://127.0.0.1:7080/efax/received", File.ReadAllLines(opened)[2]);
                 }
                 finally
                 {

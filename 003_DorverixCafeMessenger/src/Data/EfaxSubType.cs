@@ -8,10 +8,10 @@ namespace Dorverix.CafeMessenger.Data
         Success = 1,
         Failure = 2,
         Cancel = 0x4,//취소
-        Notify = 0x8,//알림,
-        Recevied = 0x10,
+        Notify = 0x8,//알림
+        Recevied = Notify,
         EFaxRecvNoti = Recevied,
         EFaxSendSuccessNoti = Success,
-        SendNotClass = 0x20,
+        SendNotClass = Failure,
     }
 }
