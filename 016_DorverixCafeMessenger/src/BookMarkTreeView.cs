@@ -355,9 +355,9 @@ namespace Dorverix.CafeMessenger
                 }
             }
 
-            // TreeNodeCollection.Remove detaches the node from whichever parent actually holds it,
+            // TreeNode.Remove detaches the node from whichever parent actually holds it,
             // so this also removes nested nodes, not just root ones.
-            Nodes.Remove(treeNode);
+            treeNode.Remove();
 
             // After a delete the selection moves to the first root node; if the tree is empty, the
             // selection is left as it was.
@@ -397,7 +397,7 @@ namespace Dorverix.CafeMessenger
 
             // The node is taken out of its old place before it is reinserted, so the index is
             // applied to the sibling list as it stands without this node.
-            Nodes.Remove(addNode);
+            addNode.Remove();
 
             var addNodeInfo = addNode.Tag as BookMarkInfo;
             addNodeInfo.Index = index;

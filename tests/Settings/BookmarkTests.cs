@@ -26,7 +26,7 @@ namespace CafeMessenger.Tests.Settings
         }
 
         [Fact]
-        public void AFolderAndAPageAddedInTheEditorShowInTheBookmarkMenu()
+        public void FoldersAndPagesAddedDeletedAndMovedInTheEditorShowInTheTreeAndTheBookmarkMenu()
         {
             using (Messenger messenger = new Messenger())
             using (MyInfoControl myInfo = new MyInfoControl())
@@ -54,14 +54,28 @@ namespace CafeMessenger.Tests.Settings
                     Find<TextBox>(form, "txt_URL").Text = "http://127.0.0.1:9/wiki";
                     Click(Find<Control>(form, "btn_OK"));
                     Until(() => tree.Nodes[0].Nodes.Count == 1);
+
+                    // A page deleted in the folder, and one dropped out of it, leave its branch at once.
+                    tree.SelectNode = tree.Nodes[0];
+                    Click(Find<Control>(form, "btn_BookMarkAdd"));
+                    Find<TextBox>(form, "txt_Name").Text = "Docs";
+                    Click(Find<Control>(form, "btn_OK"));
+                    Until(() => tree.Nodes[0].Nodes.Count == 2);
+                    tree.SelectNode = tree.Nodes[0].Nodes[1];
+                    WhenShown<DevExpress.XtraEditors.XtraMessageBoxForm>(box => box.DialogResult = DialogResult.OK);
+                    Click(Find<Control>(form, "btn_Delete"));
+                    Until(() => tree.Nodes[0].Nodes.Count == 1);
+                    typeof(BookMarkTreeView).GetMethod("MoveAbleTreeView_DragDrop_Server", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree,
+                        new object[] { tree, new DragEventArgs(new DataObject(tree.Nodes[0].Nodes[0]), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+                    Until(() => tree.Nodes.Count == 2 && tree.Nodes[0].Nodes.Count == 0);
                     form.Close();
                 });
                 Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").PerformClick();
 
-                Until(() => Texts(menu.Items).Contains("Work"));
+                Until(() => Texts(menu.Items).Contains("Wiki"));
                 ToolStripMenuItem work = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Work");
-                Assert.Equal(new[] { "Wiki" }, Texts(work.DropDownItems));
-                Assert.Equal(new[] { "Groupware", "Company", "Work" }, Texts(menu.Items).Where(t => t != Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").Text));
+                Assert.Empty(Texts(work.DropDownItems));
+                Assert.Equal(new[] { "Groupware", "Company", "Work", "Wiki" }, Texts(menu.Items).Where(t => t != Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").Text));
             }
         }
     }
