@@ -98,18 +98,18 @@ namespace CafeMessenger.Tests.Organization
         public void ContextMenu_ShowsWhatTheSelectionInTheTreeAllows()
         {
             // The conditions as MainTreePage.GetCondition gives them.
-            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "phone_call", "phone_call", "conf_call", "user_info", "floating", "alias_edit", "set_alarm", "remote_req", "screen_share", "shortcut", "user_join" },
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "phone_call", "phone_call", "conf_call", "video_conference_appoint", "user_info", "floating", "alias_edit", "set_alarm", "remote_req", "screen_share", "shortcut", "user_join" },
                 VisibleItems("g_edit:false,u_edit:false,user:user,group:empty,sel:single,usta:online,me:false"));
-            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_info", "floating", "alias_edit", "user_join" },
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "video_conference_appoint", "user_info", "floating", "alias_edit", "user_join" },
                 VisibleItems("g_edit:false,u_edit:false,user:user,group:empty,sel:single,me:true"));
             Assert.Equal(new[] { "chatting", "write_message", "group_join" },
                 VisibleItems("g_edit:false,u_edit:false,group:orggroup,user:empty,sel:single"));
             Assert.Equal(new[] { "chatting", "write_message", "user_add", "group_add", "group_modify", "group_delete", "go_root" },
                 VisibleItems("g_edit:true,u_edit:true,group:personalcontact,user:empty,sel:single"));
-            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "phone_call", "phone_call", "conf_call", "user_info", "floating", "alias_edit", "set_alarm", "remote_req", "screen_share", "shortcut",
-                "user_join", "user_add", "user_modify", "user_delete", "group_add", "go_root" },
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "phone_call", "phone_call", "conf_call", "video_conference_appoint", "user_info", "floating", "alias_edit", "set_alarm", "remote_req",
+                "screen_share", "shortcut", "user_join", "user_add", "user_modify", "user_delete", "group_add", "go_root" },
                 VisibleItems("g_edit:true,u_edit:true,user:personal,group:empty,sel:single,me:false"));
-            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "user_join", "user_add", "user_delete", "group_add", "go_root" },
+            Assert.Equal(new[] { "chatting", "write_message", "write_sms", "video_conference_appoint", "user_join", "user_add", "user_delete", "group_add", "go_root" },
                 VisibleItems("g_edit:true,u_edit:true,user:unknown,group:empty,sel:multi"));
         }
 

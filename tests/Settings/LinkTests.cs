@@ -9,7 +9,9 @@ using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Manager;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static CafeMessenger.Tests.Settings.Messenger;
 
@@ -17,13 +19,13 @@ namespace CafeMessenger.Tests.Settings
 {
     /// <summary>
     /// Links opened in the desktop's browser (xdg-open, here one that notes what it is given): the
-    /// link of a unified alarm's notice, a site link of the login data posted to its address, and the
-    /// received e-fax notice's link.
+    /// link of a unified alarm's notice, site links of the login data posted to their address (from
+    /// the menus' entries), and the received e-fax notice's link.
     /// </summary>
     public class LinkTests
     {
         [Fact]
-        public void AnAlarmsLinkASiteLinkAndAnEFaxNoticesLinkOpenInTheBrowser()
+        public void AnAlarmsLinkSiteLinksAndAnEFaxNoticesLinkOpenInTheBrowser()
         {
             string path = Environment.GetEnvironmentVariable("PATH");
             using (Messenger messenger = new Messenger())
@@ -62,14 +64,24 @@ namespace CafeMessenger.Tests.Settings
                     Until(() => File.ReadAllLines(opened).Length == 2);
                     Assert.Contains("action=\"http://127.0.0.1:7080/sites\"", File.ReadAllText(File.ReadAllLines(opened)[1]));
 
+                    // The main menu's Actions offer the site links, the user menu the video conference booking.
+                    Func<string, string[]> actions = menu => Localizer.GetString(menu).Split(':', ',').Select(id => (string)JObject.Parse(Localizer.GetString(id))["ac"]).ToArray();
+                    Assert.Subset(new HashSet<string>(actions("Sid.Mnu_Actions")), new HashSet<string> { "link_site", "groupware" });
+                    Assert.Contains("video_conference_appoint", actions("Sid.Mnu_UserContext"));
+                    ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "video_conference_appoint", new[] { new UserInfo() { ID = "LEE" } }));
+                    Until(() => File.ReadAllLines(opened).Length == 3);
+                    string posted = File.ReadAllText(File.ReadAllLines(opened)[2]);
+                    Assert.Contains("action=\"http://127.0.0.1:7080/video/reserve\"", posted);
+                    Assert.Contains("name=\"owner\" value=\"KIM\"/><input type=\"hidden\" name=\"attendees\" value=\"LEE\"", posted);
+
                     // The e-fax notices kim gets at login, each with its logo; the received one's click opens rcvEFax.
                     frmNotifyEFax[] faxes = null;
                     Until(() => (faxes = Application.OpenForms.OfType<frmNotifyEFax>().Except(earlier).ToArray()).Length == 2);
                     Assert.Equal(new[] { "noti_fore_fax_fail", "noti_fore_fax_recv" }, faxes.Select(f => f.LogoImageName).OrderBy(n => n));
                     faxes.Single(f => f.LogoImageName == "noti_fore_fax_fail").Close();
                     Click(faxes.Single(f => f.LogoImageName == "noti_fore_fax_recv"));
-                    Until(() => File.ReadAllLines(opened).Length == 3);
-                    Assert.Equal("http://127.0.0.1:7080/efax/received", File.ReadAllLines(opened)[2]);
+                    Until(() => File.ReadAllLines(opened).Length == 4);
+                    Assert.Equal("http://127.0.0.1:7080/efax/received", File.ReadAllLines(opened)[3]);
                 }
                 finally
                 {
