@@ -49,7 +49,7 @@ namespace CafeMessenger.Tests.Updater
                     if (e.Status == (UpdateStatus.Update | UpdateStatus.Process_Complete))
                         _done.Set();
                 };
-                _updater.UpdateException += (s, e) => { Message = e.Message; _done.Set(); };
+                _updater.UpdateException += (s, e) => { Message = e.Message + " " + e.Ex?.Message; _done.Set(); };
                 _updater.UpdateStart();
             }
 
@@ -68,8 +68,8 @@ namespace CafeMessenger.Tests.Updater
             return run;
         }
 
-        // An installed copy (client) and an update folder (server, reached as a path, not over HTTP)
-        // whose zip changes one file.
+        // An installed copy (client, its program the messenger's exe) and an update folder (server,
+        // reached as a path, not over HTTP) whose zip changes one file.
         public UpdateManagerTests()
         {
             _client = Path.Combine(_root, "client");
@@ -77,7 +77,7 @@ namespace CafeMessenger.Tests.Updater
             Directory.CreateDirectory(_client);
             Directory.CreateDirectory(Path.Combine(_root, "new"));
             Directory.CreateDirectory(_server);
-            File.WriteAllText(Path.Combine(_client, "UpdTestMessenger.exe"), "exe");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorverixCafeMessenger.exe"), Path.Combine(_client, "UpdTestMessenger.exe"));
             File.WriteAllText(Path.Combine(_client, "data.txt"), "old");
             File.WriteAllText(Path.Combine(_root, "new", "data.txt"), "new");
             _zip = Path.Combine(_server, UpdateConstants.GetUpdCompFileName("6.0.1"));
@@ -115,6 +115,7 @@ namespace CafeMessenger.Tests.Updater
             Assert.Equal(UpdateStatus.Update | UpdateStatus.Process_Complete, updater.Status);
             Assert.Equal("new", File.ReadAllText(Path.Combine(_client, "data.txt")));
             string backup = Directory.GetFiles(Path.Combine(_client, "Backup"))[0];
+            Assert.Equal("CafeMessenger_6.0.0_Backup.zip", Path.GetFileName(backup));
             using (ZipFile zip = new ZipFile(backup))
                 Assert.Equal("old", new StreamReader(zip.GetInputStream(zip.GetEntry("data.txt"))).ReadToEnd());
             Assert.False(Directory.Exists(UpdateConstants.DownloadTempDirectory));
@@ -130,6 +131,16 @@ namespace CafeMessenger.Tests.Updater
             Assert.Contains("retry count:6", updater.Message);
             Assert.Equal("old", File.ReadAllText(Path.Combine(_client, "data.txt")));
             Assert.False(Directory.Exists(Path.Combine(_client, "Backup")));
+        }
+
+        [Fact]
+        public void AMissingProgramIsNamedInTheFailure()
+        {
+            File.Delete(Path.Combine(_client, "UpdTestMessenger.exe"));
+            Run updater = StartUpdate("0", 0);
+            Assert.True(updater.Done());
+
+            Assert.Contains(Path.Combine(_client, "UpdTestMessenger.exe"), updater.Message);
         }
     }
 }

@@ -260,7 +260,7 @@ namespace Dorverix.MiriTia.Updater.Engine
 
             if (updApplication == null || !File.Exists(updApplication))
             {
-                OnUpdateException(Properties.Resources.Exception_FileNotFound, new FileNotFoundException(Properties.Resources.Exception_FileNotFound, updApplication != null ? updApplication : ""));
+                OnUpdateException(GetMessage(Properties.Resources.Exception_FileNotFound, updApplication), new FileNotFoundException(GetMessage(Properties.Resources.Exception_FileNotFound, updApplication), updApplication != null ? updApplication : ""));
                 return;
             }
 
@@ -296,7 +296,7 @@ namespace Dorverix.MiriTia.Updater.Engine
 
             if (_updateInfo.UpdateApplication == null || !File.Exists(_updateInfo.UpdateApplication))
             {
-                OnUpdateException(Properties.Resources.Exception_FileNotFound, new FileNotFoundException(Properties.Resources.Exception_FileNotFound, _updateInfo.UpdateApplication != null ? _updateInfo.UpdateApplication : ""));
+                OnUpdateException(GetMessage(Properties.Resources.Exception_FileNotFound, _updateInfo.UpdateApplication), new FileNotFoundException(GetMessage(Properties.Resources.Exception_FileNotFound, _updateInfo.UpdateApplication), _updateInfo.UpdateApplication != null ? _updateInfo.UpdateApplication : ""));
                 return;
             }
 
