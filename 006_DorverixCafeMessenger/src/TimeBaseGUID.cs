@@ -20,13 +20,13 @@ namespace Dorverix.CafeMessenger
         /// </summary>
         private static long GetUniqueId()
         {
-            // The lock keeps the tick comparison and the subId update together, so concurrent
+            // The lock keeps the millisecond comparison and the subId update together, so concurrent
             // callers never get the same value.
             lock (_uniqueLocker)
             {
                 long guid = 0;
                 var time = DateTime.Now;
-                if (time.Ticks == _time.Ticks)
+                if (time.Ticks / TimeSpan.TicksPerMillisecond == _time.Ticks / TimeSpan.TicksPerMillisecond)
                 {
                     subId++;
                 }

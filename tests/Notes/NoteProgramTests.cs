@@ -15,6 +15,7 @@ using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
 using Dorverix.CafeMessenger.Data.Enums;
+using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Drawing;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
@@ -145,6 +146,14 @@ namespace CafeMessenger.Tests.Notes
                 Assert.True(PumpUntil(() => list.Items.Count == 1), "not listed");
                 Assert.Equal(new[] { "Kim Minsu", "see you at noon" }, new[] { list.Items[0].SubItems[0].Text, list.Items[0].SubItems[1].Text });
             });
+        }
+
+        [Fact]
+        public void FilesOfOneSaveAll_GetIdsOfTheirOwn()
+        {
+            // frmFileManager keeps each transfer by this id; a save-all makes its files within a millisecond or so.
+            long[] ids = Enumerable.Range(0, 50).Select(i => new DownloadFileInfo(FileDestType.MessageFile).UniqueId).ToArray();
+            Assert.Equal(ids.Length, ids.Distinct().Count());
         }
 
         [Fact]
