@@ -239,7 +239,10 @@ namespace Dorverix.CafeMessenger
                 }
                 if (isReplyAll)
                 {
-                    this.msgControl.UserAdd(info.Receivers);
+                    // Every receiver of the note but this user, who answers it.
+                    foreach (TinyReceiverInfo receiver in info.Receivers)
+                        if (!MyInfo.ItisMe(receiver.ID))
+                            this.msgControl.UserAdd(receiver.ID);
                 }
             }
             if (!isReply)

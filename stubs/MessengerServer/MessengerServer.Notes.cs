@@ -144,16 +144,27 @@ namespace Dorverix.CafeMessenger.MessengerServer
         }
 
         /// <summary>
-        /// The caller's note: the received view to a receiver, the sent view to its sender.
+        /// The caller's note: the received view to a receiver, the sent view to its sender, with
+        /// every receiver of it and whether and when each has read it (003 MessageDetailData).
         /// </summary>
         private void OnGetDetailMessage(Session session, CommandHeaderVer6 request, JObject json)
         {
             Note note = _notes.FirstOrDefault(n => n.Visible && n.Id == (long)json["msgID"]);
             int type = note == null ? 0 : ViewOf(note, session.UserId, TypeSend | TypeReceive | TypeIpt);
             if (type == 0)
+            {
                 Reply(session, request, "sve1", new JObject(new JProperty("msg", "No such note.")));
-            else
-                Reply(session, request, "svok", View(note, session.UserId, type, (bool)json["isFull"]));
+                return;
+            }
+            JObject view = View(note, session.UserId, type, (bool)json["isFull"]);
+            view["detailData"] = new JObject(new JProperty("receivers", new JArray(note.Receivers.Select(r =>
+            {
+                JObject user = _data.FindUser(r.UserId);
+                return new JObject(new JProperty("rcvID", r.UserId), new JProperty("rcvNM", user["uNM"]), new JProperty("rcvPoz", user["poz"] ?? ""),
+                    new JProperty("rcvGrp", _data.FindGroup((int)user["gID"])?["gNM"] ?? ""), new JProperty("isread", r.ReadTime != null),
+                    new JProperty("readTime", r.ReadTime == null ? "" : r.ReadTime.Value.ToString(DateFormat)));
+            }))));
+            Reply(session, request, "svok", view);
         }
 
         private void OnSetReadMessage(Session session, CommandHeaderVer6 request, JObject json)

@@ -148,6 +148,32 @@ namespace CafeMessenger.Tests.Notes
             });
         }
 
+        /// <summary>
+        /// Runs a toolbar action of lee's read window of kim's note and gives the write window it opens.
+        /// </summary>
+        private static frmWriteMessage FromReadWindow(string action)
+        {
+            Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "no read window");
+            frmReadMessage read = Application.OpenForms.OfType<frmReadMessage>().First();
+            typeof(frmReadMessage).GetMethod("InternalActionProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(read, new object[] { read, new ActionEventArgs(read, null, new UxBarItem("control", "", action), null) });
+            Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteMessage>().Any()), "no write window");
+            return Application.OpenForms.OfType<frmWriteMessage>().First();
+        }
+
+        [Fact]
+        public void ReplyAll_GoesToTheSenderAndTheOtherReceivers()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                kim.SendMessage(kim, "LEE,PARK", 0L, "<p>plan</p>", MessageClass.Message, false, "");
+                // lee reads it first: the read window names both receivers once it has listed them.
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any(f => Field<MessageControl>(f, "msgControl").UserNames.EndsWith("외 1명"))), "no receivers");
+                MessageControl to = Field<MessageControl>(FromReadWindow("msg_reply_all"), "msgControl");
+                Assert.True(PumpUntil(() => to.UserNames.EndsWith("외 1명") && to.GetUserIdList().OrderBy(id => id).SequenceEqual(new[] { "KIM", "PARK" })), string.Join(",", to.GetUserIdList()));
+            });
+        }
+
         [Fact]
         public void FilesOfOneSaveAll_GetIdsOfTheirOwn()
         {

@@ -159,8 +159,8 @@ namespace Dorverix.CafeMessenger.Data.Info
         }
 
         /// <summary>
-        /// Replaces Files with a fresh collection taken from the list data. Receivers and Name are
-        /// not touched.
+        /// Replaces Files with a fresh collection taken from the list data, and adds the receivers of
+        /// its detail data (a detail reply's). Name is not touched.
         /// </summary>
         protected virtual void SetMessageInfo(MessageListData _msgData)
         {
@@ -182,6 +182,9 @@ namespace Dorverix.CafeMessenger.Data.Info
                 files.Add(info);
             }
             this.Files = files;
+            if (_msgData.detailData != null)
+                foreach (ReceiverData receiver in _msgData.detailData.receivers)
+                    this._receivers.Add(new TinyReceiverInfo(receiver.rcvID, receiver.rcvNM, receiver.rcvPoz, receiver.rcvGrp, receiver.isread, receiver.readTime));
         }
 
         /// <summary>
