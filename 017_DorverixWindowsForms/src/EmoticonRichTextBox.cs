@@ -186,14 +186,12 @@ namespace Dorverix.Windows.Forms
         }
 
         /// <summary>
-        /// Replaces the text by the HTML's text with its fonts, colours and line breaks. An
-        /// emoticon img becomes its tagged name: its alt text, or the name GetEmoticonInfo gives for
-        /// its id.
+        /// Appends the HTML's text with its fonts, colours and line breaks (callers clear the box
+        /// first when it is to hold only the HTML). An emoticon img becomes its tagged name: its alt
+        /// text, or the name GetEmoticonInfo gives for its id.
         /// </summary>
         public void ReadHTML(string html)
         {
-            ClearControls();
-            Clear();
             Stack<KeyValuePair<Font, Color>> styles = new Stack<KeyValuePair<Font, Color>>();
             Font font = Font;
             Color color = ForeColor;

@@ -175,6 +175,17 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void Forward_KeepsTheOriginalsHeaderAboveItsBody()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                kim.SendMessage(kim, "LEE", 0L, "<p>see the plan</p>", MessageClass.Message, false, "");
+                string text = Field<MessageControl>(FromReadWindow("msg_forward"), "msgControl").MessageText;
+                Assert.Matches(@"Original message -----\s+From: Kim Minsu.*\s+To: Lee Jiwon.*\s+Date: .*\s+see the plan", text);
+            });
+        }
+
+        [Fact]
         public void FilesOfOneSaveAll_GetIdsOfTheirOwn()
         {
             // frmFileManager keeps each transfer by this id; a save-all makes its files within a millisecond or so.
