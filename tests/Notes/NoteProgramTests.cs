@@ -186,6 +186,28 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void UnreadNote_ReadInTheUnifiedBox_LowersTheUnreadCount()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                SystemLoader.Environment.Notify.AlertMessageAction = AlertMessageAction.Notify;
+                kim.SendMessage(kim, "LEE", 0L, "<p>unread</p>", MessageClass.Message, false, "");
+                bool counted = PumpUntil(() => DataManager.CountInfoManager.GetCount("missedMessage") == 1);
+                SystemLoader.Environment.Notify.AlertMessageAction = AlertMessageAction.Popup;
+                Assert.True(counted, "not counted");
+
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "test", "unifiedbox"), "recvMsg"));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmUnifiedBox>().Any()), "no unified box");
+                ListView list = List(Application.OpenForms.OfType<frmUnifiedBox>().First(), "recvMessageBox");
+                Assert.True(PumpUntil(() => list.Items.Count == 1), "not listed");
+                // A click focuses the row, then selects it.
+                list.Items[0].Focused = true;
+                list.Items[0].Selected = true;
+                Assert.True(PumpUntil(() => DataManager.CountInfoManager.GetCount("missedMessage") == 0), "still counted");
+            });
+        }
+
+        [Fact]
         public void FilesOfOneSaveAll_GetIdsOfTheirOwn()
         {
             // frmFileManager keeps each transfer by this id; a save-all makes its files within a millisecond or so.

@@ -266,11 +266,9 @@ namespace Dorverix.CafeMessenger.Commands
 
             private void SetReadMessageResponse(InternalCommandEventArgs e)
             {
+                // The event counts the unread notes down, so it is raised beside the unified box's callback.
                 MessageEventArgs args = new MessageEventArgs(Owner(e), JsonUtil.GetInt64Value(Sent(e)[Field.MessageId]), e.Header.ResponseSuccess);
-                Command command = Manager.Request(e);
-                Manager.Complete(e, args);
-                if (command == null || command.CallbackHandler == null)
-                    Manager.Raise(Manager.SetReadMessageCompleted, args);
+                Manager.Raise(Manager.SetReadMessageCompleted, Manager.Complete(e, args));
             }
 
             private void GetMessageListResponse(InternalCommandEventArgs e)
