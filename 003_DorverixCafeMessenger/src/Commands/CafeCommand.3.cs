@@ -24,11 +24,13 @@ namespace Dorverix.CafeMessenger.Commands
 			// RSSSiteListReceived and RSSModeChanged are declared in this part but are not cleared
 			// here, so their subscribers stay attached after Close.
 			this.ChatListCompleted = null;
-			this.GetChatRoomInfoCompleted = null;
+			this.ChatRoomListCompleted = null;
+			this.ChatRoomInfoCompleted = null;
+			this.ChangeRoomNameCompleted = null;
 			this.GetChatRoomForModifyCompleted = null;
 			this.ModifyChatRoomCompleted = null;
 			this.SendChatCompleted = null;
-			this.ChatReadCompleted = null;
+			this.ChatReadComplete = null;
 			this.ExitChatRoomCompleted = null;
 			this.ChatterInviteCompleted = null;
 			this.AddFavoriteCompleted = null;

@@ -55,10 +55,8 @@ namespace Dorverix.CafeMessenger.Commands
         #endregion
 
         #region Events - chat (cleared in Close)
-        public event EventHandler<ChatRoomInfoEventArgs> GetChatRoomInfoCompleted;
         public event EventHandler<ChatRoomInfoEventArgs> GetChatRoomForModifyCompleted;
         public event EventHandler<ChatRoomInfoEventArgs> ModifyChatRoomCompleted;
-        public event EventHandler<ChatReadEventArgs> ChatReadCompleted;
         #endregion
 
         #region Organization bridges
