@@ -14,6 +14,7 @@ using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Data;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
+using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.Biz;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.JsonSerializableData;
@@ -158,6 +159,32 @@ namespace CafeMessenger.Tests.Chat
                 Assert.Equal(new object[] { "KIM", "four", 4L }, new object[] { chat.chatterId, chat.chatContent, chat.chatSequence });
                 ChatRoomData room = store.SelectChatRoom(roomId);
                 Assert.Equal(new object[] { 4L, 4, 0L }, new object[] { room.lastChatSequence, room.newChatCount, room.readSequence });
+            });
+        }
+
+        /// <summary>
+        /// After a logout and a new login the incoming chat still raises the toast: the logout let go
+        /// of the old ChatManager's handlers.
+        /// </summary>
+        [Fact]
+        public void IncomingChat_AfterLogoutAndLoginAgain_RaisesTheToast()
+        {
+            AsLeeAfterKimsChat((main, roomId, kim) =>
+            {
+                bool loggedIn = false;
+                EventHandler<LoginEventArgs> onLogin = (s, e) => loggedIn = true;
+                LoginControl login = main.Controls.OfType<LoginControl>().Single();
+                // The tray's Log out, as MessengerActionHandler.Logout hands it to the login control.
+                login.InternalLogout(main, EventArgs.Empty);
+                // The next login waits, as a user does, until the old connection's reader has ended.
+                var reader = (System.Threading.Thread)typeof(NetworkClient).GetField("_receiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
+                Assert.True(PumpUntil(() => MyInfo.Instance.Status == StatusType.Logout && !reader.IsAlive));
+                DataManager.LoginSuccess += onLogin;
+                login.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);
+                Assert.True(PumpUntil(() => loggedIn));
+                DataManager.LoginSuccess -= onLogin;
+
+                KimSaysFour(kim, roomId).Close();
             });
         }
 
