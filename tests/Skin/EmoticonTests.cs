@@ -38,6 +38,27 @@ namespace CafeMessenger.Tests.Skin
             Assert.False(byId.HasData);
         }
 
+        /// <summary>
+        /// The catalogue shipped beside the exe, read as frmMain reads it, fills the emoticon
+        /// drop-down; a picked emoticon goes into the text as its name.
+        /// </summary>
+        [Fact]
+        public void ShippedCatalogue_FillsTheDropDownAndAPickGoesIntoTheText()
+        {
+            EmoticonUtil.FullPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Emoticon") + Path.DirectorySeparatorChar;
+            EmoticonUtil.TabFileName = "EmoticonTab.xml";
+            EmoticonUtil.Load("Emoticon.xml");
+            using (var dropDown = new Dorverix.CafeMessenger.EmoticonControl())
+            using (var box = new EmoticonRichTextBox())
+            {
+                dropDown.EmoticonClick += (s, e) => box.InsertEmoticon(e);
+                var list = (global::Gallatia.Windows.Forms.SmartListBox)typeof(Dorverix.CafeMessenger.EmoticonControl).GetField("lstEmoticon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dropDown);
+                Assert.Equal(3, ((System.Data.DataView)list.DataSource).Count);
+                list.SelectedIndex = 0;
+                Assert.Equal("/smile/", box.Text);
+            }
+        }
+
         [Fact]
         public void MessageBoxKeepsFontsLinesAndEmoticonsThroughHtml()
         {
