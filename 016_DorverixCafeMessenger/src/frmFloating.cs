@@ -115,6 +115,7 @@ namespace Dorverix.CafeMessenger {
 		}
 		
 		private void OnChatting(object sender, EventArgs e) {
+			ChattingActionHandler.CallCreateChat(this, new string[] {_user.OriginUserId});
 		}
 		
 		private void OnSendMessage(object sender, EventArgs e) {
@@ -122,6 +123,7 @@ namespace Dorverix.CafeMessenger {
 		}
 		
 		private void OnShowUserInfo(object sender, EventArgs e) {
+			MessengerActionHandler.CallShowUserInfo(_user);
 		}
 		
 		private void OnPhoneCall(object sender, EventArgs e) {

@@ -188,6 +188,40 @@ namespace CafeMessenger.Tests.Chat
             });
         }
 
+        /// <summary>
+        /// A double-click on an online colleague's floating window (the default action, Chat) has
+        /// the server make a chat room with them.
+        /// </summary>
+        [Fact]
+        public void FloatingWindowDoubleClick_MakesAChatRoomWithItsUser()
+        {
+            AsLeeAfterKimsChat((main, roomId, kim) =>
+            {
+                var rooms = new BlockingCollection<ChatRoomDetailData>();
+                SystemLoader.CafeCommand.CreateChatRoomCompleted += (s, e) => rooms.Add(e.RoomInfo);
+                // kim's presence comes with the organisation's list, as the tree asks for it; the
+                // main window's status menu loads the kinds of status.
+                _ = ClientUtils.StatusList;
+                SystemLoader.CafeCommand.GetUserList(main, GroupType.Company, 22, false);
+                Assert.True(PumpUntil(() => DataManager.GetStatusValue("KIM").IsOnLine));
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, "floating", new UserInfo() { ID = "KIM" }));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmFloating>().Any()));
+                frmFloating floating = Application.OpenForms.OfType<frmFloating>().Single();
+                try
+                {
+                    typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(floating, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 30, 9, 0) });
+
+                    Assert.True(PumpUntil(() => rooms.Count == 1));
+                    Assert.True(rooms.Take().HasUser("KIM"));
+                }
+                finally
+                {
+                    // Closed by its close button, so that the next login floats nobody.
+                    typeof(frmFloating).GetMethod("OnCloseButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(floating, null);
+                }
+            });
+        }
+
         [Fact]
         public void ReadingTheIncomingChat_MarksTheStoreReadAndTheUnreadCountFalls()
         {
