@@ -2210,6 +2210,8 @@ namespace Dorverix.CafeMessenger.Manager
             // running.
             if (Program.IS_EXIT && MessengerActionHandler.control != null)
             {
+                // The exit doesn't wait for the disconnect, which saves the floating windows at a logout.
+                FloatingFormListClear();
                 // Lets queued window messages run before the main form closes.
                 Application.DoEvents();
                 Form frm = MessengerActionHandler.control as Form;
