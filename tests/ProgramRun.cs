@@ -2,11 +2,13 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
+using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Manager;
 using Xunit;
@@ -66,9 +68,14 @@ namespace CafeMessenger.Tests
                     login.ExtrenalLoginRequest(id, id + "1234", LoginType.Default);
                     Assert.True(PumpUntil(() => loggedIn), "not logged in");
                     job(main);
+                    Thread receiver = (Thread)typeof(NetworkClient).GetField("_receiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
                     try
                     {
                         SystemLoader.CafeCommand.CommandClient.Close();
+                        // A disconnect the receive thread sees first logs out there, waiting on this
+                        // thread's window messages; left running, its ChatManager.Close closed the
+                        // next login's SystemLoader.CafeCommand.
+                        PumpUntil(() => !receiver.IsAlive);
                     }
                     catch (TypeLoadException)
                     {
