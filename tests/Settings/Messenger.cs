@@ -238,7 +238,15 @@ namespace CafeMessenger.Tests.Settings
             try
             {
                 if (SystemLoader.CafeCommand != null && SystemLoader.CafeCommand.CommandClient.IsConnected)
+                {
+                    // The logout may run on the receive thread after Close returns, and a handler
+                    // that throws there cuts it short; its chat manager closes SystemLoader.CafeCommand,
+                    // by then the next start's. It is waited for, and its chat manager let go.
+                    Thread receiver = (Thread)typeof(NetworkClient).GetField("_receiveThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
                     SystemLoader.CafeCommand.CommandClient.Close();
+                    Until(() => !receiver.IsAlive);
+                    typeof(ChattingActionHandler).GetField("_chatManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
             }
             catch (TypeLoadException)
             {
