@@ -85,7 +85,8 @@ namespace CafeMessenger.Tests.Chat
                     });
 
                     SQLiteChatDbService store = new SQLiteChatDbService("KIM", CoreUtils.RootPath);
-                    Until(() => store.SelectChatRoom(roomId) != null && store.SelectChatRoom(roomId).lastChatSequence == 1);
+                    // A read while kim's ChatManager writes the store finds it locked and gives null.
+                    Until(() => store.SelectChatRoom(roomId)?.lastChatSequence == 1);
 
                     // The chat history page: the room in the list, its messages in the detail view.
                     ChatRoomHistoryListEventArgs history = null;

@@ -236,7 +236,7 @@ namespace CafeMessenger.Tests.Chat
 
                 ChattingActionHandler.CallChatRead(main, roomId, 4L);
 
-                Assert.True(PumpUntil(() => store.SelectChatRoom(roomId).readSequence == 4));
+                Assert.True(PumpUntil(() => store.SelectChatRoom(roomId)?.readSequence == 4));
                 NotifyChatUnreadCountEventArgs notice;
                 Assert.True(unread.TryTake(out notice, 10000));
                 Assert.Equal(new object[] { "LEE", 4L }, new object[] { notice.ChatterId, notice.ReadSequence });
