@@ -420,11 +420,11 @@ namespace Dorverix.CafeMessenger.Controls
             {
                 return;
             }
-            // Row events can come from other threads. Invoke is synchronous and marshals to the UI
-            // thread before the label is touched.
+            // Row events can come from other threads, holding the user table's lock, which the
+            // window's dispose also takes; the label is updated on the UI thread without waiting.
             if (_owner.InvokeRequired)
             {
-                _owner.Invoke(new DataRowChangeEventHandler(UserListCountChanged), new object[] { sender, e });
+                _owner.BeginInvoke(new DataRowChangeEventHandler(UserListCountChanged), new object[] { sender, e });
                 return;
             }
             // 사용자가 1명 이상, 사용자가 추가된 경우만 자동으로 펼쳐짐
