@@ -238,9 +238,8 @@ namespace Dorverix.CafeMessenger.Commands
         /// <param name="command"></param>
         protected void CommandAdd(Command command)
         {
-            // The lock keeps the duplicate check and the Add atomic. CommandRemove and
-            // GetCommandItem do not take this lock, so any caller that touches the list from
-            // another thread must lock it as well.
+            // The lock keeps the duplicate check and the Add atomic; CommandRemove and
+            // GetCommandItem take it too, as replies are handled on several threads at once.
             lock (_commandList)
             {
                 // When the ID is already pending, the header is given a new ID until it is free.
@@ -275,7 +274,7 @@ namespace Dorverix.CafeMessenger.Commands
             // The field is created at construction and never set to null in this class, so this
             // check only guards against subclasses changing it.
             if (_commandList != null)
-                _commandList.Remove(uniqueId);
+                lock (_commandList) _commandList.Remove(uniqueId);
         }
 
         /// <summary>
@@ -287,6 +286,7 @@ namespace Dorverix.CafeMessenger.Commands
         {
             // Returns null instead of throwing when the ID is unknown, which is how replies that
             // were never requested are told apart.
+            lock (_commandList)
             if (_commandList.ContainsKey(uniqueId))
                 return (Command)_commandList[uniqueId];
             else
