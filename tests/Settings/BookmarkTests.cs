@@ -29,12 +29,8 @@ namespace CafeMessenger.Tests.Settings
         public void FoldersAndPagesAddedDeletedAndMovedInTheEditorShowInTheTreeAndTheBookmarkMenu()
         {
             using (Messenger messenger = new Messenger())
-            using (MyInfoControl myInfo = new MyInfoControl())
+            using (MyInfoControl myInfo = messenger.ShowMyInfo())
             {
-                messenger.Main.Controls.Add(myInfo);
-                messenger.Disposed += () => Forget(myInfo);
-                // Shown, it takes the menu's changes on its own thread.
-                IntPtr handle = myInfo.Handle;
                 messenger.LogIn("kim");
                 ContextMenuStrip menu = Field<ContextMenuStrip>(myInfo, "BookMarkList");
                 // The site's bookmarks come with the login.

@@ -55,11 +55,8 @@ namespace CafeMessenger.Tests.Settings
             Assert.Contains("Sid.Mnu_PsnNoti", Localizer.GetString("Sid.Mnu_Settings"));
             Assert.Equal("set_psn_noti", (string)JObject.Parse(Localizer.GetString("Sid.Mnu_PsnNoti"))["ac"]);
             using (Messenger messenger = new Messenger())
-            using (MyInfoControl myInfo = new MyInfoControl())
+            using (MyInfoControl myInfo = messenger.ShowMyInfo())
             {
-                messenger.Main.Controls.Add(myInfo);
-                messenger.Disposed += () => Forget(myInfo);
-                IntPtr handle = myInfo.Handle;
                 messenger.LogIn("kim");
                 WhenShown<frmPersonalNoti>(form =>
                 {
@@ -78,12 +75,9 @@ namespace CafeMessenger.Tests.Settings
         public void MyInfo_ANewPictureShowsInMyPanelAtOnce()
         {
             using (Messenger messenger = new Messenger())
-            using (MyInfoControl myInfo = new MyInfoControl())
+            using (MyInfoControl myInfo = messenger.ShowMyInfo())
             using (EnvMyInfoPage page = new EnvMyInfoPage())
             {
-                messenger.Main.Controls.Add(myInfo);
-                messenger.Disposed += () => Forget(myInfo);
-                IntPtr handle = myInfo.Handle;
                 messenger.LogIn("kim");
                 string file = Path.Combine(messenger.Root, "me.png");
                 using (Bitmap red = new Bitmap(40, 40))

@@ -220,6 +220,19 @@ namespace CafeMessenger.Tests.Settings
         }
 
         /// <summary>
+        /// My info panel on the main window, shown (it takes the program's events on its own
+        /// thread); it is taken off the program's events when the messenger is disposed.
+        /// </summary>
+        public MyInfoControl ShowMyInfo()
+        {
+            MyInfoControl myInfo = new MyInfoControl();
+            Main.Controls.Add(myInfo);
+            Disposed += () => Forget(myInfo);
+            IntPtr handle = myInfo.Handle;
+            return myInfo;
+        }
+
+        /// <summary>
         /// A click of the mouse, also on the image buttons, which take no focus (PerformClick
         /// passes them by).
         /// </summary>

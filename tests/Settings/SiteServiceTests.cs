@@ -20,12 +20,8 @@ namespace CafeMessenger.Tests.Settings
         public void AtLoginTheButtonsCountWhatWaitsAndTheAlarmsArrive()
         {
             using (Messenger messenger = new Messenger())
-            using (MyInfoControl myInfo = new MyInfoControl())
+            using (MyInfoControl myInfo = messenger.ShowMyInfo())
             {
-                messenger.Main.Controls.Add(myInfo);
-                messenger.Disposed += () => Forget(myInfo);
-                // Shown, it takes the counts on its own thread.
-                IntPtr handle = myInfo.Handle;
                 string file = Path.Combine(messenger.Root, "agenda.txt");
                 File.WriteAllText(file, "agenda");
                 messenger.SendNote("lee", "KIM", file);
