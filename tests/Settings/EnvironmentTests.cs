@@ -69,7 +69,8 @@ namespace CafeMessenger.Tests.Settings
         }
 
         /// <summary>
-        /// Settings > My info: a new picture, once uploaded, shows in my panel at once.
+        /// Settings > My info: each new picture, once uploaded, shows in my panel at once (several in a row: the
+        /// upload's completion can come before the upload call returns).
         /// </summary>
         [Fact]
         public void MyInfo_ANewPictureShowsInMyPanelAtOnce()
@@ -79,17 +80,20 @@ namespace CafeMessenger.Tests.Settings
             using (EnvMyInfoPage page = new EnvMyInfoPage())
             {
                 messenger.LogIn("kim");
-                string file = Path.Combine(messenger.Root, "me.png");
-                using (Bitmap red = new Bitmap(40, 40))
+                foreach (Color color in new[] { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Cyan, Color.Magenta })
                 {
-                    using (Graphics g = Graphics.FromImage(red))
-                        g.Clear(Color.Red);
-                    red.Save(file);
+                    string file = Path.Combine(messenger.Root, color.Name + ".png");
+                    using (Bitmap picture = new Bitmap(40, 40))
+                    {
+                        using (Graphics g = Graphics.FromImage(picture))
+                            g.Clear(color);
+                        picture.Save(file);
+                    }
+                    // The page's picture button leaves the chosen file here.
+                    typeof(EnvMyInfoPage).GetField("_newPicturePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, file);
+                    page.Save();
+                    Until(() => myInfo.PicUser.Image != null && ((Bitmap)myInfo.PicUser.Image).GetPixel(myInfo.PicUser.Image.Width / 2, myInfo.PicUser.Image.Height / 2).ToArgb() == color.ToArgb());
                 }
-                // The page's picture button leaves the chosen file here.
-                typeof(EnvMyInfoPage).GetField("_newPicturePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, file);
-                page.Save();
-                Until(() => myInfo.PicUser.Image != null && ((Bitmap)myInfo.PicUser.Image).GetPixel(myInfo.PicUser.Image.Width / 2, myInfo.PicUser.Image.Height / 2).ToArgb() == Color.Red.ToArgb());
             }
         }
     }

@@ -490,8 +490,8 @@ namespace Dorverix.CafeMessenger.Manager
                 fileInfo.Index = 0;
                 fileInfo.ExpectedLength = fi.Length;
 
-                FileManager.UploadPicture(destInfo, fileInfo);
                 _dicReqPicureUpload.Add(fileInfo.UniqueId, owner);
+                FileManager.UploadPicture(destInfo, fileInfo);
             }
         }
 

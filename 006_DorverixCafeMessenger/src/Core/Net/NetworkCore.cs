@@ -2159,6 +2159,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 							buffer.Initialize();
 						}
 
+						fileStream.Close();		// the reply that the receiver reads next has its handler open the file
 						if ( NetworkMode == NetworkMode.Client )
 						{
 							StartReceiver();
