@@ -120,9 +120,10 @@ namespace CafeMessenger.Tests.Chat
                     // As ChatManager.ShowChatRoomForm does for a room whose window is minimised.
                     NotifyActionHandler.CallNotifyChatting(main, room.roomName, room.lastChatContent.ToString());
 
-                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmNotifyChatting>().Any()));
-                    frmNotifyChatting toast = Application.OpenForms.OfType<frmNotifyChatting>().First();
-                    Assert.Equal(new[] { "[Kim Minsu, Lee Jiwon]", "three" }, new[] { toast.Header, toast.Message });
+                    // An earlier test's login can leave a toast of its own open.
+                    frmNotifyChatting toast = null;
+                    Assert.True(PumpUntil(() => (toast = Application.OpenForms.OfType<frmNotifyChatting>().FirstOrDefault(t => t.Message == "three")) != null));
+                    Assert.Equal("[Kim Minsu, Lee Jiwon]", toast.Header);
                     Assert.True(toast.Visible);
                     toast.Close();
                 });
