@@ -38,6 +38,23 @@ namespace CafeMessenger.Tests
         }
 
         /// <summary>
+        /// A private field of the owner's own class.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// The thread that reads the program's connection (SystemLoader.CafeCommand's); a logout
+        /// seen there runs on it after the connection's Close returns.
+        /// </summary>
+        public static Thread ReceiveThread()
+        {
+            return (Thread)typeof(NetworkClient).GetField("_receiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
+        }
+
+        /// <summary>
         /// Logs the user (password id + "1234") in to the stand-in at the port and runs the job;
         /// joined runs once the handlers have the window, before the login.
         /// </summary>
@@ -68,7 +85,7 @@ namespace CafeMessenger.Tests
                     login.ExtrenalLoginRequest(id, id + "1234", LoginType.Default);
                     Assert.True(PumpUntil(() => loggedIn), "not logged in");
                     job(main);
-                    Thread receiver = (Thread)typeof(NetworkClient).GetField("_receiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
+                    Thread receiver = ReceiveThread();
                     try
                     {
                         SystemLoader.CafeCommand.CommandClient.Close();

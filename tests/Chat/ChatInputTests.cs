@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger.Controls;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Chat
 {
@@ -12,11 +13,6 @@ namespace CafeMessenger.Tests.Chat
     /// </summary>
     public class ChatInputTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private static void Type(RichTextBox box, string text)
         {
             box.Text = text;

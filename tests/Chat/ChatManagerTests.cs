@@ -178,7 +178,7 @@ namespace CafeMessenger.Tests.Chat
                 // The tray's Log out, as MessengerActionHandler.Logout hands it to the login control.
                 login.InternalLogout(main, EventArgs.Empty);
                 // The next login waits, as a user does, until the old connection's reader has ended.
-                var reader = (System.Threading.Thread)typeof(NetworkClient).GetField("_receiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
+                var reader = ReceiveThread();
                 Assert.True(PumpUntil(() => MyInfo.Instance.Status == StatusType.Logout && !reader.IsAlive));
                 DataManager.LoginSuccess += onLogin;
                 login.ExtrenalLoginRequest("lee", "lee1234", LoginType.Default);

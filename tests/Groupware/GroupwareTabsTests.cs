@@ -1,11 +1,11 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.MessengerServer;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Groupware
 {
@@ -15,11 +15,6 @@ namespace CafeMessenger.Tests.Groupware
     /// </summary>
     public class GroupwareTabsTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         [Fact]
         public void Login_TheApprovalAndMailTabsShowTheUsersCountsAndMailsFromTheSitesWebServer()
         {

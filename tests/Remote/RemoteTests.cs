@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CafeRemote.Client.Controller;
@@ -22,6 +21,7 @@ using CafeRemote.RelayServer;
 using CafeRemote.RelayServer.Net.Events;
 using Dorverix.Net.Json;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Remote
 {
@@ -99,11 +99,6 @@ namespace CafeMessenger.Tests.Remote
                     _display.Close();
                 base.Close();
             }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         private static bool WaitFor(Func<bool> condition)

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Controls;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 using static CafeMessenger.Tests.Settings.Messenger;
 
 namespace CafeMessenger.Tests.Settings
@@ -15,11 +16,6 @@ namespace CafeMessenger.Tests.Settings
     /// </summary>
     public class BookmarkTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static string[] Texts(ToolStripItemCollection items)
         {
             return items.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray();

@@ -255,7 +255,7 @@ namespace CafeMessenger.Tests.Settings
                     // The logout may run on the receive thread after Close returns, and a handler
                     // that throws there cuts it short; its chat manager closes SystemLoader.CafeCommand,
                     // by then the next start's. It is waited for, and its chat manager let go.
-                    Thread receiver = (Thread)typeof(NetworkClient).GetField("_receiveThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SystemLoader.CafeCommand.CommandClient);
+                    Thread receiver = ProgramRun.ReceiveThread();
                     SystemLoader.CafeCommand.CommandClient.Close();
                     Until(() => !receiver.IsAlive);
                     typeof(ChattingActionHandler).GetField("_chatManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
