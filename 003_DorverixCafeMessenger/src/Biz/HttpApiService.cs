@@ -66,7 +66,7 @@ namespace Dorverix.CafeMessenger.Biz
                                      httpRequest.Method = method;
                                      // HttpWebRequest.Timeout is in milliseconds.
                                      httpRequest.Timeout = 5000;   // 5초
-                                     httpRequest.ContentType = "Content-Type: text/xmlcharset=" + encode.WebName + "\r\n";
+                                     httpRequest.ContentType = "text/xml; charset=" + encode.WebName;
 
                                      if (string.IsNullOrEmpty(param) == false)
                                      {
