@@ -387,13 +387,13 @@ namespace Dorverix.CafeMessenger.Biz
 		}
 
 		/// <summary>
-		/// Returns rows whose oid is greater than curRoomInx, at most showRoomCount of them.
+		/// Returns rows in room Id order after skipping curRoomInx of them, at most showRoomCount of them.
 		/// Returns an empty array, never null, when nothing is read.
 		/// </summary>
 		public ChatRoomData[] SelectChatRoomList(int curRoomInx, int showRoomCount)
 		{
 			var roomSql = new StringBuilder();
-			roomSql.AppendFormat("SELECT oid, * FROM '{0}' WHERE oid > {1}  LIMIT {2}", TB_ROOM.TABLE_NAME, curRoomInx, showRoomCount);
+			roomSql.AppendFormat("SELECT * FROM '{0}' ORDER BY {3} LIMIT {2} OFFSET {1}", TB_ROOM.TABLE_NAME, curRoomInx, showRoomCount, TB_ROOM.COL_ROOM_ID);
 
 			ChatRoomData data = null;
 			List<ChatRoomData> datalist = new List<ChatRoomData>();
