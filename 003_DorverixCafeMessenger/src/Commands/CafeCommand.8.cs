@@ -50,7 +50,7 @@ namespace Dorverix.CafeMessenger.Commands {
 
 				// On failure nothing is invoked and e.Handled stays false.
 				if (eventArgs.Success) {
-					JsonObjectCollection jsonResult = JsonUtil.JsonParser(command.Data, "DeleteSMSReseponse");
+					JsonObjectCollection jsonResult = command != null ? JsonUtil.JsonParser(command.Data, "DeleteSMSReseponse") : null;
 					if (jsonResult != null) {
 						eventArgs.DeleteType = (DeleteType)JsonUtil.GetByteValue(jsonResult["delType"]);
 						string ids = JsonUtil.GetStringValue(jsonResult["msgID"]);
