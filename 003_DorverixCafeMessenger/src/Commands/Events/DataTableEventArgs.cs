@@ -74,8 +74,9 @@ namespace Dorverix.CafeMessenger.Commands.Events
 				foreach (DataTable table in _tables)
 				{
 					// A null entry in the array, for example from passing a null single table,
-					// throws here during finalization.
-					table.Dispose();
+					// is skipped here during finalization.
+					if (table != null)
+						table.Dispose();
 				}
 			}
 
