@@ -9,7 +9,7 @@ namespace Dorverix.CafeMessenger.Commands.Events
 	{
         /// <summary>
         /// This readonly field is set by the six-argument constructor but never read; the Picture
-        /// property is a separate value and stays null there.
+        /// property is set there to the same value.
         /// </summary>
         private readonly string _picture = null;
 
@@ -91,8 +91,8 @@ namespace Dorverix.CafeMessenger.Commands.Events
         }
 
         /// <summary>
-        /// Position and Picture are not set here, so ToUserInfo copies null for both unless they
-        /// are set later.
+        /// Position is not set here, so ToUserInfo copies null for it unless it
+        /// is set later.
         /// </summary>
         public MyInfoEventArgs(string userId, string mobile1, string email1, string email2, string business,
             string pictrue) : base()
@@ -103,6 +103,7 @@ namespace Dorverix.CafeMessenger.Commands.Events
             this.Email2 = email2;
             this.Business = business;
             this._picture = pictrue;
+            this.Picture = pictrue;
         }
 
         /// <summary>
