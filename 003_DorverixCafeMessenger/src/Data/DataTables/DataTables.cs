@@ -329,9 +329,8 @@ namespace Dorverix.CafeMessenger.Data.DataTables
         public const string COL_INFO_URL = "infourl";
 
 		/// <summary>
-		/// Template for FindUcUser; slots 3 and 11 are overwritten with the escaped id on each
-		/// call. Being static and shared, concurrent calls can overwrite each other's id before
-		/// Concat runs.
+		/// Template for FindUcUser; each call copies it and fills slots 3 and 11 of the copy with
+		/// the escaped id, so the shared template itself is never changed.
 		/// </summary>
 		private static string[] arrUcUserExpression = 
 				{ 
@@ -430,9 +429,10 @@ namespace Dorverix.CafeMessenger.Data.DataTables
 		public DataRow[] FindUcUser(string id)
 		{
 			string value = CoreUtils.ConvertQueryStr(id);
-			arrUcUserExpression[3] = value;
-			arrUcUserExpression[11] = value;
-			string strExpression = string.Concat(arrUcUserExpression);
+			string[] arrExpression = (string[]) arrUcUserExpression.Clone();
+			arrExpression[3] = value;
+			arrExpression[11] = value;
+			string strExpression = string.Concat(arrExpression);
 			lock (this)
 			{
 				return this.Select(strExpression);
