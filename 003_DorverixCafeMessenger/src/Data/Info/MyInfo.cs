@@ -731,6 +731,7 @@ namespace Dorverix.CafeMessenger.Data.Info
 		private void StartSvrDateTimeThread()
 		{
 			// [2010-10-19] 서버시간 변경  반영
+			StopSvrDateTimeThread();
 			_timer = new System.Timers.Timer();
 			_timer.Interval = 1000;
 			// Elapsed fires on a thread-pool thread. Each tick adds exactly one second, so the
@@ -1168,17 +1169,17 @@ namespace Dorverix.CafeMessenger.Data.Info
 			/// <returns></returns>
 			public bool ChatAccessableCheck()
 			{
-				// The check returns false when the current time falls inside any listed window. An
+				// The check returns true when the current time falls inside any listed window. An
 				// empty list never blocks chat.
 				if (ChatUseableTimes.Count == 0) { return true; }
 				foreach (TimeFromTo t in ChatUseableTimes)
 				{
 					if (t.Contains())
 					{
-						return false;
+						return true;
 					}
 				}
-				return true;
+				return false;
 			}
 
 			/// <summary>
@@ -1240,8 +1241,10 @@ namespace Dorverix.CafeMessenger.Data.Info
 				{
 					int time = DateTime.Now.Hour * 60 + (DateTime.Now).Minute;
 					// Both bounds are strict, so the exact From and To minutes count as outside. A
-					// window that wraps midnight, such as 1800-0900 (1080 to 540), never matches.
+					// window that wraps midnight, such as 1800-0900 (1080 to 540), matches after
+					// From or before To.
 					// The time is the local DateTime.Now, not SvrDateTime.
+					if (this._timeFrom > this._timeTo) { return this._timeFrom < time || time < this._timeTo; }
 					return this._timeFrom < time && time < this._timeTo;
 				}
 				/// <summary>
