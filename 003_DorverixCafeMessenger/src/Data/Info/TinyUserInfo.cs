@@ -399,9 +399,9 @@ namespace Dorverix.CafeMessenger.Data.Info
                         var len = lines[i].Length;
                         if (lines[i][len - 1] != '=')
                         {
-                            // When the very next line has no trailing '=', the value is a single
-                            // line and nothing is appended.
-                            if (i == idx + 1) break;
+                            // When the property line itself has no trailing '=', the value is a
+                            // single line and nothing is appended.
+                            if (i == idx + 1 && !prop.EndsWith("=")) break;
 
                             memo.Append(lines[i]);
                             lines[i] = string.Empty;
