@@ -308,8 +308,16 @@ namespace Dorverix.CafeMessenger.Data
 			string userType2 = String.IsNullOrEmpty(email2) ? "" : "SMTP";
 			string displayName2 = String.IsNullOrEmpty(email2) ? "" : String.Format("{0}{1} ({2})", userName, (poz.Length == 0) ? "" : " " + poz, email2);
 
-			return String.Format(_formatString, userName, companyName, department, poz,
-				tel1, tel2, mobile, memo, email1, userType1, displayName, email2, userType2, displayName2);
+			return String.Format(_formatString, Quote(userName), Quote(companyName), Quote(department), Quote(poz),
+				Quote(tel1), Quote(tel2), Quote(mobile), Quote(memo), Quote(email1), Quote(userType1), Quote(displayName), Quote(email2), Quote(userType2), Quote(displayName2));
+		}
+
+		/// <summary>
+		/// Doubles inner double quotes so the value stays one field inside its surrounding quotes.
+		/// </summary>
+		private static string Quote(string value)
+		{
+			return (value == null) ? value : value.Replace("\"", "\"\"");
 		}
 
 		/// <summary>
