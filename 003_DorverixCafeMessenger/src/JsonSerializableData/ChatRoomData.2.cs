@@ -50,9 +50,8 @@ namespace Dorverix.CafeMessenger.JsonSerializableData
 			ActionType actionOut = ActionType.UnKnown;
 			lock (chatterIdList)
 			{
-				// The match is case-sensitive against stored ids, which are upper-cased. An id
-				// passed in lower case never matches and adds a second entry.
-				ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => ct.chatterId == chatterId);
+				// The match ignores case against stored ids, which are upper-cased.
+				ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => string.Equals(ct.chatterId, chatterId, StringComparison.CurrentCultureIgnoreCase));
 				if (info == null)
 				{
 					info = new ChatterSeqInfo()
@@ -89,7 +88,7 @@ namespace Dorverix.CafeMessenger.JsonSerializableData
 		{
 			lock (chatterIdList)
 			{
-				ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => ct.chatterId == chatterId);
+				ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => string.Equals(ct.chatterId, chatterId, StringComparison.CurrentCultureIgnoreCase));
 				if (info != null)
 				{
 					chatterIdList.Remove(info);
@@ -125,7 +124,7 @@ namespace Dorverix.CafeMessenger.JsonSerializableData
 		public bool HasUser(string chatterId)
 		{
 			// Reads the list without the lock that the add and remove paths take.
-			ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => ct.chatterId == chatterId);
+			ChatterSeqInfo info = chatterIdList.FirstOrDefault(ct => string.Equals(ct.chatterId, chatterId, StringComparison.CurrentCultureIgnoreCase));
 			if (info == null)
 			{
 				return false;
