@@ -93,9 +93,9 @@ namespace Dorverix.CafeMessenger.Commands
         /// </summary>
         public Boolean HasRequest
         {
-            // Tests the received header's flag, and throws if there is no received header. The
+            // True only when a request was sent and its header kept. The
             // send-based times below are only meaningful when this flag is set.
-            get { return ((Byte)this._recvHeader.CommandType & (Byte)CommandType.ExpectResponse) == (Byte)CommandType.ExpectResponse; }
+            get { return this._sendHeader != null; }
         }
 
         /// <summary>
