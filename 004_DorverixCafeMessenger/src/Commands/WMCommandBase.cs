@@ -84,8 +84,8 @@ namespace Dorverix.CafeMessenger.Commands
         Dictionary<string, WMCommand> _commandList;
 
         /// <summary>
-        /// The parent's window handle is not assigned here; it is hooked when the parent creates
-        /// it, so messages arrive only while the parent has a live handle.
+        /// The parent's window handle is assigned here if it already exists; otherwise it is hooked
+        /// when the parent creates it, so messages arrive only while the parent has a live handle.
         /// </summary>
         public WMCommandBase(Control parent)
         {
@@ -93,6 +93,7 @@ namespace Dorverix.CafeMessenger.Commands
 
             parent.HandleCreated += new EventHandler(OnHandleCreated);
             parent.HandleDestroyed += new EventHandler(OnHandleDestroyed);
+            if (parent.IsHandleCreated) this.AssignHandle(parent.Handle);
 
             _parent = parent;
         }
