@@ -36,7 +36,7 @@ namespace Dorverix.CafeMessenger.Commands
         /// <summary>
         /// 요청을 가지고 있는지 확인한다.
         /// </summary>
-        public bool HasRequest { get { return this.ReceiveHeader.CommandType == WMCommandType.Request; } }
+        public bool HasRequest { get { return this.SendHeader != null && this.SendHeader.CommandType == WMCommandType.Request; } }
         /// <summary>
         /// 송신한 시간, 요청이 없을 경우 0
         /// </summary>
@@ -57,7 +57,7 @@ namespace Dorverix.CafeMessenger.Commands
             get
             {
                 // Time between the end of sending and the start of receiving; if the send times
-                // were never set, they stay MinValue and this number becomes very large.
+                // were never set, there is no request and 0 is returned.
                 return this.HasRequest ? TimeSpan.FromTicks(ReceiveStartTime.Ticks - SendEndTime.Ticks).TotalMilliseconds : 0;
             }
         }
