@@ -330,8 +330,8 @@ namespace Dorverix.CafeMessenger
             {
                 // A single-column key is passed as one value; a compound key needs an array in key
                 // column order.
-                isResult = table.Rows.Contains(row[keys[0]]);
-                refRow = isResult ? table.Rows.Find(row[keys[0]]) : null;
+                isResult = table.Rows.Contains(row[keys[0].ColumnName]);
+                refRow = isResult ? table.Rows.Find(row[keys[0].ColumnName]) : null;
             }
             else
             {
