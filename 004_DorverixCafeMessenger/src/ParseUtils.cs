@@ -21,15 +21,14 @@ namespace Dorverix.CafeMessenger
         }
 
         /// <summary>
-        /// Null, unparsable or out-of-range input: TryParse writes 0 into defaultVal on failure, so
-        /// the default is returned only for null.
+        /// Null, unparsable or out-of-range input gives defaultVal.
         /// </summary>
         public static byte ParseToByte(object src, byte defaultVal)
         {
             if (src == null) return defaultVal;
-            // For example, "300" does not fit a byte, so the result is 0, not defaultVal.
-            Byte.TryParse(src.ToString(), out defaultVal);
-            return defaultVal;
+            // For example, "300" does not fit a byte, so the result is defaultVal.
+            byte parsed;
+            return Byte.TryParse(src.ToString(), out parsed) ? parsed : defaultVal;
         }
 
         public static short ParseToInt16(object src)
@@ -40,8 +39,8 @@ namespace Dorverix.CafeMessenger
         public static short ParseToInt16(object src, short defaultVal)
         {
             if (src == null) return defaultVal;
-            Int16.TryParse(src.ToString(), out defaultVal);
-            return defaultVal;
+            short parsed;
+            return Int16.TryParse(src.ToString(), out parsed) ? parsed : defaultVal;
         }
 
         public static int ParseToInt32(object src)
@@ -52,8 +51,8 @@ namespace Dorverix.CafeMessenger
         public static int ParseToInt32(object src, int defaultVal)
         {
             if (src == null) return defaultVal;
-            Int32.TryParse(src.ToString(), out defaultVal);
-            return defaultVal;
+            int parsed;
+            return Int32.TryParse(src.ToString(), out parsed) ? parsed : defaultVal;
         }
 
         public static long ParseToInt64(object src)
@@ -64,8 +63,8 @@ namespace Dorverix.CafeMessenger
         public static long ParseToInt64(object src, long defaultVal)
         {
             if (src == null) return defaultVal;
-            Int64.TryParse(src.ToString(), out defaultVal);
-            return defaultVal;
+            long parsed;
+            return Int64.TryParse(src.ToString(), out parsed) ? parsed : defaultVal;
         }
 
         public static bool ParseToBool(object src)
@@ -80,13 +79,14 @@ namespace Dorverix.CafeMessenger
             // Numbers are tried first: any positive integer is true, zero or negative is false,
             // e.g. "2" is true and "-1" is false.
             int val = 0;
+            bool parsed;
             if(int.TryParse(src.ToString(), out val))
             {
                 return val > 0;
             }
-            else if (Boolean.TryParse(src.ToString(), out defaultVal))
+            else if (Boolean.TryParse(src.ToString(), out parsed))
             {
-                return defaultVal;
+                return parsed;
             }
             else
             {
