@@ -151,7 +151,7 @@ namespace Dorverix.CafeMessenger.Controls
                         // The low word of WParam is the scroll request code, which lines up with
                         // the ScrollEventType values. For a wheel message that word carries
                         // key-state flags instead.
-                        scrollType = (ScrollEventType)(m.WParam.ToInt32() & 0xFFFF);
+                        scrollType = (ScrollEventType)(m.WParam.ToInt64() & 0xFFFF);
                         bScrolling = true;
                         break;
 
