@@ -118,8 +118,8 @@ namespace Dorverix.CafeMessenger.Data.DataTables
                 CloseInput = true
             };
 
-            // These values carry over between items: an item without attributes or text reuses the
-            // previous item's name, url or id.
+            // These values carry over between items: an item without attributes reuses the
+            // previous item's name or url.
             string currTab = string.Empty;
             string currName = string.Empty;
             string currUrl = string.Empty;
@@ -151,8 +151,9 @@ namespace Dorverix.CafeMessenger.Data.DataTables
                         }
 
                         // Steps into the element to pick up its text, which becomes the ID; an
-                        // empty item keeps the previous ID.
-                        if (!reader.HasValue && reader.Read())
+                        // empty item is skipped.
+                        currData = string.Empty;
+                        if (!reader.IsEmptyElement && reader.Read())
                         {
                             if (reader.NodeType == XmlNodeType.Text)
                             {
@@ -163,6 +164,9 @@ namespace Dorverix.CafeMessenger.Data.DataTables
                             }
                         }
 
+                        if (currData.Length == 0)
+                            continue;
+
                         DataRow item = NewRow();
                         item[0] = currData;
                         item[1] = currTab;
@@ -171,11 +175,13 @@ namespace Dorverix.CafeMessenger.Data.DataTables
                         Rows.Add(item);
 
                         uint key;
-                        // A non-numeric ID maps to key 0. A repeated numeric key or name makes Add
-                        // throw, after the row is already in the table.
+                        // A non-numeric ID maps to key 0. A repeated numeric key or name keeps the
+                        // first row found for it in the lookups.
                         uint.TryParse(currData, out key);
-                        _dicId.Add(key, item);
-                        _dicName.Add(currName, item);
+                        if (!_dicId.ContainsKey(key))
+                            _dicId.Add(key, item);
+                        if (currName != null && !_dicName.ContainsKey(currName))
+                            _dicName.Add(currName, item);
                     }
                 }
             }
