@@ -349,6 +349,7 @@ namespace Dorverix.CafeMessenger
         {
             // Single quotes are doubled so a tab name holding an apostrophe still makes a valid
             // RowFilter; null filters on an empty name.
+            if (dvEmoticon == null) return;
             dvEmoticon.RowFilter = string.Format("{0}='{1}'", "Tab", (tabName ?? string.Empty).Replace("'", "''"));
         }
 
