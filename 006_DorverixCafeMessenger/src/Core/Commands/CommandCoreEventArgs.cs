@@ -476,7 +476,7 @@ namespace Dorverix.CafeMessenger.Core.Commands
             if (string.IsNullOrEmpty(data))
                 return;
 
-            string[] datas = data.Split(separator.ToCharArray());
+            string[] datas = data.Split(new string[] { separator }, StringSplitOptions.None);
             if (datas.Length != LogOutItemCount)
             {
                 return;
