@@ -486,7 +486,7 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             items[i++] = CoreUtils.GetCommandTypeString((CommandType)(byte)((byte)CommandType & 0xF0));
             items[i++] = CoreUtils.GetCommandTypeString((CommandType)(byte)((byte)CommandType & 0x0F));
             items[i++] = ((CommandCode & (uint)0xFF000000) >> 24).ToString("X2");
-            items[i++] = (CommandCode & (uint)0x00FFFFFF).ToString();
+            items[i++] = (CommandCode & (uint)0x00FFFFFF).ToString("X6");
             items[i++] = ResponseCode.ToString();
 
             return string.Join(separator, items);
@@ -651,9 +651,9 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
                         time = current;
                         subId = 1;
                     }
-                }
 
-                return subId;
+                    return subId;
+                }
             }
 
             public static long GetUniqueId()
