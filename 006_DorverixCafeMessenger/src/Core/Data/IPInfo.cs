@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Sockets;
 using Dorverix.CafeMessenger.Log;
 
 namespace Dorverix.CafeMessenger.Core.Data
@@ -193,27 +194,30 @@ namespace Dorverix.CafeMessenger.Core.Data
                 error = true;
             }
 
-            // Anything that is not a dotted quad is treated as a host name. The first address
+            // Anything that is not a dotted quad is treated as a host name. The first IPv4 address
             // returned is checked again through a recursive call.
             if (error)
             {
                 try
                 {
                     IPAddress[] addrs = Dns.GetHostAddresses(ipAddress);
-                    // An empty lookup result falls through and returns false.
-                    if (addrs.Length > 0)
+                    // A lookup result without an IPv4 address falls through and returns false.
+                    foreach (IPAddress addr in addrs)
                     {
-                        dnsAddress = ipAddress;
-                        ipAddress = addrs[0].ToString();
-                        return ValidateIPAddress(ref ipAddress, ref dnsAddress);
+                        if (addr.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            dnsAddress = ipAddress;
+                            ipAddress = addr.ToString();
+                            return ValidateIPAddress(ref ipAddress, ref dnsAddress);
+                        }
                     }
                 }
                 catch (System.Exception)
                 {
-                    // A lookup that throws still returns true. The input is kept as the address
-                    // and also recorded as the DNS name.
+                    // A lookup that throws returns false. The input is still recorded as the DNS
+                    // name.
                     dnsAddress = ipAddress;
-                    return true;
+                    return false;
                 }
             }
             else
