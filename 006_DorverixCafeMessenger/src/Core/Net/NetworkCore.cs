@@ -1480,7 +1480,17 @@ namespace Dorverix.CafeMessenger.Core.Net
 				}
 				else
 				{
-					readSize = _socket.Receive( buffer, offset, size, SocketFlags.None );
+					int readLen = 0;
+					while ( readSize < size )
+					{
+						readLen = _socket.Receive( buffer, offset + readSize, size - readSize, SocketFlags.None );
+						readSize += readLen;
+
+						if ( readLen <= 0 )
+						{
+							break;
+						}
+					}
 				}
 
 				if ( readSize == 0 && IsRunReceiver )
@@ -2577,7 +2587,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 			{
 				byte[] sendBuffer = null;
 				sendBuffer = GetCommandToBytes( command.Header, command.ObjectData );
-				command.Size = sendBuffer.Length;
+				command.Size = sendBuffer != null ? sendBuffer.Length : 0;
 
 				try
 				{
@@ -2605,6 +2615,11 @@ namespace Dorverix.CafeMessenger.Core.Net
 								_socket.BeginSend( sendBuffer, 0, (int)command.Size, SocketFlags.None, new AsyncCallback( this.SendCommandAsyncCallback ), localState );
 							}
 						}
+					}
+					else
+					{
+						error.SetHasError( true );
+						error.SetError( "전문 데이터를 만들지 못했습니다." );
 					}
 
 				}
@@ -2824,7 +2839,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 			{
 				LogUtil.DLog.ERROR("[Network.Core.GetCommandBytes] {0}", ex.ToString());
 			}
-			return (byte[])result.Clone();
+			return result == null ? null : (byte[])result.Clone();
 		}
 
 		#endregion //Send
