@@ -179,7 +179,7 @@ namespace Dorverix.CafeMessenger
             {
                 // Children are added here in resource order. The recursive call returns null for
                 // list resources, so only single items reach this Add.
-                BarItem tempItem = InternalReadBarItem(manager, items, item, iconSize, isPopup, isSelf, ref isBegin, eventHandler);
+                BarItem tempItem = InternalReadBarItem(manager, currentItems, item, iconSize, isPopup, isSelf, ref isBegin, eventHandler);
                 if (tempItem == null)   
                     continue;
 
