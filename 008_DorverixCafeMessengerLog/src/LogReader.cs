@@ -343,9 +343,16 @@ namespace Dorverix.CafeMessenger.Log
         /// </summary>
         public void Dispose()
         {
-            // Closes the reader and stream only; the watcher is not stopped here, so Changed
-            // events can still arrive.
+            // Stops the watcher, then closes the reader, stream and wait handle.
+            if (_logFileWatcher != null)
+            {
+                _logFileWatcher.EnableRaisingEvents = false;
+                _logFileWatcher.Dispose();
+                _logFileWatcher = null;
+            }
+
             DisposeFileStream();
+            _readEwh.Close();
         }
 
 
