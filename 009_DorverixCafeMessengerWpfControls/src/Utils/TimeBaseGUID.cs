@@ -53,7 +53,8 @@ namespace Dorverix.CafeMessenger.WpfControls.Utils {
             // come from one consistent step.
             lock (_subIdLocker) {
                 long newId = 0;
-                DateTime now = DateTime.Now;
+                int sub = GetSubId();
+                DateTime now = time;
                 // Layout from the top: year-2000 (remaining bits), month 4, day-1 5, hour 5,
                 // minute 6, second 6, millisecond 10, counter 19. For example 2024-03-05 gives
                 // year 24, month 3, day field 4.
@@ -71,7 +72,7 @@ namespace Dorverix.CafeMessenger.WpfControls.Utils {
                 newId <<= 10;
                 newId += now.Millisecond;
                 newId <<= 19;
-                newId += GetSubId();
+                newId += sub;
 
                 return newId;
             }
