@@ -84,8 +84,7 @@ namespace CafeRemote.Client.Commanders
                 }
                 else
                 {
-                    socket.Connect(RemoteConfigInfo.Config.RelayServerIP,
-                        RemoteConfigInfo.Config.RelayServerPort);
+                    socket.Connect(ip, port);
 
                     if (IsConnected)
                         OnConnected();
