@@ -460,7 +460,7 @@ namespace CafeRemote.Client.Controller
 				return;
 			}
 
-			if (!this.Bounds.Contains(e.Location))          //패널에 마우스가 없음.
+			if (!this.viewCtrl.ClientRectangle.Contains(e.Location))          //패널에 마우스가 없음.
 			{
 				return;
 			}
@@ -561,9 +561,9 @@ namespace CafeRemote.Client.Controller
 				return;
 			}
 
-			// The blocks are applied only when called off the UI thread, while the handle exists
-			// and the panel is not disposed.
-			if (this.IsHandleCreated && !this.IsDisposed && InvokeRequired)
+			// The blocks are applied on the calling thread, while the handle exists and the panel
+			// is not disposed; the view locks its image and marshals its own repaint.
+			if (this.IsHandleCreated && !this.IsDisposed)
 			{
 				this.viewCtrl.SetDisplayBlock(dispInfos);
 			}
