@@ -68,6 +68,7 @@ namespace CafeRemote.Core
                     myEncoderParameters.Param[0] = myEncoderParameter;
 
                     newBmp.Save(stream, myImageCodecInfo, myEncoderParameters);
+                    newBmp.Dispose();
 
                     // ToArray returns exactly the written length, not the larger internal buffer.
                     returnArray = stream.ToArray(); // 배열 직접 반환 방식 (길이를 정확하게 유지해야함)
@@ -88,24 +89,25 @@ namespace CafeRemote.Core
 
             Bitmap bitmap = null;
 
-             // GDI+ expects the stream to stay open for the bitmap's lifetime. Here it is disposed
-             // right after loading, so later use of the bitmap depends on data already decoded.
+             // GDI+ expects the stream to stay open for the bitmap's lifetime. The loaded image is
+             // copied before the stream is disposed, so the returned bitmap does not depend on it.
              using (var stream = new MemoryStream(byteArrBmp))
             {
-                bitmap = (Bitmap)Image.FromStream(stream);
+                using (var loaded = Image.FromStream(stream))
+                    bitmap = new Bitmap(loaded);
             }
             
             return bitmap;
         }
 
         /// <summary>
-        /// Both steps return a bitmap of the source size. The intermediate bitmap is not disposed
+        /// Both steps return a bitmap of the source size. The intermediate bitmap is disposed
         /// here.
         /// </summary>
         public static Bitmap CompressComplex(Bitmap dispBmp, float reSizeRatio, long encVal)
         {
-            var newBmp = CompressImage(dispBmp, reSizeRatio);
-            return CompressImageFormat(newBmp, encVal);
+            using (var newBmp = CompressImage(dispBmp, reSizeRatio))
+                return CompressImageFormat(newBmp, encVal);
         }
 
         /// <summary>
@@ -170,10 +172,13 @@ namespace CafeRemote.Core
                     myEncoderParameters.Param[0] = myEncoderParameter;
 
                     newBmp.Save(stream, myImageCodecInfo, myEncoderParameters);
+                    newBmp.Dispose();
 
-                    // The returned bitmap is read from the stream that the using block disposes
-                    // when this method returns.
-                    return new Bitmap(stream);
+                    // The returned bitmap is copied from the stream before the using block disposes
+                    // it when this method returns.
+                    stream.Position = 0;
+                    using (var loaded = new Bitmap(stream))
+                        return new Bitmap(loaded);
                 }
                 catch (Exception e)
                 {
