@@ -147,6 +147,7 @@ namespace CafeRemote.Core.Log
 
         //file을기록하고입·출력기
         private static volatile StreamWriter _streamWriter = null;
+        private static readonly object _logLock = new object();
         //syncronized가이미되어있기때문에조작에용이함. 폴더와변수명을별로로추가할경우 sycronized(this)를사용 (_streamWriter)
 
         private static void Write(string msg) //file 생성, file write
@@ -166,6 +167,7 @@ namespace CafeRemote.Core.Log
 
             // Every failure in this block, IO included, is swallowed, so a log line can be lost
             // without the caller ever seeing an error.
+            lock (_logLock)
             try //file 정리, 경로생성을하지못할경우에외부(log폴더)경로를확인하고 생성한다.
             {
                 //현재LogFile을정리
@@ -186,7 +188,7 @@ namespace CafeRemote.Core.Log
 
                 if (_streamWriter != null)
                 {
-                    lock (_streamWriter)
+                    lock (_logLock)
                     // 임계볍위설정. 임계영역(로직)의모든코드는하나의스레드만수행. 한스레드가먼저 점군하면 Lock을 얻어수행. 다른스레드는 Lock을얻을떄까지대기.
                     {
                         _streamWriter = new StreamWriter(LogFileFullName, true);
