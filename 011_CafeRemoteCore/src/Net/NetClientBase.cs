@@ -96,8 +96,8 @@ namespace CafeRemote.Core.Net
         private Thread _receiveTrd;
 
         /// <summary>
-        /// OnDisconnected(Exception) raises the event only while this is true and refreshes it from
-        /// the socket on each call.
+        /// OnDisconnected(Exception) raises the event only while this is true and clears it once
+        /// the event is raised.
         /// </summary>
         private bool _isConnected;
 
@@ -561,11 +561,11 @@ namespace CafeRemote.Core.Net
         /// <param name="ex"></param>
         protected virtual void OnDisconnected(Exception ex)
         {
-            // Once the socket is closed or reports disconnected, the refreshed flag stops any
-            // later call from raising the event again.
+            // Once the event is raised, the cleared flag stops any later call from raising the
+            // event again.
             if (_isConnected)
             {
-                _isConnected = _clientSock != null && _clientSock.Connected;
+                _isConnected = false;
                 OnDisconnected(new NetExceptionArgs(ex));
             }
         }
