@@ -31,6 +31,7 @@ namespace CafeRemote.Core.Net
         private TcpListener _tcpListener = null;
         private Thread _listenTrd = null;
         private bool _isListening = false;
+        private readonly object _stopLock = new object();
 
         /// <summary>
         /// Listening Status
@@ -127,17 +128,16 @@ namespace CafeRemote.Core.Net
         /// </summary>
         private void ListenProc()
         {
-            // Thrown on the listen thread, outside the try, so it is neither logged nor handled
-            // here.
-            if(this.IPAddress == null || this.Port == 0)
-            {
-                throw new ArgumentException("[NetServer.ListenProc] Listen IP or Port is empty!!");
-            }
-
-            LogUtil.Info("[NetServer.ListenProc] NetServer Listen Starting...  Port:{0}", this.Port);
-
             try
             {
+                // Thrown on the listen thread inside the try, so it is logged and handled below.
+                if(this.IPAddress == null || this.Port == 0)
+                {
+                    throw new ArgumentException("[NetServer.ListenProc] Listen IP or Port is empty!!");
+                }
+
+                LogUtil.Info("[NetServer.ListenProc] NetServer Listen Starting...  Port:{0}", this.Port);
+
                 _tcpListener = new TcpListener(IPAddress, Port);
                 _tcpListener.Start();
                 // Set only after Start succeeds, so ListeningStatusChanged fires true only for a
@@ -162,9 +162,17 @@ namespace CafeRemote.Core.Net
             }
             finally
             {
-                // On any exit the listener is released and the stopped event raised; here
-                // _listenTrd is the current thread, so the Abort below aborts this very thread.
-                InternalListenStop();
+                // On any exit the listener is released and the stopped event raised, but only while
+                // this thread is still the current listen thread; it gives up its slot first so it
+                // is not aborted by itself.
+                lock (_stopLock)
+                {
+                    if (_listenTrd == Thread.CurrentThread)
+                    {
+                        _listenTrd = null;
+                        InternalListenStop();
+                    }
+                }
             }
         }
 
@@ -184,6 +192,9 @@ namespace CafeRemote.Core.Net
         /// </summary>
         private void InternalListenStop()
         {
+            Thread listenTrd;
+            lock (_stopLock)
+            {
             // Cleared first so the listen loop will not continue even if Stop below throws.
             IsListening = false;
 
@@ -203,14 +214,16 @@ namespace CafeRemote.Core.Net
                     LogUtil.Warning("[NetServer.InternalListenStop] Listen thread stop fail..: {0}", ex);
                 }
             }
-            if (_listenTrd != null)
+            listenTrd = _listenTrd;
+            _listenTrd = null;
+            }
+            if (listenTrd != null)
             {
                 try
                 {
                     // When called from another thread, Abort ends a listen thread still blocked in
                     // accept; a restart therefore never leaves two listeners.
-                    _listenTrd.Abort();
-                    _listenTrd = null;
+                    listenTrd.Abort();
                 }
                 catch(Exception ex)
                 {
