@@ -292,9 +292,15 @@ namespace Dorverix.CafeMessenger.Updater
 				MessageBox.Show(string.Format("{0}", e.Ex));
 
 			// With no user to press the close button in silent mode, the exit path runs here. It
-			// closes on its own only when IsAutoUpdate is set.
+			// closes on its own whether or not IsAutoUpdate is set.
 			if(_silentMode)
+			{
 				UpdateProgramExit();
+				if (!_updateInfo.IsAutoUpdate)
+				{
+					btn_Close_Click(this, EventArgs.Empty);
+				}
+			}
 		}
 
 		/// <summary>
