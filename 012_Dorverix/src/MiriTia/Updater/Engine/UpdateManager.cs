@@ -554,7 +554,7 @@ namespace Dorverix.MiriTia.Updater.Engine
 
         private void UpdateFileChecksumVerify(object target)
         {
-            if (String.IsNullOrEmpty(_updateInfo.UpdateChecksumCode))
+            if (_updateInfo == null || String.IsNullOrEmpty(_updateInfo.UpdateChecksumCode))
             {
                 Status = UpdateStatus.FileChecksumVerify | UpdateStatus.Process_Complete;
             }
@@ -1078,7 +1078,7 @@ namespace Dorverix.MiriTia.Updater.Engine
                 }
                 catch (Exception ex)
                 {
-                    OnUpdateException(ex.Message, ex);
+                    LogWriter.Err("UpdateManager.removeDirectoryIncoudeSubFiles File Delete Fail: {0}", ex);
                 }
             }
 
@@ -1094,7 +1094,7 @@ namespace Dorverix.MiriTia.Updater.Engine
             }
             catch (Exception ex)
             {
-                OnUpdateException(ex.Message, ex);
+                LogWriter.Err("UpdateManager.removeDirectoryIncoudeSubFiles Directory Delete Fail: {0}", ex);
             }
         }
         #endregion
