@@ -75,6 +75,7 @@ namespace Gallatia.Windows.Forms
 
                 if (value)
                 {
+                    this.ContainerPanel.Visible = true;
                     this.Size = new System.Drawing.Size(this.Size.Width, this.m_OpenHeight);
                 }
                 else
@@ -825,10 +826,10 @@ namespace Gallatia.Windows.Forms
                 subValue = OpenHeight - TitleHeight;
                 addVlaue = TitleHeight;
 
-                // Steps use integer division, so the last step is clamped to OpenHeight. Example:
-                // OpenHeight 100, TitleHeight 23, 10 steps gives 23 + 7 * step, reaching 100 at
-                // step 11 after the clamp.
-                this.Height = Math.Min(addVlaue + (subValue / this.SlidingStep) * this.m_CurrentStep, OpenHeight);
+                // Steps multiply before the integer division, so the height grows even when the
+                // range is smaller than the step count. Example: OpenHeight 100, TitleHeight 23,
+                // 10 steps gives 23 + 77 * step / 10, reaching 100 at step 10.
+                this.Height = Math.Min(addVlaue + (subValue * this.m_CurrentStep) / this.SlidingStep, OpenHeight);
 
                 if (this.Height == OpenHeight)
                 {
@@ -850,7 +851,7 @@ namespace Gallatia.Windows.Forms
 
                 // The lower bound is the collapsed height including borders, so the panel never
                 // shrinks past its title.
-                this.Height = Math.Max(TitleHeight + BorderWidth * 2, addVlaue + (subValue / this.SlidingStep) * this.m_CurrentStep);
+                this.Height = Math.Max(TitleHeight + BorderWidth * 2, addVlaue + (subValue * this.m_CurrentStep) / this.SlidingStep);
 
                 if (this.Height == TitleHeight + BorderWidth * 2)
                 {
