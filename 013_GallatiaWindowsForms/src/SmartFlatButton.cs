@@ -326,7 +326,10 @@ namespace Gallatia.Windows.Forms
         m_BufferedGc.Dispose();
         m_BufferedContext.Invalidate();
       }
-      m_BufferedGc = m_BufferedContext.Allocate(this.CreateGraphics(), this.ClientRectangle);
+      using (Graphics TargetGraphics = this.CreateGraphics())
+      {
+        m_BufferedGc = m_BufferedContext.Allocate(TargetGraphics, this.ClientRectangle);
+      }
       /****************************************************/
       /* 기존 메모리도 초기화
       /****************************************************/
@@ -400,7 +403,10 @@ namespace Gallatia.Windows.Forms
       /* 임시 화면(Virtual Device Context)을 화면에 복제함
       /* 복제가 완료된 후에 다시 임시 화면의 데이터(픽셀)는 모두 소실됨
       /****************************************************/
-      m_BufferedGc.Render(this.CreateGraphics());
+      using (Graphics ScreenGraphics = this.CreateGraphics())
+      {
+        m_BufferedGc.Render(ScreenGraphics);
+      }
     }
 
     private void OnDrawBackground(PaintEventArgs e)
@@ -573,11 +579,13 @@ namespace Gallatia.Windows.Forms
     protected override void OnMouseEnter(EventArgs e)
     {
       Status = ButtonState.MouseOn;
+      base.OnMouseEnter(e);
     }
 
     protected override void OnMouseLeave(EventArgs e)
     {
       Status = ButtonState.None;
+      base.OnMouseLeave(e);
     }
 
     protected override void OnMouseDown(MouseEventArgs e)
@@ -586,6 +594,7 @@ namespace Gallatia.Windows.Forms
       // no parent would throw here.
       Parent.Focus();
       Status = ButtonState.MouseDown;
+      base.OnMouseDown(e);
     }
 
     /// <summary>
@@ -595,6 +604,7 @@ namespace Gallatia.Windows.Forms
     protected override void OnMouseUp(MouseEventArgs e)
     {
       Status = ButtonState.MouseOn;
+      base.OnMouseUp(e);
     }
     #endregion
 
