@@ -391,6 +391,10 @@ namespace Gallatia.Windows.Forms
 				{
 					Canvas.Dispose();
 				}
+				if (TitleCanvas != null)
+				{
+					TitleCanvas.Dispose();
+				}
 				if (CanvasGraphics != null)
 				{
 					CanvasGraphics.Dispose();
@@ -536,6 +540,10 @@ namespace Gallatia.Windows.Forms
 				// The title strip is copied after the border and body are painted but before any
 				// text is drawn. OnPaintTitle redraws this snapshot first, which erases the
 				// previous title text whenever the title alone is repainted.
+				if (TitleCanvas != null)
+				{
+					TitleCanvas.Dispose();
+				}
 				TitleCanvas = new Bitmap(titleRect.Width, titleRect.Height);
 				Graphics TitleCanvasGraphics = Graphics.FromImage(TitleCanvas);
 
@@ -732,8 +740,9 @@ namespace Gallatia.Windows.Forms
 		}
 
 		/// <summary>
-		/// Repaints only the border into the buffer using the same region rules as OnPaintCanvas,
-		/// then copies the whole buffer to the screen.
+		/// Repaints the border into the buffer using the same region rules as OnPaintCanvas,
+		/// redraws the title over the strip the border covers, then copies the whole buffer to the
+		/// screen.
 		/// </summary>
 		protected void RaisePaintBorder()
 		{
@@ -771,6 +780,13 @@ namespace Gallatia.Windows.Forms
 			backgroundFillRegion.Exclude(borderRegion);
 			SmartGroupBoxBorderPaintArgs args = new SmartGroupBoxBorderPaintArgs(CanvasGraphics, clientArea, backgroundFillRegion);
 			OnPaintBorder(args);
+
+			Rectangle titleRect = new Rectangle(clientArea.Left, clientArea.Top, clientArea.Width, TITLE_HEIGHT);
+			using (Graphics titleCanvasGraphics = Graphics.FromImage(TitleCanvas))
+			{
+				titleCanvasGraphics.DrawImage(Canvas, new Rectangle(0, 0, titleRect.Width, titleRect.Height), titleRect, GraphicsUnit.Pixel);
+			}
+			OnPaintTitle(new PaintEventArgs(CanvasGraphics, titleRect));
 
 			using (Graphics g = CreateGraphics())
 			{
