@@ -45,6 +45,10 @@ namespace Gallatia.Windows.Forms
                 if (this.m_Minimum != lvalue)
                 {
                     this.m_Minimum = lvalue;
+                    if (this.m_Value < this.m_Minimum)
+                    {
+                        this.m_Value = this.m_Minimum;
+                    }
                     OnMinimumChanged();
                 }
 
@@ -69,6 +73,10 @@ namespace Gallatia.Windows.Forms
                 if (this.m_Maximum != lvalue)
                 {
                     this.m_Maximum = lvalue;
+                    if (this.m_Value > this.m_Maximum)
+                    {
+                        this.m_Value = this.m_Maximum;
+                    }
                     OnMaximumChanged();
                 }
 
@@ -247,7 +255,10 @@ namespace Gallatia.Windows.Forms
                     {
                         Rectangle a = new Rectangle(1, 1, (int)w, Height - 2);
 
-                        m_BufferedGc.Graphics.FillRectangle(m_GradientBrush, a);
+                        if (m_GradientBrush != null)
+                        {
+                            m_BufferedGc.Graphics.FillRectangle(m_GradientBrush, a);
+                        }
 
                         // Lighter top-left and darker bottom-right edges make the filled part look
                         // raised.
@@ -329,6 +340,7 @@ namespace Gallatia.Windows.Forms
 
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             if (this.m_BufferedContext != null)
             {
                 Draw(false);
