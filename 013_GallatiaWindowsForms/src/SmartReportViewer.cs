@@ -53,8 +53,7 @@ namespace Gallatia.Windows.Forms
 			get { return this.toolStrip.Visible; }
 			set
 			{
-				if (this.toolStrip.Visible != value)
-					this.toolStrip.Visible = value;
+				this.toolStrip.Visible = value;
 			}
 		}
 		
@@ -64,7 +63,7 @@ namespace Gallatia.Windows.Forms
 			get { return this.tsBtnCancel.Visible; }
 			set
 			{
-				if (tsBtnCancel.Visible != value)
+				if (tsBtnCancel.Available != value)
 					tsBtnCancel.Visible = value;
 			}
 		}
@@ -75,7 +74,7 @@ namespace Gallatia.Windows.Forms
 			get { return this.tsBtnRefresh.Visible; }
 			set
 			{
-				if (tsBtnRefresh.Visible != value)
+				if (tsBtnRefresh.Available != value)
 					tsBtnRefresh.Visible = value;
 			}
 		}
@@ -86,7 +85,7 @@ namespace Gallatia.Windows.Forms
 			get { return tsBtnFirst.Visible; }
 			set
 			{
-				if (tsBtnFirst.Visible != value)
+				if (tsBtnFirst.Available != value)
 				{
 					// Suspending layout lets six visibility changes cost one layout pass.
 					toolStrip.SuspendLayout();
@@ -109,7 +108,7 @@ namespace Gallatia.Windows.Forms
 			get { return tsBtnPrint.Visible; }
 			set
 			{
-				if (tsBtnPrint.Visible != value)
+				if (tsBtnPrint.Available != value)
 				{
 					toolStrip.SuspendLayout();
 
@@ -127,7 +126,7 @@ namespace Gallatia.Windows.Forms
 			get { return tsCboZoom.Visible; }
 			set
 			{
-				if (tsCboZoom.Visible != value)
+				if (tsCboZoom.Available != value)
 					tsCboZoom.Visible = value;
 			}
 		}
@@ -150,7 +149,7 @@ namespace Gallatia.Windows.Forms
 		private int PageCount { get { return ((IPrintDocument)preview.Document).PageCount; } }
 
 		[Description("보고서에 적용되는 확대/축소 유형을 결정합니다.")]
-		[DefaultValue(typeof(ZoomMode), "FullPage")]
+		[DefaultValue(typeof(ZoomMode), "ActualSize")]
 		public ZoomMode ZoomMode
 		{
 			get
@@ -172,7 +171,7 @@ namespace Gallatia.Windows.Forms
 				{
 					case ZoomMode.PageWidth :		index = 0;	break;
 					case ZoomMode.FullPage :		index = 1;	break;
-					case ZoomMode.ActualSize :		index = 2;	break;
+					case ZoomMode.ActualSize :		index = 5;	break;
 				}
 
 				// A ZoomMode outside the three cases leaves index 0.
