@@ -255,7 +255,10 @@ namespace Gallatia.Windows.Forms
 					// The buffer is allocated over the full client rectangle of the current size;
 					// it must be reallocated whenever the size changes, which the enclosing check
 					// ensures.
-					m_BufferedGc = m_BufferedContext.Allocate ( this.CreateGraphics (), this.ClientRectangle );
+					using ( Graphics TargetGraphics = this.CreateGraphics () )
+					{
+						m_BufferedGc = m_BufferedContext.Allocate ( TargetGraphics, this.ClientRectangle );
+					}
 
 					// Canvas
 					if ( Canvas != null )
@@ -295,10 +298,10 @@ namespace Gallatia.Windows.Forms
 					Color_End			= Color.FromArgb ( 100, 135, 220 );
 					Color_Border		= Color.White;
 					GradientBlend		= new Blend ();
-					// A single factor of 1 at position 0 makes the default theme blend a plain
-					// two-colour gradient.
-					GradientBlend.Factors		= new float[] { 1 };
-					GradientBlend.Positions		= new float[] { 0 };
+					// A two-point linear blend makes the default theme a plain two-colour
+					// gradient.
+					GradientBlend.Factors		= new float[] { 0, 1 };
+					GradientBlend.Positions		= new float[] { 0, 1 };
 					GradientAngle		= 90;
 					break;
 				case DesignStyle.Black :
@@ -362,7 +365,10 @@ namespace Gallatia.Windows.Forms
 				// The canvas is copied into the off-screen buffer and rendered in one step to
 				// avoid flicker from partial drawing.
 				m_BufferedGc.Graphics.DrawImage ( Canvas, 0, 0 );
-				m_BufferedGc.Render ( this.CreateGraphics () );
+				using ( Graphics TargetGraphics = this.CreateGraphics () )
+				{
+					m_BufferedGc.Render ( TargetGraphics );
+				}
 			}
 		}
 
@@ -557,6 +563,10 @@ namespace Gallatia.Windows.Forms
 				// The canvas is only repainted once the panel has a parent.
 				if ( this.Parent != null )
 				{
+					if ( Canvas != null )
+					{
+						CreateBackgroundImage ();
+					}
 					OnPaintCanvas ();
 				}
 			}
