@@ -249,7 +249,10 @@ namespace Gallatia.Windows.Forms
           m_BufferedGc.Dispose();
           m_BufferedContext.Invalidate();
         }
-        m_BufferedGc = m_BufferedContext.Allocate(this.CreateGraphics(), this.ClientRectangle);
+        using (Graphics g = this.CreateGraphics())
+        {
+          m_BufferedGc = m_BufferedContext.Allocate(g, this.ClientRectangle);
+        }
 
         /****************************************************/
         /* 메모리 Graphics 객체가 생성 순간의 컨트롤 영역 크기 획득
@@ -293,7 +296,10 @@ namespace Gallatia.Windows.Forms
       /* 임시 화면(Virtual Device Context)을 화면에 복제함
       /* 복제가 완료된 후에 다시 임시 화면의 데이터(픽셀)는 모두 소실됨
       /****************************************************/
-      m_BufferedGc.Render(this.CreateGraphics());
+      using (Graphics g = this.CreateGraphics())
+      {
+        m_BufferedGc.Render(g);
+      }
     }
     #endregion
     
