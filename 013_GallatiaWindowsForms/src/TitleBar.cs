@@ -741,7 +741,14 @@ namespace Gallatia.Windows.Forms
 						m_BufferedContext.Invalidate();
 					}
 
-					m_BufferedGc = m_BufferedContext.Allocate(this.CreateGraphics(), this.ClientRectangle);
+					using (Graphics g = this.CreateGraphics()) {
+						m_BufferedGc = m_BufferedContext.Allocate(g, this.ClientRectangle);
+					}
+
+					if (CanvasGraphics != null) CanvasGraphics.Dispose();
+					if (Canvas != null) Canvas.Dispose();
+					if (Bmp_Active != null) Bmp_Active.Dispose();
+					if (Bmp_InActive != null) Bmp_InActive.Dispose();
 
 					Canvas = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 					Bmp_Active = new Bitmap(Canvas);
@@ -775,9 +782,9 @@ namespace Gallatia.Windows.Forms
 					Color_InActive_End = Color.FromArgb(180, 180, 180);
 
 					GradientBlend = new Blend();
-					// A single-point blend keeps the plain two-colour vertical gradient.
-					GradientBlend.Factors = new float[] { 1.0f };
-					GradientBlend.Positions = new float[] { 0.0f };
+					// A two-point linear blend keeps the plain two-colour vertical gradient.
+					GradientBlend.Factors = new float[] { 0.0f, 1.0f };
+					GradientBlend.Positions = new float[] { 0.0f, 1.0f };
 					break;
 				case Gallatia.Windows.Forms.DesignStyle.Black:
 					Color_Active_Fore = Color.White;
@@ -984,7 +991,9 @@ namespace Gallatia.Windows.Forms
 				// Composes through the buffered graphics and renders straight to the window. A
 				// change therefore shows at once without waiting for a paint message.
 				this.m_BufferedGc.Graphics.DrawImage(Canvas, 0, 0);
-				this.m_BufferedGc.Render(this.CreateGraphics());
+				using (Graphics g = this.CreateGraphics()) {
+					this.m_BufferedGc.Render(g);
+				}
 
 				strFt.Dispose();
 			}
@@ -1049,6 +1058,16 @@ namespace Gallatia.Windows.Forms
 		{
 			OnPaintCanvas();
 			base.OnTextChanged(e);
+		}
+
+		/// <summary>
+		/// 컨트롤의 표시상태가 변경되었을 때 발생합니다.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			this.SetMenuButtonLocation();
 		}
 
 		/// <summary>
