@@ -149,6 +149,11 @@ namespace Dorverix.CafeMessenger.AdditionalPosition
         //로그인 요청 핸들러
         void LoginRequest(object sender, EventArgs e)
         {
+            if (loginInfo == null)
+            {
+                return;
+            }
+
             this.additionLoginCheck = true;
             this.Close();
         }
