@@ -325,6 +325,16 @@ namespace Dorverix.CafeMessenger
 
             // The image is replaced in place, so every node using this key shows the new icon.
             int imageIndex = TreeImageList.Images.IndexOfKey(info.ID);
+            if (imageIndex < 0)
+            {
+                TreeImageList.Images.Add(info.ID, info.FavIcon);
+                foreach (var node in findNode)
+                {
+                    node.ImageKey = info.ID;
+                    node.SelectedImageKey = info.ID;
+                }
+                return;
+            }
             TreeImageList.Images[imageIndex] = info.FavIcon;
         }
 
@@ -448,6 +458,10 @@ namespace Dorverix.CafeMessenger
             e.Effect = DragDropEffects.None;
             var dragOverNode = GetNodeAt(this.PointToClient(Cursor.Position));
             var dragInNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
+            if (dragInNode == null)
+            {
+                return;
+            }
 
             if (dragOverNode != null)
             {
@@ -545,7 +559,7 @@ namespace Dorverix.CafeMessenger
             {
                 // Dropping into a group asks for the node to go after the group's current last
                 // child.
-                eventArg = new NodeMoveEventArg(TargetNodeInfo.ID, DragNodeInfo.ID, DragNodeInfo.Name, DragNodeInfo.URL, TargetNode.Nodes.Count);  
+                eventArg = new NodeMoveEventArg(TargetNodeInfo.ID, DragNodeInfo.ID, DragNodeInfo.Name, DragNodeInfo.URL, TargetNode.Nodes.Count - (DragNode.Parent == TargetNode ? 1 : 0));  
             }
             else
             {
@@ -567,6 +581,11 @@ namespace Dorverix.CafeMessenger
                     // Below the target means the slot after it among its siblings: a target at
                     // index 2 gives 3.
                     index = TargetNode.Index + 1;
+                }
+
+                if (DragNode.Parent == TargetNode.Parent && DragNode.Index < TargetNode.Index)
+                {
+                    index--;
                 }
 
                 eventArg = new NodeMoveEventArg(pid, DragNodeInfo.ID, DragNodeInfo.Name, DragNodeInfo.URL, index);
