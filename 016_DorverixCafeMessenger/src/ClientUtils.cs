@@ -307,10 +307,13 @@ namespace Dorverix.CafeMessenger
             {
                 userDisplayTypeList.Clear();
             }
-            // This expects UserDisplayType to have been assigned. GetUserDisplayTypeList reaches
+            // An empty UserDisplayType leaves the list cleared. GetUserDisplayTypeList reaches
             // here on first use and splits the current value. Names are trimmed and blank entries
             // dropped. Output order follows the names, not ViewTypeList. Unknown names are
             // skipped, and a repeated name is added twice.
+            if (string.IsNullOrEmpty(userDisplayType))
+                return;
+
             string[] names = userDisplayType.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string sName in names)
             {
