@@ -456,7 +456,7 @@ namespace Dorverix.CafeMessenger.Controls
         {
             if (_firstChatSequence == long.MaxValue)
             {
-                long gap = RoomInfo.readSequence - RoomInfo.lastChatSequence;
+                long gap = RoomInfo.lastChatSequence - RoomInfo.readSequence;
                 if (gap >= chatMsgContainer.ShownCount)
                     ChattingActionHandler.CallChatList(this, null, RoomInfo.roomId, 0, RoomInfo.readSequence,
                         chatMsgContainer.ShownCount, ChatListDirection.Down);
