@@ -143,10 +143,10 @@ namespace Dorverix.CafeMessenger.Controls
             switch (this.ButtonAlignment)
             {
                 case TabAlignment.Left:
-                    x = this.Width - (ButtonPadding.Left + ButtonWidth);
+                    x = this.ButtonPadding.Left;
                     break;
                 case TabAlignment.Right:
-                    x = this.ButtonPadding.Right;
+                    x = this.Width - (ButtonPadding.Right + ButtonWidth);
                     break;
                 case TabAlignment.Top:
                     y = this.ButtonPadding.Top;
