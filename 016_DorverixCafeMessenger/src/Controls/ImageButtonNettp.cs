@@ -284,6 +284,10 @@ namespace Dorverix.CafeMessenger.Controls
             this.DisposeImage(_overImage);
             this.DisposeImage(_pressImage);
             this.DisposeImage(_disableImage);
+            this._onImage = null;
+            this._overImage = null;
+            this._pressImage = null;
+            this._disableImage = null;
 
             if (this.FaceImage == null)
             {
@@ -515,7 +519,10 @@ namespace Dorverix.CafeMessenger.Controls
         {
             // Toggles before base.OnClick so Click handlers already see the new state. The
             // assignment has no effect when the button is not checkable.
-            this.Checked =  !this.Checked;
+            if (!(this.Checked && this.CancelUncheck))
+            {
+                this.Checked =  !this.Checked;
+            }
 
             base.OnClick(e);
         }
