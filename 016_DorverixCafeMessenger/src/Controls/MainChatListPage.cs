@@ -333,7 +333,8 @@ namespace Dorverix.CafeMessenger.Controls
                 }
 
                 // Keys are copied to an array before the requests are made.
-                String[] dicKeys = _dicReqPictureRooms.Keys.ToArray();
+                String[] dicKeys;
+                lock (_dicReqPictureRooms) { dicKeys = _dicReqPictureRooms.Keys.ToArray(); }
                 foreach (String key in dicKeys)
                 {
                     // Requests every user still pending, not only those from this batch. A user
