@@ -858,6 +858,7 @@ namespace Dorverix.CafeMessenger.Controls
 
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
             if (this.Visible)
             {
                 // Whenever the control becomes visible, a tab is selected again: the checked one,
@@ -886,12 +887,19 @@ namespace Dorverix.CafeMessenger.Controls
 
             // The search tab is forced on before the click, so its page is shown even if another
             // tab was active.
-            button.Checked = true;
+            if (button != null)
+            {
+                button.Checked = true;
 
-            this.TabMenuButtonClick(button, EventArgs.Empty);
-                
-            this.mainUserSearch(new object[] { this.searchBar.Text, this.searchBar.SearchType },
+                this.TabMenuButtonClick(button, EventArgs.Empty);
+            }
+
+            var handler = this.mainUserSearch;
+            if (handler != null)
+            {
+                handler(new object[] { this.searchBar.Text, this.searchBar.SearchType },
                     EventArgs.Empty);
+            }
         }
 
         /// <summary>
