@@ -694,15 +694,14 @@ namespace Dorverix.CafeMessenger.Controls
 
             if (expandRows != null && expandRows.Length > 0)
             {
-                TreeNode expNode;
                 foreach (DataRow dr in expandRows)
                 {
-                    expNode = this.GetGroupNode(dr);
-                    if (expNode != null && !expNode.IsExpanded)
+                    if (this.ExpandGroupNode(dr))
                     {
-                        expNode.IsExpanded = true;
-
-                        Application.DoEvents();
+                        if (!this.InvokeRequired)
+                        {
+                            Application.DoEvents();
+                        }
                         // Pauses 100 ms after each group this loop actually opens.
                         System.Threading.Thread.Sleep(100);
                     }
@@ -715,6 +714,23 @@ namespace Dorverix.CafeMessenger.Controls
                     ExpendingNodes(vNode);
                 }
             }
+        }
+
+        private bool ExpandGroupNode(DataRow dr)
+        {
+            if (this.InvokeRequired)
+            {
+                return (bool)this.Invoke(new Func<DataRow, bool>(ExpandGroupNode), dr);
+            }
+
+            TreeNode expNode = this.GetGroupNode(dr);
+            if (expNode != null && !expNode.IsExpanded)
+            {
+                expNode.IsExpanded = true;
+                return true;
+            }
+
+            return false;
         }
 
         internal void GetRootUserList()
@@ -1790,12 +1806,40 @@ namespace Dorverix.CafeMessenger.Controls
                 page.MultiSelect = info.Tree.MultiSelect;
                 page.ContextEventList = info.Tree.ContextEventList;
 
+                if (page.IsOrgGroupEventHandle && page.IsOrgNotiEventHandle)
+                {
+                    DataManager.OrganizationGroupChanged += page.OrganizationGroupChanged;
+                    DataManager.OrganizationGroupSorted += page.OrganizationGroupSorted;
+                }
+
+                if (page.IsOrgUserEventHandle && page.IsOrgNotiEventHandle)
+                {
+                    DataManager.OrganizationUserChanged += page.OrganizationUserChanged;
+                    DataManager.OrganizationUserSorted += page.OrganizationUserSorted;
+                }
+
                 // Sort-move pages order by name and use the index sort.
                 if (page.AllowNodeSortMove)
                 {
                     page.UseOrderByName = true;  
                     page.UseIndexSort = true;
                     page.MemAllowNodeSortMove = true;
+
+                    page.GetCustomSortKey += new EventHandler<TreeNodeCustomSortEventArgs>((sender2, e2) =>
+                    {
+                        if (page.UseNameSortEnabled && page.UseNameSort)
+                        {
+                            e2.SortKey = page.CustomSortKeyString(e2.Node);
+                        }
+                        else
+                        {
+                            e2.SortKey = e2.Node.IndexSortString;
+                        }
+                    });
+                    page.GroupSortOrders.Clear();
+                    page.GroupSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
+                    page.ItemSortOrders.Clear();
+                    page.ItemSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
                 }
             }
 
@@ -2398,11 +2442,11 @@ namespace Dorverix.CafeMessenger.Controls
                     {
                         DataRow[] groupRows = DataManager.Group.Find(int.Parse(source.id));
 
-                        // The group leaves its parent's count.
-                        GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
-                        groupRows[0]["pID"] = e.DestID;
                         if (groupRows.Length == 1)
                         {
+                            // The group leaves its parent's count.
+                            GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
+                            groupRows[0]["pID"] = e.DestID;
                             node = GetGroupNode(groupRows[0]);
                         }
                     }
@@ -2471,11 +2515,11 @@ namespace Dorverix.CafeMessenger.Controls
                     {
                         DataRow[] groupRows = DataManager.Group.Find(int.Parse(source.id));
 
-                        // Each moved group or user leaves its old group's count for the destination's.
-                        GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
-                        groupRows[0]["pID"] = e.DestID;
                         if (groupRows.Length == 1)
                         {
+                            // Each moved group or user leaves its old group's count for the destination's.
+                            GroupInfo.UpdateChildCount(DataManager.Group, (int)groupRows[0]["pID"], this.TreeGroupType, false);
+                            groupRows[0]["pID"] = e.DestID;
                             node = GetGroupNode(groupRows[0]);
                         }
                     }
@@ -2486,10 +2530,10 @@ namespace Dorverix.CafeMessenger.Controls
                         // destination group.
                         DataRow[] userRows = DataManager.User.Find(source.id, UserType.Personal);
 
-                        GroupInfo.UpdateChildCount(DataManager.Group, (int)userRows[0]["gID"], this.TreeGroupType, false);
-                        userRows[0]["gID"] = e.DestID;
                         if (userRows.Length == 1)
                         {
+                            GroupInfo.UpdateChildCount(DataManager.Group, (int)userRows[0]["gID"], this.TreeGroupType, false);
+                            userRows[0]["gID"] = e.DestID;
 
                             node = GetItemNode(userRows[0]);
                         }
