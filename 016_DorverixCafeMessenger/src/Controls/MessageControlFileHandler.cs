@@ -1074,7 +1074,10 @@ namespace Dorverix.CafeMessenger.Controls
         public void FileAdd(string[] fileNames, bool SecuFileSystem)
         {
             if (SecuFileSystem && SecuFileManager.UseSecuFileSystem)
+            {
                 SecuFileManager.Request(_owner, fileNames, SecuFileCompleted);
+                return;
+            }
             FileInfo fInfo;
             int MAX_COUNT = FileMaxCount;
             long MAX_SIZE = FileMaxSize;
@@ -1103,7 +1106,7 @@ namespace Dorverix.CafeMessenger.Controls
                     continue;
                 }
 
-                if (_fileDic.ContainsKey(fInfo.Name))
+                if (_fileDic.ContainsKey(fInfo.FullName))
                 {
                     string caption = _owner.ParentCaption ?? string.Empty;
                     string msg = string.Format("{0}\r\n{1}"
@@ -1207,7 +1210,7 @@ namespace Dorverix.CafeMessenger.Controls
                     continue;
                 }
 
-                if (_fileDic.ContainsKey(fInfo.Name))
+                if (_fileDic.ContainsKey(fInfo.FullName))
                 {
                     string caption = _owner.ParentCaption ?? string.Empty;
                     string msg = string.Format("{0}\r\n{1}"
@@ -1270,6 +1273,7 @@ namespace Dorverix.CafeMessenger.Controls
 
             _dtFile.BeginLoadData();
             _dtFile.Clear();
+            _fileDic.Clear();
 
             string fileName;
             DataRow row;
