@@ -733,6 +733,11 @@ namespace Dorverix.CafeMessenger.Controls
 				_isImeSaved = false;
 				txtMessage.ImeMode = _imeMode;
 			};
+			txtMessage.ImeModeChanged += delegate
+			{
+				_imeChangedTime = DateTime.Now;
+				_imeChangeHandled = false;
+			};
 			txtMessage.LostFocus += delegate
 			{
 				if (_isParentActive)
