@@ -236,6 +236,7 @@ namespace Dorverix.CafeMessenger.Controls
 
 						// Image.FromStream requires its stream to stay open for the bitmap's
 						// lifetime, so ms must not be disposed while the row holds the bitmap.
+						ms.Position = 0;
 						Bitmap bmp = (Bitmap) System.Drawing.Image.FromStream(ms);
 
 						if (bmp != null) {
@@ -334,10 +335,18 @@ namespace Dorverix.CafeMessenger.Controls
 
 		#region Variable & Property
 
+		private string _path;
+
 		public string Path
 		{
-			get;
-			set;
+			get { return _path; }
+			set {
+				if (_path != value) {
+					_path				= value;
+					_dtBackImage.Path	= value;
+					_dtBackImage.ReadFromBase64Xml();
+				}
+			}
 		}
 
 		private string _fileName	= @"\NameCard\namecard.xml";
@@ -1053,8 +1062,8 @@ namespace Dorverix.CafeMessenger.Controls
 			_dtBackImage.AddRow(ResManager.GetBackgroundImage("namecard_basic_04"), ImageType.Image);
 			_dtBackImage.AddRow(ResManager.GetBackgroundImage("namecard_basic_05"), ImageType.Image);
 
-			// Path is copied into the table only once, here in the constructor. Setting the
-			// control's Path later does not change where background images are read or written.
+			// Path is copied into the table here, and again whenever the control's Path is set,
+			// which also reads the background images from the new folder.
 			_dtBackImage.Path	= Path;
 			_dtBackImage.ReadFromBase64Xml();
 
