@@ -30,25 +30,25 @@ namespace Dorverix.CafeMessenger.Controls
 			this.btnInit.Click += new EventHandler(this.OnInit_Click);
 		}
 		/// <summary>
-		/// The designer's 242x390 assignment goes through the hiding Size below and is dropped, so
-		/// the control reports 242x318.
+		/// The designer's 242x390 assignment goes through the hiding Size below and replaces this
+		/// default.
 		/// </summary>
 		protected override Size DefaultSize
 		{
 			get { return new Size(242, 318); }
 		}
 		/// <summary>
-		/// Hides Control.Size. Reads through this type always return DefaultSize, and writes are
-		/// ignored. Only a Control reference reaches the real size.
+		/// Hides Control.Size. Reads and writes through this type pass through to the real size.
 		/// </summary>
 		public new Size Size
 		{
 			get
 			{
-				return this.DefaultSize;
+				return base.Size;
 			}
 			set
 			{
+				base.Size = value;
 			}
 		}
 		/// <summary>
