@@ -47,7 +47,7 @@ namespace Dorverix.CafeMessenger.Controls
 			tree.SelectedIndexChanged += new EventHandler(tree_SelectedIndexChanged);
 
 			// Handlers on the static DataManager keep this control referenced until they are
-			// removed. InternalDispose removes only the two organization handlers.
+			// removed. InternalDispose removes them.
 			DataManager.OrganizationMerged += new EventHandler<OrganizationEventArgs>(this.OrganizationMerged);
 			DataManager.OrganizationCleared += new EventHandler(this.OrganizationCleared);
 
@@ -83,6 +83,8 @@ namespace Dorverix.CafeMessenger.Controls
 		{
 			DataManager.OrganizationMerged -= new EventHandler<OrganizationEventArgs>(this.OrganizationMerged);
 			DataManager.OrganizationCleared -= new EventHandler(this.OrganizationCleared);
+			DataManager.Group.RowDeleting -= new DataRowChangeEventHandler(GroupDelete);
+			DataManager.Group.RowChanged -= new DataRowChangeEventHandler(GroupRowChanged);
 		}
 
 		private void OrganizationMerged(object sender, OrganizationEventArgs e)
@@ -245,6 +247,7 @@ namespace Dorverix.CafeMessenger.Controls
 		{
 			if (disposing)
 			{
+				InternalDispose();
 				if (components != null)
 				{
 					components.Dispose();
