@@ -90,7 +90,7 @@ namespace Dorverix.CafeMessenger.Controls.Remote
             if (this._dispImage != null)
             {
                 this.DisplayImage.Dispose();
-                this.DisplayImage = null;
+                this._dispImage = null;
             }
         }
 
