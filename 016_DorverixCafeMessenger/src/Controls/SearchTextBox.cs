@@ -108,9 +108,9 @@ namespace Dorverix.CafeMessenger.Controls
 
 		private void OnSearch_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// This is recomputed before the key is applied, so it reflects the length before this
-			// key press.
-			this._hasSearchText = (this.txtSearch.TextLength > 0);
+			// This is recomputed before the key is applied, so a printable key counts as text
+			// along with the length before this key press.
+			this._hasSearchText = (this.txtSearch.TextLength > 0 || !char.IsControl(e.KeyChar));
 			if (e.KeyChar == '\r' && !string.IsNullOrEmpty(this.Text))
 			{
 				// Enter searches only when the trimmed text is non-empty, and it is marked handled
@@ -137,7 +137,10 @@ namespace Dorverix.CafeMessenger.Controls
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
-			base.OnParentBackgroundImageChanged(new PaintEventArgs(base.CreateGraphics(), base.DisplayRectangle));
+			using (Graphics graphics = base.CreateGraphics())
+			{
+				base.OnParentBackgroundImageChanged(new PaintEventArgs(graphics, base.DisplayRectangle));
+			}
 		}
 
 		protected override void OnPaintBackground(PaintEventArgs e)
