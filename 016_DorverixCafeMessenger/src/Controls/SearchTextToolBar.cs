@@ -127,6 +127,7 @@ namespace Dorverix.CafeMessenger.Controls
                 if (_searchType != value)
                 {
                     _searchType = value;
+                    OnSearchTypeChanged();
                 }
             }
         }
