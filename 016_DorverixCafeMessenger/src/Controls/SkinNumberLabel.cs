@@ -66,8 +66,10 @@ namespace Dorverix.CafeMessenger.Controls {
 					// Setting Value paints at once through CreateGraphics instead of waiting for a
 					// repaint, and this is skipped after disposal.
 					if (!IsDisposed) {
-						PaintEventArgs e = new PaintEventArgs(this.CreateGraphics(), this.Bounds);
-						this.OnPaint(e);
+						using (Graphics g = this.CreateGraphics()) {
+							PaintEventArgs e = new PaintEventArgs(g, this.Bounds);
+							this.OnPaint(e);
+						}
 					}
 				}
 			}
