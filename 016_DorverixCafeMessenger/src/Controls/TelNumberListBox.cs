@@ -285,7 +285,7 @@ namespace Dorverix.CafeMessenger.Controls {
         /// </summary>
         public int ReceiverCount {
             get {
-                return (this._dt.Rows.Count - 1);
+                return (this._dt.Rows.Count - this._dvTemp.Count);
             }
         }
 
@@ -694,6 +694,9 @@ namespace Dorverix.CafeMessenger.Controls {
                         this.CurrentRow[COL_STATUS] = true;
 
                         this.CurrentRow.EndEdit();
+                    }
+                    else {
+                        this._recvList.Remove(key);
                     }
 
                     this.SelectedIndex = -1;
