@@ -21,6 +21,7 @@ namespace Dorverix.CafeMessenger.Controls {
         DateTime _imeChangedTime;
         ImeMode _imeMode;
         bool _isSaved = false;
+        bool _imeModeSeeded = false;
 
         Timer _timer;
         
@@ -94,6 +95,10 @@ namespace Dorverix.CafeMessenger.Controls {
 
         protected override void OnGotFocus(EventArgs e) {
             base.OnGotFocus(e);
+            if (_imeModeSeeded == false) {
+                _imeModeSeeded = true;
+                _imeMode = this.ImeMode;
+            }
             this.ImeMode = _imeMode;
         }
 
