@@ -1512,7 +1512,7 @@ namespace Dorverix.CafeMessenger.Controls
 					photoImg = o.GetUserImagePicture( info );
 					if ( photoImg == null )
 					{
-						photoImg = new Bitmap( this.PhotoNoneImage );
+						photoImg = this.PhotoNoneImage;
 					}
 
                     try
