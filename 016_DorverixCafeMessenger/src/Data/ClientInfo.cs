@@ -259,7 +259,7 @@ namespace Dorverix.CafeMessenger.Data
             if (splitValues == null || splitValues.Length == 0) return;
             foreach (var startupParam in splitValues)
             {
-                var splitKey = startupParam.Split(new[] { '=' });
+                var splitKey = startupParam.Split(new[] { '=' }, 2);
                 if (splitKey == null || splitKey.Length <= 0) continue;
                 var splitValue = splitKey.Length == 2 ? splitKey[1] : "";
                 _argDict.Add(splitKey[0].ToUpper(), splitValue);
@@ -657,7 +657,7 @@ namespace Dorverix.CafeMessenger.Data
 
                 if (FormatProc != null)
                 {
-                    value = (string) FormatProc.DynamicInvoke(value);
+                    emptyVal = (string) FormatProc.DynamicInvoke(emptyVal);
                 }
 
                 return string.Format("{0}{1}{2}", Prefix, emptyVal, Postfix);
