@@ -1837,7 +1837,7 @@ namespace Dorverix.CafeMessenger.Data
                 }
 
                 /// <summary>
-                /// Parses a comma-separated list of ExtensionToolTipItem names and appends them;
+                /// Parses a comma-separated list of ExtensionToolTipItem names and replaces the list with them;
                 /// null or empty text clears the list. Enum.Parse here is case-sensitive and throws
                 /// ArgumentException on an unknown name. It also throws on an entry of only spaces,
                 /// which RemoveEmptyEntries does not drop. When called from Read, that exception
@@ -1851,6 +1851,7 @@ namespace Dorverix.CafeMessenger.Data
                         return;
                     }
 
+                    ExtensionUserToolTipItems.Clear();
                     string[] strArray = itemStr.Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries);
                     foreach (var str in strArray)
                     {
