@@ -373,6 +373,10 @@ namespace Dorverix.CafeMessenger.Data
                     var info = FloatingInfo.ReadXml(reader);
                     Add(info);
                 }
+                else
+                {
+                    reader.Skip();
+                }
             }
             while (reader.Name != TAG_NAME && reader.Name != "root");
         }
