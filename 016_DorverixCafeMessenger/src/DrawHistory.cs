@@ -42,6 +42,7 @@ namespace Dorverix.CafeMessenger
 
             this.HistoryList.Add(drawnImage);
             this.Index++;
+            UndoRedoBtnEnableCheck();
         }
 
         // Undo/Redo 버튼의 Enable 상태를 결정한다.
@@ -50,11 +51,11 @@ namespace Dorverix.CafeMessenger
             DrawHistoryEventArg undoBtnArgs = new DrawHistoryEventArg(true);
             DrawHistoryEventArg redoBtnArgs = new DrawHistoryEventArg(true);
 
-            if (this.Index == 0)
+            if (this.Index <= 0)
             {
                 undoBtnArgs.BtnEnable = false;
             }
-            else if (this.HistoryList.Count - 1 == this.Index)
+            if (this.HistoryList.Count - 1 <= this.Index)
             {
                 redoBtnArgs.BtnEnable = false;
             }
@@ -87,6 +88,7 @@ namespace Dorverix.CafeMessenger
         {
             this.Index = -1;
             this._historyList.Clear();
+            UndoRedoBtnEnableCheck();
         }
     }
 
