@@ -720,16 +720,27 @@ namespace Dorverix.CafeMessenger.Drawing
 				{
 					FileStream fsrcImg = null;
 					bool fileBusy = false;
-					// Retries every 10 ms for as long as opening throws IOException, with no
-					// limit. Other exceptions go to the outer catch.
+					int tries = 0;
+					// Retries every 10 ms while opening throws IOException, and gives up after 100
+					// tries. A missing file and other exceptions go to the outer catch.
 					while (true)
 					{
 						try
 						{
 							fsrcImg = finfo.OpenRead();
 						}
+						catch (FileNotFoundException)
+						{
+							throw;
+						}
+						catch (DirectoryNotFoundException)
+						{
+							throw;
+						}
 						catch (IOException)
 						{
+							if (++tries >= 100)
+								throw;
 							fileBusy = true;
 						}
 						if (!fileBusy)
@@ -740,7 +751,10 @@ namespace Dorverix.CafeMessenger.Drawing
 						fileBusy = false;
 					}
 
-					srcImage = new Bitmap(fsrcImg);
+					using (Bitmap streamImage = new Bitmap(fsrcImg))
+					{
+						srcImage = new Bitmap(streamImage);
+					}
 					fsrcImg.Close();
 				}
 
@@ -817,8 +831,9 @@ namespace Dorverix.CafeMessenger.Drawing
                     if (finfo.Extension == ".ucx")
 					{
 						using (var stream = PictureManager.DorverixImageStream(path))
+						using (Bitmap streamImage = new Bitmap(stream))
 						{
-							srcImage = new Bitmap(stream);
+							srcImage = new Bitmap(streamImage);
 						}
 					}
 					else
