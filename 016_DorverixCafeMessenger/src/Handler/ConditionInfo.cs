@@ -180,7 +180,19 @@ namespace Dorverix.CafeMessenger.Handler
                     ++count;
                 }
 
-                if (src.HasSub)
+                if (src.HasSub && src.IsOr)
+                {
+                    int orcount = 0;
+                    foreach (ConditionInfo info in src._subConditions)
+                    {
+                        Check(info, ref orcount);
+                    }
+                    if (orcount > 0)
+                    {
+                        ++count;
+                    }
+                }
+                else if (src.HasSub)
                 {
                     foreach (ConditionInfo info in src._subConditions)
                     {
@@ -278,7 +290,7 @@ namespace Dorverix.CafeMessenger.Handler
 
                 if (string.Compare(info.Name, value.Name) == 0)
                 {
-                    return info.IsNot ? false : true;
+                    return info.IsNot || value.IsNot ? false : true;
                 }
                 else if (info.HasSub)
                 {
