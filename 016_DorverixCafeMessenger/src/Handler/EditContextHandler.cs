@@ -358,7 +358,7 @@ namespace Dorverix.CafeMessenger.Handler
                         string clipboardText = Dorverix.Windows.Win32.GetHTMLClipboard(TargetTextBox.FindForm().Handle);
                         // The HTML has a table but the clipboard has no image, so the table is
                         // rendered in a hidden browser and captured as a picture.
-                        if (clipboardText.IndexOf("<table", StringComparison.CurrentCultureIgnoreCase) > -1)
+                        if (clipboardText.IndexOf("<table", StringComparison.CurrentCultureIgnoreCase) > -1 && TargetTextBox is Dorverix.Windows.Forms.EmoticonRichTextBox)
 	                    {
                             // 임시로 HTML을 그려보기 위한 WebBrowser control 생성
                             WebBrowser web = new WebBrowser();
