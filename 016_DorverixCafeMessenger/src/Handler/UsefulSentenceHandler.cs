@@ -28,6 +28,7 @@ namespace Dorverix.CafeMessenger.Handler
             _textbox = textBox;
 
             DataManager.UsefulSentenceChanged += new EventHandler<UsefulSentenceEventArgs>(UsefulSentenceChanged);
+            _owner.Disposed += delegate { DataManager.UsefulSentenceChanged -= new EventHandler<UsefulSentenceEventArgs>(UsefulSentenceChanged); };
 
             _context.SuspendLayout();
 
@@ -161,6 +162,8 @@ namespace Dorverix.CafeMessenger.Handler
 
             DataManager.UsefulSentenceChanged += new EventHandler<UsefulSentenceEventArgs>(UsefulSentenceChanged);
             
+            _textbox.Disposed += delegate { DataManager.UsefulSentenceChanged -= new EventHandler<UsefulSentenceEventArgs>(UsefulSentenceChanged); };
+
             // When the table is null, no items are made, but the change event is already
             // subscribed.
             if(DataManager.UsefulSentence != null)
@@ -191,6 +194,12 @@ namespace Dorverix.CafeMessenger.Handler
 
         private void UsefulSentenceChanged(object sender, UsefulSentenceEventArgs e)
         {
+            if (_textbox.InvokeRequired)
+            {
+                _textbox.Invoke(new EventHandler<UsefulSentenceEventArgs>(UsefulSentenceChanged), new object[] { sender, e });
+                return;
+            }
+
             foreach (var sentenceInfo in e.Infos)
             {
                 if (sentenceInfo.ActionType == ActionType.Create)
