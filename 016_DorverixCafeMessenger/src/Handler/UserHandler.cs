@@ -242,6 +242,7 @@ namespace Dorverix.CafeMessenger.Handler
 
             //_dtTmpUser에 데이터를 추가 할 때 동시에 이 함수가 호출되면 문제가 된다.
             //동일한 row insert 이상 증상이 발생하므로 추가 과정 전체를 잠근 상태에서 처리한다.
+            var isAdded = false;
             lock (_dtTmpUser) {
                 try {
                     // With no primary key every row is inserted. If the key is already present,
@@ -259,6 +260,7 @@ namespace Dorverix.CafeMessenger.Handler
                             // From here on, status, validation and the event use the stored copy.
                             row = tmpRow;
                         }
+                        isAdded = true;
                     }
                 }
                 catch (Exception ie) {
@@ -276,12 +278,14 @@ namespace Dorverix.CafeMessenger.Handler
                 UserAddValidateCheck(this, e);
                 if (e.Cancel) {
                     //등록이 취소 되었으니 user table에서 지워준다.
-                    try {
-                        if (primaryColumns.Count > 0 && _dtTmpUser.Rows.Contains(primaryColumns.ToArray())) {
-                            _dtTmpUser.Rows.Remove(row);
+                    lock (_dtTmpUser) {
+                        try {
+                            if (isAdded && primaryColumns.Count > 0 && _dtTmpUser.Rows.Contains(primaryColumns.ToArray())) {
+                                _dtTmpUser.Rows.Remove(row);
+                            }
                         }
+                        catch (Exception ie) { LogUtil.DLog.ERROR("[UserHandler.InternalUserAdd] Remove Row. Ex:" + ie); }
                     }
-                    catch (Exception ie) { LogUtil.DLog.ERROR("[UserHandler.InternalUserAdd] Remove Row. Ex:" + ie); }
                     return;
                 }
             }
