@@ -62,7 +62,7 @@ namespace Dorverix.CafeMessenger.Manager
                     foreach (UserInfo info2 in infos)
                     {
                         type = ((object)info2).GetType();
-                        PropertyInfo pi = type.GetProperty(item.BindingInfo.DestType);
+                        PropertyInfo pi = type.GetProperty(item.BindingInfo.ColumnName);
                         if ((pi != null))
                         {
                             string value = ((string)(pi.GetValue(info2, null)));
