@@ -507,8 +507,8 @@ namespace Dorverix.CafeMessenger.Manager {
             LogUtil.DLog.INFO(String.Format("{0} Source: {1} / Url: {2} / Param: {3}",
                                                 "CommonHandler.WebRequestPost", e.Source, url, param));
 
-            // Runs on a thread-pool thread and is never awaited. No response is read, and failures
-            // are only logged.
+            // Runs on a thread-pool thread and is never awaited. The response is closed unread, and
+            // failures are only logged.
             MethodInvoker invoker = new MethodInvoker(() => {
                 try {
                     Encoding en = Encoding.UTF8;
@@ -526,6 +526,8 @@ namespace Dorverix.CafeMessenger.Manager {
                         byte[] body = en.GetBytes(param);
                         stream.Write(body, 0, body.Length);
                     }
+
+                    req.GetResponse().Close();
                 }
                 catch (Exception ex) {
                     LogUtil.ERROR("[CommandActionHandler.WebRequestPost] Ex:{0}", ex);
