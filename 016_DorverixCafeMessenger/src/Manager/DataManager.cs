@@ -945,7 +945,7 @@ namespace Dorverix.CafeMessenger.Manager
 					childGroupId = (int)row["gID"];
 					Group.Rows.Remove(row);
 
-					exByGroup[2] = groupId.ToString();
+					exByGroup[2] = childGroupId.ToString();
 					exByGroupResult = string.Concat(exByGroup);
 					DataRow[] delrows = User.Select(exByGroupResult);
 
