@@ -515,6 +515,12 @@ namespace Dorverix.CafeMessenger.Manager
                     user = users[0];
             }
 
+            if (user == null)
+            {
+                LogUtil.DLog.WARN("{0} UserInfo is null", "MessengerActionHandler.ShowUserModify");
+                return;
+            }
+
             frmPersonalEditDialogBox frmUserModify = new frmPersonalEditDialogBox(user, SystemLoader.SiteInfo.Basic.Etc.UsePictureMaxBase);
             DialogResult result = frmUserModify.ShowDialog();
             if (result == DialogResult.OK)
@@ -730,6 +736,7 @@ namespace Dorverix.CafeMessenger.Manager
 
         private void GetUserDetailInfoCompleted(object sender, UserInfoEventArgs e)
         {
+            bool requested = false;
             lock (lstUserReq)
             {
                 string keyString = GetUserRequestKeyString(e.Info);
@@ -739,9 +746,11 @@ namespace Dorverix.CafeMessenger.Manager
                 if (lstUserReq.Contains(keyString))
                 {
                     lstUserReq.Remove(keyString);
-                    ShowUserInfo(e.Info);
+                    requested = true;
                 }
             }
+            if (requested)
+                ShowUserInfo(e.Info);
         }
 
         private static string GetUserRequestKeyString(UserInfo info)
@@ -1444,6 +1453,11 @@ namespace Dorverix.CafeMessenger.Manager
             }
             // The display name is made usable as a file name, and the shortcut is created from it
             // together with the user ID.
+            if (user == null)
+            {
+                LogUtil.DLog.WARN("{0} UserInfo is null", "MessengerActionHandler.CreateUserShortcut");
+                return;
+            }
             string nameValue = ClientUtils.ReplaceFileName(ClientUtils.GetSenderName(user, NameViewType.None));
 
             // 사용자의 이름과 ID로 단축아이콘 생성
