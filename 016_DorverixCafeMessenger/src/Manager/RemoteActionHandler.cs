@@ -375,6 +375,13 @@ namespace Dorverix.CafeMessenger.Manager
         /// <param name="e"></param>
         void Command_RemoteControlFailed(object sender, RemoteRequestFailEventArgs e)
         {
+            // invoke 처리..
+            if (control.InvokeRequired)
+            {
+                control.BeginInvoke(new EventHandler<RemoteRequestFailEventArgs>(Command_RemoteControlFailed), sender, e);
+                return;
+            }
+
             // The local agent is closed first, so a failure also ends any session this user is
             // providing.
             RemoteAgentClose();
