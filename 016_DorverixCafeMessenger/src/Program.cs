@@ -270,6 +270,7 @@ namespace Dorverix.CafeMessenger
         private static Assembly CurrentDomain_AssemblyResolve(Object sender, ResolveEventArgs args)
         {
             Assembly assembly = Assembly.GetCallingAssembly();
+            if (assembly.FullName != args.Name) return null;
             return assembly;
         }
     }
