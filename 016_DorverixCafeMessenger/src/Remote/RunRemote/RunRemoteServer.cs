@@ -122,7 +122,7 @@ namespace Dorverix.CafeMessenger.Remote.RunRemote
         public static void StartUpRunRemoteServer(string myId, string controllerId, Action<string> runSeccessHandler)
         {
             // Send Server Authentication
-            StringBuilder roomKey = new StringBuilder();
+            StringBuilder roomKey = new StringBuilder(256);
             StringBuilder strId = new StringBuilder(myId);
 
             UpdateServerInfo();
