@@ -47,7 +47,8 @@ namespace Dorverix.CafeMessenger.Remote
         public frmRemoteReq(Form parent)
             : this()
         {
-            this.Parent = parent;
+            if (!this.TopLevel)
+                this.Parent = parent;
             this.Owner = parent;
 
             this.StartPosition = FormStartPosition.CenterParent;
