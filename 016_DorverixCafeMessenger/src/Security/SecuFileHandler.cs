@@ -163,6 +163,7 @@ namespace Dorverix.CafeMessenger.Security
                     catch (Exception exception3)
                     {
                         LogUtil.DLog.ERROR("{0} Exception: {1}", new object[] { "SecuFileHandler.SecuUnit.Start", exception3 });
+                        return;
                     }
                     string s = string.Empty;
                     try
