@@ -101,11 +101,17 @@ namespace Dorverix.CafeMessenger
                 originY = ((int)((item.Y - imgRect.Y) * percent)) + sourceY;
                 points.Add(new Point(originX, originY));
             }
-            // The curve now holds source-image coordinates, so a later Draw on the preview uses
-            // the mapped points.
-            PointLine.Clear();
+            // The mapped points are drawn while the stored curve keeps its preview coordinates.
+            List<Point> previewPoints = PointLine;
             PointLine = points;
-            Draw(g);
+            try
+            {
+                Draw(g);
+            }
+            finally
+            {
+                PointLine = previewPoints;
+            }
         }
     }
 }
