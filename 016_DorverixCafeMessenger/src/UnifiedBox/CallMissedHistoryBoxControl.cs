@@ -84,6 +84,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
         int lstIndex = -1;
         CallData callData;
+        ConcurrentQueue<CallData> pendingReadCalls = new ConcurrentQueue<CallData>();
 
         System.ComponentModel.IContainer components = null;
         ScrollListView lstView;
@@ -491,13 +492,14 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // Only unread rows send a read request. Mode 0 marks the single callSeq.
             if (callData.isRead == 0) // 미확인
             {
+                pendingReadCalls.Enqueue(callData);
                 SystemLoader.CafeCommand.SetReadMissedCall(this, SetCallCheckCompleted, 0, callData.callSeq);
             }
         }
 
         /// <summary>
-        /// In the single-row case the first selected row is taken as the row that was marked. The
-        /// selection is read again when the delegate runs.
+        /// In the single-row case the row whose CallData was queued when the request was sent is
+        /// taken as the row that was marked.
         /// </summary>
         void SetCallCheckCompleted(CallEventArgs e)
         {
@@ -525,8 +527,11 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                     }
                     else
                     {
-                        lstView.SelectedItems[0].BackColor = Color.White;
-                        ((CallData)lstView.SelectedItems[0].Tag).isRead = 1;
+                        CallData marked;
+                        if (!pendingReadCalls.TryDequeue(out marked)) { return; }
+                        ListViewItem row = lstView.Items.Cast<ListViewItem>().FirstOrDefault(i => ReferenceEquals(i.Tag, marked));
+                        if (row != null) { row.BackColor = Color.White; }
+                        marked.isRead = 1;
 
                         this.unReadCount -= 1;
                         LogUtil.DLog.INFO(string.Format("[CallMissedHistoryBoxControl.SetCallCheckCompleted] one Read,  SetUnreadCount = 0"));
