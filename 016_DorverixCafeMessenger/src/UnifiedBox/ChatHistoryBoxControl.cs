@@ -453,10 +453,10 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // 서버송신
             unchecked
             {
-                // Always asks from offset 0 for one screenful plus 5 rows. Rows already in the
-                // list are skipped in ChatRoomHistoryLIstCallback.
+                // Asks from the offset of the rows already listed for one screenful plus 5 rows.
+                // Rows already in the list are skipped in ChatRoomHistoryLIstCallback.
                 ChattingActionHandler.CallChatRoomHistoryList((object)this, this.ChatRoomHistoryLIstCallback,
-                                                                0,
+                                                                this.CurrentCount,
                                                                 this.ShownCount + 5,
                                                                 ChatHistoryTypes.Unknown,
                                                                 ChatHistorySortOrder.Newest,
