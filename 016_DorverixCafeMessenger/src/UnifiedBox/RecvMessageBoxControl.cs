@@ -294,7 +294,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                 // isRead 0 means unread; the read request is sent only once per unread note shown.
                 if (this.msgData.isRead == 0)
                 {
-                    SystemLoader.CafeCommand.SetReadMesage(this, this.msgData.messageId, new Action<MessageEventArgs>(this.SetMessageReadCompleted));
+                    MessageListData readData = this.msgData;
+                    SystemLoader.CafeCommand.SetReadMesage(this, readData.messageId, new Action<MessageEventArgs>(args => this.SetMessageReadCompleted(args, readData)));
                 }
                 // Info is cached on the row's data object, so selecting the same note again shows
                 // it without a second request.
@@ -321,19 +322,25 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                     if (this.msgData.messageId == e.Info.MessageID)
                     {
                         this.msgData.Info = e.Info;
-                        this.lstView.Items[this.lstIndex].Tag = this.msgData;
                         this.ShowDetailMessage(this.msgData);
                     }
                 }
             }));
         }
 
-        private void SetMessageReadCompleted(MessageEventArgs e)
+        private void SetMessageReadCompleted(MessageEventArgs e, MessageListData readData)
         {
             lock (this.lstView)
             {
-                this.lstView.BeginInvoke(new Action(() => { this.lstView.SelectedItems[0].BackColor = Color.White; }));
-                this.msgData.isRead = 1;
+                this.lstView.BeginInvoke(new Action(() =>
+                {
+                    ListViewItem item = this.lstView.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Tag == readData);
+                    if (item != null)
+                    {
+                        item.BackColor = Color.White;
+                    }
+                }));
+                readData.isRead = 1;
             }
         }
 
