@@ -355,24 +355,25 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // 읽지 않은 메시지에 한해서는 읽음여부 처리
             if (msgData.isRead == 0)
             {
-                SystemLoader.CafeCommand.SetReadMesage(this, msgData.messageId, SetMessageReadCompleted);
+                MessageListData readData = msgData;
+                SystemLoader.CafeCommand.SetReadMesage(this, msgData.messageId, args => SetMessageReadCompleted(args, item, readData));
             }
 
             ShowDetailMessage(msgData);
         }
 
-        private void SetMessageReadCompleted(MessageEventArgs e)
+        private void SetMessageReadCompleted(MessageEventArgs e, ListViewItem readItem, MessageListData readData)
         {
             lock (lstView)
             {
-                // The row colour change is queued to the UI thread and applies to whichever row is
-                // selected when it runs.
+                // The row colour change is queued to the UI thread and applies to the row that was
+                // read.
                 lstView.BeginInvoke(new Action(() =>
                 {
                     // 읽은 글은 배경색 표시 해제
-                    lstView.SelectedItems[0].BackColor = Color.White;
+                    readItem.BackColor = Color.White;
                 }));
-                msgData.isRead = 1;
+                readData.isRead = 1;
             }
         }
 
@@ -533,14 +534,13 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             var file = new FileDestInfo(FileDestType.MESSAGE);
             file.MessageID = this.msgData.messageId;
 
-            // Files are read from the save buttons' Tags, which SetFileLists fills in the same
-            // order as msgData.files.
+            // Files are read from msgData.files in order.
             DownloadFileInfo[] arrfile =
                 arrfile = new DownloadFileInfo[msgData.files.Count];
 
             for (int i = 0; i < arrfile.Length; i++)
             {
-                var messageFile = arrBtn_FileSave[i].Tag as MessageFile;
+                var messageFile = msgData.files[i];
                 arrfile[i] = this.SetMessageFile(messageFile);
 
                 arrfile[i] = this.SetMessageFile(messageFile);
@@ -743,7 +743,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
                 for (int i = 0; i < arrfile.Length; i++)
                 {
-                    var messageFile = arrBtn_FileSave[i].Tag as MessageFile;
+                    var messageFile = msgData.files[i];
                     arrfile[i] = this.SetMessageFile(messageFile);
                     // The chosen folder replaces the default download path for every file. Local
                     // names still come from GetAttachFileName.
@@ -795,8 +795,11 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         private void FileBackgroundSizeChnage()
         {
             int totalHight = 0;
+            if (msgData == null || msgData.files == null)
+                return;
+            int rowCount = Math.Min(msgData.files.Count, arrPnl_FileListBack.Length);
 
-            for (int i = 0; i < msgData.files.Count; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 totalHight += arrPnl_FileListBack[i].Height;
                 arrPnl_FileListBack[i].Location = new Point(0, i * (arrPnl_FileListBack[i].Height));
@@ -807,7 +810,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // the designer size, five rows (100 px) fit in the 116 px panel.
             if (pnl_fileBack.Height > totalHight)
             {
-                for (int i = 0; i < msgData.files.Count; i++)
+                for (int i = 0; i < rowCount; i++)
                 {
                     arrPnl_FileListBack[i].Size = sizeBack;
                     arrBtn_FileName[i].Size = sizeName;
@@ -819,7 +822,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             }
             else
             {
-                for (int i = 0; i < msgData.files.Count; i++)
+                for (int i = 0; i < rowCount; i++)
                 {
                     arrPnl_FileListBack[i].Size = new Size(sizeBack.Width - vscrBar_ScrollBar.Width, sizeBack.Height);
                     arrBtn_FileName[i].Size = new Size(sizeName.Width - vscrBar_ScrollBar.Width, sizeName.Height);
@@ -847,18 +850,19 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // At the scroll bar's maximum the rows are bottom-aligned: row i goes to panelHeight -
             // 20 * (count - i), so the last row sits on the bottom edge. With a 70 px panel and 5
             // rows, row 4 lands at y = 50.
+            int rowCount = Math.Min(msgData.files.Count, arrPnl_FileListBack.Length);
             if (e.OldValue == vscrBar_ScrollBar.Maximum)
             {
-                for (int i = msgData.files.Count - 1; i >= 0; i--)
+                for (int i = rowCount - 1; i >= 0; i--)
                 {
-                    arrPnl_FileListBack[i].Location = new Point(0, pnl_fileBack.Height - (sizeBack.Height * (msgData.files.Count - i)));
+                    arrPnl_FileListBack[i].Location = new Point(0, pnl_fileBack.Height - (sizeBack.Height * (rowCount - i)));
                 }
             }
             else
             {
                 // Otherwise every row is shifted up by OldValue whole rows. With OldValue 1, row 0
                 // moves to y = -20 and row 1 to y = 0.
-                for (int i = 0; i < msgData.files.Count; i++)
+                for (int i = 0; i < rowCount; i++)
                 {
                     arrPnl_FileListBack[i].Location = new Point(0, sizeBack.Height * i - (e.OldValue * arrPnl_FileListBack[i].Height));
                 }
