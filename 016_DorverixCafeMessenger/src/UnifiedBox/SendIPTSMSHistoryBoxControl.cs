@@ -556,6 +556,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         // sizeBack 다시 계산해서 파일리스트 사이즈 재설정
         private void FileBackgroundSizeChnage()
         {
+            if(msgData == null || msgData.files == null) return;
             int sizeBackTotal = 0;
             // Stacks the visible rows top to bottom from y = 0 and sums their heights. The sum
             // decides whether a scroll bar is needed.
