@@ -376,7 +376,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             {
                 // When the control is shown again, the last single row is selected and focused so
                 // the detail pane follows it.
-                if (lstIndex > -1)
+                if (lstIndex > -1 && lstIndex < this.lstView.Items.Count)
                 {
                     this.lstView.Items[lstIndex].Selected = true;
                     this.lstView.Focus();
