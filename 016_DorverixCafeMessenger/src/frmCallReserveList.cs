@@ -293,7 +293,7 @@ namespace Dorverix.CafeMessenger
         /// <param name="e"></param>
         private void DeleteAllClick(object sender, EventArgs e)
         {
-            if (XtraMessageBox.Show(GetStr("Sid.Frm_Txt_DelAllInfo"), GetStr("Sid.Frm_Txt_DelAll")) == DialogResult.OK)
+            if (XtraMessageBox.Show(GetStr("Sid.Frm_Txt_DelAllInfo"), GetStr("Sid.Frm_Txt_DelAll"), MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 // Only an OK answer clears the schedule.
                 SystemLoader.CallReserveScheduler.RemoveAll();
