@@ -168,7 +168,7 @@ namespace Dorverix.CafeMessenger
         {
             Manager.PhoneActionHandler.IsConferenceCall = true;
             _cmd.ConferenceCallRequest(this, Telephone);
-            // Disabled to stop repeat requests. Only an Idle phone status turns it back on.
+            // Disabled to stop repeat requests. An Idle phone status or a failed request turns it back on.
             btnConfCallRequest.Enabled = false;
         }
 
@@ -203,6 +203,7 @@ namespace Dorverix.CafeMessenger
             else
             {
                 SetConfRequestView();
+                btnConfCallRequest.Enabled = true;
                 ShowMessageBox(GetStr("Sid.Frm_ConfCall_Req_Fail"));
             }
         }
