@@ -187,8 +187,10 @@ namespace Dorverix.CafeMessenger
                     this.ImportProcess();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                this.Enabled = true;
+                XtraMessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -1255,7 +1257,8 @@ namespace Dorverix.CafeMessenger
         private void ImportProcess()
         {
             // The form stays disabled while the server adds the users. It is enabled again by the
-            // completed or failure handler, or below when the file yields no users.
+            // completed or failure handler, below when the file yields no users, or by SetPageStep's
+            // catch when the file cannot be read.
             this.Enabled = false;
             // 파서 로직
             OutlookContactParser parser = new OutlookContactParser(",");
