@@ -84,9 +84,9 @@ namespace Dorverix.CafeMessenger
             Icon = ResManager.GetIcon("arrow_green_down");
             Text = Localizer.GetString("Sid.Frm_DnPrg_Caption");
 
-            lblSize.Text = Localizer.GetString("Sid.Frm_DnPrg_DnSize");
-            lblLocation.Text = Localizer.GetString("Sid.Frm_DnPrg_DnPath");
-            lblSpeed.Text = Localizer.GetString("Sid.Frm_DnPrg_Speed");
+            lblSizeL.Text = Localizer.GetString("Sid.Frm_DnPrg_DnSize");
+            lblLocationL.Text = Localizer.GetString("Sid.Frm_DnPrg_DnPath");
+            lblSpeedL.Text = Localizer.GetString("Sid.Frm_DnPrg_Speed");
             chkCompleted.Text = Localizer.GetString("Sid.Frm_DnPrg_CompClose");
 
             btnRun.Text = Localizer.GetString("Sid.Frm_DnPrg_Run");
@@ -277,6 +277,7 @@ namespace Dorverix.CafeMessenger
 
             //파일 전송 매니저 리스너 정리
             if (FileManager != null) { FileManager.FileDownloadCompleted -= new EventHandler<FileEventArgs>(FileDownloadCompleted); }
+            if (_fileInfo != null) { _fileInfo.Progressed -= new EventHandler<ProgressInfoEventArgs>(Transmit_Progressed); }
         }
 
         #endregion //Override Methods
