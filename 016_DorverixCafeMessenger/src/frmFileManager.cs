@@ -324,6 +324,34 @@ namespace Dorverix.CafeMessenger
         private void UploadFailure(object sender, FileEventArgs e)
         {
             LogUtil.DLog.WARN(string.Format("[frmFileManager.UploadFailure] ResponseCode:{0}  Err:{1} ", e.ResponseCode, e.ErrorMessage));
+
+            lock (_transmitFileDic)
+            {
+                if (_transmitFileDic.ContainsKey(e.UniqueID))
+                {
+                    _transmitFileDic.Remove(e.UniqueID);
+                }
+            }
+
+            FileCommand m = sender as FileCommand;
+            if (null != m)
+            {
+                m.UploadCompleted -= OnFileUploadCompleted;
+                m.UploadFailure -= UploadFailure;
+            }
+
+            NetworkClient nc = NetworkManager.GetClient(NetServerType.File, e.UniqueID.ToString()) as NetworkClient;
+            if (null != nc)
+            {
+                try
+                {
+                    nc.Dispose();
+                }
+                catch (Exception ex)
+                {
+                    LogUtil.DLog.ERROR(string.Format("{0} FileClient.Dispose Exception: {1}", "frmFileManager.UploadFailure", ex));
+                }
+            }
         }
 
         private void DownloadRequestCompleted(object sender, FileResponseEventArgs e)
