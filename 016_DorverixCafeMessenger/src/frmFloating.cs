@@ -71,8 +71,9 @@ namespace Dorverix.CafeMessenger {
 			ResumeLayout();
 			
 			// Repaints every 300 ms so the status drawn from DataManager in OnPaintChild stays
-			// current. Elapsed runs on a thread-pool thread, not the UI thread.
+			// current. Elapsed is marshalled to the UI thread through SynchronizingObject.
 			_timer = new System.Timers.Timer(300);
+			_timer.SynchronizingObject = this;
 			_timer.Elapsed += RefreshTimeElapsed;
 			_timer.Start();
 			
