@@ -346,7 +346,7 @@ namespace Dorverix.CafeMessenger {
             int gRootVal = GroupRootValue;
             if (this.tree.SelectedNode != null) {
                 DataRow dr = this.tree.SelectedNode.RefDataRow;
-                if (dr.RowState != DataRowState.Detached) {
+                if (dr != null && dr.RowState != DataRowState.Detached) {
                     gRootVal = (int)dr["gID"];
                 }
             }
