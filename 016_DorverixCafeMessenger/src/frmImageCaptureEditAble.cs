@@ -1206,11 +1206,18 @@ namespace Dorverix.CafeMessenger {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void FontSizeChanged(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e) {
-			// Typed text arrives as a string and is clamped here: 0 becomes 1 and anything above
-			// 50 becomes 50. Spinner values arrive as decimal.
+			// Typed text arrives as a string and is clamped here: anything below 1 becomes 1 and
+			// anything above 50 becomes 50. An empty box or text that is not a number is ignored.
+			// Spinner values arrive as decimal.
+			if (e.NewValue == null) {
+				return;
+			}
 			if (e.NewValue.GetType().Name == "String") {
-				float newSize = float.Parse((string)e.NewValue);
-				if (newSize == 0) {
+				float newSize;
+				if (!float.TryParse((string)e.NewValue, out newSize) || float.IsNaN(newSize)) {
+					return;
+				}
+				if (newSize < 1) {
 					ShapeFontSize = 1;
 				}
 				else if (newSize > 50) {
