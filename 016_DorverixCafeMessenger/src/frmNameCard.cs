@@ -171,6 +171,7 @@ namespace Dorverix.CafeMessenger
             // Without MMS support the radio buttons are hidden and SMS is forced on, so IsSmsMode
             // is true.
             this.rdoSMS.Checked = !SupportMMS;
+            this.rdoMMS.Checked = SupportMMS;
             this.rdoSMS.Visible = SupportMMS;
             this.rdoMMS.Visible = SupportMMS;
         }
