@@ -518,6 +518,8 @@ namespace Dorverix.CafeMessenger
 		/// </summary>
 		public bool IsSendMemoCompleted { get; set; }
 
+		private bool _isMemoSendPending;
+
 		/// <summary>
 		/// 폼이 닫히기 전에...
 		/// </summary>
@@ -529,6 +531,7 @@ namespace Dorverix.CafeMessenger
 			// counts as text and is sent trimmed.
 			if (!this.IsSendMemoCompleted && !string.IsNullOrEmpty(this.txt_Memo.Text))
 			{
+				_isMemoSendPending = true;
 				Command.McidInsertMemo(this, CommandDataType.TerminateNotifyType, this.Info.CallID, this.txt_Memo.Text.Trim(), string.Empty);
 				e.Cancel = true;
 			}
@@ -542,6 +545,12 @@ namespace Dorverix.CafeMessenger
 			if (this.InvokeRequired)
 			{
 				this.Invoke(new EventHandler<CommandEventArgs>(McidInsertMemoCompleted), new object[] { sender, e });
+				return;
+			}
+
+			// Only the popup that sent a memo reacts to the shared completion event.
+			if (!_isMemoSendPending)
+			{
 				return;
 			}
 
