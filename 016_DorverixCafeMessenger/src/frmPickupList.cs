@@ -217,9 +217,12 @@ namespace Dorverix.CafeMessenger
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 this.RemoveEvent();
+            }
+            if (disposing && (components != null))
+            {
                 components.Dispose();
             }
             base.Dispose(disposing);
