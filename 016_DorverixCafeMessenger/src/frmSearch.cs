@@ -270,7 +270,7 @@ namespace Dorverix.CafeMessenger
             // Case-sensitive, so uID lookups by Find treat IDs that differ only in case as
             // different users. New rows take the 0 default, which lets them pass the
             // "isSelected=0" filter and show in the search list.
-            _dtSearchUser.Columns.Add(COL_IS_SELECTED, typeof(bool)).DefaultValue = 0;
+            _dtSearchUser.Columns.Add(COL_IS_SELECTED, typeof(int)).DefaultValue = 0;
             _dvSearchUser = new DataView(_dtSearchUser) { Sort = _searchSortInfo.ToString() };
 
             // select user
