@@ -110,12 +110,13 @@ namespace Dorverix.CafeMessenger {
 		}
 
 		/// <summary>
-		/// The picture request reads _info, so _info must already be set when the handle is
-		/// created.
+		/// The picture request reads _info. If _info is not set yet when the handle is created,
+		/// the picture is requested when the details arrive.
 		/// </summary>
 		protected override void CreateHandle() {
 			base.CreateHandle();
-			PictureManager.RequestPicture(this, _info.OriginUserId, _info.PictureInfo);
+			if(_info != null)
+				PictureManager.RequestPicture(this, _info.OriginUserId, _info.PictureInfo);
 		}
 
 		// 온라인 사용자 상세정보 요청후 처리
@@ -138,6 +139,8 @@ namespace Dorverix.CafeMessenger {
 			} else {
 				_info = e.Info;
 				SetUserDetailInfo(e.Info);
+				if(this.IsHandleCreated)
+					PictureManager.RequestPicture(this, _info.OriginUserId, _info.PictureInfo);
 			}
 		}
 
@@ -328,10 +331,13 @@ namespace Dorverix.CafeMessenger {
 		}
 
 		/// <summary>
-		/// There is no tag check here, so every memo change raised by Command shows a message box
-		/// in this window.
+		/// Command is shared by every window, so memo changes requested by other windows are
+		/// dropped. OnUserMemoChange passes this window as the owner, which the reply sends as sender.
 		/// </summary>
 		private void UserMemoChanged(object sender, UserMemoEventArgs e) {
+			if(!ReferenceEquals(this, sender))
+				return;
+
 			if(InvokeRequired) {
 				Invoke(new EventHandler<UserMemoEventArgs>(UserMemoChanged), sender, e);
 			} else {
