@@ -472,8 +472,8 @@ namespace Dorverix.CafeMessenger
 				return;
 			}
 
-			// Only a success lowers the pending count, and the form closes when it reaches zero. A
-			// failure keeps the form open and enables OK again.
+			// Every result lowers the pending count, and a success closes the form when it reaches
+			// zero. A failure keeps the form open and enables OK again.
 			if (e.Success)
 			{
 				_requestCnt--;
@@ -486,6 +486,7 @@ namespace Dorverix.CafeMessenger
 			else
 			{
 				// 초대실패
+				_requestCnt--;
 				IsWaiting = false;
 
 				var msg = string.Format(GetStr("Sid.Frm_UserJoin_Failure"), UserName, GroupName);
@@ -645,7 +646,7 @@ namespace Dorverix.CafeMessenger
 			if (tree.SelectedNode != null)
 			{
 				var row = tree.SelectedNode.RefDataRow;
-				if (row.RowState != DataRowState.Detached)
+				if (row != null && row.RowState != DataRowState.Detached)
 				{
 					parentGroupId = (int)row["gID"];
 				}
