@@ -122,7 +122,7 @@ namespace Dorverix.CafeMessenger
 
       _dtSearchUser = new UserTable() { CaseSensitive = true };
       // Rows merged in later lack this column, so they start at 0 and pass the view filter.
-      _dtSearchUser.Columns.Add(COL_IS_SELECTED, typeof(Boolean)).DefaultValue = 0;
+      _dtSearchUser.Columns.Add(COL_IS_SELECTED, typeof(Int32)).DefaultValue = 0;
 
       // The search view shows only General users whose isSelected flag is 0. Moving a user to the
       // selection sets the flag to 1, which hides the row here without deleting it. Clearing the
