@@ -159,11 +159,13 @@ namespace Dorverix.CafeMessenger {
 				if (_currentLen > MaxLength) {
 					var len = Encoding.Default.GetBytes(text);
 
-					// Keeps only the first MaxLength bytes. A 310-byte paste with MaxLength 300
-					// keeps bytes 0 to 299. Setting Text raises TextChanged again, which measures
-					// the shortened text.
-					txtMessage.Text = Encoding.Default.GetString(len, 0, MaxLength);
-					_currentLen = MaxLength;
+					// Keeps at most the first MaxLength bytes. A 310-byte paste with MaxLength 300
+					// keeps bytes 0 to 299, less a character split at the limit. Setting Text raises
+					// TextChanged again, which measures the shortened text.
+					var cut = Encoding.Default.GetString(len, 0, MaxLength);
+					while (!text.StartsWith(cut, StringComparison.Ordinal)) cut = cut.Substring(0, cut.Length - 1);
+					txtMessage.Text = cut.Replace("\n", Environment.NewLine);
+					_currentLen = Encoding.Default.GetByteCount(cut);
 				}
 				lblInputLengthInfo.Text = string.Format( "{0}/{1} {2}" , _currentLen.ToString( "#,##0" ) , MaxLength.ToString( "#,##0" ) , GetStr( "Sid.Frm_Sms_Bytes" ) );
 			};
