@@ -156,14 +156,26 @@ namespace Dorverix.CafeMessenger
         {
             base.OnKeyDown(e);
             // KeyPreview is on, so Ctrl+Enter and Alt+S both send from any child control.
-            if (e.Control && (e.KeyCode == Keys.Return))
+            if (e.Control && (e.KeyCode == Keys.Return) && this.IsSendEnabled())
             {
                 this.MessageSend();
             }
-            if (e.Alt && (e.KeyCode == Keys.S))
+            if (e.Alt && (e.KeyCode == Keys.S) && this.IsSendEnabled())
             {
                 this.MessageSend();
             }
+        }
+
+        private bool IsSendEnabled()
+        {
+            foreach (BarItem item in this.msgControl.FindBarItem("msg_send"))
+            {
+                if (!item.Enabled)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         protected override void OnLoad(EventArgs e)
