@@ -218,12 +218,19 @@ namespace Dorverix.CafeMessenger
                 
                 if (_currentLen > this.MaxLength)
                 {
-                    byte[] buf = _enc.GetBytes(text);
-                    // The text is cut to the first MaxLength bytes and decoded back. Setting Text
-                    // here raises TextChanged again, and that call recounts the shorter text.
-                    this.txtMessage.Text = _enc.GetString(buf, 0, this.MaxLength);
+                    int cut = 0;
+                    int bytes = 0;
+                    while (cut < text.Length && bytes + _enc.GetByteCount(text.Substring(cut, 1)) <= this.MaxLength)
+                    {
+                        bytes += _enc.GetByteCount(text.Substring(cut, 1));
+                        cut++;
+                    }
+                    // The text is cut after the last whole character that fits in MaxLength bytes,
+                    // with line breaks restored. Setting Text here raises TextChanged again, and
+                    // that call recounts the shorter text.
+                    this.txtMessage.Text = text.Substring(0, cut).Replace("\n", Environment.NewLine);
                     this.txtMessage.SelectionStart = this.txtMessage.MaxLength;
-                    _currentLen = this.MaxLength;
+                    _currentLen = bytes;
                 }
                 
                 // This shows used and maximum bytes, e.g. "1,000/1,000". It writes to the same
