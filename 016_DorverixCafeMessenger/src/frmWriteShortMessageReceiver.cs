@@ -76,6 +76,13 @@ namespace Dorverix.CafeMessenger
             base.OnClosing(e);
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            this._ownerForm.Move -= new EventHandler(this.OwnerFormMoved);
+            this._ownerForm.FormClosed -= new FormClosedEventHandler(this.OnwerFormClosed);
+            base.OnFormClosed(e);
+        }
+
         public void UserAdd(UserInfo[] infos)
         {
             // A null array throws; the entries are added in array order.
