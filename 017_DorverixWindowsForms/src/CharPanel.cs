@@ -126,11 +126,11 @@ namespace Dorverix.Windows.Forms
             int _cIndex = _x / tw;
             int _rIndex = _y / th;
 
-            // Only indexes at or past CharCount are rejected. A column past the last column of a
-            // row can wrap into the next row, and a negative offset can give a negative index.
+            // Negative offsets, columns past the last column of a row, and indexes at or past
+            // CharCount are rejected.
             index = _rIndex * _columnCount + _cIndex;
 
-            if (index >= CharCount)
+            if (_x < 0 || _y < 0 || _cIndex >= _columnCount || index >= CharCount)
             {
                 return -1;
             }
@@ -238,13 +238,13 @@ namespace Dorverix.Windows.Forms
                 case Keys.Home:
                     // Home goes to the start of the current row. col must not be zero here, or the
                     // modulo throws.
-                    index -= index % col;
+                    if (col > 0) { index -= index % col; }
                     break;
 
                 case Keys.End:
                     // End goes to the end of the current row and is clamped to the last index when
                     // the last row is short.
-                    index += col - 1 - (index % col);
+                    if (col > 0) { index += col - 1 - (index % col); }
                     if (index > count) { index = count; }
                     break;
 
@@ -417,12 +417,15 @@ namespace Dorverix.Windows.Forms
         {
             get
             {
-                if (this.SelectedIndex == -1)
+                if (this.SelectedIndex < 0)
                 {
                     return '\0';
                 }
-                // Only the built-in array is indexed here, so an index that points to a custom
-                // character is outside this array.
+                // Indexes past the built-in array point into the custom character list.
+                if (this.SelectedIndex >= _chars.Length)
+                {
+                    return _customChars[this.SelectedIndex - _chars.Length];
+                }
                 return _chars[this.SelectedIndex];
             }
         }
