@@ -178,6 +178,9 @@ namespace Dorverix.Windows.Forms
                     case 2:
                         e.Graphics.FillRectangle(new SolidBrush(Color.White), r);
                         break;
+                    case 3:
+                        e.Graphics.FillRectangle(new SolidBrush(Color.Black), r);
+                        break;
                     default:
                         continue;
                 }
