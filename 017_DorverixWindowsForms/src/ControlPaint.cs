@@ -72,7 +72,7 @@ namespace Dorverix.Windows.Forms
             bp.Dispose();
 
             // Progress content
-            int width = (value == 0 ? 0 : value * (rect.Width - 2) / max);
+            int width = (value == 0 ? 0 : (int)((long)value * (rect.Width - 2) / max));
             // Shrinks to the inside of the border drawn above, so the fill never covers it.
             rect.X += 1;
             rect.Y += 1;
