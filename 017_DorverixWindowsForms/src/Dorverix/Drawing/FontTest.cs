@@ -27,7 +27,7 @@ namespace Dorverix.Drawing
                 // Bold+Italic holds bold on.
                 if (!hasRegularStyle)
                 {
-                    if (hasBoldStyle && !hasItalicStyle && hasBoldItalicStyle != false)
+                    if (hasBoldStyle && !hasItalicStyle)
                     {
                         isBoldHold = true;
                     }
