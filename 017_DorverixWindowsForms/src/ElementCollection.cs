@@ -109,6 +109,11 @@ namespace Dorverix.Windows.Forms
         {
             lock (this.InnerList)
             {
+                if (_inx > InnerList.Count)
+                {
+                    _inx = InnerList.Count;
+                }
+
                 if (_inx - 1 >= 0)
                 {
                     _inx--;
