@@ -71,9 +71,9 @@ namespace Dorverix.Windows.Forms
             // through.
             e.Graphics.Clear(this.BackColor);
 
-            // Padding is applied to the clip rectangle, not the client area, so a partial repaint
-            // shrinks the clip region itself; large padding can make width or height negative.
-            Rectangle rect = e.ClipRectangle;
+            // Padding is applied to the client area; large padding can make width or height
+            // negative.
+            Rectangle rect = this.ClientRectangle;
             rect.X += this.Padding.Left;
             rect.Y += this.Padding.Top;
             rect.Width -= this.Padding.Horizontal;
