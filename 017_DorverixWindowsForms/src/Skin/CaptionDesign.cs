@@ -26,6 +26,7 @@ namespace Dorverix.Windows.Forms.Skin
         private BorderLine _bottom2;            //하단 구분선
         private Font _font;                     //캡션 표시줄의 폰트 정보
         private Image _overlapImage;            //캡션 표시줄의 Overlap 이미지
+        private Font _ownedFont;                //이 인스턴스가 직접 만든 폰트
         /// <summary>
         /// Never null after construction; the Blend getter also recreates it if null was assigned.
         /// </summary>
@@ -203,12 +204,13 @@ namespace Dorverix.Windows.Forms.Skin
             // owns its own Font, which the finalizer disposes.
             this._font = new Font(SkinUtil.DefaultFontName, 12f,
                                     FontStyle.Bold, GraphicsUnit.Pixel);
+            this._ownedFont = this._font;
             this._useGradient = false;
         }
 
         /// <summary>
-        /// Stores font, overlapImage and both border lines as given; the finalizer later disposes
-        /// the font and image, so they should not be shared with other owners.
+        /// Stores font, overlapImage and both border lines as given; the finalizer does not dispose
+        /// the font or image, which stay owned by the caller.
         /// </summary>
         public CaptionDesign(Color foreColor, Color backColor, Color startColor, Color endColor, Boolean useGradient, SkinBlend[] blend, BorderLine bottom1, BorderLine bottom2, Font font, Image overlapImage)
         {
@@ -232,8 +234,8 @@ namespace Dorverix.Windows.Forms.Skin
         }
 
         /// <summary>
-        /// Runs on the finalizer thread at an unpredictable time; disposing here also disposes any
-        /// Font or Image a caller passed in or assigned through the properties.
+        /// Runs on the finalizer thread at an unpredictable time; only the Font created by this
+        /// instance is disposed here, never a Font or Image a caller passed in or assigned.
         /// </summary>
         ~CaptionDesign()
         {
@@ -244,13 +246,12 @@ namespace Dorverix.Windows.Forms.Skin
 
             if (_overlapImage != null)
             {
-                _overlapImage.Dispose();
                 _overlapImage = null;
             }
 
-            // A font still shared elsewhere, such as one assigned from another control, becomes
-            // unusable once this runs.
-            if (_font != null)
+            // A font supplied from outside, such as one assigned from another control, is left to
+            // its owner.
+            if (_font != null && _font == _ownedFont)
             {
                 _font.Dispose();
                 _font = null;
