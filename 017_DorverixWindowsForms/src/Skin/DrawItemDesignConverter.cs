@@ -62,21 +62,22 @@ namespace Dorverix.Windows.Forms.Skin
 
 				char sep = culture.TextInfo.ListSeparator[0];
 				
-				// Values are read from the odd positions 1, 3 … 15 of the ':'-split text, so the
-				// field order here must match the order ConvertTo writes. Fewer than 16 pieces
-				// throws IndexOutOfRangeException.
+				// Values are read from the positions 1 … 8 of the ':'-split text, so the field
+				// order here must match the order ConvertTo writes. Each piece but the last ends
+				// with the list separator and the next label, which ValuePart cuts off. Fewer than
+				// 9 pieces throws IndexOutOfRangeException.
 				string[] items = stringValue.Split(':');
-				Color foreColor = ColorUtil.ColorFromHexString(items[1]);
-				Color backColor = ColorUtil.ColorFromHexString(items[3]);
-				Color startColor = ColorUtil.ColorFromHexString(items[5]);
-				Color endColor = ColorUtil.ColorFromHexString(items[7]);
-				Color borderColor = ColorUtil.ColorFromHexString(items[9]);
+				Color foreColor = ColorUtil.ColorFromHexString(ValuePart(items[1], sep));
+				Color backColor = ColorUtil.ColorFromHexString(ValuePart(items[2], sep));
+				Color startColor = ColorUtil.ColorFromHexString(ValuePart(items[3], sep));
+				Color endColor = ColorUtil.ColorFromHexString(ValuePart(items[4], sep));
+				Color borderColor = ColorUtil.ColorFromHexString(ValuePart(items[5], sep));
 				TypeConverter bc = TypeDescriptor.GetConverter(typeof(bool));
-				bool useGradient = (bool)bc.ConvertFromString(context, culture, items[11]);
+				bool useGradient = (bool)bc.ConvertFromString(context, culture, ValuePart(items[6], sep));
                 TypeConverter bcc = TypeDescriptor.GetConverter(typeof(SkinBlendCollection));
-				SkinBlendCollection blend = ((SkinBlendCollection)bcc.ConvertFromString(context, culture, items[13]));
+				SkinBlendCollection blend = ((SkinBlendCollection)bcc.ConvertFromString(context, culture, ValuePart(items[7], sep)));
 				TypeConverter fontC = TypeDescriptor.GetConverter(typeof(Font));
-				Font font = (Font)fontC.ConvertFromString(context, culture, items[15]);
+				Font font = (Font)fontC.ConvertFromString(context, culture, items[8].Trim());
 
 				// The blend is passed as the SkinBlend[] from GetValues, which is the same
 				// constructor shape used for code generation.
@@ -193,6 +194,12 @@ namespace Dorverix.Windows.Forms.Skin
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context) 
 		{
 			return true;
+		}
+
+		private static string ValuePart(string piece, char sep)
+		{
+			int i = piece.LastIndexOf(sep);
+			return (i < 0 ? piece : piece.Substring(0, i)).Trim();
 		}
 	}
 }
