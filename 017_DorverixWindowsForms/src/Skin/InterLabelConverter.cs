@@ -51,10 +51,13 @@ namespace Dorverix.Windows.Forms.Skin
 					culture = CultureInfo.CurrentCulture;
 				}
 				
-				// Both '|' and ' ' act as separators, and the text must come apart into exactly
-				// nine pieces. A value that contains a space adds pieces and fails the count
-				// check.
-				string[] items = stringValue.Split(new char[] { '|', ' ' });
+				// '|' acts as the separator, and the text must come apart into exactly
+				// nine pieces. Spaces around each piece are trimmed.
+				string[] items = stringValue.Split(new char[] { '|' });
+				for (int i = 0; i < items.Length; i++)
+				{
+					items[i] = items[i].Trim();
+				}
 				int tokenCount = 0;
 
 				if (items.Length != 9) 
@@ -122,15 +125,15 @@ namespace Dorverix.Windows.Forms.Skin
 
 					st[tokenCount++] = interLabel.Name;
 					st[tokenCount++] = interLabel.Text;
-					// Values are written with each type's ToString, not its TypeConverter; for
-					// example, Point gives "{X=0,Y=0}".
-					st[tokenCount++] = interLabel.Location.ToString();
-					st[tokenCount++] = interLabel.Size.ToString();
-					st[tokenCount++] = interLabel.Padding.ToString();
-					st[tokenCount++] = interLabel.Font.ToString();
-					st[tokenCount++] = interLabel.ForeColor.ToString();
-					st[tokenCount++] = interLabel.Alignment.ToString();
-					st[tokenCount++] = interLabel.MultiLines.ToString();
+					// Values are written with each type's TypeConverter and the given culture,
+					// so that ConvertFrom can read them back.
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(Point)).ConvertToString(context, culture, interLabel.Location);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(Size)).ConvertToString(context, culture, interLabel.Size);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(Padding)).ConvertToString(context, culture, interLabel.Padding);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(Font)).ConvertToString(context, culture, interLabel.Font);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(Color)).ConvertToString(context, culture, interLabel.ForeColor);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(ContentAlignment)).ConvertToString(context, culture, interLabel.Alignment);
+					st[tokenCount++] = TypeDescriptor.GetConverter(typeof(bool)).ConvertToString(context, culture, interLabel.MultiLines);
 
 					return string.Join(sep, st);
 				}
