@@ -327,6 +327,7 @@ namespace Dorverix.Windows.Forms {
 				// The images are owned and disposed only on an explicit Dispose. The fields are
 				// cleared in both cases.
 				if(disposing) {
+					StopAnimate();
 					if(_faceImage != null)
 						_faceImage.Dispose();
 					if(_image != null)
@@ -454,7 +455,7 @@ namespace Dorverix.Windows.Forms {
 			if(GetFlag(FlagMouseDown)) {
 				this.ResetFlagsandPaint();
 				if(e.KeyCode == Keys.Return || e.KeyCode == Keys.Space)
-					base.OnClick(EventArgs.Empty);
+					OnClick(EventArgs.Empty);
 				e.Handled = true;
 			}
 			base.OnKeyUp(e);
