@@ -237,7 +237,7 @@ namespace Dorverix.Windows.Forms
 
             if (this.UseAsyncPaintCanvas)
             {
-                BeginOnPaintCanvas(e);
+                BeginOnPaintCanvas();
             }
             else
             {
