@@ -102,7 +102,10 @@ namespace Dorverix.Windows.Forms
                                 _gcContext.Invalidate();
                             }
 
-                            _gc = _gcContext.Allocate(CreateGraphics(),ClientRectangle);
+                            using(Graphics target = CreateGraphics())
+                            {
+                                _gc = _gcContext.Allocate(target,ClientRectangle);
+                            }
                             // Keeps the size of the new buffer so that later calls at the same
                             // size reuse it.
                             _displaySize = ClientSize;
@@ -166,11 +169,14 @@ namespace Dorverix.Windows.Forms
             CreateCanvas();
             // Repaints straight away after the buffer is rebuilt, instead of waiting for the next
             // paint message.
-            InternalOnPaintCanvas(
-                new PaintEventArgs(
-                    CreateGraphics(),
-                    ClientRectangle
-                ));
+            using(Graphics g = CreateGraphics())
+            {
+                InternalOnPaintCanvas(
+                    new PaintEventArgs(
+                        g,
+                        ClientRectangle
+                    ));
+            }
         }
 
         /// <summary>
