@@ -375,9 +375,8 @@ namespace Dorverix.Windows.Forms
             {
                 return;
             }
-            // The tooltip is shown relative to this control but hidden through its form. If the
-            // control has no form, the argument is null.
-            _tooltip.Hide(this.FindForm());
+            // The tooltip is shown relative to this control and hidden through the same control.
+            _tooltip.Hide(this);
         }
 
         private void ButtonControlEnabledChanged(object sender, EventArgs e)
@@ -437,7 +436,7 @@ namespace Dorverix.Windows.Forms
             {
                 Invalidate();
             }
-            _tooltip.Hide(this.FindForm());
+            _tooltip.Hide(this);
             base.OnMouseLeave(e);
         }
 
@@ -500,8 +499,7 @@ namespace Dorverix.Windows.Forms
                         }
 
 
-                        brush.Blend.Factors = factors;
-                        brush.Blend.Positions = positions;
+                        brush.Blend = new Blend { Factors = factors, Positions = positions };
                     }
                     bg.FillRectangle(brush, new Rectangle(0, 0, Width, Height));
                 }
@@ -518,7 +516,7 @@ namespace Dorverix.Windows.Forms
             #endregion
 
             //비트맵을 그린다.
-            g.DrawImageUnscaled(bitmap, r.Location);
+            g.DrawImageUnscaled(bitmap, 0, 0);
             
             //버튼들을 그린다.
             foreach (SkinInButton btn in this.InControls)
