@@ -175,6 +175,7 @@ namespace Dorverix.Windows.Forms
                     bg.DrawRectangle(new Pen(bColor), brect);
                     bg.Dispose();
                     Graphics.DrawImage(bit, rect);
+                    bit.Dispose();
                 }
                 else
                 { 
