@@ -2655,7 +2655,7 @@ namespace Dorverix.Windows.Forms
         {
             base.OnMouseDoubleClick(e);
             SmartTreeViewHitTestInfo info = NodeHitTest(e.Location);
-            if (info.Node == null) return;
+            if (info == null || info.Node == null) return;
 
             // Double-clicking a group's text toggles it.
             if (e.Button == MouseButtons.Left && info.IsText && info.Node.NodeType == TreeNodeType.Group)
@@ -4123,6 +4123,7 @@ namespace Dorverix.Windows.Forms
                     // Node 그룹에 추가하려는 Item을 검색 후 소속
                     if (node == null)
                     {
+                        parent = null;
                         // An item row is matched to a group by reading the group primary key
                         // columns from the item row, so the item table needs columns with those
                         // names. If no group matches, rows whose GroupKey value equals
@@ -4606,6 +4607,7 @@ namespace Dorverix.Windows.Forms
                 public void Remove(TreeNode node)
                 {
                     RemoveSortNode(node);
+                    if (node.NodeType == TreeNodeType.Group && node.IsExpanded) InternalRemoveNode(node);
                 }
                 /// <summary>
                 /// 한 노드 밑의 모든 노드를 목록에서 제거함.
