@@ -228,9 +228,9 @@ namespace Dorverix.Windows.Forms.VisualShape
 
             DebugStringPoint("ptset", new PointF(retX, retY));
 
-            // If the fitted size already fills the box on both axes, the image is returned at its
+            // If the fitted size would exceed the native size, the image is returned at its
             // native size so it is never enlarged.
-            if (retWidth < srcWidth || retHeight < srcHeight)
+            if (retWidth <= destWidth && retHeight <= destHeight)
             {
                 return new SizeF(retWidth, retHeight);
             }
