@@ -619,9 +619,9 @@ namespace Dorverix.Windows.Forms.VisualShape
             // moves forward one node per pass.
             while ((reader.Name == this.TagName && reader.NodeType == XmlNodeType.Element) || reader.Read())
             {
-                // Reaching the root end tag ends the load. The reader is moved past it so a caller
-                // that shares the reader can carry on with the next sibling.
-                if (reader.Name == this.TagName && reader.NodeType == XmlNodeType.EndElement)  // root 끝
+                // Reaching the root end tag, or a self-closing root, ends the load. The reader is
+                // moved past it so a caller that shares the reader can carry on with the next sibling.
+                if (reader.Name == this.TagName && (reader.NodeType == XmlNodeType.EndElement || (reader.NodeType == XmlNodeType.Element && reader.IsEmptyElement)))  // root 끝
                 {
                     reader.Read();  // root 뒤로
                     return;
@@ -670,8 +670,8 @@ namespace Dorverix.Windows.Forms.VisualShape
                 ImageShape img;
                 TextShape txt;
 
-                // Only "img" and "txt" elements become shapes. Any other name does not move the
-                // reader, so an unknown element inside "shapes" keeps this loop spinning.
+                // Only "img" and "txt" elements become shapes. Any other node inside "shapes" is
+                // skipped.
                 switch (reader.Name)
                 {
                     case "img":
@@ -683,6 +683,10 @@ namespace Dorverix.Windows.Forms.VisualShape
                         txt = new TextShape();
                         txt.ReadXml(reader);
                         this.Controls.Add(txt);
+                        break;
+                    default:
+                        if (reader.Name != "shapes" && reader.Name != this.TagName)
+                            reader.Skip();
                         break;
                 }
             }
@@ -721,6 +725,7 @@ namespace Dorverix.Windows.Forms.VisualShape
             catch (Exception ex)
             {
                 Console.WriteLine("[ERR] ShapeContainer.WriteXml:\r\n{0}", ex.ToString());
+                throw;
             }
         }
 
@@ -1404,9 +1409,9 @@ namespace Dorverix.Windows.Forms.VisualShape
                         temp_h = szShape.Height + (ControlKey ? dy * 2 : dy);
                         break;
                     case ShapeHandleType.BottomCenter:
-                        temp_x = ptShape.X - (ControlKey ? dx : 0);
+                        temp_x = ptShape.X;
                         temp_y = ptShape.Y - (ControlKey ? dy : 0);
-                        temp_w = szShape.Width + dx;
+                        temp_w = szShape.Width;
                         temp_h = szShape.Height + (ControlKey ? dy * 2 : dy);
                         break;
                     case ShapeHandleType.BottomRight:
