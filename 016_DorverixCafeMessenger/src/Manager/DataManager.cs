@@ -102,7 +102,7 @@ namespace Dorverix.CafeMessenger.Manager
 
 		#region [private] Util
 		/// <summary>
-		/// Writes the escaped id into both id slots of the shared template and joins it. For id
+		/// Writes the escaped id into both id slots of a copy of the shared template and joins it. For id
 		/// "kim" the result is "(uID='kim' AND uTY=&lt;Me&gt;) OR (ruID='kim' AND
 		/// uTY=&lt;FovoriteUser&gt;)". The id goes through ConvertQueryStr before it is put between
 		/// quotes in a Select filter.
@@ -110,10 +110,11 @@ namespace Dorverix.CafeMessenger.Manager
 		private static string GetUcUserExpression(string userId)
 		{
 			string replaceId = CoreUtils.ConvertQueryStr(userId);
-			arrUcUserExpression[3] = replaceId;
-			arrUcUserExpression[11] = replaceId;
+			string[] arrExpression = (string[]) arrUcUserExpression.Clone();
+			arrExpression[3] = replaceId;
+			arrExpression[11] = replaceId;
 
-			return string.Concat(arrUcUserExpression);
+			return string.Concat(arrExpression);
 		}
 
 		/// <summary>
@@ -160,7 +161,7 @@ namespace Dorverix.CafeMessenger.Manager
 		/// Filter template "(uID='&lt;id&gt;' AND uTY=&lt;Me&gt;) OR (ruID='&lt;id&gt;' AND
 		/// uTY=&lt;FovoriteUser&gt;)". It matches the user's own row and every favourite copy whose
 		/// ruID points back to that user. Slots 3 and 11 are the id slots. GetUcUserExpression
-		/// overwrites them on every call, and this one array is shared by all callers.
+		/// fills them in a copy on every call, so this shared array is never changed.
 		/// </summary>
 		private static readonly string[] arrUcUserExpression = new string[]
 			{
