@@ -251,6 +251,25 @@ namespace CafeMessenger.Tests.Organization
         }
 
         [Fact]
+        public void ContactExport_KeepsTheColumnsOfAValueWithADoubleQuote()
+        {
+            UserTable table = new UserTable();
+            DataRow row = table.NewRow();
+            row[UserTable.COL_USER_ID] = "HAN";
+            row[UserTable.COL_USER_TYPE] = (byte)UserType.Personal;
+            row[UserTable.COL_USER_NM] = "Han \"Sora\"";
+            row[UserTable.COL_MEMO] = "12\" monitor";
+            row[UserTable.COL_EMAIL1] = "sora@supplier.example";
+            table.Rows.Add(row);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            new OutlookContactParser(",").Write(new DataView(table), file);
+
+            UserInfo read = Assert.Single(new OutlookContactParser(",").Read(file));
+            File.Delete(file);
+            Assert.Equal(new[] { "Han \"Sora\"", "12\" monitor", "sora@supplier.example" }, new[] { read.Name, read.Memo, read.Email1 });
+        }
+
+        [Fact]
         public void Alias_IsSavedAndComesBackAtTheNextLogin()
         {
             CafeCommand lee = LogIn("lee");
