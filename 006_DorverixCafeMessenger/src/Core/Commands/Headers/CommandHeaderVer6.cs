@@ -666,7 +666,13 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
                  * (6비트)(4비트)(5비트)(5비트)(6비트)(6비트)(10비트)(19비트)
                  */
 
-                DateTime current = DateTime.Now;
+                DateTime current;
+                int sub;
+                lock (_subIdLocker)
+                {
+                    sub = GetSubId();
+                    current = time;
+                }
                 // Fields from high to low are year−2000 (6 bits), month (4), day−1 (5), hour (5),
                 // minute (6), second (6), millisecond (10) and counter (19). Day 31 is stored as
                 // 30, which fits in 5 bits.
@@ -685,7 +691,7 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
                 uid += current.Millisecond;
                 uid <<= 19;
                 // The counter fills the low 19 bits. A counter of 3 adds 3 to the shifted time.
-                uid += GetSubId();
+                uid += sub;
 
                 return uid;
             }
