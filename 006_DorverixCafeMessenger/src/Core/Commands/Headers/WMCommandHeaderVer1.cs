@@ -176,6 +176,7 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             #region Local Variables
 
             private static DateTime time = DateTime.Now;
+            private static object _subIdLocker = new object();
             private static int subId = 0;
 
             private int _subId;
@@ -218,10 +219,17 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             {
                 string uid = string.Empty;
 
-                uid = DateTime.Now.ToString("yyyyMMddHHmmss");
+                DateTime current;
+                int sub;
+                lock (_subIdLocker)
+                {
+                    sub = GetSubId();
+                    current = time;
+                }
+                uid = current.ToString("yyyyMMddHHmmss");
                 // The counter is padded to three digits, so the id has 17 characters while the
                 // counter stays at or below 999.
-                uid += string.Format("{0:D3}", GetSubId());
+                uid += string.Format("{0:D3}", sub);
 
                 return uid;
             }
