@@ -178,6 +178,30 @@ namespace CafeMessenger.Tests.Core
         }
 
         [Fact]
+        public void ReplyArrivingInPiecesIsRaisedWhole()
+        {
+            using (TcpClient server = StartAndAccept())
+            {
+                Stream stream = server.GetStream();
+                object owner = new object();
+                _command.Send(owner, "{}");
+                string body;
+                CommandHeaderVer6 request = ReadFrame(stream, out body);
+
+                var reply = new MemoryStream();
+                WriteReply(reply, request, "svok", "{\"userId\":\"user01\"}");
+                byte[] bytes = reply.ToArray();
+                stream.Write(bytes, 0, 4);
+                Thread.Sleep(300);
+                stream.Write(bytes, 4, bytes.Length - 4);
+
+                var received = NextReceived();
+                Assert.Same(owner, received.Item3);
+                Assert.Equal("{\"userId\":\"user01\"}", received.Item2);
+            }
+        }
+
+        [Fact]
         public void PendingRequestIsDroppedOnlyOnceAReplyIsHandled()
         {
             using (TcpClient server = StartAndAccept())
