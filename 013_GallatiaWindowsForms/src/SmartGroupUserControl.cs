@@ -430,6 +430,7 @@ namespace Gallatia.Windows.Forms
             {
                 if (Canvas != null) { Canvas.Dispose(); }
                 if (CanvasGraphics != null) { CanvasGraphics.Dispose(); }
+                if (TitleCanvas != null) { TitleCanvas.Dispose(); }
             }
             base.Dispose(disposing);
         }
@@ -552,6 +553,7 @@ namespace Gallatia.Windows.Forms
                 PaintEventArgs PaintTitle = new PaintEventArgs(CanvasGraphics, TitleRect);
 
                 // Create Title Canvas
+                if (TitleCanvas != null) { TitleCanvas.Dispose(); }
                 TitleCanvas = new Bitmap(TitleRect.Width, TitleRect.Height);
                 Graphics TCanvas = Graphics.FromImage(TitleCanvas);
                 TCanvas.DrawImage(Canvas, new Rectangle(0, 0, TitleRect.Width, TitleRect.Height), TitleRect, GraphicsUnit.Pixel);
@@ -720,8 +722,8 @@ namespace Gallatia.Windows.Forms
         }
 
         /// <summary>
-        /// Repaints only the border and title-band background, without redrawing the title text,
-        /// and then copies the whole canvas to the screen.
+        /// Repaints the border and title-band background, redraws the title text over them, and
+        /// then copies the whole canvas to the screen.
         /// </summary>
         protected void RaisePaintBorder()
         {
@@ -763,6 +765,12 @@ namespace Gallatia.Windows.Forms
 
             // 자신의 클리핑을 잘라낸 상태로.. 테두리를 그리기
             OnPaintBorder(SmartPaint);
+
+            Rectangle TitleRect = new Rectangle(ClientRect.Left, ClientRect.Top, ClientRect.Width, TITLE_HEIGHT);
+            Graphics TCanvas = Graphics.FromImage(TitleCanvas);
+            TCanvas.DrawImage(Canvas, new Rectangle(0, 0, TitleRect.Width, TitleRect.Height), TitleRect, GraphicsUnit.Pixel);
+            TCanvas.Dispose();
+            OnPaintTitle(new PaintEventArgs(CanvasGraphics, TitleRect));
 
             // 그림을 소프트웨어 배열에 그렸기 때문에 DDB로 변환.
             Graphics CurrentCanvas = this.CreateGraphics();
