@@ -279,7 +279,10 @@ namespace Dorverix.Windows.Forms
 						// Releases the current buffer so Allocate creates one at the new size.
 						_gcContext.Invalidate();
 					}
-					_gc = _gcContext.Allocate(this.CreateGraphics(), ClientRectangle);
+					using (Graphics target = this.CreateGraphics())
+					{
+						_gc = _gcContext.Allocate(target, ClientRectangle);
+					}
 					_displaySize = ClientSize;
 				}
 			}
