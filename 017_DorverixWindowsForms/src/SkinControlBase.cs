@@ -143,7 +143,10 @@ namespace Dorverix.Windows.Forms
                         _gcContext.Invalidate();
                     }
 
-                    _gc = _gcContext.Allocate(CreateGraphics(), this.ClientRectangle);
+                    using (Graphics target = CreateGraphics())
+                    {
+                        _gc = _gcContext.Allocate(target, this.ClientRectangle);
+                    }
 
                     if (_tmpGc != null)
                     {
