@@ -1042,9 +1042,9 @@ namespace Dorverix.CafeMessenger.Drawing
 			pen.Dispose();
 
 			// value 0 skips the division, so max may be 0 only when value is 0. value * (Width -
-			// 2) must fit in an int. Example: max 200, value 50 and a 102 px bar fill 50 * 100 /
+			// 2) is taken in long. Example: max 200, value 50 and a 102 px bar fill 50 * 100 /
 			// 200 = 25 px.
-			int length = value == 0 ? 0 : value * (region.Width - 2) / max;
+			int length = value == 0 ? 0 : (int)((long)value * (region.Width - 2) / max);
 
 			// The fill sits inside the one-pixel border drawn above.
 			region.X += 1;
