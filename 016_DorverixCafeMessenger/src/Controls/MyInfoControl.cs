@@ -630,7 +630,7 @@ namespace Dorverix.CafeMessenger.Controls {
 		void pnl_Noti_Paint(object sender, PaintEventArgs e) {
 			e.Graphics.Clear(this.BackColor);
 			if (!String.IsNullOrEmpty(MyInfo.Instance.Noti)) {
-				Dorverix.Windows.Forms.ControlPaint.DrawEmoticonText(this, e.Graphics, e.ClipRectangle, this.Font, this.ForeColor, Color.White, MyInfo.Instance.Noti);
+				Dorverix.Windows.Forms.ControlPaint.DrawEmoticonText(this, e.Graphics, pnl_Noti.ClientRectangle, this.Font, this.ForeColor, Color.White, MyInfo.Instance.Noti);
 			}
 		}
 		void pnl_Noti_MouseClick(object sender, MouseEventArgs e) {
