@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using Dorverix.Windows.Forms.VisualShape;
@@ -101,6 +103,29 @@ namespace CafeMessenger.Tests.Skin
             var imageCopy = (ImageShape)((IList)loaded.Controls)[2];
             Assert.True(imageCopy.HasImage);
             Assert.Equal(image.Size, imageCopy.Size);
+        }
+
+        [Fact]
+        public void DocumentWithARectangleLoadsItsOtherShapes()
+        {
+            var editor = new ShapeContainer();
+            editor.Controls.Add(new RectangleShape { Location = new Point(5, 5), Size = new Size(20, 10) });
+            editor.Controls.Add(new TextShape { Location = new Point(5, 40), Text = "memo" });
+            var text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text)) editor.WriteXml(writer);
+
+            // Only img and txt elements become shapes; the rectangle's element is passed over.
+            var loaded = new ShapeContainer();
+            Task load = Task.Run(() =>
+            {
+                using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString())))
+                {
+                    reader.MoveToContent();
+                    loaded.ReadXml(reader);
+                }
+            });
+            Assert.True(load.Wait(5000), "the load does not end");
+            Assert.Equal("memo", ((TextShape)((IList)loaded.Controls).Cast<IShape>().Single()).Text);
         }
     }
 }
