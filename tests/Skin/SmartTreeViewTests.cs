@@ -106,5 +106,20 @@ namespace CafeMessenger.Tests.Skin
                 Assert.Empty(Group(tree, 1).TreeLine);
             }
         }
+
+        [Fact]
+        public void RemovingAnExpandedGroupDropsItsRowsWithIt()
+        {
+            using (SmartTreeView tree = BindTree(SortOrder.Ascending))
+            {
+                Group(tree, 1).IsExpanded = true;
+                Group(tree, 2).IsExpanded = true;
+                Assert.Equal(7, tree.Count);
+
+                // Sales goes with Lee and Kim; Head office, Choi, Support and Branch stay.
+                tree.GroupRemove(_groups.Rows.Find(2));
+                Assert.Equal(4, tree.Count);
+            }
+        }
     }
 }
