@@ -312,6 +312,33 @@ namespace CafeMessenger.Tests.Notes
             }
         }
 
+        [Fact]
+        public void AFileAttachedTwiceToANote_IsToldAlreadyAttached_AndListedOnce()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "plan-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "the plan");
+            try
+            {
+                AsLee((main, kim, notes) =>
+                {
+                    frmWriteMessage write = new frmWriteMessage();
+                    write.Show();
+                    MessageControl msg = Field<MessageControl>(write, "msgControl");
+                    var asked = AnsweringMessageBoxes(DialogResult.OK, () =>
+                    {
+                        msg.LocalFileAdd(new[] { file });
+                        msg.LocalFileAdd(new[] { file });
+                    });
+                    Assert.Equal(1, msg.FileCount);
+                    Assert.Equal(new[] { Localizer.GetString("Sid.Frm_WMsg_Warn_AlreadyAttach") + "\r\n" + Path.GetFileName(file) }, asked);
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         /// <summary>
         /// Answers the program's message boxes (the DevExpress stand-in's dialog) with the answer,
         /// keeping their texts, while the job runs.
