@@ -70,5 +70,47 @@ namespace CafeMessenger.Tests.Settings
                 Assert.Equal(new[] { "Groupware", "Company", "Work", "Wiki" }, Texts(menu.Items).Where(t => t != Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").Text));
             }
         }
+
+        [Fact]
+        public void APageDroppedBelowALaterPageOfItsFolder_LandsRightAfterIt()
+        {
+            using (Messenger messenger = new Messenger())
+            using (MyInfoControl myInfo = messenger.ShowMyInfo())
+            {
+                messenger.LogIn("kim");
+                Until(() => Texts(Field<ContextMenuStrip>(myInfo, "BookMarkList").Items).Contains("Groupware"));
+                string[] order = null;
+                WhenShown<frmBookMarkSetting>(form =>
+                {
+                    BookMarkTreeView tree = Find<BookMarkTreeView>(form, "tree_bookmark");
+                    Click(Find<Control>(form, "btn_GroupAdd"));
+                    Find<TextBox>(form, "txt_Name").Text = "Work";
+                    Click(Find<Control>(form, "btn_OK"));
+                    Until(() => tree.Nodes.Count == 1);
+                    string[] pages = { "A", "B", "C" };
+                    for (int i = 0; i < pages.Length; i++)
+                    {
+                        tree.SelectNode = tree.Nodes[0];
+                        Click(Find<Control>(form, "btn_BookMarkAdd"));
+                        Find<TextBox>(form, "txt_Name").Text = pages[i];
+                        Find<TextBox>(form, "txt_URL").Text = "http://127.0.0.1:9/" + pages[i];
+                        Click(Find<Control>(form, "btn_OK"));
+                        Until(() => tree.Nodes[0].Nodes.Count == i + 1);
+                    }
+
+                    // A dropped on the lower half of B.
+                    tree.TargetNode = tree.Nodes[0].Nodes[1];
+                    tree.TargetDragType = DragType.BOTTOM;
+                    typeof(BookMarkTreeView).GetMethod("MoveAbleTreeView_DragDrop_Server", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree,
+                        new object[] { tree, new DragEventArgs(new DataObject(tree.Nodes[0].Nodes[0]), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+                    Until(() => tree.Nodes[0].Nodes[0].Text == "B");
+                    order = tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                    form.Close();
+                });
+                Field<ToolStripMenuItem>(myInfo, "MenuItem_Setting").PerformClick();
+
+                Assert.Equal(new[] { "B", "A", "C" }, order);
+            }
+        }
     }
 }
