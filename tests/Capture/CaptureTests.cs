@@ -132,5 +132,23 @@ namespace CafeMessenger.Tests.Capture
             Assert.Equal(new[] { captured, first, third }, history.HistoryList);
             Assert.Same(first, history.Undo());
         }
+
+        /// <summary>A new capture starts the history again, as SetPicture does: nothing is left to undo or redo.</summary>
+        [Fact]
+        public void DrawHistory_ANewCaptureLeavesNothingToUndo()
+        {
+            DrawHistory history = new DrawHistory();
+            bool undo = false, redo = false;
+            history.UndoBtnEnableCheck += (s, e) => undo = e.BtnEnable;
+            history.RedoBtnEnableCheck += (s, e) => redo = e.BtnEnable;
+            history.HistoryAdd(new Bitmap(1, 1));
+            history.HistoryAdd(new Bitmap(1, 1));
+            history.HistoryAdd(new Bitmap(1, 1));
+            history.Undo();
+
+            history.Clear();
+            history.HistoryAdd(new Bitmap(1, 1));
+            Assert.Equal(new[] { false, false }, new[] { undo, redo });
+        }
     }
 }
