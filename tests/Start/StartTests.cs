@@ -164,5 +164,13 @@ namespace CafeMessenger.Tests.Start
                 server.Stop();
             }
         }
+
+        /// <summary>An SSO start hands over the id and password as arguments; a password with '=' padding stays whole.</summary>
+        [Fact]
+        public void SsoStart_KeepsAPasswordThatHoldsEqualsSigns()
+        {
+            AutoLoginOption option = (AutoLoginOption)new StartupAction(new[] { "t=SSO,i=kim,p=a2ltMTIzNA==" }, false).ApplyStartupAction();
+            Assert.Equal(new[] { "kim", "a2ltMTIzNA==" }, new[] { option.Id, option.Password });
+        }
     }
 }
