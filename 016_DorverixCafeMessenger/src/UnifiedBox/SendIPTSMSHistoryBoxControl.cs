@@ -345,19 +345,20 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // An isRead value of 0 marks an unread message. The server is told, and the callback
             // repaints the row and sets the flag to 1.
             if(msgData.isRead == 0) {
-                SystemLoader.CafeCommand.SetReadMesage(this, msgData.messageId, SetMessageReadCompleted);
+                MessageListData readData = msgData;
+                SystemLoader.CafeCommand.SetReadMesage(this, msgData.messageId, args => SetMessageReadCompleted(args, item, readData));
             }
 
             ShowDetailMessage(msgData);
         }
 
-        private void SetMessageReadCompleted(MessageEventArgs e)
+        private void SetMessageReadCompleted(MessageEventArgs e, ListViewItem readItem, MessageListData readData)
         {
             lock(lstView) {
                 lstView.BeginInvoke(new Action(() => {
-                    lstView.SelectedItems[0].BackColor = Color.White;
+                    readItem.BackColor = Color.White;
                 }));
-                msgData.isRead = 1;
+                readData.isRead = 1;
             }
         }
         #endregion
