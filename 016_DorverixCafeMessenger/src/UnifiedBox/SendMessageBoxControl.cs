@@ -362,8 +362,6 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                     {
                         this.msgData.Info = e.Info;
 
-                        this.lstView.Items[lstIndex].Tag = this.msgData;
-
                         this.ShowDetailMessage(this.msgData);
                     }
                 }
