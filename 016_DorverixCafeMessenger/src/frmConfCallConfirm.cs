@@ -160,7 +160,7 @@ namespace Dorverix.CafeMessenger
         private void ConferenctStartClick(object sender, System.EventArgs e)
         {
             _cmd.ConferenceCallStartRequest(this, CallID);
-            // Disabled to stop repeat starts. Only an Idle phone status turns it back on.
+            // Disabled to stop repeat starts. An Idle phone status or a failed start turns it back on.
             btnConfCallStart.Enabled = false;
         }
 
@@ -226,6 +226,7 @@ namespace Dorverix.CafeMessenger
             else
             {
                 SetConfStartView();
+                btnConfCallStart.Enabled = true;
                 ShowMessageBox(GetStr("Sid.Frm_ConfCall_Req_Fail"));
             }
         }
