@@ -418,6 +418,58 @@ namespace CafeMessenger.Tests.Phone
             });
         }
 
+        /// <summary>
+        /// Kim has no call to add anyone to, so the conference request is refused; with the phone
+        /// still idle, the request button comes back for another try.
+        /// </summary>
+        [Fact]
+        public void ConferenceCall_RefusedRequest_CanBeAskedAgain()
+        {
+            LoggedIn(Server.Port, "kim", main =>
+            {
+                UserInfo other = new UserInfo() { ID = "JUNG", Name = "Jung Yuna", Telephone1 = "1004", Department = "Client Team" };
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, "conf_call", new[] { other }));
+                frmConfCallConfirm form = null;
+                Assert.True(PumpUntil(() => (form = Application.OpenForms.OfType<frmConfCallConfirm>().FirstOrDefault()) != null));
+                Button request = (Button)form.Controls.Find("btnConfCallRequest", true).Single();
+                bool told = false;
+                Settings.Messenger.WhenShown<DevExpress.XtraEditors.XtraMessageBoxForm>(box => { told = true; box.DialogResult = DialogResult.OK; });
+                request.PerformClick();
+                Assert.True(PumpUntil(() => told && request.Enabled));
+                form.Close();
+            });
+        }
+
+        /// <summary>
+        /// Delete all asks first; Esc on the question keeps the reservations.
+        /// </summary>
+        [Fact]
+        public void ReservationList_DeleteAllDeclined_KeepsTheReservations()
+        {
+            LoggedIn(Server.Port, "kim", main =>
+            {
+                CallReserveScheduler scheduler = SystemLoader.CallReserveScheduler;
+                try
+                {
+                    scheduler.Add(new CallReserveInfo() { ReserveTime = "2030-01-02 09:30", TelNumber = "1003" });
+                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, "call_reserve_list", null));
+                    frmCallReserveList list = null;
+                    Assert.True(PumpUntil(() => (list = Application.OpenForms.OfType<frmCallReserveList>().FirstOrDefault()) != null));
+                    bool asked = false;
+                    Settings.Messenger.WhenShown<DevExpress.XtraEditors.XtraMessageBoxForm>(box => { asked = true; ((Button)box.CancelButton).PerformClick(); });
+                    Settings.Messenger.Click(list.Controls.Find("btnDelAll", true).Single());
+                    Assert.True(asked);
+                    Assert.Equal(1, scheduler.CallReserveDt.Rows.Count);
+                    list.Close();
+                }
+                finally
+                {
+                    scheduler.RemoveAll();
+                    File.Delete(scheduler.CallReserveFilePath);
+                }
+            });
+        }
+
         [Fact]
         public void CallHistory_TypeColumn_NamesEachKindOfCall()
         {
