@@ -235,6 +235,7 @@ namespace Dorverix.CafeMessenger.Controls
 			this.ColumnClick += new ColumnClickEventHandler( OnSortOrderChanged );
 
 			_timer = new System.Timers.Timer( 300 );
+			_timer.SynchronizingObject = this;
 			_timer.Elapsed += new ElapsedEventHandler( RefreshTimeElapsed );
 
 			_timer.Start();
@@ -288,6 +289,9 @@ namespace Dorverix.CafeMessenger.Controls
 		
         private void RefreshTimeElapsed(object sender, ElapsedEventArgs e)
         {
+            if (_isDisposed)
+                return;
+
             _timer.Stop();
 
             if (!this.ViewStatusImage)
