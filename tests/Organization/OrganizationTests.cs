@@ -250,6 +250,46 @@ namespace CafeMessenger.Tests.Organization
             Assert.Equal(new[] { "1001", "1002" }, read.Select(u => u.Telephone1).OrderBy(n => n));
         }
 
+        /// <summary>
+        /// A contact import whose file is gone when Import is pressed tells why, and its window
+        /// stays usable for another try.
+        /// </summary>
+        [Fact]
+        public void ContactImport_OfAFileThatIsGone_TellsWhyAndTheWindowStaysEnabled()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            {
+                messenger.LogIn("kim");
+                AddGroup(SystemLoader.CafeCommand, 2, "Partners");
+                using (frmExport import = new frmExport(frmExport.PageMode.Import))
+                {
+                    import.Show();
+                    // The file picked with Find, moved away since.
+                    string gone = Guid.NewGuid().ToString("N") + ".csv";
+                    System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    typeof(frmExport).GetField("_importPath", field).SetValue(import, Path.GetTempPath());
+                    typeof(frmExport).GetField("_importFileName", field).SetValue(import, gone);
+                    Settings.Messenger.Find<System.Windows.Forms.TextBox>(import, "txt_IM_FileName").Text = Path.GetTempPath();
+                    System.Windows.Forms.Button next = Settings.Messenger.Find<System.Windows.Forms.Button>(import, "btn2");
+                    next.PerformClick();
+                    Dorverix.CafeMessenger.Controls.OrganizationTreeView tree = Settings.Messenger.Find<Dorverix.CafeMessenger.Controls.OrganizationTreeView>(import, "treeImport");
+                    Settings.Messenger.Until(() => tree.Count > 0);
+                    tree.SelectedIndex = 0;
+                    string told = null;
+                    Settings.Messenger.WhenShown<DevExpress.XtraEditors.XtraMessageBoxForm>(box =>
+                    {
+                        told = box.Controls[0].Controls.OfType<System.Windows.Forms.Label>().Single().Text;
+                        box.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    });
+                    next.PerformClick();
+                    Settings.Messenger.Until(() => told != null, 5);
+
+                    Assert.Contains(gone, told);
+                    Assert.True(import.Enabled);
+                }
+            }
+        }
+
         [Fact]
         public void ContactExport_KeepsTheColumnsOfAValueWithADoubleQuote()
         {
