@@ -326,6 +326,48 @@ namespace CafeMessenger.Tests.Organization
         }
 
         /// <summary>
+        /// With two users' cards open, a memo saved on one card is told once and leaves the other
+        /// card's memo as it was.
+        /// </summary>
+        [Fact]
+        public void UserDetails_AMemoSavedOnOneCardLeavesTheOtherCardsMemo()
+        {
+            using (Settings.Messenger messenger = new Settings.Messenger())
+            using (Timer timer = new Timer() { Interval = 100 })
+            {
+                messenger.LogIn("kim");
+                foreach (string id in new[] { "LEE", "PARK" })
+                    Dorverix.CafeMessenger.Manager.ActionManager.ActionProc(messenger.Main, new ActionEventArgs(messenger.Main, null, "user_info", new[] { new UserInfo() { ID = id } }));
+                Settings.Messenger.Until(() => Application.OpenForms.OfType<frmUserDetailInfoDragAble>().Count() == 2);
+                frmUserDetailInfoDragAble lee = Application.OpenForms.OfType<frmUserDetailInfoDragAble>().Single(f => f.OriginUserId == "LEE");
+                frmUserDetailInfoDragAble park = Application.OpenForms.OfType<frmUserDetailInfoDragAble>().Single(f => f.OriginUserId == "PARK");
+                string parksMemo = Settings.Messenger.Find<TextBox>(park, "txtMemo").Text;
+                var told = new System.Collections.Generic.List<string>();
+                timer.Tick += (s, e) =>
+                {
+                    foreach (DevExpress.XtraEditors.XtraMessageBoxForm box in Application.OpenForms.OfType<DevExpress.XtraEditors.XtraMessageBoxForm>().Where(f => f.Visible).ToArray())
+                    {
+                        told.Add(box.Controls[0].Controls.OfType<Label>().Single().Text);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+
+                Settings.Messenger.Find<TextBox>(lee, "txtMemo").Text = "call back after three";
+                Settings.Messenger.Click(Settings.Messenger.Find<Control>(lee, "btnSave"));
+                Settings.Messenger.Until(() => told.Count > 0);
+                DateTime end = DateTime.Now.AddSeconds(1);
+                Settings.Messenger.Until(() => DateTime.Now > end);
+
+                Assert.Equal(new[] { Localizer.GetString("Sid.Frm_Contact_MemoEdit_Success") }, told);
+                Assert.Equal("call back after three", Settings.Messenger.Find<TextBox>(lee, "txtMemo").Text);
+                Assert.Equal(parksMemo, Settings.Messenger.Find<TextBox>(park, "txtMemo").Text);
+                lee.Close();
+                park.Close();
+            }
+        }
+
+        /// <summary>
         /// Chat shortcut on the desktop: the link starts the messenger with the shortcut option of
         /// the user, whose request the running messenger takes once (under Mono the message cannot
         /// reach the other process's window, so the test takes the request).
