@@ -16,7 +16,7 @@ namespace Dorverix.CafeMessenger.Commands
     public partial class CafeCommand
     {
         #region Telephone event fields
-        // Backing fields of the Telephone events (CafeCommand.4.cs).
+        // Backing fields of the Telephone events (CafeCommand.Phone.cs).
         private EventHandler<PhoneEventArgs> dp, dq, dr, ds, dt, du, dv, dw, dx;
         private EventHandler<DataTableEventArgs> dy;
         private EventHandler dz;

@@ -18,7 +18,7 @@ namespace Dorverix.CafeMessenger.Commands
     {
         /// <summary>
         /// The requests of the unified box (messages, calls, voice mail, recordings, histories)
-        /// and the replies its dispatcher in CafeCommand.8.cs hands on.
+        /// and the replies its dispatcher in CafeCommand.UnifiedBox.Replies.cs hands on.
         /// </summary>
         private sealed partial class UnifiedBox
         {
