@@ -205,21 +205,21 @@ namespace Dorverix.CafeMessenger.Core.Commands
             {
                 // CommandType is tested as bit flags, so one header can match several of these
                 // properties. Each property checks one bit only.
-                return ((byte)this._header.CommandType & (byte)(int)CommandType.Request) == (byte)(int)CommandType.Request;
+                return ((byte)this._header.CommandType & (byte)CommandType.Request) == (byte)CommandType.Request;
             }
         }
 
         public bool IsResponse {
             get
             {
-                return ((byte)this._header.CommandType & (byte)(int)CommandType.Response) == (byte)(int)CommandType.Response;
+                return ((byte)this._header.CommandType & (byte)CommandType.Response) == (byte)CommandType.Response;
             }
         }
 
         public bool IsNotify {
             get
             {
-                return (byte)((byte)this._header.CommandType & (byte)(int)CommandType.Notify) == (byte)(int)CommandType.Notify;
+                return ((byte)this._header.CommandType & (byte)CommandType.Notify) == (byte)CommandType.Notify;
             }
         }
 
@@ -227,7 +227,7 @@ namespace Dorverix.CafeMessenger.Core.Commands
         {
             get
             {
-                return ((byte)this._header.CommandType & (byte)(int)CommandType.Server) == (byte)(int)CommandType.Server;
+                return ((byte)this._header.CommandType & (byte)CommandType.Server) == (byte)CommandType.Server;
             }
         }
 
@@ -235,7 +235,7 @@ namespace Dorverix.CafeMessenger.Core.Commands
         {
             get
             {
-                return ((byte)this._header.CommandType & (byte)(int)CommandType.Client) == (byte)(int)CommandType.Client;
+                return ((byte)this._header.CommandType & (byte)CommandType.Client) == (byte)CommandType.Client;
             }
         }
 

@@ -2143,7 +2143,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 						fileStream.Position = _info.Index;
 						fileStream.SetLength( _info.Index );		// an overwritten file keeps none of its old bytes after the received ones
 
-						while ( expectedSize - readTotalSize > 0 && (int)socketErrorCode == (int)SocketError.Success )
+						while ( expectedSize - readTotalSize > 0 && socketErrorCode == SocketError.Success )
 						{
 							readBufferSize = (int)Math.Min( sendSize, expectedSize - readTotalSize );
 							if ( UseSsl )
@@ -2394,7 +2394,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 
 						_info.Start();
 
-						while ( expectedSize - sendTotalSize > 0 && (int)socketErrorCode == (int)SocketError.Success )
+						while ( expectedSize - sendTotalSize > 0 && socketErrorCode == SocketError.Success )
 						{
 							readBufferSize = (int)Math.Min( sendSize, expectedSize - sendTotalSize );
 							readBufferSize = fileStream.Read( buffer, remainSize, readBufferSize - remainSize );
@@ -2886,7 +2886,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 					SocketError sockErr = SocketError.Success;
 					msgLen = size - offset;
 
-					while ( msgLen - writedSize > 0 && (int)sockErr == (int)SocketError.Success )
+					while ( msgLen - writedSize > 0 && sockErr == SocketError.Success )
 					{
 						sendLen = Math.Min( socketBufferSize, msgLen - writedSize );
 						
@@ -2895,7 +2895,7 @@ namespace Dorverix.CafeMessenger.Core.Net
 						Thread.Sleep( DefaultSend_SleepTime );
 					}
 
-					ret = (long)offset;
+					ret = offset;
 					error.SetHasError( false );
 				}
 				catch ( ArgumentNullException ane )

@@ -456,7 +456,7 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             buffer.AppendFormat("{0} {1}{2:X2}", separator, viewCode ? "T:" : "", (byte)CommandType);
             // G is the top 8 bits of CommandCode and M is the lower 24 bits. 0x01000203 logs as
             // "G:01" and "M:000203".
-            buffer.AppendFormat("{0} {1}{2:X2}", separator, viewCode ? "G:" : "", (CommandCode & (uint)0xFF000000) >> 24);
+            buffer.AppendFormat("{0} {1}{2:X2}", separator, viewCode ? "G:" : "", (CommandCode & 0xFF000000) >> 24);
             buffer.AppendFormat("{0} {1}{2:X6}", separator, viewCode ? "M:" : "", CommandCode & (uint)0x00FFFFFF);
             buffer.AppendFormat("{0} {1}{2:X4}", separator, viewCode ? "R:" : "", ResponseCode);
             buffer.AppendFormat("{0} {1}{2:X4}", separator, viewCode ? "D:" : "", (ushort)CommandDataType);
@@ -485,7 +485,7 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             // them back together.
             items[i++] = CoreUtils.GetCommandTypeString((CommandType)(byte)((byte)CommandType & 0xF0));
             items[i++] = CoreUtils.GetCommandTypeString((CommandType)(byte)((byte)CommandType & 0x0F));
-            items[i++] = ((CommandCode & (uint)0xFF000000) >> 24).ToString("X2");
+            items[i++] = ((CommandCode & 0xFF000000) >> 24).ToString("X2");
             items[i++] = (CommandCode & (uint)0x00FFFFFF).ToString("X6");
             items[i++] = ResponseCode.ToString();
 

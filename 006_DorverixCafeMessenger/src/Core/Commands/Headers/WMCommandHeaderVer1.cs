@@ -151,9 +151,9 @@ namespace Dorverix.CafeMessenger.Core.Commands.Headers
             // The code and response code are padded to two digits, but the type and data type are
             // not, so those must be single digits to keep 23 characters. Code 5, type 1, response
             // 0 and data type 2 give "051002" followed by the id.
-            dt.AppendFormat("{0:D2}", (byte)CommandCode);
+            dt.AppendFormat("{0:D2}", CommandCode);
             dt.Append((byte)CommandType);
-            dt.AppendFormat("{0:D2}", (byte)ResponseCode);
+            dt.AppendFormat("{0:D2}", ResponseCode);
             dt.Append((byte)CommandDataType);
             dt.Append(UniqueId);
 
