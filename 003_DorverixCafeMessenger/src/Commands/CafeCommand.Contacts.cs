@@ -39,7 +39,7 @@ namespace Dorverix.CafeMessenger.Commands
                 {
                     if (e.HasData)
                     {
-                        JsonObjectCollection col = JsonUtil.JsonParser((string)e.Data, "GroupAddResponse[1]");
+                        JsonObjectCollection col = JsonUtil.JsonParser(e.Data, "GroupAddResponse[1]");
 
                         if (col is not null)
                         {
@@ -127,7 +127,7 @@ namespace Dorverix.CafeMessenger.Commands
                 {
                     if (e.HasData)
                     {
-                        JsonObjectCollection col = JsonUtil.JsonParser((string)e.Data, "GroupModifyResonse[1]");
+                        JsonObjectCollection col = JsonUtil.JsonParser(e.Data, "GroupModifyResonse[1]");
 
                         if (col is not null)
                         {
@@ -221,7 +221,7 @@ namespace Dorverix.CafeMessenger.Commands
 
                 if (e.Header.ResponseSuccess)
                 {
-                    jsonData = (string)e.Data;
+                    jsonData = e.Data;
                 }
                 else
                 {
@@ -300,7 +300,7 @@ namespace Dorverix.CafeMessenger.Commands
                 {
                     if (e.HasData)
                     {
-                        JsonObjectCollection col = JsonUtil.JsonParser((string)e.Data, "GroupMoveResponse[1]");
+                        JsonObjectCollection col = JsonUtil.JsonParser(e.Data, "GroupMoveResponse[1]");
 
                         if (col is not null)
                         {
@@ -415,7 +415,7 @@ namespace Dorverix.CafeMessenger.Commands
 
                 if (e.Header.ResponseSuccess && e.HasData)
                 {
-                    JsonObjectCollection col = JsonUtil.JsonParser((string)e.Data, "GroupJoinResponse");
+                    JsonObjectCollection col = JsonUtil.JsonParser(e.Data, "GroupJoinResponse");
 
                     if (col is not null)
                     {
@@ -655,7 +655,7 @@ namespace Dorverix.CafeMessenger.Commands
                     {
                         // On success the user is built entirely from the server's reply, including
                         // the assigned user ID and sequence.
-                        JsonObjectCollection col = JsonUtil.JsonParser((string)e.Data, "UserAddResponse[1]");
+                        JsonObjectCollection col = JsonUtil.JsonParser(e.Data, "UserAddResponse[1]");
 
                         if (col is not null)
                         {

@@ -288,7 +288,7 @@ namespace Dorverix.CafeMessenger.Commands
             // were never requested are told apart.
             lock (_commandList)
             if (_commandList.ContainsKey(uniqueId))
-                return (Command)_commandList[uniqueId];
+                return _commandList[uniqueId];
             else
                 return null;
         }

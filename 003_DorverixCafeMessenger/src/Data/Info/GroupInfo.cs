@@ -138,7 +138,7 @@ namespace Dorverix.CafeMessenger.Data.Info
 		public void SetData(DataRow row)
 		{
 			// Missing columns fall back to type 0, id -1, parent -1, sequence 1 and zero children.
-			_groupType = (GroupType)row.GetByte("gTY", (byte)(0));
+			_groupType = (GroupType)row.GetByte("gTY", 0);
 			_groupId = row.GetInt32("gID", -1);
 			_groupName = row.GetString("gNM");
 			_parentId = row.GetInt32("pID", -1);
