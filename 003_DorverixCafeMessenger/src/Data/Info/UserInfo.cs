@@ -206,7 +206,6 @@ namespace Dorverix.CafeMessenger.Data.Info
 
         public static int DeleteDataRow(DataTable table, string userId, UserType userType, bool eventAbort)
         {
-            int num = 0;
             // A row matches only when both the id and the user type agree. The type is cast to
             // byte so it compares as a number, and the id goes through CoreUtils.ConvertQueryStr
             // before it is placed inside the quotes.
@@ -214,7 +213,6 @@ namespace Dorverix.CafeMessenger.Data.Info
             // The select runs outside the lock. The returned count is the number of rows matched
             // here, not a recount after removal.
             DataRow[] rowArray = table.Select(filterExpression);
-            num = rowArray.Length;
             lock (table)
             {
                 if (eventAbort)
@@ -232,15 +230,13 @@ namespace Dorverix.CafeMessenger.Data.Info
                     table.EndLoadData();
                 }
             }
-            return num;
+            return rowArray.Length;
         }
 
         public static int DeleteDataRow(DataTable table, UserInfo info, bool eventAbort, bool getUserInfo)
         {
-            int num = 0;
             string filterExpression = "uID" + "='" + CoreUtils.ConvertQueryStr(info.ID) + "' AND " + "uTY" + "=" + ((byte) info.UserType);
             DataRow[] rowArray = table.Select(filterExpression);
-            num = rowArray.Length;
             lock (table)
             {
                 if (eventAbort)
@@ -255,8 +251,7 @@ namespace Dorverix.CafeMessenger.Data.Info
                     {
                         // The row constructor loads with IsUpdating set, so building this copy
                         // raises no events.
-                        UserInfo info2 = new UserInfo(row);
-                        info.GroupId = info2.GroupId;
+                        info.GroupId = new UserInfo(row).GroupId;
                     }
                     table.Rows.Remove(row);
                 }
@@ -265,7 +260,7 @@ namespace Dorverix.CafeMessenger.Data.Info
                     table.EndLoadData();
                 }
             }
-            return num;
+            return rowArray.Length;
         }
 
         /// <summary>
