@@ -834,7 +834,7 @@ namespace Dorverix.CafeMessenger.Data.Info
                     if (!UseNameCard) return false;
                     // Bit 0x02 of NameCard marks MMS support. For example, NameCard 3 gives true
                     // and 1 gives false; None always gives false.
-                    return ((byte)NameCard & 0x02) == 0x02;
+                    return (NameCard & Auth_NameCard.MMS) == Auth_NameCard.MMS;
                 }
             }
             /// <summary>
