@@ -33,7 +33,7 @@ namespace CafeRemote.Client.Proxy
                     if (_lastControlSeq == long.MaxValue)
                         return 0;
 
-                    return _lastControlSeq + (long)1;
+                    return _lastControlSeq + 1;
                 }
             }
         }

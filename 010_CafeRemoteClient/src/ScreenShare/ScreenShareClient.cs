@@ -355,7 +355,7 @@ namespace CafeRemote.Client.ScreenShare
                 // The canvas size comes from the first block's screen size and applies to the
                 // whole batch. If the remote screen changes to 1920x1080, a new blank 1920x1080
                 // canvas replaces the old one and earlier content is lost.
-                Size orgSize = new Size((int)e.DisplayInfoList[0].ScreenWidth, (int)e.DisplayInfoList[0].ScreenHeight);
+                Size orgSize = new Size(e.DisplayInfoList[0].ScreenWidth, e.DisplayInfoList[0].ScreenHeight);
                 try
                 {
                     // The canvas is kept while the size is unchanged, so areas not resent in this
@@ -388,7 +388,7 @@ namespace CafeRemote.Client.ScreenShare
                                 // Each decoded block is scaled into its target rectangle. A 64x64
                                 // image with BlockWidth and BlockHeight of 128 is drawn at twice
                                 // its size.
-                                Rectangle r = new Rectangle((int)display.PositionX, (int)display.PositionY, (int)display.BlockWidth, (int)display.BlockHeight);
+                                Rectangle r = new Rectangle(display.PositionX, display.PositionY, display.BlockWidth, display.BlockHeight);
                                 gp.DrawImage(bmp, r, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel);
 
                             }

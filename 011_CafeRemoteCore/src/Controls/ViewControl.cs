@@ -122,7 +122,7 @@ namespace CafeRemote.Core.Controls
                     {
                         DisplayImage.Dispose();
                     }
-                    DisplayImage = new Bitmap((int)dispInfos[0].ScreenWidth, (int)dispInfos[0].ScreenHeight);
+                    DisplayImage = new Bitmap(dispInfos[0].ScreenWidth, dispInfos[0].ScreenHeight);
                     this.CaculateDarwBound();
                 }
 
@@ -137,8 +137,8 @@ namespace CafeRemote.Core.Controls
                             _graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                             _graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                             _graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
-                            Rectangle drawRect = new Rectangle((int)dataBlock.PositionX, (int)dataBlock.PositionY,
-                                (int)dataBlock.BlockWidth, (int)dataBlock.BlockHeight);
+                            Rectangle drawRect = new Rectangle(dataBlock.PositionX, dataBlock.PositionY,
+                                dataBlock.BlockWidth, dataBlock.BlockHeight);
                             _graphics.DrawImage(blockBitmap, drawRect, 0, 0, blockBitmap.Width, blockBitmap.Height, GraphicsUnit.Pixel);
                         }
                     }

@@ -50,7 +50,7 @@ namespace CafeRemote.Core.Net.Protocols
             int read = 0;
             while (read < data.Length)
             {
-                int n = reader.Read(data, read, (int)Math.Min(Math.Max(databufferSize, 1), data.Length - read));
+                int n = reader.Read(data, read, Math.Min(Math.Max(databufferSize, 1), data.Length - read));
                 if (n <= 0)
                     throw new EndOfStreamException("[HeaderV1.ReadData] Stream closed in the middle of a frame");
                 read += n;
