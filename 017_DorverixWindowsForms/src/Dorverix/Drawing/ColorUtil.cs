@@ -46,7 +46,7 @@ namespace Dorverix.Drawing
             Rectangle rect = new Rectangle(0, 0, source.Width, source.Height);
             BitmapData bmd = source.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			IntPtr srcHandle = bmd.Scan0;
-			int tersebellenfok = bmd.Stride;
+			int stride = bmd.Stride;
 			// The copy counts Width*Height ints, which matches the locked data only while the
 			// stride is Width*4, as it is for 32bpp ARGB.
 			int sourceBuffer = source.Width * source.Height;
@@ -71,7 +71,7 @@ namespace Dorverix.Drawing
             Bitmap result = new Bitmap(
                 source.Width,
                 source.Height,
-				tersebellenfok,
+				stride,
 				PixelFormat.Format32bppArgb,
                 pinnedArray.AddrOfPinnedObject());
 
