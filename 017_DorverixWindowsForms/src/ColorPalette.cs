@@ -163,22 +163,22 @@ namespace Dorverix.Windows.Forms
                 r = _areas[i];
                 switch (i)
                 {
-                    case 0:
+                    case COR_TRANSPARENT:
                         e.Graphics.FillRectangle(new SolidBrush(Color.White), r);
                         // Red diagonal from the bottom-left to the top-right marks the transparent
                         // choice.
                         e.Graphics.DrawLine(new Pen(Color.Red, 2), new Point(r.X, r.Bottom - 1), new Point(r.Right - 1, r.Y));
                         break;
-                    case 1:
+                    case COR_PALLET:
                         if (_bmpPalette != null)
                         {
                             e.Graphics.DrawImage(_bmpPalette, r, new Rectangle(0, 0, r.Width, r.Height), GraphicsUnit.Pixel);
                         }
                         break;
-                    case 2:
+                    case COR_WHITE:
                         e.Graphics.FillRectangle(new SolidBrush(Color.White), r);
                         break;
-                    case 3:
+                    case COR_BLACK:
                         e.Graphics.FillRectangle(new SolidBrush(Color.Black), r);
                         break;
                     default:
