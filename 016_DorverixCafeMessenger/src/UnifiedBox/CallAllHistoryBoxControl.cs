@@ -297,7 +297,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
             SystemLoader.CafeCommand.GetCallList(this, callback,
                                               CallHistoryType, ReadMode.ALL, searchStartDate, searchEndDate, curCount, ShownCount + 5,
-                                              (isSearch) ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0,
+                                              (isSearch) ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE,
                                               (isSearch) ? searchText : "");
         }
 

@@ -316,7 +316,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                                                                             searchEndDate,
                                                                             curCount,
                                                                             ShownCount + 5,
-                                                                            isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0,
+                                                                            isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE,
                                                                             isSearch ? searchText : "");
         }
 

@@ -267,7 +267,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                 callback = new Action<CallListEventArgs>(GetCallListTopAddCallback);
             // curCount is the number of rows already loaded and serves as the paging offset. It is
             // 0 for a fresh search.
-            SystemLoader.CafeCommand.GetCallList(this, callback, CallHistoryType, ReadMode.None, searchStartDate, searchEndDate, curCount, UpdateItemCount, isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0, isSearch ? searchText : "");
+            SystemLoader.CafeCommand.GetCallList(this, callback, CallHistoryType, ReadMode.None, searchStartDate, searchEndDate, curCount, UpdateItemCount, isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE, isSearch ? searchText : "");
 
         }
 

@@ -461,7 +461,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
                                                                 ChatHistoryTypes.Unknown,
                                                                 ChatHistorySortOrder.Newest,
                                                                 this.searchStartDate, this.searchEndDate,
-                                                                Result ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : 0,
+                                                                Result ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : MessageSearchType.NONE,
                                                                 Result ? this.SearchText : ""
 
                     );

@@ -697,7 +697,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // count is one screenful plus five, e.g. ShownCount 12 asks for 17. With an empty
             // search box the search type is 0 and the text is empty, so only the date range
             // filters.
-            SystemLoader.CafeCommand.GetMessageList(this, new Action<GetMessageListCompletedEventArgs>(this.GetMessageListCallback), MessageClass.normal, MessageType.recieve, ReadMode.all, this.searchStartDate, this.searchEndDate, this.CurrentCount, this.ShownCount + 5, isSearch ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : 0, isSearch ? this.SearchText : "");
+            SystemLoader.CafeCommand.GetMessageList(this, new Action<GetMessageListCompletedEventArgs>(this.GetMessageListCallback), MessageClass.normal, MessageType.recieve, ReadMode.all, this.searchStartDate, this.searchEndDate, this.CurrentCount, this.ShownCount + 5, isSearch ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : MessageSearchType.NONE, isSearch ? this.SearchText : "");
         }
 
         private void GetMessageListCallback(GetMessageListCompletedEventArgs e)

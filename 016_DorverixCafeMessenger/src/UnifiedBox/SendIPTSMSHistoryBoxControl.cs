@@ -889,7 +889,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             SystemLoader.CafeCommand.GetMessageList(this, GetMessageListCallback
                 , MessageClass.SMS, PageMessageType, ReadMode.All
                 , searchStartDate, searchEndDate, CurrentCount, CurrentCount + 5
-                , isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0, isSearch ? searchText : "");
+                , isSearch ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE, isSearch ? searchText : "");
         }
 
         private void GetMessageListCallback(GetMessageListCompletedEventArgs e)

@@ -527,7 +527,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // + 5 more. With 30 rows loaded and 12 visible, it asks for 17 rows starting at 30. A
             // blank or whitespace search text sends search type 0 and an empty string, which lists
             // the whole date range.
-            SystemLoader.CafeCommand.GetSMSList(this, GetSMSListCallback, searchStartDate, searchEndDate, CurrentCount, ShownCount + 5, searchItem ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : 0, searchItem ? searchText : "");
+            SystemLoader.CafeCommand.GetSMSList(this, GetSMSListCallback, searchStartDate, searchEndDate, CurrentCount, ShownCount + 5, searchItem ? UnifiedBoxUtils.getSearchType(SelectedSearchType) : MessageSearchType.NONE, searchItem ? searchText : "");
         }
 
         private void GetSMSListCallback(SMSListEventArgs e)
