@@ -61,7 +61,7 @@ namespace Dorverix.CafeMessenger.Manager
                 {
                     foreach (UserInfo info2 in infos)
                     {
-                        type = ((object)info2).GetType();
+                        type = info2.GetType();
                         PropertyInfo pi = type.GetProperty(item.BindingInfo.ColumnName);
                         if ((pi != null))
                         {

@@ -455,7 +455,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             {
                 // Asks from the offset of the rows already listed for one screenful plus 5 rows.
                 // Rows already in the list are skipped in ChatRoomHistoryLIstCallback.
-                ChattingActionHandler.CallChatRoomHistoryList((object)this, this.ChatRoomHistoryLIstCallback,
+                ChattingActionHandler.CallChatRoomHistoryList(this, this.ChatRoomHistoryLIstCallback,
                                                                 this.CurrentCount,
                                                                 this.ShownCount + 5,
                                                                 ChatHistoryTypes.Unknown,
@@ -524,7 +524,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         private void ChatRoomDeleteRequest(List<String> _roomIDs)
         {
            
-            ChattingActionHandler.CallChatRoomHistoryDelete((object)this, this.ChatRoomDeleteCallback, _roomIDs);
+            ChattingActionHandler.CallChatRoomHistoryDelete(this, this.ChatRoomDeleteCallback, _roomIDs);
         }
 
         private void ChatRoomDeleteCallback(List<String> roomIdLists)

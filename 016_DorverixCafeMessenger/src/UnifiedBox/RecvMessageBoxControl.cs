@@ -120,7 +120,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // back to default drawing.
             this.lstView.OwnerDraw = true;
             this.lstView.SelectedIndexChanged += new EventHandler(this.List_SelectedIndexChanged);
-            ((Control) this.lstView).DoubleClick += new EventHandler(this.ShowRecvMessage);
+            this.lstView.DoubleClick += new EventHandler(this.ShowRecvMessage);
             this.lstView.ScrollChanged += new ScrollEventHandler(this.ListScrollChanged);
             this.lstView.DrawItem += new DrawListViewItemEventHandler(this.LstView_DrawItem);
             this.lstView.DrawSubItem += new DrawListViewSubItemEventHandler(this.List_DrawSubItem);

@@ -945,7 +945,7 @@ namespace Dorverix.CafeMessenger.UnifiedBox
             // Sends the number of rows already loaded and the visible row count plus five. For
             // example, 40 loaded rows and 12 visible rows send 40 and 17.
             SystemLoader.CafeCommand.GetMessageList(this, GetMessageListCallback, MessageClass.BasicInfo, MessageType.Send, ReadMode.Auto, this.searchStartDate, this.searchEndDate, CurrentCount, ShownCount + 5
-                                                    , _IsSearch ? UnifiedBoxUtils.getSearchType((UnifiedBoxSearchType)this.SelectedSearchType) : MessageSearchType.NONE
+                                                    , _IsSearch ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : MessageSearchType.NONE
                                                     , _IsSearch ? this.searchText : "");
         }
 

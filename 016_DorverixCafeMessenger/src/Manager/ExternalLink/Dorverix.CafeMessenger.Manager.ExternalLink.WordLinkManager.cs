@@ -43,7 +43,7 @@ namespace Dorverix.CafeMessenger.Manager.ExternalLink
 
             // Loading only adds or overwrites; words from earlier loads stay.
             if (wordData is JsonObjectCollection)
-                this.InternalLoad((object)((JsonObjectCollection)wordData)["wordLinks"] as JsonArrayCollection);
+                this.InternalLoad(((JsonObjectCollection)wordData)["wordLinks"] as JsonArrayCollection);
             else
                 LogUtil.DLog.ERROR("[ExternalLinkManager.ExternalLinksLoad] Data Parse Fail!!! Type:{0} Data:{1}", wordData == null ? "null" : wordData.GetType().ToString(), wordData);
         }
