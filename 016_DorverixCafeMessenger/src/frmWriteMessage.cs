@@ -433,7 +433,7 @@ namespace Dorverix.CafeMessenger
             this.msgControl.LocalFileAdd(attFullFileNames, false);
             this.msgControl.MessageText = message;
             string str = string.Join(",", receivers);
-            string str2 = string.Empty;
+            string fileNames = string.Empty;
             // Stealth sends never reference an earlier message; 0 is passed as RefMessageId.
             int messageId = 0;
             if (this.msgControl.FileCount > 0)
@@ -441,7 +441,7 @@ namespace Dorverix.CafeMessenger
                 string[] fileNameList = this.msgControl.GetFileNameList();
                 if ((fileNameList != null) && (fileNameList.Length > 0))
                 {
-                    str2 = string.Join(",", fileNameList);
+                    fileNames = string.Join(",", fileNameList);
                 }
             }
             this._message.MessageId = -1L;
@@ -449,7 +449,7 @@ namespace Dorverix.CafeMessenger
             // Plain text is sent here, not the HTML that MessageSend uses.
             this._message.Message = this.msgControl.MessageText;
             this._message.Receipt = this.chk_recvCheck.Checked;
-            this._message.FileNames = str2;
+            this._message.FileNames = fileNames;
             this._message.MessageClass = this.MessageClass;
             Command.SendMessage(this, this._message.Receivers, (long) messageId, 0L, (byte) this._msgFileType, this._message.Message, this._message.MessageClass, this._message.Receipt, this._message.FileNames);
         }
