@@ -125,7 +125,7 @@ namespace CafeMessenger.Tests.Skin
                 }
             });
             Assert.True(load.Wait(5000), "the load does not end");
-            Assert.Equal("memo", ((TextShape)((IList)loaded.Controls).Cast<IShape>().Single()).Text);
+            Assert.Equal("memo", ((TextShape)loaded.Controls.Cast<IShape>().Single()).Text);
         }
     }
 }
