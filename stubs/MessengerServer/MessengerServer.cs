@@ -20,7 +20,7 @@ namespace Dorverix.CafeMessenger.MessengerServer
 {
     /// <summary>
     /// Listens on 127.0.0.1 and answers the commands of Handlers by their code (CommandCode of
-    /// part 003); later jobs add their codes to Handlers.
+    /// part 003); each group's Register method adds its codes to Handlers.
     /// </summary>
     public sealed partial class MessengerServer
     {
