@@ -355,23 +355,7 @@ namespace Dorverix.CafeMessenger.Controls
 
             if (this.AllowNodeSortMove)
             {
-                // The custom key is used only when name sorting is enabled and switched on.
-                // Otherwise nodes keep IndexSortString, and both lists sort by "seq" ascending.
-                this.GetCustomSortKey += new EventHandler<TreeNodeCustomSortEventArgs>((sender2, e2) =>
-                {
-                    if (this.UseNameSortEnabled && this.UseNameSort)
-                    {
-                        e2.SortKey = this.CustomSortKeyString(e2.Node);
-                    }
-                    else
-                    {
-                        e2.SortKey = e2.Node.IndexSortString;
-                    }
-                });
-                this.GroupSortOrders.Clear();
-                this.GroupSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
-                this.ItemSortOrders.Clear();
-                this.ItemSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
+                this.UseSeqSortOrders();
             }
             SetData(DataManager.Group, DataManager.User);
 
@@ -388,6 +372,39 @@ namespace Dorverix.CafeMessenger.Controls
             #endregion
             #region Organization Event Handler
 
+            this.SubscribeOrganizationEvents();
+
+            #endregion
+
+            DataManager.LoginSuccess += InternalLoginSuccess;
+            DataManager.Logouted += InternalLogouted;
+        }
+
+        /// <summary>
+        /// The custom key is used only when name sorting is enabled and switched on.
+        /// Otherwise nodes keep IndexSortString, and both lists sort by "seq" ascending.
+        /// </summary>
+        private void UseSeqSortOrders()
+        {
+            this.GetCustomSortKey += new EventHandler<TreeNodeCustomSortEventArgs>((sender2, e2) =>
+            {
+                if (this.UseNameSortEnabled && this.UseNameSort)
+                {
+                    e2.SortKey = this.CustomSortKeyString(e2.Node);
+                }
+                else
+                {
+                    e2.SortKey = e2.Node.IndexSortString;
+                }
+            });
+            this.GroupSortOrders.Clear();
+            this.GroupSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
+            this.ItemSortOrders.Clear();
+            this.ItemSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
+        }
+
+        private void SubscribeOrganizationEvents()
+        {
             if (IsOrgGroupEventHandle && IsOrgNotiEventHandle)
 
             {
@@ -400,11 +417,6 @@ namespace Dorverix.CafeMessenger.Controls
                 DataManager.OrganizationUserChanged += OrganizationUserChanged;
                 DataManager.OrganizationUserSorted += OrganizationUserSorted;
             }
-
-            #endregion
-
-            DataManager.LoginSuccess += InternalLoginSuccess;
-            DataManager.Logouted += InternalLogouted;
         }
 
         protected override void Dispose(bool disposing)
@@ -1806,17 +1818,7 @@ namespace Dorverix.CafeMessenger.Controls
                 page.MultiSelect = info.Tree.MultiSelect;
                 page.ContextEventList = info.Tree.ContextEventList;
 
-                if (page.IsOrgGroupEventHandle && page.IsOrgNotiEventHandle)
-                {
-                    DataManager.OrganizationGroupChanged += page.OrganizationGroupChanged;
-                    DataManager.OrganizationGroupSorted += page.OrganizationGroupSorted;
-                }
-
-                if (page.IsOrgUserEventHandle && page.IsOrgNotiEventHandle)
-                {
-                    DataManager.OrganizationUserChanged += page.OrganizationUserChanged;
-                    DataManager.OrganizationUserSorted += page.OrganizationUserSorted;
-                }
+                page.SubscribeOrganizationEvents();
 
                 // Sort-move pages order by name and use the index sort.
                 if (page.AllowNodeSortMove)
@@ -1824,22 +1826,7 @@ namespace Dorverix.CafeMessenger.Controls
                     page.UseOrderByName = true;  
                     page.UseIndexSort = true;
                     page.MemAllowNodeSortMove = true;
-
-                    page.GetCustomSortKey += new EventHandler<TreeNodeCustomSortEventArgs>((sender2, e2) =>
-                    {
-                        if (page.UseNameSortEnabled && page.UseNameSort)
-                        {
-                            e2.SortKey = page.CustomSortKeyString(e2.Node);
-                        }
-                        else
-                        {
-                            e2.SortKey = e2.Node.IndexSortString;
-                        }
-                    });
-                    page.GroupSortOrders.Clear();
-                    page.GroupSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
-                    page.ItemSortOrders.Clear();
-                    page.ItemSortOrders.Add(new TreeNodeSort("seq", SortOrder.Ascending));
+                    page.UseSeqSortOrders();
                 }
             }
 
