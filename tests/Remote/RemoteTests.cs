@@ -257,6 +257,26 @@ namespace CafeMessenger.Tests.Remote
             Assert.Equal(Color.Lime.ToArgb(), view.DisplayImage.GetPixel(75, 20).ToArgb());
         }
 
+        // The viewer window is resized while the network thread replaces the display image for
+        // a new screen size: the resize reads no disposed image.
+        [Fact]
+        public void ViewResizesWhileTheSharedScreenChangesSize()
+        {
+            Func<int, DisplayInfo[]> screen = width =>
+            {
+                using (var bmp = new Bitmap(8, 8))
+                    return new[] { new DisplayInfo { ScreenWidth = width, ScreenHeight = 30, PositionX = 0, PositionY = 0, BlockWidth = 8, BlockHeight = 8, Data = DataUtils.BitmapToByteArray(bmp) } };
+            };
+            DisplayInfo[] small = screen(40), large = screen(80);
+            using (var view = new ViewControl())
+            {
+                var network = new Thread(() => { for (int i = 0; i < 2000; i++) view.SetDisplayBlock(i % 2 == 0 ? small : large); });
+                network.Start();
+                for (int i = 0; network.IsAlive; i++)
+                    view.Size = new Size(300 + i % 2, 200);
+            }
+        }
+
         [Fact]
         public void ShareManagerSendsTheWholeScreenThenOnlyChangedBlocks()
         {

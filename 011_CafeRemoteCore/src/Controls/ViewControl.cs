@@ -108,7 +108,10 @@ namespace CafeRemote.Core.Controls
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            this.CaculateDarwBound();
+            lock (_dispImgLocker)
+            {
+                this.CaculateDarwBound();
+            }
         }
 
         public void SetDisplayBlock(Data.DisplayInfo[] dispInfos)
