@@ -418,7 +418,7 @@ namespace Dorverix.Windows.Forms
                         x = imgRect.X + (imgRect.Width - w);
                     #endregion
                 }
-                else if (relation == TextImageRelation.Overlay)  //Overlay
+                else  //Overlay, or the image before, after or below the text
                 {
                     #region Image
                     if (imgAlignY == StringAlignment.Near)
@@ -434,6 +434,25 @@ namespace Dorverix.Windows.Forms
                         x = imgRect.Width - w == 0 ? imgRect.X : imgRect.X + (imgRect.Width - w) / 2;
                     else if (imgAlignX == StringAlignment.Far)
                         x = imgRect.X + (imgRect.Width - w);
+
+                    // Beside or below the text, the image takes the side the relation names and
+                    // the text area is moved past it, as with the image above the text.
+                    if (relation == TextImageRelation.ImageBeforeText)
+                    {
+                        x = imgRect.X;
+                        txtRect.X += w + imgPaddnig.Left;
+                        txtRect.Width -= w + imgPaddnig.Left;
+                    }
+                    else if (relation == TextImageRelation.TextBeforeImage)
+                    {
+                        x = imgRect.X + (imgRect.Width - w);
+                        txtRect.Width -= w + imgPaddnig.Right;
+                    }
+                    else if (relation == TextImageRelation.TextAboveImage)
+                    {
+                        y = imgRect.Y + (imgRect.Height - h);
+                        txtRect.Height -= h + imgPaddnig.Bottom;
+                    }
                     #endregion
                 }
 

@@ -89,5 +89,25 @@ namespace CafeMessenger.Tests.Skin
                 Assert.False(copy.SelectionFont.Bold);
             }
         }
+
+        // A button image placed before its text is drawn inside the button's bounds, at the
+        // left of its middle row, not at the origin of the graphics.
+        [Fact]
+        public void ButtonImageBeforeTextIsDrawnInsideTheBounds()
+        {
+            using (var image = new Bitmap(6, 6))
+            using (var canvas = new Bitmap(100, 50))
+            using (var g = Graphics.FromImage(canvas))
+            {
+                using (var ig = Graphics.FromImage(image))
+                    ig.Clear(Color.Red);
+                Dorverix.Windows.Forms.ControlPaint.DrawButtonImageAndText(g, new Rectangle(10, 10, 80, 30),
+                    System.Windows.Forms.Padding.Empty, System.Windows.Forms.Padding.Empty, System.Windows.Forms.TextImageRelation.ImageBeforeText,
+                    image, ContentAlignment.MiddleLeft, "Ok", ContentAlignment.MiddleLeft,
+                    SystemFonts.DefaultFont, Color.Black, Color.White, new StringFormat(), true);
+                Assert.Equal(0, canvas.GetPixel(2, 2).A);
+                Assert.Equal(Color.Red.ToArgb(), canvas.GetPixel(12, 25).ToArgb());
+            }
+        }
     }
 }
