@@ -173,16 +173,16 @@ namespace Dorverix.Windows.Forms
         {
             // Nodes added as a range get no sort key refresh and no sort, and keep their list
             // order.
-            if (_parent != null)
+            int count = items.Length;
+            for (int i = 0; i < count; i++)
             {
-                int count = items.Length;
-                for (int i = 0; i < count; i++)
+                if (_parent != null)
                 {
                     items[i].Parent = _parent;
-                    if (_treeView != null && items[i].TreeView == null)
-                    {
-                        items[i].TreeView = _treeView;
-                    }
+                }
+                if (items[i].TreeView == null)
+                {
+                    items[i].TreeView = TreeView;
                 }
             }
             InnerList.AddRange(items);

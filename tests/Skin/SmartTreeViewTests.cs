@@ -121,5 +121,19 @@ namespace CafeMessenger.Tests.Skin
                 Assert.Equal(4, tree.Count);
             }
         }
+
+        // Nodes added as a range to the tree and to a group join the tree, as added ones do.
+        [Fact]
+        public void NodesAddedAsARangeJoinTheTree()
+        {
+            using (SmartTreeView tree = new SmartTreeView())
+            {
+                TreeNode group = new TreeNode(TreeNodeType.Group, "Branch"), user = new TreeNode(TreeNodeType.Item, "Kim");
+                tree.Nodes.AddRange(new[] { group });
+                group.Nodes.AddRange(new[] { user });
+                Assert.Same(tree, group.TreeView);
+                Assert.Same(tree, user.TreeView);
+            }
+        }
     }
 }
