@@ -13,7 +13,7 @@ namespace Dorverix.CafeMessenger
     /// <summary>
     /// 사용 가능 알림 설정창입니다.
     /// Asks which change of a user to be told of: when the user can chat again, or when the
-    /// user's phone changes. OK with at least one chosen hands the choice (UseChatting,
+    /// user's phone is free. OK with at least one chosen hands the choice (UseChatting,
     /// UsePhone) to the availability monitor.
     /// </summary>
     internal class frmSetUseableAlarm : UxForm, ISupportPicture
@@ -62,7 +62,7 @@ namespace Dorverix.CafeMessenger
         }
 
         /// <summary>
-        /// 전화 상태가 바뀌면 알립니다.
+        /// 전화가 끝나면 알립니다.
         /// </summary>
         public bool UsePhone
         {

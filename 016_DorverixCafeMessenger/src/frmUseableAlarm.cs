@@ -12,8 +12,8 @@ namespace Dorverix.CafeMessenger
 {
     /// <summary>
     /// 사용 가능 알림창입니다.
-    /// Tells that a watched user can chat again ("chatting") or that the user's phone state
-    /// changed ("phone"), with the user's photo, and offers to start a chat or to call the user.
+    /// Tells that a watched user can chat again ("chatting") or that the user is off the
+    /// phone ("phone"), with the user's photo, and offers to start a chat or to call the user.
     /// It opens in the bottom right corner of the messenger's screen.
     /// </summary>
     internal class frmUseableAlarm : UxForm, ISupportPicture

@@ -441,6 +441,30 @@ namespace CafeMessenger.Tests.Phone
         }
 
         /// <summary>
+        /// Kim asks to be told when Lee, who is on a call, is free for one: the notice waits for
+        /// Lee's hang-up (the monitor looks every 5 s).
+        /// </summary>
+        [Fact]
+        public void AvailableAlarm_ForACall_ComesWhenTheWatchedUserHangsUp()
+        {
+            CafeCommand lee = LogIn("lee");
+            LoggedIn(Server.Port, "kim", main =>
+            {
+                SystemLoader.CafeCommand.GetUserList(main, GroupType.Company, 23, false);
+                Assert.True(PumpUntil(() => DataManager.GetUserInfo("LEE") != null));
+                string callId = Dial(lee, "1002");
+                Assert.True(PumpUntil(() => DataManager.GetStatusValue("LEE").PhoneStatus == PhoneStatusType.Active));
+
+                AlarmMonitor.Add("LEE", false, true);
+                Assert.False(PumpUntil(() => Application.OpenForms.OfType<frmUseableAlarm>().Any()));
+                lee.HangUp(this, callId);
+                frmUseableAlarm alarm = null;
+                Assert.True(PumpUntil(() => (alarm = Application.OpenForms.OfType<frmUseableAlarm>().FirstOrDefault()) != null));
+                alarm.Close();
+            });
+        }
+
+        /// <summary>
         /// Delete all asks first; Esc on the question keeps the reservations.
         /// </summary>
         [Fact]

@@ -115,7 +115,7 @@ namespace Dorverix.CafeMessenger.Manager
                     CallAlarm(temp.UserId, "chatting");
                 }
 
-                if (temp.Phone && value.PhoneStatus == PhoneStatusType.Active)
+                if (temp.Phone && value.PhoneStatus == PhoneStatusType.Idle)
                 {
                     temp.Phone = false;
                     LogUtil.DLog.INFO(string.Format("{0} Phone / UserId: {1}", "AlarmMonitor.Elapsed", temp.UserId));
