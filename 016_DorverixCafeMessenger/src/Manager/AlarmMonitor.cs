@@ -98,15 +98,21 @@ namespace Dorverix.CafeMessenger.Manager
 
         private static void Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            System.Threading.Monitor.Enter(list);
             Dictionary<string, DestUser>.KeyCollection keys = list.Keys;
             string[] keyArray = new string[keys.Count];
             keys.CopyTo(keyArray, 0);
+            System.Threading.Monitor.Exit(list);
 
             foreach (string key in keyArray)
             {
                 StatusValue value = DataManager.GetStatusValue(key);
 
-                DestUser temp = list[key];
+                DestUser temp;
+                lock (list)
+                {
+                    temp = list[key];
+                }
 
                 if (temp.Chatting && value.Status == StatusType.OnLine)
                 {
@@ -124,17 +130,21 @@ namespace Dorverix.CafeMessenger.Manager
 
                 // 두 경우 모두 거짓이면 리스트에서 제거
                 // 각 경우에 맞는 알림이 발생한 경우
+                System.Threading.Monitor.Enter(list);
                 if (temp.Chatting == false && temp.Phone == false)
                 {
                     Remove(temp.UserId);
                 }
+                System.Threading.Monitor.Exit(list);
             }
 
+            System.Threading.Monitor.Enter(list);
             if (list.Count == 0)
             {
                 timer.Stop();
                 LogUtil.DLog.INFO("AlarmMonitor.Stop");
             }
+            System.Threading.Monitor.Exit(list);
         }
 
         private static void CallAlarm(string userId, string type)
