@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Xml;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Core.Commands;
 using Dorverix.CafeMessenger.Core.Commands.Headers;
@@ -53,6 +56,18 @@ namespace CafeMessenger.Tests.Core
                 Command command = new Command(owner, header, json);
                 SendCommand(command);
                 return command;
+            }
+
+            private class Parser : Base
+            {
+                public Parser(CommandBase manager) : base(manager) { }
+
+                protected override void ReceiveCommand(InternalCommandEventArgs e) { }
+            }
+
+            public void Parse(string xml, System.Data.DataTable table)
+            {
+                new Parser(this).XmlToDataTableWithObject(XmlReader.Create(new StringReader(xml)), table, "list", "row", new Dictionary<string, Delegate>(), null);
             }
         }
 
@@ -223,6 +238,19 @@ namespace CafeMessenger.Tests.Core
                 WriteReply(stream, request, "svok", "{}");
                 Assert.Null(NextReceived().Item3);
             }
+        }
+
+        [Fact]
+        public void XmlToDataTableWithObject_StepsOverAFieldWithANestedElement()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("a");
+            table.Columns.Add("b");
+
+            Task parse = Task.Run(() => _command.Parse("<list><row><a><x>1</x></a><b>2</b></row><row><a>3</a><b>4</b></row></list>", table));
+
+            Assert.True(parse.Wait(Wait), "the parse never ends");
+            Assert.Equal(new object[] { "2", "4" }, new object[] { table.Rows[0]["b"], table.Rows[1]["b"] });
         }
 
         [Fact]

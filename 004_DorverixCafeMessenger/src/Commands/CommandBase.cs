@@ -738,6 +738,9 @@ namespace Dorverix.CafeMessenger.Commands
                                 else
                                 {
                                     value = String.Empty;
+                                    // Steps over the end tag a field with a nested element leaves.
+                                    if (reader.NodeType == XmlNodeType.EndElement && !CoreUtils.StringEquals(name, thisNode))
+                                        reader.Read();
                                 }
                             }
 
