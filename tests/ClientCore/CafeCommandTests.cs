@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Data;
 using System.Linq;
+using System.Threading.Tasks;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
 using Dorverix.CafeMessenger.Data;
@@ -111,6 +112,21 @@ namespace CafeMessenger.Tests.ClientCore
             DataRow me = Assert.Single(Next(lists).Tables[1].Rows.Cast<DataRow>());
             Assert.Equal((short)StatusType.OnLine, me["sta"]);
             command.Close();
+        }
+
+        [Fact]
+        public void CountInfo_CountsAddedFromTwoThreadsAtOnceAreAllKept()
+        {
+            CountInfo counts = new CountInfo();
+
+            Task[] adds = new[] { "call", "note" }.Select(name => Task.Run(() =>
+            {
+                for (int i = 0; i < 100000; i++)
+                    counts.AddCount(name + i, i);
+            })).ToArray();
+
+            Assert.True(Task.WaitAll(adds, Wait), "the adds never end");
+            Assert.Equal(200000, counts.ManagedItems.Length);
         }
     }
 }

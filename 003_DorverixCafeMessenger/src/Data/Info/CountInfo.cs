@@ -26,11 +26,14 @@ namespace Dorverix.CafeMessenger.Data.Info
         {
             get
             {
-                Dictionary<String, Int32>.KeyCollection kc = _lstCount.Keys;
-                String[] arr = new String[kc.Count];
-                kc.CopyTo(arr, 0);
+                lock (_lstCount)
+                {
+                    Dictionary<String, Int32>.KeyCollection kc = _lstCount.Keys;
+                    String[] arr = new String[kc.Count];
+                    kc.CopyTo(arr, 0);
 
-                return arr;
+                    return arr;
+                }
             }
         }
 
@@ -63,19 +66,22 @@ namespace Dorverix.CafeMessenger.Data.Info
 
         /// <summary>
         /// Inserts or overwrites the value and raises CountChanged every time, even when the value
-        /// is unchanged. This method does not take the lock that ContainsKey and GetCount use.
+        /// is unchanged. The value is written under the lock that ContainsKey and GetCount use.
         /// </summary>
         public bool AddCount(String name, Int32 count)
         {
             name = name.ToLower();
 
-            if (_lstCount.ContainsKey(name))
+            lock (_lstCount)
             {
-                if (_lstCount[name] != count)
-                    _lstCount[name] = count;
+                if (_lstCount.ContainsKey(name))
+                {
+                    if (_lstCount[name] != count)
+                        _lstCount[name] = count;
+                }
+                else
+                    _lstCount.Add(name, count);
             }
-            else
-                _lstCount.Add(name, count);
 
             if (CountChanged != null)
                 CountChanged(this, new CountChangeEventArgs(name, count));
@@ -84,7 +90,10 @@ namespace Dorverix.CafeMessenger.Data.Info
 
         public void Clear()
         {
-            _lstCount.Clear();
+            lock (_lstCount)
+            {
+                _lstCount.Clear();
+            }
         }
 
         #region SetInfo
