@@ -122,6 +122,18 @@ namespace CafeMessenger.Tests.Organization
         }
 
         [Fact]
+        public void GroupDelete_RefusedByTheServer_IsRaisedAsAFailedDeleteOfTheRequestedGroups()
+        {
+            CafeCommand command = Connect();
+
+            GroupEventArgs args = Next<GroupEventArgs>(h => command.GroupInfoChanged += h, () => command.GroupDelete(this, GroupType.Personal, new[] { 7, 9 }));
+
+            Assert.False(args.Success);
+            Assert.Equal(ActionType.Delete, args.ActionType);
+            Assert.Equal(new[] { 7, 9 }, ((GroupInfo[])args.Info).Select(g => g.GroupId));
+        }
+
+        [Fact]
         public void UserJoin_PutsColleaguesInTheGroupWithPresence_RefusesThemTwice_AndMovesThem()
         {
             LogIn("kim");

@@ -211,8 +211,8 @@ namespace Dorverix.CafeMessenger.Commands
             private void GroupDeleteResponse(InternalCommandEventArgs e)
             {
                 // Delete handles its failure and success paths with one parse, so both the server
-                // reply and the original request must carry "gTY", "aTY" and a comma-separated
-                // "gID" string.
+                // reply and the original request must carry "gTY" and a comma-separated "gID"
+                // string; "aTY" is read from the reply only.
                 List<GroupInfo> items = new List<GroupInfo>();
                 ActionType at = ActionType.Delete;
                 GroupType gTy;
@@ -242,7 +242,9 @@ namespace Dorverix.CafeMessenger.Commands
                     JObject jo = (JObject)JsonConvert.DeserializeObject(jsonData);
 
                     gTy = (GroupType)jo["gTY"].Value<byte>();
-                    at = (ActionType)jo["aTY"].Value<byte>();
+                    // The request carries no "aTY", so a failed delete keeps the Delete action.
+                    if (e.Header.ResponseSuccess)
+                        at = (ActionType)jo["aTY"].Value<byte>();
                     // The IDs travel as one string, for example "12,15,,20". RemoveEmptyEntries
                     // drops the blank between the commas, giving the three entries 12, 15 and 20.
                     string[] strIDs = jo["gID"].Value<string>().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
