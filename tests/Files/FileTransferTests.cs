@@ -10,6 +10,7 @@ using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Net;
 using Xunit;
+using FileCode = Dorverix.CafeMessenger.Data.FileCode;
 
 namespace CafeMessenger.Tests.Files
 {
@@ -142,6 +143,12 @@ namespace CafeMessenger.Tests.Files
             Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(_folder, "down", "report.bin")));
             Assert.True(downProgress.Count > 1);
             Assert.Equal(bytes.Length, downProgress.Last());
+        }
+
+        [Fact]
+        public void FileCode_AReceiversRefusalIsNotItsCancel()
+        {
+            Assert.NotEqual(FileCode.ReceiverCancel, FileCode.Receiver | FileCode.Denied);
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace Dorverix.CafeMessenger.Data
         /// <summary>
         /// 거절
         /// </summary>
-        Denied = 0x8,
+        Denied = 0x4,
         /// <summary>
         /// 취소
         /// </summary>
