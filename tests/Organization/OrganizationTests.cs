@@ -4,9 +4,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Commands;
 using Dorverix.CafeMessenger.Commands.Events;
+using Dorverix.CafeMessenger.Controls;
 using Dorverix.CafeMessenger.Core;
 using Dorverix.CafeMessenger.Core.Net;
 using Dorverix.CafeMessenger.Data;
@@ -16,6 +18,7 @@ using Dorverix.CafeMessenger.Data.FileInfo;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.Windows.Forms;
 using Xunit;
+using static CafeMessenger.Tests.ProgramRun;
 
 namespace CafeMessenger.Tests.Organization
 {
@@ -406,6 +409,35 @@ namespace CafeMessenger.Tests.Organization
             Assert.Equal(new[] { "CHOI" }, search(GroupType.FindUser, UserSearchType.Tel, "1003"));
             Assert.Empty(search(GroupType.FindUser, UserSearchType.Name, "1003"));
             Assert.Equal(new[] { "LEE", "PARK" }, search(GroupType.Administration, UserSearchType.All, "develop"));
+        }
+
+        /// <summary>
+        /// The main window's search page, in the window as MainControl adds it, and its results.
+        /// </summary>
+        private static MainSearchPage SearchPage(System.Windows.Forms.Form main, out UserTable found)
+        {
+            MainSearchPage page = MainSearchPage.FromMainPageInfo(new MainPageInfo() { Name = "search", PageType = "search" });
+            main.Controls.Add(page);
+            IntPtr handle = page.Handle;
+            found = Field<UserTable>(page, "_dtSearchUser");
+            return page;
+        }
+
+        [Fact]
+        public void SearchPage_ASecondSearch_ReplacesTheResultsOnTheWindowsThread()
+        {
+            LoggedIn(Server.Port, "lee", main =>
+            {
+                UserTable found;
+                MainSearchPage page = SearchPage(main, out found);
+                page.UserSearch(new object[] { "seoyeon", (int)UserSearchType.Name });
+                Assert.True(PumpUntil(() => found.Rows.Count == 1), "not found");
+                Thread clearedOn = null;
+                found.TableClearing += (s, e) => clearedOn = Thread.CurrentThread;
+                page.UserSearch(new object[] { "jiwon", (int)UserSearchType.Name });
+                Assert.True(PumpUntil(() => found.Rows.Count == 1 && (string)found.Rows[0]["uID"] == "LEE"), "not replaced");
+                Assert.Same(Thread.CurrentThread, clearedOn);
+            });
         }
 
         [Fact]

@@ -265,8 +265,13 @@ namespace Dorverix.CafeMessenger.Controls
 
 		private void UserListRecevied(object sender, DataTableEventArgs e)
 		{
-			// When the call is marshalled to the UI thread, this method runs a second time, so the
-			// removal and the clear repeat. Removing a handler that is already gone does nothing.
+			// 다른 쓰레드에서 호출될 경우 (Invoke를 사용하여 호출쓰레드를 UI화면 쓰레드로 변경)
+			if (InvokeRequired)
+			{
+				Invoke(new EventHandler<DataTableEventArgs>(UserListRecevied), new object[] { sender, e });
+				return;
+			}
+
 			Command.UserListRecevied -= new EventHandler<DataTableEventArgs>(UserListRecevied);
 
 			// 검색 영역 초기화
@@ -277,13 +282,6 @@ namespace Dorverix.CafeMessenger.Controls
 			{
 				// Replies for another owner, such as the org chart, stop here, but only after the
 				// list has been emptied and the subscription dropped.
-				return;
-			}
-
-			// 다른 쓰레드에서 호출될 경우 (Invoke를 사용하여 호출쓰레드를 UI화면 쓰레드로 변경)
-			if (InvokeRequired)
-			{
-				Invoke(new EventHandler<DataTableEventArgs>(UserListRecevied), new object[] { sender, e });
 				return;
 			}
 
