@@ -441,6 +441,21 @@ namespace CafeMessenger.Tests.Organization
         }
 
         [Fact]
+        public void SearchPage_AnOrgChartListComingFirst_LeavesTheSearchWaitingForItsOwn()
+        {
+            LoggedIn(Server.Port, "lee", main =>
+            {
+                UserTable found;
+                MainSearchPage page = SearchPage(main, out found);
+                page.UserSearch(new object[] { "seoyeon", (int)UserSearchType.Name });
+                // The org chart's list of a group it asked for comes while the search is on its way.
+                ((EventHandler<DataTableEventArgs>)typeof(CafeCommand).GetField("UserListRecevied", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SystemLoader.CafeCommand))
+                    (SystemLoader.CafeCommand, new DataTableEventArgs(main, GroupType.Company, 23, new DataTable[0]));
+                Assert.True(PumpUntil(() => found.Rows.Count == 1), "the search's list was lost");
+            });
+        }
+
+        [Fact]
         public void PersonalNotice_ReachesOtherUsersAndStandsAtTheNextLogin()
         {
             CafeCommand kim = LogIn("kim");

@@ -257,14 +257,22 @@ namespace Dorverix.CafeMessenger.Controls
 			// only unboxes to its exact type; any other boxed type throws InvalidCastException.
 			UserSearchType searchType = (UserSearchType)(byte)(int)senderArgs[1];
 
-			// Each search adds one subscription. The handler removes it on the first reply it
-			// gets, whoever that reply is for.
+			// Each search adds one subscription. The handler removes it on the first reply for
+			// this page.
 			Command.UserListRecevied += new EventHandler<DataTableEventArgs>(UserListRecevied);
 			Command.GetUserList(this, GroupType.User, 0, false, searchType, query);
 		}
 
 		private void UserListRecevied(object sender, DataTableEventArgs e)
 		{
+			// 사용자 리스트 갱신 (GroupType이 User일 때만, 조직도에서 이벤트 올 때는 건너뜀)
+			if (!Equals(e.Owner, this))
+			{
+				// Replies for another owner, such as the org chart, stop here, leaving the list
+				// and the subscription for this page's own reply.
+				return;
+			}
+
 			// 다른 쓰레드에서 호출될 경우 (Invoke를 사용하여 호출쓰레드를 UI화면 쓰레드로 변경)
 			if (InvokeRequired)
 			{
@@ -276,14 +284,6 @@ namespace Dorverix.CafeMessenger.Controls
 
 			// 검색 영역 초기화
 			SearchClearItemClick(sender, EventArgs.Empty);
-
-			// 사용자 리스트 갱신 (GroupType이 User일 때만, 조직도에서 이벤트 올 때는 건너뜀)
-			if (!Equals(e.Owner, this))
-			{
-				// Replies for another owner, such as the org chart, stop here, but only after the
-				// list has been emptied and the subscription dropped.
-				return;
-			}
 
 			foreach (DataTable table in e.Tables)
 			{
