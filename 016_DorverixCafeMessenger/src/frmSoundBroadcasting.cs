@@ -583,11 +583,12 @@ namespace Dorverix.CafeMessenger
                     return;
                 }
 
-                // Row events can come from the thread that added the row, and the label may only
-                // be set on the UI thread.
+                // Row events can come from the thread that added the row, holding the user table's
+                // lock, which the window's dispose also takes; the label is set on the UI thread
+                // without waiting.
                 if (_owner.InvokeRequired)
                 {
-                    _owner.Invoke(new System.Data.DataRowChangeEventHandler(UserListCountChanged), sender, e);
+                    _owner.BeginInvoke(new System.Data.DataRowChangeEventHandler(UserListCountChanged), sender, e);
                     return;
                 }
 

@@ -278,6 +278,31 @@ namespace CafeMessenger.Tests.Phone
             Assert.EndsWith(".wav", recording.Message);
         }
 
+        /// <summary>
+        /// A receiver is added on the command thread; closing the window disposes the receivers'
+        /// table, which takes its lock, so the add must not keep it while it waits on the window.
+        /// </summary>
+        [Fact]
+        public void SoundBroadcastingWindow_AReceiverAdded_LeavesTheTableFreeForTheWindowToClose()
+        {
+            LoggedIn(Server.Port, "kim", main =>
+            {
+                frmSoundBroadcasting form = new frmSoundBroadcasting(SystemLoader.CafeCommand);
+                form.Show();
+                object receivers = Field<object>(form, "_handler");
+                DataTable table = Field<DataTable>(receivers, "_dtUser");
+                receivers.GetType().GetMethod("UserAdd", new[] { typeof(string) }).Invoke(receivers, new object[] { "LEE" });
+                // The window's messages are not pumped until the add has taken the table or is done.
+                for (var watch = System.Diagnostics.Stopwatch.StartNew(); table.Rows.Count == 0 && watch.Elapsed < Wait; )
+                    if (Monitor.TryEnter(table)) Monitor.Exit(table); else break;
+                bool free = Monitor.TryEnter(table, 2000);
+                if (free) Monitor.Exit(table);
+                Assert.True(free, "the add keeps the table while it waits on the window");
+                Assert.True(PumpUntil(() => Field<Label>(form, "lblCount").Text.Contains("1")));
+                form.Close();
+            });
+        }
+
         [Fact]
         public void SoundBroadcasting_StartsWithItsIdAndStops_AndWantsReceivers()
         {
