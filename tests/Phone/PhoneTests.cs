@@ -18,6 +18,9 @@ using Dorverix.CafeMessenger.Data.Enums;
 using Dorverix.CafeMessenger.Data.Info;
 using Dorverix.CafeMessenger.JsonSerializableData;
 using Dorverix.CafeMessenger.Manager;
+using Dorverix.CafeMessenger.MessengerServer;
+using Dorverix.CafeMessenger.UnifiedBox;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static CafeMessenger.Tests.ProgramRun;
 
@@ -515,6 +518,45 @@ namespace CafeMessenger.Tests.Phone
                 {
                     scheduler.RemoveAll();
                     File.Delete(scheduler.CallReserveFilePath);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Delete all on a call history page asks to delete the calls of the dates its list shows.
+        /// </summary>
+        [Theory]
+        [InlineData(UnifiedBoxPages.MissedCall, "callMissedHistoryBox")]
+        public void CallHistoryPage_DeleteAll_DeletesTheDatesTheListShows(UnifiedBoxPages page, string field)
+        {
+            // lee's desk phone answers a call from kim, calls kim, and misses a call from kim.
+            string Desk(string user, uint code, string name, string value) => (string)Server.Pbx.Run(code, user, new JObject(new JProperty(name, value)))["cId"];
+            string call = Desk("KIM", Pbx.PhoneCall, "tel", "1001");
+            Desk("LEE", Pbx.AnswerCall, "cId", call);
+            Desk("KIM", Pbx.HangUp, "cId", call);
+            Desk("LEE", Pbx.HangUp, "cId", Desk("LEE", Pbx.PhoneCall, "tel", "1000"));
+            Desk("KIM", Pbx.HangUp, "cId", Desk("KIM", Pbx.PhoneCall, "tel", "1001"));
+            string deleted = null;
+            var delete = Server.Handlers[Pbx.CallDelete];
+            Server.Handlers[Pbx.CallDelete] = (session, request, body) => { deleted = body; delete(session, request, body); };
+            LoggedIn(Server.Port, "lee", main =>
+            {
+                using (frmUnifiedBox box = new frmUnifiedBox(page, null))
+                {
+                    box.Show();
+                    UnifiedBoxSearchBar search = Field<UnifiedBoxControlBase>(box, field).searchBar;
+                    Assert.True(PumpUntil(() => search.BtnAllDel.Enabled), "no call listed");
+                    // Yes to the question, then OK to the message that the delete is done.
+                    bool done = false;
+                    Settings.Messenger.WhenShown(f => f.GetType().Name == "MessageBoxForm", f =>
+                    {
+                        f.DialogResult = DialogResult.Yes;
+                        Settings.Messenger.WhenShown(g => g != f && g.GetType().Name == "MessageBoxForm", g => { g.BeginInvoke(new MethodInvoker(() => g.DialogResult = DialogResult.OK)); done = true; });
+                    });
+                    Settings.Messenger.Click(search.BtnAllDel);
+                    Assert.True(PumpUntil(() => done), "the delete was not done");
+                    JObject range = JObject.Parse(deleted);
+                    Assert.Equal(new[] { search.SearchStartDate.ToString("yyyyMMdd"), search.SearchEndDate.ToString("yyyyMMdd") }, new[] { (string)range["sDate"], (string)range["eDate"] });
                 }
             });
         }

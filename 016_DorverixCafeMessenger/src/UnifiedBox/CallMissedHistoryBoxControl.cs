@@ -231,12 +231,12 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         }
 
         /// <summary>
-        /// The delete range runs from the start of the selected period up to now.
+        /// The delete range is the searched dates, the ones the list shows.
         /// </summary>
         void CallDeleteRequest(CallType _callType, DeleteType _delType, string _callSeq)
         {
-            DateTime beforeDate = UnifiedBoxUtils.GetBeforeDateTime(SelectedPeriod);
-            DateTime nowDate = DateTime.Now;
+            DateTime beforeDate = searchStartDate;
+            DateTime nowDate = searchEndDate;
 
             SystemLoader.CafeCommand.DeleteCall(this, new Action<CallDeleteEventArgs>(CallDeleteRequest), _callType, _delType, beforeDate, nowDate, _callSeq);
         }
