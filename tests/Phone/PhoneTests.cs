@@ -527,6 +527,7 @@ namespace CafeMessenger.Tests.Phone
         /// </summary>
         [Theory]
         [InlineData(UnifiedBoxPages.MissedCall, "callMissedHistoryBox")]
+        [InlineData(UnifiedBoxPages.AllCall, "callAllHistoryBox")]
         public void CallHistoryPage_DeleteAll_DeletesTheDatesTheListShows(UnifiedBoxPages page, string field)
         {
             // lee's desk phone answers a call from kim, calls kim, and misses a call from kim.

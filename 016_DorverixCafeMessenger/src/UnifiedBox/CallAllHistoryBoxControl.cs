@@ -230,10 +230,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
         private void CallDeleteRequest(CallType _callType, DeleteType _delType, string _callSeq)
         {
-            // The delete range runs from the start derived from SelectedPeriod up to the current
-            // time.
-            var dt = UnifiedBoxUtils.GetBeforeDateTime(SelectedPeriod);
-            var now = DateTime.Now;
+            // The delete range is the searched dates, the ones the list shows.
+            var dt = searchStartDate;
+            var now = searchEndDate;
 
             SystemLoader.CafeCommand.DeleteCall(this, CallDeleteRequest, _callType, _delType, dt, now, _callSeq);
         }
