@@ -209,10 +209,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
         #region 삭제 요청
         private void CallDeleteRequest(CallType _callType, DeleteType _delType, string _callSeq)
         {
-            // The delete window runs from UnifiedBoxUtils.GetBeforeDateTime(SelectedPeriod) to
-            // now. It does not use the dates chosen in the search bar.
-            DateTime sDate = UnifiedBoxUtils.GetBeforeDateTime(SelectedPeriod);
-            DateTime eDate = DateTime.Now;
+            // The delete window is the searched dates, the ones the list shows.
+            DateTime sDate = searchStartDate;
+            DateTime eDate = searchEndDate;
 
             // The result comes back through the CallDeleteRequest(CallDeleteEventArgs) overload.
             SystemLoader.CafeCommand.DeleteCall(this, CallDeleteRequest, _callType, _delType, sDate, eDate, _callSeq);
