@@ -529,6 +529,7 @@ namespace CafeMessenger.Tests.Phone
         [InlineData(UnifiedBoxPages.MissedCall, "callMissedHistoryBox")]
         [InlineData(UnifiedBoxPages.AllCall, "callAllHistoryBox")]
         [InlineData(UnifiedBoxPages.RecvCall, "callRecvHistoryBox")]
+        [InlineData(UnifiedBoxPages.SendCall, "callSendHistoryBox")]
         public void CallHistoryPage_DeleteAll_DeletesTheDatesTheListShows(UnifiedBoxPages page, string field)
         {
             // lee's desk phone answers a call from kim, calls kim, and misses a call from kim.

@@ -212,10 +212,9 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
         private void CallDeleteRequest(CallType _callType, DeleteType _delType, string _callSeq)
         {
-            // The delete range runs from the selected period's start up to now. It does not use
-            // the dates of the current search.
-            var startDate = UnifiedBoxUtils.GetBeforeDateTime(SelectedPeriod);
-            var endDate = System.DateTime.Now;
+            // The delete range is the searched dates, the ones the list shows.
+            var startDate = searchStartDate;
+            var endDate = searchEndDate;
             SystemLoader.CafeCommand.DeleteCall(this, CallDeleteRequest, _callType, _delType, startDate, endDate, _callSeq);
         }
 
