@@ -343,6 +343,8 @@ namespace Dorverix.CafeMessenger {
 		}
 
 		void SendMessageCompleted(object sender, Dorverix.CafeMessenger.Commands.Events.MessageServiceEventArgs e) {
+			// Every sender of SendMessageService raises this event; only this form's own send is answered.
+			if (e.SendControl != this) return;
 			// The completion event may arrive on another thread. Once the form is disposed or has
 			// no handle, BeginInvoke cannot be used, so the call is dropped.
 			if (InvokeRequired) {

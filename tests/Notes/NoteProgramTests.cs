@@ -398,6 +398,30 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void IpPhoneTextWindow_StaysOpen_WhenTheSmsWindowSends()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "write_msg_broad"), null));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteIPTMessage>().Any()), "no IP-phone text window");
+                frmWriteIPTMessage ipt = Application.OpenForms.OfType<frmWriteIPTMessage>().Single();
+                var asked = AnsweringMessageBoxes(DialogResult.No, () =>
+                {
+                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "write_sms"), null));
+                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteShortMessageReceiver>().Any()), "no SMS window");
+                    frmWriteShortMessage sms = Application.OpenForms.OfType<frmWriteShortMessage>().Single();
+                    Field<TelNumberListBox>(Application.OpenForms.OfType<frmWriteShortMessageReceiver>().Single(), "lstReceiver").ItemAdd("010-1234-5678");
+                    Field<TextBox>(sms, "txtMessage").Text = "running late";
+                    Click(Field<Button>(sms, "btnOK"));
+                    Assert.True(PumpUntil(() => sms.IsDisposed), "not sent");
+                });
+                // Only the SMS window told of its send; the IP-phone text window keeps its text.
+                Assert.Single(asked);
+                Assert.False(ipt.IsDisposed);
+            });
+        }
+
+        [Fact]
         public void BusinessCard_IsSentByMmsAsAnImage_AndShowsInTheSmsHistory()
         {
             AsLee((main, kim, notes) =>
