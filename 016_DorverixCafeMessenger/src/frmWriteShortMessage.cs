@@ -537,6 +537,12 @@ namespace Dorverix.CafeMessenger
         /// 커멘드 이벤트 인자
         private void SendMessageCompleted(object sender, Dorverix.CafeMessenger.Commands.Events.MessageServiceEventArgs e)
         {
+            // Every sender of SendMessageService raises this event; only this form's own send is answered.
+            if (e.SendControl != this)
+            {
+                return;
+            }
+
             // InvokeRequired.
             // 이벤트는 컨트롤에서 처리 된다.
             // 그렇기 때문에 이벤트는 컨트롤을 관리하는 스레드에서

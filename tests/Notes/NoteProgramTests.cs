@@ -422,6 +422,31 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void SmsWindow_StaysOpen_WhenTheIpPhoneTextWindowSends()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "write_sms"), null));
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteShortMessage>().Any()), "no SMS window");
+                frmWriteShortMessage sms = Application.OpenForms.OfType<frmWriteShortMessage>().Single();
+                var asked = AnsweringMessageBoxes(DialogResult.No, () =>
+                {
+                    ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "write_msg_broad"), null));
+                    Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmWriteIPTMessage>().Any()), "no IP-phone text window");
+                    frmWriteIPTMessage ipt = Application.OpenForms.OfType<frmWriteIPTMessage>().Single();
+                    ipt.UserAdd(new[] { "KIM" });
+                    Assert.True(PumpUntil(() => Field<SelfBindingUserListBox>(ipt, "lstUser").UserCount == 1), "kim not added");
+                    Field<TextBox>(ipt, "txtMessage").Text = "visitor at the desk";
+                    Click(Field<Control>(ipt, "btnOK"));
+                    Assert.True(PumpUntil(() => ipt.IsDisposed), "not sent");
+                });
+                // Only the IP-phone text window told of its send; the SMS window keeps its text.
+                Assert.Single(asked);
+                Assert.False(sms.IsDisposed);
+            });
+        }
+
+        [Fact]
         public void BusinessCard_IsSentByMmsAsAnImage_AndShowsInTheSmsHistory()
         {
             AsLee((main, kim, notes) =>
