@@ -354,9 +354,11 @@ namespace Dorverix.CafeMessenger {
 				} catch (Exception ex) {
 					LogUtil.DLog.ERROR(string.Format(" Ex: {0}", ex));
 				}
-			} else {
+			} else if (e.Success) {
 				ClientUtils.ShowMessage(this, "문자동보 보내기를 완료 하였습니다.", "문자동보", MessageBoxIcon.Information);
 				this.Close( );
+			} else {
+				ClientUtils.ShowMessage(this, "문자동보 보내기에 실패하였습니다.", "문자동보", MessageBoxIcon.Error);
 			}
 		}
 
