@@ -207,6 +207,9 @@ namespace Dorverix.CafeMessenger.Manager
                         controllerId = e.UserId;
 
                         string curVer = RunRemoteServer.GetInstalledVersion();
+                        // A start retried after the installer exits fails on a thread-pool thread,
+                        // past the catch below; it is answered with the catch's Reject_ControlFailed.
+                        Action<Exception> startFailed = fx => Command.SendRemoteRequestNotifyResponse(control, RemoteAgreeType.Reject_ControlFailed, e.UserId, MyInfo.Instance.ID, string.Empty);
 
                         // Only an exact string match starts the server directly. Any other value,
                         // including null or a different version, goes through installation first.
@@ -217,7 +220,7 @@ namespace Dorverix.CafeMessenger.Manager
                             RunRemoteServer.StartUpRunRemoteServer(MyInfo.Instance.ID, controllerId, (roomKey) =>
                             {
                                 Command.SendRemoteRequestNotifyResponse(control, RemoteAgreeType.Agree, controllerId, MyInfo.Instance.ID, roomKey);
-                            });
+                            }, startFailed);
                         }
                         else
                         {

@@ -119,7 +119,8 @@ namespace Dorverix.CafeMessenger.Remote.RunRemote
         /// <param name="myId">내 ID</param>
         /// <param name="controllerId"> 요청자 ID</param>
         /// <param name="runSeccessHandler">성공 후 처리 핸들러(방번호를 인자로 받음)</param>
-        public static void StartUpRunRemoteServer(string myId, string controllerId, Action<string> runSeccessHandler)
+        /// <param name="runFailHandler">Gets the failure of the start retried after the installer exits, on a thread-pool thread.</param>
+        public static void StartUpRunRemoteServer(string myId, string controllerId, Action<string> runSeccessHandler, Action<Exception> runFailHandler = null)
         {
             // Send Server Authentication
             StringBuilder roomKey = new StringBuilder(256);
@@ -144,10 +145,10 @@ namespace Dorverix.CafeMessenger.Remote.RunRemote
                 {
                     LogUtil.WARN("[RemoteActionHandler.Command_RemoteRequestNotified] Remote Server Start Fail! {0}", (RunRemoteCode)startResult);
                     // Only one install-and-retry is made. It starts after the installer exits,
-                    // whatever its exit code, and runs on a thread-pool thread. So the handler
-                    // runs there, and the exception below never reaches this method's caller. If
-                    // the setup file is missing, no retry happens.
-                    InstallServerFile(exitCode =>
+                    // whatever its exit code, and runs on a thread-pool thread. So the handlers
+                    // run there, and a failed retry goes to runFailHandler. If the setup file is
+                    // missing, no retry happens and the start failure is thrown to the caller.
+                    int installed = InstallServerFile(exitCode =>
                     {
                         startResult = StartServer(roomKey);
                         if (startResult == 200)
@@ -156,14 +157,16 @@ namespace Dorverix.CafeMessenger.Remote.RunRemote
                             if (runSeccessHandler != null)
                                 runSeccessHandler.Invoke(roomKey.ToString());
                         }
-                        else
-                            throw new Exception("Remote Server Start Fail! Code:" + (RunRemoteCode)startResult);
+                        else if (runFailHandler != null)
+                            runFailHandler.Invoke(new Exception("Remote Server Start Fail! Code:" + (RunRemoteCode)startResult));
                     });
+                    if (installed != 1)
+                        throw new Exception("Remote Server Start Fail! Code:" + (RunRemoteCode)startResult);
                 }
             }
             else
             {
-                // Only an authentication failure throws to the caller. A start failure takes the
+                // An authentication failure throws to the caller. A start failure takes the
                 // install path instead.
                 throw new Exception("Remote Authentication Fail! Code:" + (RunRemoteCode)reti);
             }            
