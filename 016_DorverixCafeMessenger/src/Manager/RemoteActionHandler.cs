@@ -227,14 +227,23 @@ namespace Dorverix.CafeMessenger.Manager
                             LogUtil.WARN("[RemoteActionHandler.Command_RemoteRequestNotified] Remote Server Version Miss Match! CurVer:{0}, LastVer:{1}", curVer, "1.0.0.5");
 
                             // extCode is ignored. The server is started whatever the install
-                            // reported.
-                            RunRemoteServer.InstallServerFile((extCode) =>
+                            // reported. Without the setup file nothing is installed, which throws
+                            // to the catch below; a start failing after the install goes to startFailed.
+                            if (RunRemoteServer.InstallServerFile((extCode) =>
                             {
-                                RunRemoteServer.StartUpRunRemoteServer(MyInfo.Instance.ID, controllerId, (roomKey) =>
+                                try
                                 {
-                                    Command.SendRemoteRequestNotifyResponse(control, RemoteAgreeType.Agree, controllerId, MyInfo.Instance.ID, roomKey);
-                                });
-                            });
+                                    RunRemoteServer.StartUpRunRemoteServer(MyInfo.Instance.ID, controllerId, (roomKey) =>
+                                    {
+                                        Command.SendRemoteRequestNotifyResponse(control, RemoteAgreeType.Agree, controllerId, MyInfo.Instance.ID, roomKey);
+                                    }, startFailed);
+                                }
+                                catch (Exception ix)
+                                {
+                                    startFailed(ix);
+                                }
+                            }) != 1)
+                                throw new Exception("Remote Server Setup File Missing!");
                         }
                     }
                     catch (Exception fx)
