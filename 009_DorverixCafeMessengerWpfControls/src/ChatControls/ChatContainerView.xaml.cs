@@ -251,7 +251,7 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
 			
             if (AutoScrollToEnd)
                 ScrollToEnd();
-            else if (ScrollViewer.ScrollableHeight > 0 
+            else if (ScrollViewer != null && ScrollViewer.ScrollableHeight > 0 
                 && ScrollViewer.VerticalOffset == 0)
                 ScrollViewer.ScrollToVerticalOffset(5);
 
@@ -366,7 +366,8 @@ namespace Dorverix.CafeMessenger.WpfControls.ChatControls
             // newly added paragraph; scrolling immediately would stop short of it.
             this.Dispatcher.BeginInvoke(new Action(() => 
             {
-                ScrollViewer.ScrollToEnd();
+                if (ScrollViewer != null)
+                    ScrollViewer.ScrollToEnd();
             }));
 		}
 
