@@ -86,9 +86,9 @@ namespace CafeMessenger.Tests.Chat
         {
             var room = new ChatRoomDetailData() { lastChatSequence = 10, readSequence = 10 };
             Assert.True(room.ReadLastSequece());
-            room.UpdateLastChatData(new ChatData() { chatSequence = 11, chatContent = "new", chatTime = "2024-01-01 12:00:00" });
+            room.UpdateLastChatData(new ChatData() { chatSequence = 11, chatType = 2, chatContent = "new", chatTime = "2024-01-01 12:00:00" });
             Assert.False(room.ReadLastSequece());
-            Assert.Equal("new", room.lastChatContent);
+            Assert.Equal(new object[] { "new", (byte)2 }, new object[] { room.lastChatContent, room.lastChatType });
         }
     }
 }

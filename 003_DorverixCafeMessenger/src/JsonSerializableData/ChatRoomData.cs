@@ -36,11 +36,12 @@ namespace Dorverix.CafeMessenger.JsonSerializableData
 		}
 
 		/// <summary>
-		/// Copies content, time and sequence from chat without comparing sequences, so passing an
+		/// Copies type, content, time and sequence from chat without comparing sequences, so passing an
 		/// older chat moves the last-chat fields backward; chat must not be null.
 		/// </summary>
 		public void UpdateLastChatData(ChatData chat)
 		{
+			this.lastChatType = chat.chatType;
 			this.lastChatContent = chat.chatContent;
 			this.lastChatTime = chat.chatTime;
 			this.lastChatSequence = chat.chatSequence;
