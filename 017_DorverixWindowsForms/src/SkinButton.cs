@@ -47,18 +47,18 @@ namespace Dorverix.Windows.Forms {
 		#endregion
 
 		/// <summary>
-		/// Sets the form's DialogResult before the button check, so a non-left mouse click still
-		/// assigns it but raises no Click. Assigning a value other than None closes a modal form.
+		/// A non-left mouse click is ignored: it neither sets the form's DialogResult nor raises
+		/// Click. Assigning a value other than None closes a modal form.
 		/// </summary>
 		protected override void OnClick(EventArgs e) {
-			Form _form = FindForm();
-			if(_form != null)
-				_form.DialogResult = _dialogResult;
-
 			MouseEventArgs _e = e as MouseEventArgs;
 			if(_e != null)
 				if(_e.Button != MouseButtons.Left)
 					return;
+
+			Form _form = FindForm();
+			if(_form != null)
+				_form.DialogResult = _dialogResult;
 			base.OnClick(e);
 		}
 

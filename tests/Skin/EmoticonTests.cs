@@ -109,5 +109,22 @@ namespace CafeMessenger.Tests.Skin
                 Assert.Equal(Color.Red.ToArgb(), canvas.GetPixel(12, 25).ToArgb());
             }
         }
+
+        [Fact]
+        public void SkinButton_ARightClickNeitherClicksNorAnswersTheDialog()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            using (var button = new SkinButton() { DialogResult = System.Windows.Forms.DialogResult.OK })
+            {
+                form.Controls.Add(button);
+                int clicks = 0;
+                button.Click += (s, e) => clicks++;
+                var onClick = typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                onClick.Invoke(button, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 5, 5, 0) });
+                Assert.Equal(new object[] { System.Windows.Forms.DialogResult.None, 0 }, new object[] { form.DialogResult, clicks });
+                onClick.Invoke(button, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 5, 5, 0) });
+                Assert.Equal(new object[] { System.Windows.Forms.DialogResult.OK, 1 }, new object[] { form.DialogResult, clicks });
+            }
+        }
     }
 }
