@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Dorverix.CafeMessenger;
 using Dorverix.CafeMessenger.Manager;
@@ -31,6 +33,27 @@ namespace CafeMessenger.Tests.Settings
                 Assert.Equal(slot, second.DestLocation.Y);
                 second.Close();
             }
+        }
+
+        [Fact]
+        public void AClosedNoticeIsLetGo()
+        {
+            WeakReference closed = ShowAndClose();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(closed.IsAlive);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference ShowAndClose()
+        {
+            frmNotifyUnifiedAlarm notice = new frmNotifyUnifiedAlarm();
+            NotifyActionHandler.SetNotifyWindow(notice);
+            notice.Show();
+            notice.Close();
+            Application.DoEvents();
+            return new WeakReference(notice);
         }
     }
 }

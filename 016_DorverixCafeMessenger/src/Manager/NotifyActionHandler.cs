@@ -894,8 +894,10 @@ namespace Dorverix.CafeMessenger.Manager
                 return;
             }
 
-            // Detaches itself so the same form cannot be removed twice.
+            // Detaches itself so the same form cannot be removed twice, and the closed form from
+            // the place reset, which would hold it for good.
             dest.FormClosed -= new FormClosedEventHandler(NotifyFormClosed);
+            NotifyFormChanged -= dest.ResetLocation;
 
             //폼의 id를 제거하고
             NotifyFormIdList.Remove(dest.NotifyId);
