@@ -468,6 +468,8 @@ namespace Dorverix.CafeMessenger
             {
                 _dtUser.Rows.Clear();
                 _dtUser.AcceptChanges(); // 완전삭제
+                // Clearing raises no row event, so the count label is set here.
+                UserListCountChanged(_dtUser, null);
             }
 
             public void UserAdd(string id)

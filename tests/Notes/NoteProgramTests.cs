@@ -166,6 +166,9 @@ namespace CafeMessenger.Tests.Notes
                 Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any(f => Field<MessageControl>(f, "msgControl").UserNames.EndsWith("외 1명"))), "no receivers");
                 MessageControl to = Field<MessageControl>(FromReadWindow("msg_reply_all"), "msgControl");
                 Assert.True(PumpUntil(() => to.UserNames.EndsWith("외 1명") && to.GetUserIdList().OrderBy(id => id).SequenceEqual(new[] { "KIM", "PARK" })), string.Join(",", to.GetUserIdList()));
+                // Removing them all empties the names line.
+                Field<MessageControlUserHandler>(to, "_userHandler").UserRemoveAll();
+                Assert.Equal("", Field<Label>(to, "lblUserNames").Text);
             });
         }
 

@@ -302,6 +302,8 @@ namespace CafeMessenger.Tests.Phone
                 if (free) Monitor.Exit(table);
                 Assert.True(free, "the add keeps the table while it waits on the window");
                 Assert.True(PumpUntil(() => Field<Label>(form, "lblCount").Text.Contains("1")));
+                receivers.GetType().GetMethod("UserRemoveAll").Invoke(receivers, null);
+                Assert.True(PumpUntil(() => Field<Label>(form, "lblCount").Text.Contains("0")));
                 form.Close();
             });
         }

@@ -295,6 +295,8 @@ namespace Dorverix.CafeMessenger.Controls
         {
             _dtUser.Rows.Clear();
             _dtUser.AcceptChanges();
+            // Clearing raises no row event, so the names label is set here.
+            InternalUserListCountChanged();
         }
 
         /// <summary>
