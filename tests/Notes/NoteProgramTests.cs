@@ -292,6 +292,30 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void ReceivedNotesPage_SearchesByTheSenderTyped()
+        {
+            AsLee((main, kim, notes) =>
+            {
+                kim.SendMessage(kim, "LEE", 0L, "<p>plan</p>", MessageClass.Message, false, "");
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmReadMessage>().Any()), "no read window");
+                using (Form host = new Form())
+                {
+                    RecvSMSHistoryBoxControl page = new RecvSMSHistoryBoxControl() { Dock = DockStyle.Fill };
+                    host.Controls.Add(page);
+                    host.Show();
+                    ListView list = Field<ListView>(page, "lstView");
+                    page.searchBar.SearchText = "Kim";
+                    page.searchBar.Search_Click(null, EventArgs.Empty);
+                    Assert.True(PumpUntil(() => list.Items.Count == 1 && page.searchBar.BtnAllDel.Enabled), "not found by its sender");
+                    page.searchBar.SearchText = "Park";
+                    page.searchBar.Search_Click(null, EventArgs.Empty);
+                    Assert.True(PumpUntil(() => !page.searchBar.BtnAllDel.Enabled), "found by another sender");
+                    Assert.Empty(list.Items);
+                }
+            });
+        }
+
+        [Fact]
         public void ErrorReport_GoesToItsReceiverWithItsFile_WithoutAWindow()
         {
             string report = Path.Combine(Path.GetTempPath(), "error-" + Guid.NewGuid().ToString("N") + ".log");

@@ -982,7 +982,8 @@ namespace Dorverix.CafeMessenger.UnifiedBox
 
         void RequestMessageList()
         {
-            SystemLoader.CafeCommand.GetSmsReceiverHistory(this, 10);
+            bool isSearch = !string.IsNullOrEmpty(this.searchText);
+            SystemLoader.CafeCommand.GetMessageList(this, new Action<GetMessageListCompletedEventArgs>(this.GetMessageListCallback), MessageClass.UNIFIED, MessageType.RECV, ReadMode.All, this.searchStartDate, this.searchEndDate, this.CurrentCount, this.ShownCount + 5, isSearch ? UnifiedBoxUtils.getSearchType(this.SelectedSearchType) : MessageSearchType.NONE, isSearch ? this.searchText : "");
         }
 
         private void GetMessageListCallback(GetMessageListCompletedEventArgs e)
