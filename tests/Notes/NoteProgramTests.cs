@@ -506,6 +506,40 @@ namespace CafeMessenger.Tests.Notes
         }
 
         [Fact]
+        public void BusinessCard_EditedInTheDataFolder_OpensWithTheEdit()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "card-" + Guid.NewGuid().ToString("N"));
+            string startup = CoreUtils.RootPath;
+            try
+            {
+                AsLee((main, kim, notes) =>
+                {
+                    CoreUtils.RootPath = root;
+                    Func<frmNameCard> open = () =>
+                    {
+                        ActionManager.ActionProc(main, new ActionEventArgs(main, null, new UxBarItem("control", "", "namecard"), null));
+                        Assert.True(PumpUntil(() => Application.OpenForms.OfType<frmNameCard>().Any()), "no business card window");
+                        return Application.OpenForms.OfType<frmNameCard>().Single();
+                    };
+                    Func<frmNameCard, Dorverix.Windows.Forms.VisualShape.ShapeContainer> editor = card => Field<Dorverix.Windows.Forms.VisualShape.ShapeContainer>(Field<NameCardMMSControl>(card, "mmsControl"), "nameCardEditor");
+                    frmNameCard first = open();
+                    editor(first).Controls.Add(new Dorverix.Windows.Forms.VisualShape.TextShape() { Name = "floor" });
+                    first.Close();
+                    Assert.True(PumpUntil(() => first.IsDisposed), "not closed");
+                    frmNameCard second = open();
+                    Assert.Contains("floor", editor(second).Controls.Cast<Dorverix.Windows.Forms.VisualShape.IShape>().Select(c => c.Name));
+                    second.Close();
+                }, data => data.authority["nameCard"] = 3);
+            }
+            finally
+            {
+                CoreUtils.RootPath = startup;
+                if (Directory.Exists(root))
+                    Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void BlankPicture_OfAUserWithoutOne_IsShippedAndReadable()
         {
             CoreUtils.RootPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);

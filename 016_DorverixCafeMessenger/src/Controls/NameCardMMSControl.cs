@@ -345,6 +345,14 @@ namespace Dorverix.CafeMessenger.Controls
 					_path				= value;
 					_dtBackImage.Path	= value;
 					_dtBackImage.ReadFromBase64Xml();
+
+					// A card saved under the new folder (see InternalDispose) replaces the one
+					// read from the startup folder.
+					if (System.IO.File.Exists(CardFileFullName)) {
+						nameCardEditor.Controls.Clear();
+						nameCardEditor.ReadXml(CardFileFullName);
+						EssentialShapeBind();
+					}
 				}
 			}
 		}
